@@ -1,0 +1,26 @@
+using UnityEngine;
+
+namespace BehaviorDesigner.Runtime.Tasks.Enemy
+{
+    [TaskCategory("Enemy/Cannon")]
+    public class AcCannonAim : Action 
+    {
+        private Cannon m_Cannon;
+        SharedVector3 m_target;
+
+        public AcCannonAim()
+        {
+        }
+        
+        public override void OnAwake()
+        {
+            m_Cannon = GetComponent<Cannon>();
+        }
+        
+        public override TaskStatus OnUpdate()
+        {
+            m_Cannon.ChangeCannonState(GameDefine.CannonState.S_Aim);
+            return TaskStatus.Success;
+        }
+    }
+}

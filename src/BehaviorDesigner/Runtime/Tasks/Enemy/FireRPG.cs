@@ -1,0 +1,35 @@
+using UnityEngine;
+
+namespace BehaviorDesigner.Runtime.Tasks.Enemy
+{
+    [TaskCategory("Enemy/BossShooter")]
+    public class FireRPG : Action
+    {
+        private EnemyModel m_enemyModel;
+        public FireRPG()
+        {
+        }
+        public override void OnAwake()
+        {
+            m_enemyModel = GetComponent<EnemyModel>();
+        }
+        public override TaskStatus OnUpdate()
+        {   
+            FireRPGOnHand();
+            return TaskStatus.Success;
+        }
+
+        private void FireRPGOnHand()
+        {
+            if(m_enemyModel.RpgGun != null)
+            {
+                SharedVector3 target = Owner.GetVariable("m_rpg_target") as SharedVector3;
+                m_enemyModel.RpgGun.FireRPG(target.Value);
+            }
+            else
+            {
+                Debugger.LogWarning("get RPG Component failed!!");
+            }
+        }
+    }
+}

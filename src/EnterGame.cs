@@ -1,0 +1,10 @@
+using UnityEngine;
+using Mt;
+
+
+/// <summary>
+/// Has no members and only marks its game object.
+/// </summary>
+public class EnterGame : MonoBehaviour {
+
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.UI;
+using vp_FPS;
+
+/// <summary>
+/// 弱点
+/// </summary>
+public class WeakSpot : MonoBehaviour
+{
+    /// <summary>
+    /// Position in WeakSpotManager's list, set when the boss is scanned.
+    /// </summary>
+    [HideInInspector]
+    public int index;
+}
