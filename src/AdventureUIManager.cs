@@ -12,6 +12,8 @@ public class AdventureUIManager : MonoBehaviour
     public static int HellStartIndex = 60;
     public static int MaxPageNum = HardStartIndex/5 - 1;
     public static int MaxMissionNum = 3;
+    public const int c_maxLevelNumPerPage = 5;
+    public static class E_STATUS { public const int LOCK = 0; }
     public static int PageNum = HardStartIndex / 5;
     public static float MapWidth = 1280;
     public static float MapSpeed = 0.5f;

@@ -1,4 +1,3 @@
-using EventGameUtils.TornetraStateMachine;
 using UnityEngine;
 
 /// <summary>

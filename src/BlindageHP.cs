@@ -1,6 +1,4 @@
 using UnityEngine;
-using Common.Utility;
-using EventGameUtils.TornetraStateMachine;
 
 /// <summary>
 /// Sits on the cover root and, on every new level, resets HP for all BlindageDamage children from

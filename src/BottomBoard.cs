@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using GameDefine;
+using static GameDefine;
 
 /// <summary>
 /// Shop tab bar with six icons: switches goods panels, marks the selected tab, and moves the

@@ -1082,7 +1082,7 @@ public class BuyManager
         m_count++;
         if ((int)SdkManager.GetInstance().m_type == 0)
         {
-            SdkManager.GetInstance().BuyCallBack(GetBuyIdBuKindId(GetOppsiteID(kindId)), "1", "0", "free");
+            SdkManager.GetInstance().BuyCallBack(GetBuyIdBuKindId(GetOppsiteID(kindId)), "1", "0", "free", string.Empty);
         }
         else
         {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameDefine;
+using static GameDefine;
 /// <summary>
 /// Automatic turret that sweeps its upper part between the yaw limits, takes the nearest active
 /// enemy, keeps it only inside the firing sector, and aims and fires.

@@ -2,9 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Text;
 using System.Collections.Generic;
-using PritaZa.PiAnTool;
-using Vp_Utility;
-using GameDefine;
+using static GameDefine;
 
 /// <summary>
 /// Battle HUD weapon panel. Slot 0 of m_BattleWeapons is always the carbine slot; m_pos holds each

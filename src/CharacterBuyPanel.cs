@@ -1,5 +1,4 @@
 using UnityEngine;
-using vp_Utility;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine.UI;
 
@@ -25,7 +24,7 @@ public class CharacterBuyPanel : MonoBehaviour {
 
 	private void OnPayCallBack(BuyManager.EN_KindType kindID, EN_PAYSTATE state)
 	{
-		if(kindID == BuyManager.EN_KindType.e_Female && state == EN_PAYSTATE.EN_SUCCESS)
+		if(kindID == BuyManager.EN_KindType.e_Female && state == EN_PAYSTATE.e_success)
 		{
 			GetCharacter();
 			m_buyButton.gameObject.SetActive(false);

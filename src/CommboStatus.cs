@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using PritaZa.PiAnTool;
-using Vp_Utility;
 
 /// <summary>
 /// Kill-combo counter: each kill restarts a 15-second window, and the count resets when the window

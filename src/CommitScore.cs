@@ -16,7 +16,7 @@ public class CommitScore : MonoBehaviour {
     /// </summary>
     public void Commit()
     {
-        MarchManager.Instance.ReHttpRequest();
+        PVP_RankManager.Instance.ReHttpRequest();
 
         Destroy(transform.parent.gameObject);
     }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Vp_Utility;
 
 /// <summary>
 /// Recolors every crosshair part together and hides the whole crosshair root when the game is won.

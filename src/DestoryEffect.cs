@@ -1,5 +1,4 @@
 using UnityEngine;
-using EventGameUtils.TornetraStateMachine;
 
 /// <summary>
 /// Registers for target messages but handles none of them; every message type falls to default.

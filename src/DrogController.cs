@@ -1,5 +1,4 @@
 using UnityEngine;
-using vp_Utility;
 using UnityEngine.EventSystems;
 
 public class DrogController : MonoBehaviour, IPointerClickHandler, IBeginDragHandler, IDragHandler, IEndDragHandler, IDropHandler {

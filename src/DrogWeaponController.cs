@@ -1,5 +1,4 @@
 using UnityEngine;
-using vp_Utility;
 using UnityEngine.EventSystems;
 
 public class DrogWeaponController : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using BehaviorDesigner.Runtime;
 using DG.Tweening;
-using GameCache;
 using UnityEngine;
 using Random = UnityEngine.Random;
 using UnityEngine.UI;
@@ -1240,7 +1239,7 @@ public class EnemyBornManager : MonoBehaviour
     {
         foreach (EnemyModel e in m_enemys)
         {
-            if (e.enemy_type != (int)EnemyModel.E_TYPE.EnemyType_Boss && e.Loaded && e.Enemy_CurrentHp > 0)
+            if (e.enemy_type != (int)EnemyModel.E_ENEMY_TYPE.BOSSSHOOTER && e.Loaded && e.Enemy_CurrentHp > 0)
             {
                 EffectOnEnemy te = e.transform.transform.GetComponent<EffectOnEnemy>();
                 if (te == null)
@@ -1426,7 +1425,7 @@ public class EnemyBornManager : MonoBehaviour
         enemyModel.transform.position = spawn.position;
         TimerUtil.In(delayActive, ActiveEnemy, enemyModel);
         // Tanks get no name or health bar.
-        if (enemyModel.enemy_type != (int)EnemyModel.E_TYPE.EnemyType_Tank)//血条
+        if (enemyModel.enemy_type != (int)EnemyModel.E_ENEMY_TYPE.TANK)//血条
         {
             vp_TargetEvent<EnemyModel>.Send(enemyModel.m_namep, EventName.ENEMY_NAME_CREATE, enemyModel, vp_TargetEventOptions.DontRequireReceiver);
         }

@@ -560,7 +560,7 @@ public class EquipManager : MonoBehaviour
 
     private void OnPayCallBack(BuyManager.EN_KindType kindID, EN_PAYSTATE state)
     {
-        if (kindID == BuyManager.EN_KindType.e_EQUIPALLMAX && state == EN_PAYSTATE.SUCCEED)
+        if (kindID == BuyManager.EN_KindType.e_EQUIPALLMAX && state == EN_PAYSTATE.e_success)
         {
             OnceUpgradeAllMax();
         }

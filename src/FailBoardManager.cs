@@ -41,7 +41,7 @@ public class FailBoardManager : MonoBehaviour
 
 	void OnSdkCallBack(BuyManager.EN_KindType arg1, EN_PAYSTATE arg2)
 	{
-		if (arg2 == EN_PAYSTATE.E_PaySuccess
+		if (arg2 == EN_PAYSTATE.e_success
 			&& arg1 == PushManager.Instance.curPayInfo.kindId)
 		{
 			SMSPaySuccess();

@@ -192,7 +192,10 @@ public class GameDefine
 		MSG_SHOWTIPS3D=35,
 		MSG_HIDEENEMYBLOOD=36,
 		MSG_CREATE_PLAYERUAC=37,
+		GameUpdataApperance=38,
+		GameChangeSkin=39,
 	}
+	public const int CHARACTER_ZESAR = 1, CHARACTER_CAYAH = 2;
 	public enum CHARACTER{
 		C_Male=1,
 		C_FEMALE=2,
@@ -480,14 +483,17 @@ public class GameDefine
 		E_Boots=4,
 		E_gloves=5,
 	}
+	public static class EVENT_CONDITION_TYPE{ public const int PVP_DEAD = 11; }
 	public enum PVP_MODE{
 		P_matching=1,
 		p_robot=2,
+		P_null=0,
 	}
 	public enum PVP_TYPE{
 		P_1V1=1,
 		P_2V2=2,
 		P_3V3=3,
+		T_null=0,
 	}
 	public enum PHONE_CHANNEL{
 		P_Collection=1,
@@ -502,11 +508,13 @@ public class GameDefine
 		g_ballon=1,
 		g_parachute=2,
 		g_null=0,
+		GOLDEN_NONE=0,
 	}
 	public enum GOLDEN_MODE_DIFFICULTY{
 		d_simple=1,
 		d_difficult=2,
 		d_hard=3,
+		g_null=0,
 	}
 	//表中文件夹对应英文的Dir
 	public enum LANGUAGE{

@@ -6,7 +6,7 @@ using System;
 /// Fetches server time as a count of seconds and stores it in NetTimeManager for energy refills.
 /// </summary>
 public class GetNetTime : MonoBehaviour {
-    string m_url = "http://time.service.example:8091/";
+    string m_url = ServerAdress.TimeServerAddress;
 
     bool m_isRequesting;
     bool m_isShowLoading;

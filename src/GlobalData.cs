@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using FENRIFEN.Data;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;
-using FENRIFEN.UI;
 
 /// <summary>
 /// Coin that tweens to the gold counter, then reports its amount and returns itself to the loader.

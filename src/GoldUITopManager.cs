@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening.Core;
 using DG.Tweening;
-using DG.Tweening.Plugins.Core;
-using DG.Tweening.Plugins.Options;
 
 
 public class GoldUITopManager : MonoBehaviour

@@ -834,7 +834,7 @@ public class GoodModel : MonoBehaviour {
         }
         else
         {
-            BuyManager.GetInstance().ShopBuy(goodInfo.kindsId, itemid: "11", type: EN_PAYMENT.SDK);
+            BuyManager.GetInstance().ShopBuy(goodInfo.kindsId, posID: "11", pay: EN_PAYMENT.SDK);
         }
     }
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using vp_FPS;
 
 /// <summary>
 /// Flashes the treasury red on damage and swaps it for its destroyed model when told to; expects

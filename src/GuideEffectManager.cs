@@ -342,7 +342,7 @@ public class GuideEffectManager : MonoBehaviour, IPointerClickHandler {
 				closeUp.gameObject.SetActive(true);
 				
 				//设置焦点物体
-				closeUp.GetComponent<CloseUpManager>().StartCloseUp(getCloseUpObj());
+				closeUp.GetComponent<CloseUpManagerNew>().StartCloseUp(getCloseUpObj());
                 
 			}
 			else

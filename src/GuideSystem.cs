@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Base;
-using DataCenter;
 
 /// <summary>
 /// Singleton that drives tutorial steps from game events; m_step is a row key into guide_manager,

@@ -157,7 +157,7 @@ public class HPProgressUpdate : MonoBehaviour
 
     void EventResurgence()
     {
-        BattleUIManager.Instance.HideEventMask();
+        BattleUIManager.Instance.HideEventMask(true);
     }
 
     ///中途加血

@@ -2,7 +2,6 @@ using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using vp_FPS;
 
 /// <summary>
 /// Spawns floating damage numbers for hits on this enemy and forwards boss HP to the boss UI.

@@ -1,10 +1,8 @@
-using Google.Protobuf;
 #if UNITY_ANDROID
 using com.google.protobuf.nano;
 #endif
 using System;
 using System.Collections;
-using GameUserData;
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine.UI;

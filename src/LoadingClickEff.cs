@@ -1,9 +1,7 @@
 using UnityEngine;
-using Google.Protobuf;
 #if UNITY_ANDROID
 using com.google.protobuf.nano;
 #endif
-using GameUserData;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using CodeStage.AntiCheat.ObscuredTypes;

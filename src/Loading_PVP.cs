@@ -1,15 +1,13 @@
-using Google.Protobuf;
 #if UNITY_ANDROID
 using com.google.protobuf.nano;
 #endif
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using GameUserData;
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine.UI;
-using GameDefine;
+using static GameDefine;
 
 public class Loading_PVP : MonoBehaviour
 {

@@ -1,10 +1,8 @@
 using System;
 using UnityEngine;
-using MiniJSON;
 using LitJson;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
-using vp_Utility;
 using Network;
 using bj;
 using UnityEngine.UI;
@@ -117,7 +115,7 @@ public class MainPopGift : MonoBehaviour {
 		switch(kindID)
 		{
 		case BuyManager.EN_KindType.e_CheapGift:
-			if(state == EN_PAYSTATE.EN_SUCCESS)
+			if(state == EN_PAYSTATE.e_success)
 			{
 				m_Novice.gameObject.SetActive(false);
 			}

@@ -3,10 +3,9 @@ using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using GameDefine;
+using static GameDefine;
 using BestHTTP;
 using CodeStage.AntiCheat.ObscuredTypes;
-using Engine.Utility;
 /// <summary>
 /// Main menu screen: wires the bottom and mode buttons to their menus, keeps the upgrade and
 /// mission hint dots current, and requests server time for the sign-in state.

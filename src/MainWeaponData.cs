@@ -155,7 +155,7 @@ public class MainWeaponData : MonoBehaviour
     /// </summary>
     private void OnPayCallBack(BuyManager.EN_KindType arg1, EN_PAYSTATE arg2)
     {
-        if (arg2 == EN_PAYSTATE.SUCCESS && arg1 == BuyManager.EN_KindType.e_WEAPONALLMAX)
+        if (arg2 == EN_PAYSTATE.e_success && arg1 == BuyManager.EN_KindType.e_WEAPONALLMAX)
         {
             GunToMax();
         }

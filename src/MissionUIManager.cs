@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using GameDefine;
+using static GameDefine;
 using DG.Tweening;
 using System;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DYUnityLib;
 using System.Text;
 using CodeStage.AntiCheat.ObscuredTypes;
 
@@ -18,6 +17,7 @@ public class ModeData
 	public static CodeStage.AntiCheat.ObscuredTypes.ObscuredInt   GoldenLevel { get{ return m_goldenLevel;} set{ m_goldenLevel = value;} }
 	public static CodeStage.AntiCheat.ObscuredTypes.ObscuredInt   PvpLevel{ get{ return m_pvpLevel;} set{ m_pvpLevel = value;} }
 	public static CodeStage.AntiCheat.ObscuredTypes.ObscuredInt   SevenDay{ get{ return m_sevenDay;} set{ m_sevenDay = value;} }
+	public const int ColectionAct = 10;
 	private static CodeStage.AntiCheat.ObscuredTypes.ObscuredInt  m_infiniteLevel = 10;
 	private static CodeStage.AntiCheat.ObscuredTypes.ObscuredInt  m_goldenLevel = 5;
 	private static CodeStage.AntiCheat.ObscuredTypes.ObscuredInt  m_pvpLevel = 15;

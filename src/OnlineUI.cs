@@ -1,13 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using GameDefine;
-using DataEye;
-using PvpConstant;
+using static GameDefine;
 using bj;
 using pvp;
-using API;
-using Assets.Scripts.Script.app;
 
 /// <summary>
 /// Panel listing one reward row per online-time stage; rows are built once in Awake and refreshed

@@ -108,6 +108,23 @@ public class PVP_RankManager{
     {
         Call(Ranks_URL, 2, action, true, isNeedLoad);
     }
+
+    /// <summary>
+    /// Asks the ranking server for the current race; a reply with a "rule" field sets the rules
+    /// that RankCanvas shows.
+    /// </summary>
+    public void GetMarchInfo()
+    {
+        CallRanks(OnGetMarchInfo, false);
+    }
+
+    private void OnGetMarchInfo(JSONNode node)
+    {
+        if (IsHttpSucess(node) && node["rule"] != null)
+        {
+            m_marchRule = node["rule"].Value;
+        }
+    }
     #region 底层处理
     /// <summary>
     /// The common fields are appended after the caller's parameters on every request.

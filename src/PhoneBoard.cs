@@ -3,8 +3,6 @@ using pvp;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Scripts.Script.app;
-using API;
 using Network;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataEye;
 using UnityEngine.UI;
 using System;
 

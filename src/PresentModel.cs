@@ -393,15 +393,15 @@ public class PresentModel : MonoBehaviour
 			// does not already own the listed gun. Slots 0, 1 and 2 must exist in m_weaponData.
 			if (PlayerDataManager.GetInstance ().m_weaponData [0].gunData!=null && (int)PlayerDataManager.GetInstance ().m_weaponData [0].gunData.WeaponStar <= 6
 				&& GunDataManager.Instance.GetSameGun (1106) <= 0) {
-				weaIds.Add ((int)BuyManager.EN_KindType.e_QuickFire);
+				weaIds.Add ((int)BuyManager.EN_KindType.e_LQExchange);
 			} 
 			if (PlayerDataManager.GetInstance ().m_weaponData [1].gunData!=null && (int)PlayerDataManager.GetInstance ().m_weaponData [1].gunData.WeaponStar <= 6
 				&& GunDataManager.Instance.GetSameGun (1208) <= 0) {
-				weaIds.Add ((int)BuyManager.EN_KindType.e_SuperFire);
+				weaIds.Add ((int)BuyManager.EN_KindType.e_GSExchange);
 			} 
 			if (PlayerDataManager.GetInstance ().m_weaponData [2].gunData!=null && (int)PlayerDataManager.GetInstance ().m_weaponData [2].gunData.WeaponStar <= 6
 				&& GunDataManager.Instance.GetSameGun (1307) <= 0) {
-				weaIds.Add ((int)BuyManager.EN_KindType.e_EliteFire);
+				weaIds.Add ((int)BuyManager.EN_KindType.e_FQExchange);
 			} 
 			// When no gun qualifies, an e_Null kind with showType 0 is returned, and ShowUI closes
 			// the window.

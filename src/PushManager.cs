@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using SimpleJSON;
-using API;
 using bj;
 using pvp;
 using Network;
@@ -149,7 +148,7 @@ public class PushManager
         }
         if (pushlist.Count > 0)
         {
-            GameObject go = PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_NewWeaponTip);
+            GameObject go = PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_NewWeaponTip, null);
             NewWeaponBoard board = go.GetComponent<NewWeaponBoard>();
             board.SetWeaponID(pushlist, type);
             return go;

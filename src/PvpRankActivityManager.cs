@@ -1,5 +1,4 @@
 using UnityEngine;
-using MyTools;
 using Network;
 using System.Collections.Generic;
 

@@ -152,7 +152,7 @@ public class RankCanvas : MonoBehaviour
         DataReportManager.instance.RecordFightButton("赛事规则");
         AudioMusicManager.PlayEffectByID("UI_button");
         m_marchInfo.SetActive(true);
-        m_ruleDescText.text = MarchManager.Instance.m_marchRule;
+        m_ruleDescText.text = PVP_RankManager.Instance.m_marchRule;
     }
     /// <summary>
     /// Starts at the endless level for the wave after the best one, stored as that value minus one.

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using CodeStage.AntiCheat.ObscuredTypes;
-using Conf;
 
 /// <summary>
 /// Lazily created singleton with double-checked locking. It holds the player's rank entry and the

@@ -1,15 +1,9 @@
-using Common.Utility;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using PathologicalGames;
-using Util;
 using UnityEngine;
 using UnityEngine.UI;
-using EventGameUtils.TornetraStateMachine;
-using storage;
-using kba.threading;
-using kba;
 #region ResoucesLoading
 
 /// <summary>

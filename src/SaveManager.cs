@@ -2012,7 +2012,7 @@ public class SaveManager
         return iValue;
     }
 
-    public void addDailyDataByType(GameDefine.DailyDataType type, int count)
+    public void addDailyDataByType(GameDefine.DailyDataType type, int count = 1)
     {
         int value = loadDailyDataByType(type);
         value += count;

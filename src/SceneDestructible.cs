@@ -1,6 +1,4 @@
 using UnityEngine;
-using EventGameUtils.TornetraStateMachine;
-using Common.Utility;
 
 /// <summary>
 /// Generic breakable scene object; hidden by turning off renderers and collider, not deactivated,

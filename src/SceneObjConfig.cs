@@ -1,4 +1,3 @@
-using vp_FPSShooter;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 using UnityEngine;

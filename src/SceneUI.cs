@@ -6,7 +6,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using System.IO;
 using Debug = UnityEngine.Debug;
-using Assets.Scripts.Script.app;
 
 /// <summary>
 /// Scene root that shows the defeat board and appends queued log lines to outLog.txt.

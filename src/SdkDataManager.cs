@@ -1,10 +1,7 @@
-using BehaviorDesigner.SharedTasks;
 using BehaviorDesigner.Runtime.Tasks;
 using Debugger = Base.Debug.Debugger;
 using CodeStage.AntiCheat.ObscuredTypes;
-using CLOGIN;
 using BehaviorDesigner.Runtime.Tasks.Enemy;
-using IconData = Wx_Item_Info.Item_Data;
 
 /// <summary>
 /// 数据管理

@@ -42,8 +42,8 @@ public class SevenDayGetBoard : MonoBehaviour
             var rectTransform = (RectTransform) t.transform;
             rectTransform.anchoredPosition3D = Vector3.zero;
             t.name = "AdvancedRewardItems";
-            var item = t.GetComponent<AdvancedRewardItem>();
-            item.init(_info);
+            var item = t.GetComponent<AwardItem>();
+            item.UpdateUI(_info);
 
         }
     }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using vp_FPS;
 
 /// <summary>
 /// Shows one of three praise images with matching sound for an airborne shot; indexes of m_images

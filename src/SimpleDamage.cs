@@ -1,5 +1,4 @@
 using CodeStage.AntiCheat.ObscuredTypes;
-using vp_FPSShooter;
 
 using UnityEngine;
 

@@ -163,7 +163,7 @@ public class SpringActivity : MonoBehaviour
     {
         // Only a successful gold bundle payment changes what this panel shows. Other kinds and
         // states are ignored.
-        if (kindID == BuyManager.EN_KindType.e_goldBundle && state == EN_PAYSTATE.EN_PAY_SUCCEED)
+        if (kindID == BuyManager.EN_KindType.e_goldBundle && state == EN_PAYSTATE.e_success)
         {
             Refresh();
         }

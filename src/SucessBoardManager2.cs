@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using vp_FPSDemo;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>

@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using vp_FPSDemo;
 using CodeStage.AntiCheat.ObscuredTypes;
-using NewResourceSolution;
 
 /// <summary>
 /// Bounty-mode result board. Unlike the other boards it ends the level at once in Start instead of

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using vp_FPSDemo;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
@@ -79,7 +78,7 @@ public class SucessBoardPvpManager:MonoBehaviour
 		{
 				// Only a success for the item currently on offer is confirmed; other pay results
 				// reaching this event are ignored.
-				if (arg2 == EN_PAYSTATE.E_SUCCESS && arg1 == PushManager.Instance.curPayInfo.kindId) {
+				if (arg2 == EN_PAYSTATE.e_success && arg1 == PushManager.Instance.curPayInfo.kindId) {
 						SMSPaySuccess ();	
 				}
 		}

@@ -317,10 +317,10 @@ public class TitleMain : MonoBehaviour
 		RankManager.Instance.Init();
 		SaveManager.Instance.LoadOnlineData();
 		EnergyMgr.Instance.Init();
-		if(MarchManager.Instance.m_notFirstConnect)
+		if(PVP_RankManager.Instance.m_notFirstConnect)
 		{
-			MarchManager.Instance.m_notFirstConnect = false;
-			MarchManager.Instance.GetMarchInfo();
+			PVP_RankManager.Instance.m_notFirstConnect = false;
+			PVP_RankManager.Instance.GetMarchInfo();
 		}
 		
 		

@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
-using TinyTeam.UI;
-using TinyTeam.UI.TWEEN;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using vp_FPS;
 
 /// <summary>
 /// 弱点

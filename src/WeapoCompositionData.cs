@@ -1,5 +1,4 @@
 using UnityEngine;
-using ServerDataDefine;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
 

@@ -620,7 +620,7 @@ public class WeaponCanvasUI : MonoBehaviour
     {
         // Only a successful full-upgrade payment applies the upgrade; other kinds and failed
         // states are ignored.
-        if (arg2 == EN_PAYSTATE.PAYSTATE_OK && arg1 == BuyManager.EN_KindType.e_WEAPONALLMAX)
+        if (arg2 == EN_PAYSTATE.e_success && arg1 == BuyManager.EN_KindType.e_WEAPONALLMAX)
         {
             GunToMax();
         }

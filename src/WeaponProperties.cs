@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System;
-using vp_gui;
 using CodeStage.AntiCheat.ObscuredTypes;
 // 武器属性界面
 public class WeaponProperties : MonoBehaviour
@@ -680,10 +679,10 @@ public class WeaponProperties : MonoBehaviour
         if(m_WeaponInif.m_NeedDebNum<=m_WeaponInif.m_curDebNum)
         {
             // A negative amount deducts the fragments spent for this star.
-            WeapoCompositionData.Instance.AddDebris(WeapoCompositionData.Instance.GetDebrisID(m_WeaponInif.m_ID), -m_WeaponInif.m_NeedDebNum, DataReportManager.EN_ITEMSOURCE.ITEM_WEAPON_GRADE_UP);
+            WeapoCompositionData.Instance.AddDebris(WeapoCompositionData.Instance.GetDebrisID(m_WeaponInif.m_ID), -m_WeaponInif.m_NeedDebNum, (int)DataReportManager.EN_ITEMSOURCE.ITEM_WEAPON_GRADE_UP);
             WeaponDataManager.instance.SetWeaponStar(m_curData, m_WeaponInif.m_StarNum + 1);
             PlayerDataManager.GetInstance().initWeapenData();
-            PopUiManager.GetInstance().CreateSynthetic(m_WeaponInif);
+            PopUiManager.GetInstance().CreateSynthetic(m_WeaponInif, 2);
             AudioMusicManager.PlayEffectByID("UI_levelup_wpn", m_audio);
            
             // Read after SetWeaponStar, so the report uses data from the new star.

@@ -5,10 +5,9 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Network;
 using CodeStage.AntiCheat.ObscuredTypes;
-using GameDefine;
+using static GameDefine;
 using bj;
 using DG.Tweening;
-using XLua;
 
 /************************************pvp胜利/失败统计界面处理类*************************************/
 public class pvp_victory : MonoBehaviour

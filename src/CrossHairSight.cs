@@ -1,0 +1,51 @@
+using UnityEngine;
+
+/// <summary>
+/// The aiming point of the battle HUD. Answers GETUISLIP with its own transform and GETSIGHTPOINT
+/// with the world point under it (what a ray from the main camera through it hits, or a point 100
+/// ahead). aimAssist records the side the player is dragging toward.
+/// </summary>
+public class CrossHairSight : MonoBehaviour
+{
+    private const float c_maxDistance = 100f;
+    private bool m_aimAssistLeft;
+
+    void Awake()
+    {
+        vp_GlobalEventReturn<Transform>.Register(EventName.GETUISLIP, GetSlip);
+        vp_GlobalEventReturn<Vector3>.Register(EventName.GETSIGHTPOINT, GetSightPoint);
+    }
+
+    void OnDestroy()
+    {
+        vp_GlobalEventReturn<Transform>.Unregister(EventName.GETUISLIP, GetSlip);
+        vp_GlobalEventReturn<Vector3>.Unregister(EventName.GETSIGHTPOINT, GetSightPoint);
+    }
+
+    private Transform GetSlip()
+    {
+        return transform;
+    }
+
+    public Vector3 GetSightPoint()
+    {
+        Camera cam = Camera.main;
+        if (cam == null)
+        {
+            return transform.position;
+        }
+        Vector2 screenPos = new Vector2(Screen.width / 2f, Screen.height / 2f);
+        Ray ray = cam.ScreenPointToRay(screenPos);
+        RaycastHit hit;
+        if (Physics.Raycast(ray, out hit, c_maxDistance))
+        {
+            return hit.point;
+        }
+        return ray.origin + ray.direction * c_maxDistance;
+    }
+
+    public void aimAssist(bool _isLeft)
+    {
+        m_aimAssistLeft = _isLeft;
+    }
+}

@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace NS_AI
+{
+    /// <summary>
+    /// The enemy behaviour trees, one external behaviour per enemy type
+    /// (Resources/AI/enemy_&lt;type&gt;), loaded once and shared by every enemy of that type.
+    /// </summary>
+    public class AIBehaviorTreeCache
+    {
+        private static AIBehaviorTreeCache m_instance;
+
+        private Dictionary<int, Object> m_trees = new Dictionary<int, Object>();
+
+        public static AIBehaviorTreeCache Instance
+        {
+            get
+            {
+                if (m_instance == null)
+                {
+                    m_instance = new AIBehaviorTreeCache();
+                }
+                return m_instance;
+            }
+        }
+
+        public void CreateOneType(int enemyType)
+        {
+            if (!m_trees.ContainsKey(enemyType))
+            {
+                m_trees[enemyType] = Resources.Load("AI/enemy_" + enemyType);
+            }
+        }
+
+        public object Get(int enemyType)
+        {
+            CreateOneType(enemyType);
+            return m_trees[enemyType];
+        }
+    }
+}

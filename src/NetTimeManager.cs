@@ -1,0 +1,23 @@
+using System;
+
+/// <summary>
+/// Holds the last time read from the time server (GetNetTime stores it, MissionUIManager reads it).
+/// </summary>
+public class NetTimeManager
+{
+    private static NetTimeManager m_instance;
+
+    public DateTime m_netTime;
+
+    public static NetTimeManager Instance
+    {
+        get
+        {
+            if (m_instance == null)
+            {
+                m_instance = new NetTimeManager();
+            }
+            return m_instance;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Weapon slot kinds (wpnConfig wpn_type).
+/// </summary>
+public enum WeaponType
+{
+    PrimaryWeapon = 1,
+    SecondaryWeapon = 2,
+}

@@ -1,0 +1,1 @@
+namespace Protocol { internal class __TmpUnblock { } }

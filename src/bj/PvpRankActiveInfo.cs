@@ -1,0 +1,21 @@
+using ProtoBuf;
+
+namespace bj
+{
+    /// <summary>
+    /// State of the PVP rank activity (see ActiveState).
+    /// </summary>
+    [ProtoContract]
+    public class PvpRankActiveInfo : IExtensible
+    {
+        [ProtoMember(1)]
+        public int state;
+
+        private IExtension m_extensionObject;
+
+        IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+        {
+            return Extensible.GetExtensionObject(ref m_extensionObject, createIfMissing);
+        }
+    }
+}

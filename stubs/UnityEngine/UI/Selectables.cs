@@ -1,0 +1,278 @@
+// Stand-in for the Unity engine: UnityEngine.UI selectables (Selectable, Button, Toggle, ToggleGroup, Slider,
+// Scrollbar, InputField). They keep their values and answer the player's pointer events as Unity's do.
+using System.Collections.Generic;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler
+    {
+        private bool m_Interactable = true;
+        private Graphic m_TargetGraphic;
+
+        // An Inspector reference in Unity, set by default to the Graphic on the same object; the scene art
+        // is missing here, so an object without one gets a blank Image.
+        public Graphic targetGraphic
+        {
+            get
+            {
+                if (m_TargetGraphic == null)
+                {
+                    m_TargetGraphic = GetComponent<Graphic>();
+                    if (m_TargetGraphic == null)
+                    {
+                        m_TargetGraphic = gameObject.AddComponent<Image>();
+                    }
+                }
+                return m_TargetGraphic;
+            }
+            set { m_TargetGraphic = value; }
+        }
+
+        public Image image
+        {
+            get { return targetGraphic as Image; }
+            set { m_TargetGraphic = value; }
+        }
+
+        public bool interactable
+        {
+            get { return m_Interactable; }
+            set { m_Interactable = value; }
+        }
+
+        // As in Unity: not interactable when switched off itself or by a CanvasGroup above it.
+        public virtual bool IsInteractable()
+        {
+            if (!m_Interactable)
+            {
+                return false;
+            }
+            Transform t = transform;
+            while (t != null)
+            {
+                CanvasGroup group = t.GetComponent<CanvasGroup>();
+                if (group != null && group.enabled)
+                {
+                    if (!group.interactable)
+                    {
+                        return false;
+                    }
+                    if (group.ignoreParentGroups)
+                    {
+                        break;
+                    }
+                }
+                t = t.parent;
+            }
+            return true;
+        }
+
+        public virtual void OnPointerDown(PointerEventData eventData)
+        {
+        }
+
+        public virtual void OnPointerUp(PointerEventData eventData)
+        {
+        }
+    }
+
+    public class Button : Selectable, IPointerClickHandler
+    {
+        public class ButtonClickedEvent : UnityEvent
+        {
+        }
+
+        private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+
+        public ButtonClickedEvent onClick
+        {
+            get { return m_OnClick; }
+            set { m_OnClick = value; }
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (eventData.button != PointerEventData.InputButton.Left)
+            {
+                return;
+            }
+            if (!IsActive() || !IsInteractable())
+            {
+                return;
+            }
+            m_OnClick.Invoke();
+        }
+    }
+
+    public class Toggle : Selectable, IPointerClickHandler
+    {
+        public class ToggleEvent : UnityEvent<bool>
+        {
+        }
+
+        private bool m_IsOn;
+        private ToggleGroup m_Group;
+
+        public ToggleEvent onValueChanged = new ToggleEvent();
+
+        public ToggleGroup group
+        {
+            get { return m_Group; }
+            set
+            {
+                if (m_Group != null)
+                {
+                    m_Group.UnregisterToggle(this);
+                }
+                m_Group = value;
+                if (m_Group != null)
+                {
+                    m_Group.RegisterToggle(this);
+                    if (m_IsOn)
+                    {
+                        m_Group.NotifyToggleOn(this);
+                    }
+                }
+            }
+        }
+
+        public bool isOn
+        {
+            get { return m_IsOn; }
+            set { Set(value, true); }
+        }
+
+        internal void Set(bool value, bool sendCallback)
+        {
+            if (m_IsOn == value)
+            {
+                return;
+            }
+            m_IsOn = value;
+            if (m_Group != null && IsActive())
+            {
+                // In a group that may not be all off, the last toggle on stays on.
+                if (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff))
+                {
+                    m_IsOn = true;
+                    m_Group.NotifyToggleOn(this);
+                }
+            }
+            if (sendCallback)
+            {
+                onValueChanged.Invoke(m_IsOn);
+            }
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (eventData.button != PointerEventData.InputButton.Left)
+            {
+                return;
+            }
+            if (!IsActive() || !IsInteractable())
+            {
+                return;
+            }
+            isOn = !isOn;
+        }
+    }
+
+    public class ToggleGroup : UIBehaviour
+    {
+        private readonly List<Toggle> m_Toggles = new List<Toggle>();
+
+        public bool allowSwitchOff { get; set; }
+
+        internal void RegisterToggle(Toggle toggle)
+        {
+            if (!m_Toggles.Contains(toggle))
+            {
+                m_Toggles.Add(toggle);
+            }
+        }
+
+        internal void UnregisterToggle(Toggle toggle)
+        {
+            m_Toggles.Remove(toggle);
+        }
+
+        internal void NotifyToggleOn(Toggle toggle)
+        {
+            foreach (Toggle other in m_Toggles.ToArray())
+            {
+                if (other != toggle)
+                {
+                    other.isOn = false;
+                }
+            }
+        }
+
+        public bool AnyTogglesOn()
+        {
+            return m_Toggles.Exists(t => t.isOn);
+        }
+    }
+
+    public class Slider : Selectable
+    {
+        public class SliderEvent : UnityEvent<float>
+        {
+        }
+
+        private float m_MinValue;
+        private float m_MaxValue = 1f;
+        private float m_Value;
+
+        public SliderEvent onValueChanged = new SliderEvent();
+
+        public float minValue
+        {
+            get { return m_MinValue; }
+            set { m_MinValue = value; Set(m_Value, true); }
+        }
+
+        public float maxValue
+        {
+            get { return m_MaxValue; }
+            set { m_MaxValue = value; Set(m_Value, true); }
+        }
+
+        public virtual float value
+        {
+            get { return m_Value; }
+            set { Set(value, true); }
+        }
+
+        private void Set(float input, bool sendCallback)
+        {
+            float newValue = Mathf.Clamp(input, m_MinValue, m_MaxValue);
+            if (m_Value == newValue)
+            {
+                return;
+            }
+            m_Value = newValue;
+            if (sendCallback)
+            {
+                onValueChanged.Invoke(newValue);
+            }
+        }
+    }
+
+    public class Scrollbar : Selectable
+    {
+        private float m_Size = 0.2f;
+
+        public float size
+        {
+            get { return m_Size; }
+            set { m_Size = Mathf.Clamp01(value); }
+        }
+    }
+
+    public class InputField : Selectable
+    {
+    }
+}

@@ -1,0 +1,73 @@
+// Stand-in for the Unity engine: UnityEngine.Events (UnityAction delegates and UnityEvent with runtime listeners).
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
+    public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
+
+    // Listeners are called in the order they were added; a listener added or removed while the
+    // event runs takes part from the next Invoke on, as in Unity.
+    public abstract class UnityEventBase
+    {
+        internal readonly List<System.Delegate> m_calls = new List<System.Delegate>();
+
+        internal void Add(System.Delegate call)
+        {
+            if (call != null)
+            {
+                m_calls.Add(call);
+            }
+        }
+
+        internal void Remove(System.Delegate call)
+        {
+            int index = m_calls.IndexOf(call);
+            if (index >= 0)
+            {
+                m_calls.RemoveAt(index);
+            }
+        }
+
+        internal System.Delegate[] Calls()
+        {
+            return m_calls.ToArray();
+        }
+
+        public void RemoveAllListeners()
+        {
+            m_calls.Clear();
+        }
+    }
+
+    public class UnityEvent : UnityEventBase
+    {
+        public void AddListener(UnityAction call) { Add(call); }
+        public void RemoveListener(UnityAction call) { Remove(call); }
+
+        public void Invoke()
+        {
+            foreach (System.Delegate call in Calls())
+            {
+                ((UnityAction)call)();
+            }
+        }
+    }
+
+    public abstract class UnityEvent<T0> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0> call) { Add(call); }
+        public void RemoveListener(UnityAction<T0> call) { Remove(call); }
+
+        public void Invoke(T0 arg0)
+        {
+            foreach (System.Delegate call in Calls())
+            {
+                ((UnityAction<T0>)call)(arg0);
+            }
+        }
+    }
+}
