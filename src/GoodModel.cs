@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using Protocol;
 
 /// <summary>
 /// Shop tile for one item. CreateGood must run before BuyGood, because curKindInfo is only set

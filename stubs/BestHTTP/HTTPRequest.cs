@@ -44,7 +44,10 @@ namespace BestHTTP
         {
             if (m_client == null)
             {
-                m_client = new HttpClient();
+                // Like BestHTTP, no system proxy unless one is set on the request (the game sets none).
+                SocketsHttpHandler handler = new SocketsHttpHandler();
+                handler.UseProxy = false;
+                m_client = new HttpClient(handler);
                 m_client.Timeout = System.Threading.Timeout.InfiniteTimeSpan;
             }
             if (m_delegator == null)

@@ -74,11 +74,6 @@ namespace UnityEngine
             get { return true; }
         }
 
-        public static bool isMobilePlatform
-        {
-            get { return true; }
-        }
-
         private static string BaseDir
         {
             get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); }
@@ -140,8 +135,6 @@ namespace UnityEngine
         }
 
         public static int targetFrameRate { get; set; }
-
-        public static bool runInBackground { get; set; }
 
         public static void Quit()
         {
@@ -233,7 +226,6 @@ namespace UnityEngine
         public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-        public static void Break() { }
     }
 
     public enum FullScreenMovieControlMode
@@ -250,10 +242,6 @@ namespace UnityEngine
         public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode)
         {
             return true;
-        }
-
-        public static void Vibrate()
-        {
         }
     }
 }

@@ -114,24 +114,16 @@ namespace UnityEngine
             get { return m_isDone ? 1f : m_progress; }
         }
 
-        public int priority { get; set; }
-
         public bool allowSceneActivation
         {
             get { return m_allow; }
             set { m_allow = value; }
         }
 
-        public event Action<AsyncOperation> completed;
-
         internal void Finish()
         {
             m_isDone = true;
             m_progress = 1f;
-            if (completed != null)
-            {
-                completed(this);
-            }
         }
     }
 

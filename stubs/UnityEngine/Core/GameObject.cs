@@ -30,14 +30,6 @@ namespace UnityEngine
         {
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components)
-            {
-                AddComponent(t);
-            }
-        }
-
         internal GameObject(string name, bool rect, bool template)
         {
             this.name = name;
@@ -100,12 +92,6 @@ namespace UnityEngine
             }
         }
 
-        public bool active
-        {
-            get { return activeInHierarchy; }
-            set { SetActive(value); }
-        }
-
         public void SetActive(bool value)
         {
             if (m_active == value || m_destroyed)
@@ -127,8 +113,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        public bool isStatic { get; set; }
 
         // ---- components ----
         public T AddComponent<T>() where T : Component

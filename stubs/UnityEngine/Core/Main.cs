@@ -75,6 +75,16 @@ namespace UnityEngine
 
         // Runs one typed command, then at least one frame (more while its input is pending).
         // Words are split at spaces; a word in double quotes may hold spaces ("Main Camera").
+        //   frames N            run N frames
+        //   wait SECONDS        run the frames of that much time (1/30 s each)
+        //   tap                 a touch/mouse press and release over two frames
+        //   click PATH          pointer down/up/click on that object (PlayerPointer.Click)
+        //   drag PATH DX DY     a drag from that object (PlayerPointer.Drag)
+        //   send PATH METHOD [ARG...]   SendMessage(METHOD, ARG) to that object
+        //   key NAME            a key down, then up, for Input.GetKeyDown/GetKeyUp ("a", "space", "escape")
+        //   show [PATH]         the hierarchy (below PATH): active state, parts, Text contents
+        //   scene               prints "scene NAME" of the active scene
+        //   quit                quits (OnApplicationQuit)
         public static void Execute(string line)
         {
             line = line.Trim();

@@ -12,8 +12,6 @@ namespace UnityEngine
         internal bool m_started;
         internal bool m_enableCalled;
 
-        public bool useGUILayout { get; set; }
-
         public static void print(object message)
         {
             Debug.Log(message);
@@ -41,11 +39,6 @@ namespace UnityEngine
             object[] args = m.GetParameters().Length == 0 ? null : new object[] { value };
             IEnumerator routine = m.Invoke(this, args) as IEnumerator;
             return StartCoroutineNamed(routine, methodName);
-        }
-
-        public Coroutine StartCoroutine_Auto(IEnumerator routine)
-        {
-            return StartCoroutine(routine);
         }
 
         private Coroutine StartCoroutineNamed(IEnumerator routine, string methodName)

@@ -235,9 +235,5 @@ namespace UnityEngine
             op.Finish();
             return op;
         }
-
-        public static void UnloadAsset(Object assetToUnload)
-        {
-        }
     }
 }

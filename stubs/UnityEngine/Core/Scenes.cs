@@ -32,16 +32,6 @@ namespace UnityEngine.SceneManagement
         {
             get { return m_index; }
         }
-
-        public bool isLoaded
-        {
-            get { return m_name != null && m_name == SceneManager.s_activeName; }
-        }
-
-        public bool IsValid()
-        {
-            return m_name != null;
-        }
     }
 
     public static class SceneManager
@@ -50,11 +40,6 @@ namespace UnityEngine.SceneManagement
         private static string s_pending;
         private static AsyncOperation s_pendingOp;
         private static readonly List<KeyValuePair<string, AsyncOperation>> s_async = new List<KeyValuePair<string, AsyncOperation>>();
-
-        public static int sceneCountInBuildSettings
-        {
-            get { return Layout.SceneNames().Count; }
-        }
 
         public static Scene GetActiveScene()
         {

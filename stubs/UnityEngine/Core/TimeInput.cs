@@ -52,11 +52,6 @@ namespace UnityEngine
             get { return s_frameCount > 0 ? FrameSeconds : 0f; }
         }
 
-        public static float smoothDeltaTime
-        {
-            get { return s_deltaTime; }
-        }
-
         public static float time
         {
             get { return s_time; }
@@ -65,11 +60,6 @@ namespace UnityEngine
         public static float unscaledTime
         {
             get { return s_unscaledTime; }
-        }
-
-        public static float fixedTime
-        {
-            get { return s_time; }
         }
 
         public static float realtimeSinceStartup
@@ -98,8 +88,6 @@ namespace UnityEngine
             get { return s_fixedDeltaTime; }
             set { s_fixedDeltaTime = value; }
         }
-
-        public static float maximumDeltaTime { get; set; }
     }
 
     public enum TouchPhase
@@ -115,7 +103,6 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 rawPosition { get; set; }
         public Vector2 deltaPosition { get; set; }
         public float deltaTime { get; set; }
         public int tapCount { get; set; }
@@ -166,8 +153,6 @@ namespace UnityEngine
         private static Vector3 s_mouse = new Vector3(640f, 360f, 0f);
 
         public static bool multiTouchEnabled { get; set; }
-        public static bool touchSupported { get { return true; } }
-        public static bool mousePresent { get { return false; } }
 
         // The player's command queue: each step is applied at the start of one frame.
         internal static void Queue(params Action[] frames)
@@ -201,7 +186,6 @@ namespace UnityEngine
             Touch t = new Touch();
             t.fingerId = 0;
             t.position = new Vector2(s_mouse.x, s_mouse.y);
-            t.rawPosition = t.position;
             t.tapCount = 1;
             t.deltaTime = Time.FrameSeconds;
             t.phase = down ? TouchPhase.Began : TouchPhase.Ended;
@@ -318,9 +302,7 @@ namespace UnityEngine
         public static bool GetButtonUp(string buttonName) { return buttonName == "Fire1" && GetMouseButtonUp(0); }
 
         public static float GetAxis(string axisName) { return 0f; }
-        public static float GetAxisRaw(string axisName) { return 0f; }
 
-        public static bool anyKey { get { return s_held.Count > 0; } }
         public static bool anyKeyDown { get { return s_down.Count > 0; } }
 
         public static Vector3 mousePosition
@@ -372,7 +354,6 @@ namespace UnityEngine
         public static float dpi { get { return 320f; } }
         public static int sleepTimeout { get; set; }
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-        public static bool fullScreen { get; set; } = true;
     }
 
     public enum DeviceType
@@ -396,6 +377,5 @@ namespace UnityEngine
         public static int graphicsDeviceVendorID { get { return 0; } }
         public static int graphicsDeviceID { get { return 0; } }
         public static string graphicsDeviceVersion { get { return "OpenGL ES 3.0"; } }
-        public static string operatingSystem { get { return "Android OS 8.1.0 / API-27"; } }
     }
 }

@@ -1,40 +1,14 @@
-// Stand-in for the Unity engine: Animator (parameters, current state per layer, state lengths and animation events from a layout string), legacy Animation, AnimationClip, controllers, ParticleSystem and NavMeshAgent, and WorldTick that advances them once a frame. Nothing is drawn.
+// Stand-in for the Unity engine: Animator (parameters, current state per layer, state lengths, animation events and simple transitions from a layout string), legacy Animation, AnimationClip, controllers, ParticleSystem, NavMeshAgent, and WorldTick that advances them once a frame. Nothing is drawn.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 
 namespace UnityEngine
 {
-    public enum WrapMode
-    {
-        Once = 1,
-        Loop = 2,
-        PingPong = 4,
-        Default = 0,
-        ClampForever = 8,
-        Clamp = 1
-    }
-
-    public enum PlayMode
-    {
-        StopSameLayer = 0,
-        StopAll = 4
-    }
-
     public enum AnimatorCullingMode
     {
         AlwaysAnimate = 0,
-        CullUpdateTransforms = 1,
-        BasedOnRenderers = 1,
-        CullCompletely = 2
-    }
-
-    public enum AnimatorUpdateMode
-    {
-        Normal = 0,
-        AnimatePhysics = 1,
-        UnscaledTime = 2
+        BasedOnRenderers = 1
     }
 
     // One state (or legacy clip) read from a layout string "Name:length[:method@time,method@time][:loop];Name2:...".
@@ -167,58 +141,31 @@ namespace UnityEngine
         internal string m_FullPath;
         internal float m_Time;
         internal float m_Length;
-        internal bool m_Loop;
-        internal float m_Speed;
 
+        // The short name, the full path, or the short name under any layer name ("BaseLayer.Dead").
         public bool IsName(string name)
         {
-            if (string.IsNullOrEmpty(name) || m_Name == null)
+            if (string.IsNullOrEmpty(name) || string.IsNullOrEmpty(m_Name))
             {
                 return false;
             }
             return name == m_Name || name == m_FullPath || name.EndsWith("." + m_Name, StringComparison.Ordinal);
         }
 
-        public bool IsTag(string tag)
-        {
-            return false;
-        }
-
         public float normalizedTime { get { return m_Length > 0f ? m_Time / m_Length : 0f; } }
         public float length { get { return m_Length; } }
-        public bool loop { get { return m_Loop; } }
-        public float speed { get { return m_Speed; } }
-        public float speedMultiplier { get { return 1f; } }
-        public int shortNameHash { get { return Animator.StringToHash(m_Name ?? ""); } }
-        public int fullPathHash { get { return Animator.StringToHash(m_FullPath ?? ""); } }
-        public int nameHash { get { return fullPathHash; } }
-        public int tagHash { get { return 0; } }
     }
 
     public class RuntimeAnimatorController : Object
     {
         // The layout may give the controller its states (same form as Animator.states).
         public string states;
-
-        public virtual AnimationClip[] animationClips
-        {
-            get { return new AnimationClip[0]; }
-        }
     }
 
     public class AnimatorOverrideController : RuntimeAnimatorController
     {
         private RuntimeAnimatorController m_Controller;
         private readonly Dictionary<string, AnimationClip> m_Overrides = new Dictionary<string, AnimationClip>();
-
-        public AnimatorOverrideController()
-        {
-        }
-
-        public AnimatorOverrideController(RuntimeAnimatorController controller)
-        {
-            runtimeAnimatorController = controller;
-        }
 
         public RuntimeAnimatorController runtimeAnimatorController
         {
@@ -249,39 +196,18 @@ namespace UnityEngine
                 }
             }
         }
-
-        public AnimationClip this[AnimationClip clip]
-        {
-            get { return clip != null ? this[clip.name] : null; }
-            set
-            {
-                if (clip != null)
-                {
-                    this[clip.name] = value;
-                }
-            }
-        }
-
-        public override AnimationClip[] animationClips
-        {
-            get { return m_Controller != null ? m_Controller.animationClips : new AnimationClip[0]; }
-        }
     }
 
     public class Animator : Behaviour
     {
         internal static readonly List<Animator> s_All = new List<Animator>();
 
-        // Layout: "Name:length[:method@time,...][:loop];..." (first state of a layer is its default state).
+        // Layout: "Name:length[:method@time,...][:Param=value][:->Next][:loop];..." (see StateSpec);
+        // the first state of a layer is its default state.
         public string states;
         public float speed = 1f;
-        public bool applyRootMotion;
         public AnimatorCullingMode cullingMode = AnimatorCullingMode.AlwaysAnimate;
-        public AnimatorUpdateMode updateMode = AnimatorUpdateMode.Normal;
-        public Avatar avatar;
         private RuntimeAnimatorController m_Controller;
-        public bool logWarnings = true;
-        public bool fireEvents = true;
 
         private sealed class LayerState
         {
@@ -304,6 +230,17 @@ namespace UnityEngine
             s_All.Add(this);
         }
 
+        // A new controller starts again from its default states.
+        public RuntimeAnimatorController runtimeAnimatorController
+        {
+            get { return m_Controller; }
+            set
+            {
+                m_Controller = value;
+                m_Layers.Clear();
+            }
+        }
+
         private static readonly uint[] s_Crc = MakeCrcTable();
 
         private static uint[] MakeCrcTable()
@@ -321,17 +258,7 @@ namespace UnityEngine
             return table;
         }
 
-        // A new controller starts again from its default states.
-        public RuntimeAnimatorController runtimeAnimatorController
-        {
-            get { return m_Controller; }
-            set
-            {
-                m_Controller = value;
-                m_Layers.Clear();
-            }
-        }
-
+        // Parameter names are kept by a CRC-32 of the name.
         public static int StringToHash(string name)
         {
             uint crc = 0xFFFFFFFFu;
@@ -346,7 +273,7 @@ namespace UnityEngine
         {
             get
             {
-                string src = !string.IsNullOrEmpty(states) ? states : (runtimeAnimatorController != null ? runtimeAnimatorController.states : null);
+                string src = !string.IsNullOrEmpty(states) ? states : (m_Controller != null ? m_Controller.states : null);
                 if (m_Specs == null || !ReferenceEquals(src, m_ParsedFrom))
                 {
                     m_Specs = StateSpec.Parse(src);
@@ -376,6 +303,7 @@ namespace UnityEngine
             return ls;
         }
 
+        // The state by short name or path; a state the layout does not list gets a one-second stand-in.
         private StateSpec FindSpec(string name, int layer)
         {
             string shortName = name;
@@ -398,22 +326,6 @@ namespace UnityEngine
             return made;
         }
 
-        private StateSpec FindSpec(int hash, int layer)
-        {
-            foreach (StateSpec s in Specs)
-            {
-                if ((layer < 0 || s.Layer == layer) && (StringToHash(s.Name) == hash || StringToHash(s.FullPath) == hash))
-                {
-                    return s;
-                }
-            }
-            StateSpec made = new StateSpec();
-            made.Name = "";
-            made.FullPath = "";
-            made.Layer = layer < 0 ? 0 : layer;
-            return made;
-        }
-
         private void Enter(StateSpec spec, int layer, float normalizedTime)
         {
             LayerState ls = Layer(layer < 0 ? spec.Layer : layer);
@@ -431,26 +343,35 @@ namespace UnityEngine
             Enter(FindSpec(stateName, layer), layer, normalizedTime);
         }
 
+        // A hash of 0 means the layer's current state.
         public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
-            Enter(FindSpec(stateNameHash, layer), layer, normalizedTime);
+            StateSpec spec = null;
+            if (stateNameHash == 0)
+            {
+                spec = Layer(layer < 0 ? 0 : layer).Spec;
+            }
+            else
+            {
+                foreach (StateSpec s in Specs)
+                {
+                    if ((layer < 0 || s.Layer == layer) && (StringToHash(s.Name) == stateNameHash || StringToHash(s.FullPath) == stateNameHash))
+                    {
+                        spec = s;
+                        break;
+                    }
+                }
+            }
+            if (spec != null)
+            {
+                Enter(spec, layer, normalizedTime);
+            }
         }
 
         // Transitions are not blended: the new state starts at once.
         public void CrossFade(string stateName, float transitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
             Play(stateName, layer, normalizedTime);
-        }
-
-        public void CrossFade(int stateNameHash, float transitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity)
-        {
-            Play(stateNameHash, layer, normalizedTime);
-        }
-
-        public void CrossFadeInFixedTime(string stateName, float transitionDuration, int layer = -1, float fixedTime = 0f)
-        {
-            StateSpec s = FindSpec(stateName, layer);
-            Enter(s, layer, s.Length > 0f ? fixedTime / s.Length : 0f);
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
@@ -462,55 +383,9 @@ namespace UnityEngine
                 info.m_Name = ls.Spec.Name;
                 info.m_FullPath = ls.Spec.FullPath;
                 info.m_Length = ls.Spec.Length;
-                info.m_Loop = ls.Spec.Loop;
             }
             info.m_Time = ls.Time;
-            info.m_Speed = 1f;
             return info;
-        }
-
-        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex)
-        {
-            return new AnimatorStateInfo();
-        }
-
-        public bool IsInTransition(int layerIndex)
-        {
-            return false;
-        }
-
-        public bool HasState(int layerIndex, int stateID)
-        {
-            foreach (StateSpec s in Specs)
-            {
-                if (s.Layer == layerIndex && (StringToHash(s.Name) == stateID || StringToHash(s.FullPath) == stateID))
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
-        public int layerCount
-        {
-            get
-            {
-                int n = 1;
-                foreach (StateSpec s in Specs)
-                {
-                    n = Math.Max(n, s.Layer + 1);
-                }
-                foreach (int l in m_Layers.Keys)
-                {
-                    n = Math.Max(n, l + 1);
-                }
-                return n;
-            }
-        }
-
-        public float GetLayerWeight(int layerIndex)
-        {
-            return Layer(layerIndex).Weight;
         }
 
         public void SetLayerWeight(int layerIndex, float weight)
@@ -518,57 +393,35 @@ namespace UnityEngine
             Layer(layerIndex).Weight = weight;
         }
 
-        public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
-        public void SetFloat(string name, float value, float dampTime, float deltaTime) { SetFloat(name, value); }
-        public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
-
-        public void SetFloat(int id, float value)
+        public void SetFloat(string name, float value)
         {
-            m_Floats[id] = value;
+            m_Floats[StringToHash(name)] = value;
             Transitions();
         }
 
-        public float GetFloat(int id)
+        public float GetFloat(string name)
         {
             float v;
-            return m_Floats.TryGetValue(id, out v) ? v : 0f;
+            return m_Floats.TryGetValue(StringToHash(name), out v) ? v : 0f;
         }
 
-        public void SetInteger(string name, int value) { SetInteger(StringToHash(name), value); }
-        public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
-
-        public void SetInteger(int id, int value)
+        public void SetInteger(string name, int value)
         {
-            m_Ints[id] = value;
+            m_Ints[StringToHash(name)] = value;
             Transitions();
         }
 
-        public int GetInteger(int id)
+        public int GetInteger(string name)
         {
             int v;
-            return m_Ints.TryGetValue(id, out v) ? v : 0;
+            return m_Ints.TryGetValue(StringToHash(name), out v) ? v : 0;
         }
 
-        public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
-        public bool GetBool(string name) { return GetBool(StringToHash(name)); }
-
-        public void SetBool(int id, bool value)
+        public void SetBool(string name, bool value)
         {
-            m_Bools[id] = value;
+            m_Bools[StringToHash(name)] = value;
             Transitions();
         }
-
-        public bool GetBool(int id)
-        {
-            bool v;
-            return m_Bools.TryGetValue(id, out v) && v;
-        }
-
-        // A trigger stays set until ResetTrigger.
-        public void SetTrigger(string name) { SetBool(name, true); }
-        public void SetTrigger(int id) { SetBool(id, true); }
-        public void ResetTrigger(string name) { m_Bools[StringToHash(name)] = false; }
-        public void ResetTrigger(int id) { m_Bools[id] = false; }
 
         private bool Holds(KeyValuePair<string, string> cond)
         {
@@ -579,11 +432,13 @@ namespace UnityEngine
             bool b;
             if (m_Ints.TryGetValue(id, out i))
             {
-                return int.TryParse(want, out int wi) && wi == i;
+                int wi;
+                return int.TryParse(want, NumberStyles.Integer, CultureInfo.InvariantCulture, out wi) && wi == i;
             }
             if (m_Floats.TryGetValue(id, out f))
             {
-                return float.TryParse(want, NumberStyles.Float, CultureInfo.InvariantCulture, out float wf) && Math.Abs(wf - f) < 1e-4f;
+                float wf;
+                return float.TryParse(want, NumberStyles.Float, CultureInfo.InvariantCulture, out wf) && Math.Abs(wf - f) < 1e-4f;
             }
             m_Bools.TryGetValue(id, out b);
             return want == "true" ? b : (want == "false" ? !b : want == "0");
@@ -617,16 +472,6 @@ namespace UnityEngine
             }
         }
 
-        public void Rebind()
-        {
-            m_Layers.Clear();
-        }
-
-        public bool isInitialized
-        {
-            get { return true; }
-        }
-
         // Advances every layer's current state by deltaTime (scaled by speed) and sends its animation events.
         public void Update(float deltaTime)
         {
@@ -648,19 +493,13 @@ namespace UnityEngine
                 StateSpec spec = ls.Spec;
                 float from = ls.Time;
                 ls.Time += dt;
-                if (fireEvents)
-                {
-                    spec.FireEvents(gameObject, from, ls.Time);
-                }
+                spec.FireEvents(gameObject, from, ls.Time);
                 if (ls.Spec == spec && !spec.Loop && !string.IsNullOrEmpty(spec.Next) && ls.Time >= spec.Length)
                 {
                     float over = ls.Time - spec.Length;
                     ls.Spec = FindSpec(spec.Next, spec.Layer);
                     ls.Time = 0f;
-                    if (fireEvents)
-                    {
-                        ls.Spec.FireEvents(gameObject, 0f, over);
-                    }
+                    ls.Spec.FireEvents(gameObject, 0f, over);
                     ls.Time = over;
                 }
             }
@@ -673,7 +512,7 @@ namespace UnityEngine
             {
                 if (WorldTick.Live(a))
                 {
-                    a.Update(a.updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : dt);
+                    a.Update(dt);
                 }
             }
         }
@@ -684,44 +523,25 @@ namespace UnityEngine
         // A placeholder clip lasts one second.
         internal float m_Length = 1f;
         internal StateSpec m_Spec;
-
-        public float length { get { return m_Length; } }
-        public WrapMode wrapMode = WrapMode.Default;
-        public bool legacy = true;
-        public float frameRate = 30f;
     }
 
-    public class AnimationState
+    // A clip added to a legacy Animation, with its play clock.
+    internal sealed class AnimationState
     {
-        internal StateSpec m_Spec;
-        internal bool m_Enabled;
-
-        public string name;
-        public AnimationClip clip;
-        public float time;
-        public float speed = 1f;
-        public float weight = 1f;
-        public int layer;
-        public WrapMode wrapMode = WrapMode.Default;
-
-        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-        public float length { get { return clip != null ? clip.length : m_Spec.Length; } }
-
-        public float normalizedTime
-        {
-            get { return length > 0f ? time / length : 0f; }
-            set { time = value * length; }
-        }
+        public string Name;
+        public AnimationClip Clip;
+        public StateSpec Spec;
+        public bool Playing;
+        public float Time;
     }
 
-    public class Animation : Behaviour, IEnumerable
+    public class Animation : Behaviour
     {
         internal static readonly List<Animation> s_All = new List<Animation>();
 
         // Layout: clips as "Name:length[:method@time,...][:loop];..."; the first is the default clip.
         public string states;
         public bool playAutomatically = true;
-        public WrapMode wrapMode = WrapMode.Default;
         public AnimationClip clip;
 
         private readonly List<AnimationState> m_States = new List<AnimationState>();
@@ -752,10 +572,6 @@ namespace UnityEngine
                 c.name = s.Name;
                 c.m_Length = s.Length;
                 c.m_Spec = s;
-                if (s.Loop)
-                {
-                    c.wrapMode = WrapMode.Loop;
-                }
                 AddClip(c, s.Name);
                 if (clip == null)
                 {
@@ -768,33 +584,12 @@ namespace UnityEngine
         {
             foreach (AnimationState s in m_States)
             {
-                if (s.name == name)
+                if (s.Name == name)
                 {
                     return s;
                 }
             }
             return null;
-        }
-
-        public AnimationState this[string name]
-        {
-            get
-            {
-                Sync();
-                return Find(name);
-            }
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            Sync();
-            return new List<AnimationState>(m_States).GetEnumerator();
-        }
-
-        public int GetClipCount()
-        {
-            Sync();
-            return m_States.Count;
         }
 
         public void AddClip(AnimationClip clip, string newName)
@@ -805,21 +600,15 @@ namespace UnityEngine
             }
             RemoveClip(newName);
             AnimationState st = new AnimationState();
-            st.name = newName;
-            st.clip = clip;
-            st.wrapMode = clip.wrapMode;
-            st.m_Spec = clip.m_Spec ?? new StateSpec { Name = newName, FullPath = newName, Length = clip.length, Loop = clip.wrapMode == WrapMode.Loop };
+            st.Name = newName;
+            st.Clip = clip;
+            st.Spec = clip.m_Spec ?? new StateSpec { Name = newName, FullPath = newName, Length = clip.m_Length };
             m_States.Add(st);
         }
 
         public void RemoveClip(string clipName)
         {
-            m_States.RemoveAll(s => s.name == clipName);
-        }
-
-        public void RemoveClip(AnimationClip clip)
-        {
-            m_States.RemoveAll(s => s.clip == clip);
+            m_States.RemoveAll(s => s.Name == clipName);
         }
 
         public bool Play()
@@ -828,12 +617,7 @@ namespace UnityEngine
             return clip != null && Play(clip.name);
         }
 
-        public bool Play(PlayMode mode)
-        {
-            return Play();
-        }
-
-        public bool Play(string animation, PlayMode mode = PlayMode.StopSameLayer)
+        public bool Play(string animation)
         {
             Sync();
             AnimationState st = Find(animation);
@@ -843,51 +627,20 @@ namespace UnityEngine
             }
             foreach (AnimationState s in m_States)
             {
-                if (s != st && (mode == PlayMode.StopAll || s.layer == st.layer))
-                {
-                    s.m_Enabled = false;
-                    s.time = 0f;
-                }
+                s.Playing = false;
+                s.Time = 0f;
             }
-            st.m_Enabled = true;
-            st.time = 0f;
+            st.Playing = true;
             return true;
-        }
-
-        public void CrossFade(string animation, float fadeLength = 0.3f, PlayMode mode = PlayMode.StopSameLayer)
-        {
-            Play(animation, mode);
         }
 
         public void Stop()
         {
             foreach (AnimationState s in m_States)
             {
-                s.m_Enabled = false;
-                s.time = 0f;
+                s.Playing = false;
+                s.Time = 0f;
             }
-        }
-
-        public void Stop(string name)
-        {
-            AnimationState st = Find(name);
-            if (st != null)
-            {
-                st.m_Enabled = false;
-                st.time = 0f;
-            }
-        }
-
-        public void Rewind()
-        {
-            foreach (AnimationState s in m_States)
-            {
-                s.time = 0f;
-            }
-        }
-
-        public void Sample()
-        {
         }
 
         public bool isPlaying
@@ -896,7 +649,7 @@ namespace UnityEngine
             {
                 foreach (AnimationState s in m_States)
                 {
-                    if (s.m_Enabled)
+                    if (s.Playing)
                     {
                         return true;
                     }
@@ -908,29 +661,24 @@ namespace UnityEngine
         public bool IsPlaying(string name)
         {
             AnimationState st = Find(name);
-            return st != null && st.m_Enabled;
+            return st != null && st.Playing;
         }
 
         private void Tick(float dt)
         {
             foreach (AnimationState s in m_States.ToArray())
             {
-                if (!s.m_Enabled)
+                if (!s.Playing)
                 {
                     continue;
                 }
-                float from = s.time;
-                s.time += dt * s.speed;
-                s.m_Spec.FireEvents(gameObject, from, s.time);
-                WrapMode w = s.wrapMode != WrapMode.Default ? s.wrapMode : wrapMode;
-                if (w == WrapMode.Loop || w == WrapMode.PingPong || w == WrapMode.ClampForever)
+                float from = s.Time;
+                s.Time += dt;
+                s.Spec.FireEvents(gameObject, from, s.Time);
+                if (!s.Spec.Loop && s.Time >= s.Spec.Length)
                 {
-                    continue;
-                }
-                if (s.time >= s.length)
-                {
-                    s.m_Enabled = false;
-                    s.time = 0f;
+                    s.Playing = false;
+                    s.Time = 0f;
                 }
             }
         }
@@ -955,100 +703,11 @@ namespace UnityEngine
         }
     }
 
+    // Effects are not simulated; Play is accepted.
     public class ParticleSystem : Component
     {
-        internal static readonly List<ParticleSystem> s_All = new List<ParticleSystem>();
-
-        public float duration = 5f;
-        public bool loop = true;
-        public bool playOnAwake = true;
-        public float playbackSpeed = 1f;
-        public float startDelay;
-        public float startLifetime = 5f;
-        public float startSpeed = 5f;
-        public float startSize = 1f;
-        public Color startColor = Color.white;
-        public float emissionRate = 10f;
-
-        private bool m_Playing;
-        private bool m_Paused;
-        private float m_Time;
-
-        public ParticleSystem()
+        public void Play()
         {
-            s_All.Add(this);
-        }
-
-        public bool isPlaying { get { return m_Playing && !m_Paused; } }
-        public bool isPaused { get { return m_Paused; } }
-        public bool isStopped { get { return !m_Playing; } }
-        public float time { get { return m_Time; } set { m_Time = value; } }
-        public int particleCount { get { return 0; } }
-
-        private ParticleSystem[] Tree(bool withChildren)
-        {
-            return withChildren ? GetComponentsInChildren<ParticleSystem>() : new ParticleSystem[] { this };
-        }
-
-        public void Play(bool withChildren = true)
-        {
-            foreach (ParticleSystem p in Tree(withChildren))
-            {
-                if (!p.m_Playing || p.m_Paused)
-                {
-                    p.m_Time = p.m_Paused ? p.m_Time : 0f;
-                }
-                p.m_Playing = true;
-                p.m_Paused = false;
-            }
-        }
-
-        public void Stop(bool withChildren = true)
-        {
-            foreach (ParticleSystem p in Tree(withChildren))
-            {
-                p.m_Playing = false;
-                p.m_Paused = false;
-                p.m_Time = 0f;
-            }
-        }
-
-        public void Pause(bool withChildren = true)
-        {
-            foreach (ParticleSystem p in Tree(withChildren))
-            {
-                if (p.m_Playing)
-                {
-                    p.m_Paused = true;
-                }
-            }
-        }
-
-        public void Clear(bool withChildren = true)
-        {
-        }
-
-        public bool IsAlive(bool withChildren = true)
-        {
-            return m_Playing;
-        }
-
-        internal static void TickAll(float dt)
-        {
-            s_All.RemoveAll(a => a == null);
-            foreach (ParticleSystem p in s_All.ToArray())
-            {
-                if (p.gameObject == null || !p.gameObject.activeInHierarchy || !p.m_Playing || p.m_Paused)
-                {
-                    continue;
-                }
-                p.m_Time += dt * p.playbackSpeed;
-                if (!p.loop && p.m_Time >= p.startDelay + p.duration + p.startLifetime)
-                {
-                    p.m_Playing = false;
-                    p.m_Time = 0f;
-                }
-            }
         }
     }
 
@@ -1058,25 +717,14 @@ namespace UnityEngine
 
         public float speed = 3.5f;
         public float angularSpeed = 120f;
-        public float acceleration = 8f;
         public float stoppingDistance;
-        public bool autoBraking = true;
         public bool updatePosition = true;
         public bool updateRotation = true;
-        public float radius = 0.5f;
-        public float height = 2f;
-        public float baseOffset;
-        public int avoidancePriority = 50;
-        public int areaMask = -1;
 
         [NonSerialized]
         private bool m_HasPath;
         [NonSerialized]
-        private bool m_Stopped;
-        [NonSerialized]
         private Vector3 m_Destination;
-        [NonSerialized]
-        private Vector3 m_Velocity;
 
         public NavMeshAgent()
         {
@@ -1096,53 +744,10 @@ namespace UnityEngine
             return true;
         }
 
-        public bool hasPath { get { return m_HasPath; } }
-        public bool pathPending { get { return false; } }
-        public bool isOnNavMesh { get { return true; } }
-        public Vector3 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
-        public Vector3 desiredVelocity { get { return m_Velocity; } }
-        public Vector3 steeringTarget { get { return destination; } }
-        public Vector3 nextPosition { get { return transform.position; } set { transform.position = value; } }
-
-        public bool isStopped
-        {
-            get { return m_Stopped; }
-            set { m_Stopped = value; }
-        }
-
-        public float remainingDistance
-        {
-            get { return m_HasPath ? Vector3.Distance(transform.position, m_Destination) : 0f; }
-        }
-
-        public void Stop()
-        {
-            m_Stopped = true;
-            m_Velocity = Vector3.zero;
-        }
-
-        public void Resume()
-        {
-            m_Stopped = false;
-        }
-
-        public void ResetPath()
-        {
-            m_HasPath = false;
-            m_Velocity = Vector3.zero;
-        }
-
-        public bool Warp(Vector3 newPosition)
-        {
-            transform.position = newPosition;
-            return true;
-        }
-
         // Moves straight toward the destination at speed, stopping at stoppingDistance.
         private void Tick(float dt)
         {
-            m_Velocity = Vector3.zero;
-            if (!m_HasPath || m_Stopped || dt <= 0f)
+            if (!m_HasPath || dt <= 0f)
             {
                 return;
             }
@@ -1156,7 +761,6 @@ namespace UnityEngine
             }
             float step = Math.Min(speed * dt, dist - stoppingDistance);
             Vector3 dir = to / dist;
-            m_Velocity = dir * speed;
             if (updatePosition)
             {
                 t.position = pos + dir * step;
@@ -1196,7 +800,6 @@ namespace UnityEngine
             Physics.Step();
             Animator.TickAll(dt);
             Animation.TickAll(dt);
-            ParticleSystem.TickAll(dt);
             AudioSource.TickAll(Time.unscaledDeltaTime);
         }
     }

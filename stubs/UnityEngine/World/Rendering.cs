@@ -209,12 +209,6 @@ namespace UnityEngine
 
         public void SetFloat(int nameID, float value) { m_Floats[nameID] = value; }
 
-        public float GetFloat(int nameID)
-        {
-            float v;
-            return m_Floats.TryGetValue(nameID, out v) ? v : 0f;
-        }
-
         public void SetColor(string name, Color value) { SetColor(Shader.PropertyToID(name), value); }
         public void SetColor(int nameID, Color value) { m_Colors[nameID] = value; }
         public Color GetColor(string name) { return GetColor(Shader.PropertyToID(name)); }
@@ -307,10 +301,6 @@ namespace UnityEngine
     }
 
     public class SkinnedMeshRenderer : Renderer
-    {
-    }
-
-    public class Avatar : Object
     {
     }
 

@@ -1,1 +1,0 @@
-namespace Protocol { internal class __TmpUnblock { } }
