@@ -5,8 +5,9 @@ using System.Collections.Generic;
 /// <summary>
 /// The reward popup ("common/AwardBoard", built by RewardManager.ShowReward): a title, an optional
 /// picture and one AwardItem per reward. Get: the rewards are granted when the get button is
-/// pressed. Show and ShowPhone: the rewards are granted at once and the button only closes the
-/// board (ShowPhone shows the picture made for the phone gift).
+/// pressed (a luck box's board then tells its box, CLOSEAWARDUI, that it was taken). Show: the
+/// rewards are only shown (e_ShowNoGet, a luck box not yet reached or already taken) and the
+/// button closes the board. ShowPhone: granted at once, with the picture made for the phone gift.
 /// </summary>
 public class AwardUI : MonoBehaviour
 {
@@ -19,6 +20,8 @@ public class AwardUI : MonoBehaviour
     GameDefine.ObjectInfo[] curRewards = new GameDefine.ObjectInfo[0];
     int curReason;
     bool isGranted;
+    bool canGet;
+    LuckBoxData curLuckBox;
 
     void Awake()
     {
@@ -36,6 +39,8 @@ public class AwardUI : MonoBehaviour
         curRewards = rewards == null ? new GameDefine.ObjectInfo[0] : rewards;
         curReason = reason;
         isGranted = false;
+        canGet = false;
+        curLuckBox = null;
         titleText.text = name;
         bool hasPic = !string.IsNullOrEmpty(picName);
         picImage.gameObject.SetActive(hasPic);
@@ -65,6 +70,7 @@ public class AwardUI : MonoBehaviour
     public void ShowAward(LuckBoxData data, string name, string picName, int reason)
     {
         ShowAward(RewardManager.GetReward(data.RewardID), name, picName, reason);
+        curLuckBox = data;
     }
 
     /// <summary>
@@ -72,6 +78,7 @@ public class AwardUI : MonoBehaviour
     /// </summary>
     public void Get()
     {
+        canGet = true;
         gameObject.SetActive(true);
     }
 
@@ -79,7 +86,6 @@ public class AwardUI : MonoBehaviour
     {
         gameObject.SetActive(true);
         picImage.gameObject.SetActive(false);
-        GrantRewards();
     }
 
     public void ShowPhone()
@@ -104,11 +110,18 @@ public class AwardUI : MonoBehaviour
 
     private void OnGetClick()
     {
-        GrantRewards();
-        int[] weaponIdList = BuyManager.GetInstance().GoodIsHaveWeapon(curRewards);
-        if (weaponIdList.Length > 0)
+        if (canGet && !isGranted)
         {
-            PushManager.PushWeaponTip(weaponIdList, EN_WEAPONTIPTYPE.e_GetSuccess);
+            GrantRewards();
+            int[] weaponIdList = BuyManager.GetInstance().GoodIsHaveWeapon(curRewards);
+            if (weaponIdList.Length > 0)
+            {
+                PushManager.PushWeaponTip(weaponIdList, EN_WEAPONTIPTYPE.e_GetSuccess);
+            }
+            if (curLuckBox != null)
+            {
+                vp_GlobalEvent<LuckBoxData>.Send(EventName.CLOSEAWARDUI, curLuckBox);
+            }
         }
         vp_GlobalEvent.Send(EventName.PLAYERDATACHANGE);
         Destroy(gameObject);

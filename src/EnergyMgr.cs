@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Combat energy (action points) and the three daily energy windows of the mission page
@@ -60,11 +61,11 @@ public class EnergyMgr
     }
 
     /// <summary>
-    /// Opens the purchase board of the energy pack, titled with the given name.
+    /// Opens the purchase board of the energy pack, with the given title.
     /// </summary>
     public void ShowBuyBoard(string title)
     {
         GameObject board = PopUiManager.GetInstance().CreatePurchaseBoard(BuyManager.EN_KindType.e_DiamondEnergy, DataReportManager.EN_ITEMSOURCE.ITEM_SHOP);
-        board.name = title;
+        board.transform.Find("CurUi/PanelBg/shopSuccess/tagText").GetComponent<Text>().text = title;
     }
 }

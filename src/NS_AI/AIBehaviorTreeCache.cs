@@ -29,7 +29,7 @@ namespace NS_AI
         {
             if (!m_trees.ContainsKey(enemyType))
             {
-                m_trees[enemyType] = Resources.Load("AI/enemy_" + enemyType);
+                m_trees[enemyType] = Resources.Load("AI/enemy_" + enemyType, typeof(BehaviorDesigner.Runtime.ExternalBehavior));
             }
         }
 

@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Text;
 
 namespace UnityEngine
@@ -112,6 +113,16 @@ namespace UnityEngine
             if (type.IsAbstract)
             {
                 return null;
+            }
+            // An asset kept as text (e.g. a behaviour tree): built by its type's static Parse(name, text).
+            MethodInfo parse = type.GetMethod("Parse", BindingFlags.Public | BindingFlags.Static, null, new Type[] { typeof(string), typeof(string) }, null);
+            if (parse != null && type.IsAssignableFrom(parse.ReturnType))
+            {
+                TextAsset source = LoadText(path);
+                if (source != null)
+                {
+                    return (Object)parse.Invoke(null, new object[] { source.name, source.text });
+                }
             }
             Object placeholder = (Object)Activator.CreateInstance(type, true);
             placeholder.name = LastPart(path);

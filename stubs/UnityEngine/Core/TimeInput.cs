@@ -180,6 +180,17 @@ namespace UnityEngine
             Queue(() => Pointer(true), () => Pointer(false));
         }
 
+        // A finger of a drag at that position (the player's `drag` command, one phase a frame).
+        internal static void DragTouch(TouchPhase phase, Vector2 position)
+        {
+            s_mouse = new Vector3(position.x, position.y, 0f);
+            bool down = phase != TouchPhase.Ended && phase != TouchPhase.Canceled;
+            Pointer(down);
+            Touch t = s_touches[0];
+            t.phase = phase;
+            s_touches[0] = t;
+        }
+
         private static void Pointer(bool down)
         {
             string key = "mouse 0";

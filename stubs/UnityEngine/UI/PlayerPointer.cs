@@ -22,38 +22,55 @@ namespace UnityEngine
             Release(go, data);
         }
 
+        // A drag is a finger that goes down, moves a few steps and lifts, one step a frame (as touches in
+        // Input and as pointer events), so the game's per-frame touch reading sees it move.
         public static void Drag(GameObject go, float dx, float dy)
         {
             if (go == null)
             {
                 return;
             }
-            PointerEventData data = Press(go);
-            if (data.pointerDrag != null)
-            {
-                Execute<IBeginDragHandler>(data.pointerDrag, h => h.OnBeginDrag(data));
-                data.dragging = true;
-                if (data.pointerPress != data.pointerDrag)
-                {
-                    if (data.pointerPress != null)
-                    {
-                        Execute<IPointerUpHandler>(data.pointerPress, h => h.OnPointerUp(data));
-                    }
-                    data.eligibleForClick = false;
-                    data.pointerPress = null;
-                }
-            }
+            PointerEventData data = null;
             Vector2 step = new Vector2(dx / DragSteps, dy / DragSteps);
-            for (int i = 0; i < DragSteps; i++)
+            List<Action> frames = new List<Action>();
+            frames.Add(() =>
             {
-                data.delta = step;
-                data.position = data.position + step;
+                data = Press(go);
+                Input.DragTouch(TouchPhase.Began, data.position);
                 if (data.pointerDrag != null)
                 {
-                    Execute<IDragHandler>(data.pointerDrag, h => h.OnDrag(data));
+                    Execute<IBeginDragHandler>(data.pointerDrag, h => h.OnBeginDrag(data));
+                    data.dragging = true;
+                    if (data.pointerPress != data.pointerDrag)
+                    {
+                        if (data.pointerPress != null)
+                        {
+                            Execute<IPointerUpHandler>(data.pointerPress, h => h.OnPointerUp(data));
+                        }
+                        data.eligibleForClick = false;
+                        data.pointerPress = null;
+                    }
                 }
+            });
+            for (int i = 0; i < DragSteps; i++)
+            {
+                frames.Add(() =>
+                {
+                    data.delta = step;
+                    data.position = data.position + step;
+                    Input.DragTouch(TouchPhase.Moved, data.position);
+                    if (data.pointerDrag != null)
+                    {
+                        Execute<IDragHandler>(data.pointerDrag, h => h.OnDrag(data));
+                    }
+                });
             }
-            Release(go, data);
+            frames.Add(() =>
+            {
+                Input.DragTouch(TouchPhase.Ended, data.position);
+                Release(go, data);
+            });
+            Input.Queue(frames.ToArray());
         }
 
         private static PointerEventData Press(GameObject go)

@@ -11,11 +11,14 @@ namespace UnityEngine
         BasedOnRenderers = 1
     }
 
-    // One state (or legacy clip) read from a layout string "Name:length[:method@time,method@time][:loop];Name2:...".
-    // A name may carry its layer index as "1/Name". Times are in seconds. Optional parts stand in for the
-    // controller's transitions: "Param=value[&Param2=value]" enters the state when the parameters come to
-    // match (as from Any State; a bool or trigger is "Param=true"), "->Next" enters Next when a
-    // state that does not loop has run its length.
+    // One state (or legacy clip) read from a layout string, entries separated by ';':
+    //   Name:length[:method@time,method@time][:Param=value&Param2=value][:->Next][:loop]
+    // The parts after the length may come in any order. Times are in seconds; each method@time is an
+    // animation event sent by SendMessage to the object's scripts when the state's clock passes it.
+    // A name may carry its layer index ("1/ReloadRight") and a layer path ("BaseLayer.Dead").
+    // "Param=value" stands in for the controller's transitions: when a Set call makes all of them hold,
+    // the layer enters the state (a bool is "Param=true"). "->Next" enters Next once a state that does
+    // not loop has run its length. A state the layout does not list lasts one second.
     internal sealed class StateSpec
     {
         public string Name;

@@ -683,15 +683,21 @@ namespace UnityEngine
             return s_Rng.Next(min, max);
         }
 
+        // A number in [0, 1], both ends included.
+        private static double Unit()
+        {
+            return s_Rng.Next() / (double)(int.MaxValue - 1);
+        }
+
         // float overload: max inclusive
         public static float Range(float min, float max)
         {
-            return min + (float)s_Rng.NextDouble() * (max - min);
+            return min + (float)Unit() * (max - min);
         }
 
         public static float value
         {
-            get { return (float)s_Rng.NextDouble(); }
+            get { return (float)Unit(); }
         }
 
         public static Vector3 insideUnitSphere

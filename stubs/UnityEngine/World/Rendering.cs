@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: cameras (real perspective/orthographic projection on the 1280x720 screen), renderers, materials, shaders, textures, sprites, meshes, lights, GUI colour. Nothing is drawn.
+// Stand-in for the Unity engine: cameras (real perspective/orthographic projection on the 1280x720 screen), renderers, materials, shaders, sprites, GUI colour. Nothing is drawn.
 using System;
 using System.Collections.Generic;
 
@@ -147,24 +147,8 @@ namespace UnityEngine
     public class Shader : Object
     {
         private static readonly Dictionary<string, int> s_Ids = new Dictionary<string, int>();
-        private static readonly Dictionary<string, Shader> s_Shaders = new Dictionary<string, Shader>();
 
-        public Shader()
-        {
-        }
-
-        public static Shader Find(string name)
-        {
-            Shader s;
-            if (!s_Shaders.TryGetValue(name, out s))
-            {
-                s = new Shader();
-                s.name = name;
-                s_Shaders[name] = s;
-            }
-            return s;
-        }
-
+        // Each property name gets its own id, the same on every call.
         public static int PropertyToID(string name)
         {
             lock (s_Ids)
@@ -182,23 +166,24 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        private Shader m_Shader;
         private readonly Dictionary<int, float> m_Floats = new Dictionary<int, float>();
         private readonly Dictionary<int, Color> m_Colors = new Dictionary<int, Color>();
-        public int renderQueue = 2000;
 
         public Material()
         {
-            m_Shader = Shader.Find("Standard");
         }
 
         public Material(Material source)
         {
             name = source.name;
-            m_Shader = source.m_Shader;
-            renderQueue = source.renderQueue;
-            foreach (KeyValuePair<int, float> p in source.m_Floats) { m_Floats[p.Key] = p.Value; }
-            foreach (KeyValuePair<int, Color> p in source.m_Colors) { m_Colors[p.Key] = p.Value; }
+            foreach (KeyValuePair<int, float> p in source.m_Floats)
+            {
+                m_Floats[p.Key] = p.Value;
+            }
+            foreach (KeyValuePair<int, Color> p in source.m_Colors)
+            {
+                m_Colors[p.Key] = p.Value;
+            }
         }
 
         public Color color
@@ -207,16 +192,20 @@ namespace UnityEngine
             set { SetColor("_Color", value); }
         }
 
-        public void SetFloat(int nameID, float value) { m_Floats[nameID] = value; }
+        public void SetFloat(int nameID, float value)
+        {
+            m_Floats[nameID] = value;
+        }
 
-        public void SetColor(string name, Color value) { SetColor(Shader.PropertyToID(name), value); }
-        public void SetColor(int nameID, Color value) { m_Colors[nameID] = value; }
-        public Color GetColor(string name) { return GetColor(Shader.PropertyToID(name)); }
+        public void SetColor(string name, Color value)
+        {
+            m_Colors[Shader.PropertyToID(name)] = value;
+        }
 
-        public Color GetColor(int nameID)
+        public Color GetColor(string name)
         {
             Color v;
-            return m_Colors.TryGetValue(nameID, out v) ? v : Color.white;
+            return m_Colors.TryGetValue(Shader.PropertyToID(name), out v) ? v : Color.white;
         }
     }
 
@@ -233,7 +222,7 @@ namespace UnityEngine
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 
-        // A placeholder renderer has one blank material.
+        // A placeholder renderer has one blank material; the layout may set "materials".
         private Material[] Shared
         {
             get

@@ -1,0 +1,58 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// Starts the game as a first run does, on a fresh save folder: the title scene's TitleMain
+/// initialises the player's data (TitleMain.initGameData), with the billing receiver beside it.
+/// Restart() does the same on the kept save folder, as a later run of the program does.
+/// </summary>
+public static class FreshGame
+{
+    public static string SaveFolder;
+
+    public static void Start()
+    {
+        SaveFolder = TestPaths.NewSaveFolder();
+        Restart();
+    }
+
+    public static void Restart()
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", SaveFolder);
+        UnityEngine.Main.ResetWorld();
+        // A new run of the program starts with the game's singletons unmade.
+        ForgetInstance(typeof(GlobalLevelData), "m_instance");
+        ForgetInstance(typeof(PopUiManager), "m_popUiManager");
+        TitleMain.m_isInit = true;
+        UnityEngine.Main.Boot();
+        if (GameObject.Find("AudioPlayer") == null)
+        {
+            new GameObject("AudioPlayer");
+        }
+        if (UnityEngine.Object.FindObjectOfType<TitleMain>() == null)
+        {
+            new GameObject("TitleMain").AddComponent<TitleMain>();
+        }
+        if (UnityEngine.Object.FindObjectOfType<BuyCallBackManager>() == null)
+        {
+            new GameObject("BuyCallBackManager").AddComponent<BuyCallBackManager>();
+        }
+        UnityEngine.Main.RunFrames(2);
+    }
+
+    private static void ForgetInstance(Type type, string field)
+    {
+        type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+    }
+
+    /// <summary>Gives gold and diamonds as a reward does.</summary>
+    public static void Give(GameDefine.EN_ObjectType type, int id, int num)
+    {
+        GameDefine.ObjectInfo info = new GameDefine.ObjectInfo();
+        info.objectType = type;
+        info.objectId = id;
+        info.objectNum = num;
+        AddObjectManager.Instance.AddObjectByObjectInfo(info);
+    }
+}
