@@ -30,7 +30,8 @@ public class ActivityTests
     public void PowerStageRewardIsGrantedOnceForAWaveReached()
     {
         FreshGame.Start();
-        SaveManager.Instance.SaveMaxScrollLevel("maxInfinite", 7);
+        // An endless battle of an earlier run reached wave 7 (EnemyBornManager saves it).
+        PlayerPrefs.SetInt("maxInfinite", 7);
         FreshGame.Restart();
         Assert.Equal((int)EN_AWARDSTATE.e_CanGet, (int)RankManager.Instance.PowerStages[0].m_state);
         Assert.Equal((int)EN_AWARDSTATE.e_CanNotGet, (int)RankManager.Instance.PowerStages[1].m_state);
