@@ -41,7 +41,16 @@ public class AddObjectManager
                 DataReportManager.instance.getGoldNew(source, num, PlayerDataManager.GetInstance().GoldMoney);
                 break;
             case GameDefine.EN_ObjectType.ObjectItem:
-                ItemManager.instance.AddItem(info.objectId, num);
+                // A weapon fragment (5 + weapon id, WeapoCompositionData.AddDebris/WeaponsToDebris)
+                // goes to the fragment store that crafting reads.
+                if (WeapoCompositionData.Instance.DebrisDict.ContainsKey(info.objectId))
+                {
+                    WeapoCompositionData.Instance.save(info.objectId, num);
+                }
+                else
+                {
+                    ItemManager.instance.AddItem(info.objectId, num);
+                }
                 break;
             case GameDefine.EN_ObjectType.ObjectEnergy:
                 EnergyMgr.Instance.AddEnergy(num);

@@ -70,10 +70,27 @@ public class MainFunc : MonoBehaviour
         vp_GlobalEvent<EN_MODETYPE>.Unregister(EventName.MAINUI_ANIM, OnModeMenu);
     }
 
+    /// <summary>
+    /// A menu is a child of this object or a root of the scene (a canvas of its own, such as
+    /// GoldenCanvas, whose boards reach it by transform.root); null when the scene has none.
+    /// </summary>
     private GameObject FindMenu(string name)
     {
-        Transform t = transform.Find(name);
-        return t != null ? t.gameObject : null;
+        foreach (Transform child in transform)
+        {
+            if (child.name == name)
+            {
+                return child.gameObject;
+            }
+        }
+        foreach (GameObject root in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects())
+        {
+            if (root.name == name)
+            {
+                return root;
+            }
+        }
+        return null;
     }
 
     /// <summary>

@@ -29,6 +29,30 @@ public class PlayerDataManager
     private const int DEFAULT_ROLE = 301;
     private const int DEFAULT_WEAPON = 1101001;
 
+    /// <summary>
+    /// The music and sound switches of the settings (SwitchManager) send MUSIC and EFFECT with the
+    /// new "closed" state: the audio manager follows it and the setting is saved at once.
+    /// </summary>
+    private PlayerDataManager()
+    {
+        vp_GlobalEvent<bool>.Register(EventName.MUSIC, OnMusicSwitch);
+        vp_GlobalEvent<bool>.Register(EventName.EFFECT, OnEffectSwitch);
+    }
+
+    private void OnMusicSwitch(bool close)
+    {
+        P_playerinfo.m_IsMusicClose = close;
+        AudioMusicManager.IsMusicClose = close;
+        SaveManager.Instance.SavePlayerInfo(P_playerinfo);
+    }
+
+    private void OnEffectSwitch(bool close)
+    {
+        P_playerinfo.m_IsEffectclose = close;
+        AudioMusicManager.IsEffectClose = close;
+        SaveManager.Instance.SavePlayerInfo(P_playerinfo);
+    }
+
     public static PlayerDataManager GetInstance()
     {
         if (m_instance == null)

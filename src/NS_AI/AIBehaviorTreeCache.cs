@@ -29,7 +29,9 @@ namespace NS_AI
         {
             if (!m_trees.ContainsKey(enemyType))
             {
-                m_trees[enemyType] = Resources.Load("AI/enemy_" + enemyType, typeof(BehaviorDesigner.Runtime.ExternalBehavior));
+                // The tree asset is kept as text: its task list is read into an external behaviour.
+                TextAsset asset = Resources.Load<TextAsset>("AI/enemy_" + enemyType);
+                m_trees[enemyType] = asset == null ? null : BehaviorDesigner.Runtime.ExternalBehavior.Parse("enemy_" + enemyType, asset.text);
             }
         }
 

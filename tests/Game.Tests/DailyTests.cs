@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Jobs 22-24: sign-ins against server time, missions/daily tasks/achievements, lottery/turntable.
+// Jobs 22-23: sign-ins against server time, missions and daily tasks.
 public class DailyTests : IClassFixture<GameServerFixture>
 {
     private static void RunFramesUntil(Func<bool> done)
@@ -29,11 +29,40 @@ public class DailyTests : IClassFixture<GameServerFixture>
         Assert.Equal(1000, PlayerDataManager.GetInstance().GoldMoney);
         Assert.Equal(DateTime.Now.Date, SaveManager.Instance.LoadSignInDate().Date);
 
-        // A second claim the same day asks the server again, grants nothing and says so.
+        // The same day the claim button is off: another click grants nothing.
+        SevenDaySignInBoard board = UnityEngine.Object.FindObjectOfType<SevenDaySignInBoard>();
+        Assert.False(board.transform.Find("PanelBoard/CollectButton").GetComponent<UnityEngine.UI.Button>().interactable);
         UnityEngine.Main.Execute("click SevenDaySignInBoard(Clone)/Board/PanelBoard/CollectButton");
-        RunFramesUntil(() => GameObject.Find("DialogBoard(Clone)") != null);
+        UnityEngine.Main.RunFrames(30);
         Assert.Equal(1, (int)SaveManager.Instance.LoadSignInDay());
         Assert.Equal(1000, PlayerDataManager.GetInstance().GoldMoney);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
+    public void SevenDaySignInMovesOnADayLaterAndStopsAfterTheSeventh()
+    {
+        FreshGame.Start();
+        // The previous run signed day 1 yesterday.
+        PlayerPrefs.SetInt("SignInDay", 1);
+        PlayerPrefs.SetString("SignInDate", DateTime.Now.AddDays(-1).ToString());
+        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_SevenDayBoard, false);
+        UnityEngine.Main.RunFrames(1);
+        UnityEngine.Main.Execute("click SevenDaySignInBoard(Clone)/Board/PanelBoard/CollectButton");
+        RunFramesUntil(() => SaveManager.Instance.LoadSignInDay() == 2);
+
+        Assert.Equal(2, (int)SaveManager.Instance.LoadSignInDay());
+        Assert.Equal(20, PlayerDataManager.GetInstance().Diamonds);
+
+        // All seven days taken: the board offers nothing more.
+        UnityEngine.Main.Execute("click SevenDaySignInBoard(Clone)/Board/TitleBoard/CloseButton");
+        PlayerPrefs.SetInt("SignInDay", 7);
+        PlayerPrefs.SetString("SignInDate", DateTime.Now.AddDays(-1).ToString());
+        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_SevenDayBoard, false);
+        UnityEngine.Main.RunFrames(1);
+        SevenDaySignInBoard board = UnityEngine.Object.FindObjectOfType<SevenDaySignInBoard>();
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<SevenDaySignInBoard>());
+        Assert.False(board.transform.Find("PanelBoard/CollectButton").GetComponent<UnityEngine.UI.Button>().interactable);
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 

@@ -24,12 +24,10 @@ public static class FreshGame
         // A new run of the program starts with the game's singletons unmade.
         ForgetInstance(typeof(GlobalLevelData), "m_instance");
         ForgetInstance(typeof(PopUiManager), "m_popUiManager");
+        ForgetInstance(typeof(WeapoCompositionData), "m_instance");
+        SdkManager.m_isFirstPay = true;
         TitleMain.m_isInit = true;
         UnityEngine.Main.Boot();
-        if (GameObject.Find("AudioPlayer") == null)
-        {
-            new GameObject("AudioPlayer");
-        }
         if (UnityEngine.Object.FindObjectOfType<TitleMain>() == null)
         {
             new GameObject("TitleMain").AddComponent<TitleMain>();
@@ -46,7 +44,7 @@ public static class FreshGame
         type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
-    /// <summary>Gives gold and diamonds as a reward does.</summary>
+    /// <summary>Gives one entry (gold, diamonds, item, weapon...) as a reward does.</summary>
     public static void Give(GameDefine.EN_ObjectType type, int id, int num)
     {
         GameDefine.ObjectInfo info = new GameDefine.ObjectInfo();

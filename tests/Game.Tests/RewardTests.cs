@@ -49,6 +49,31 @@ public class RewardTests
     }
 
     [Fact]
+    public void PreBattleShopSellsConsumablesAndARandomBuffForDiamonds()
+    {
+        FreshGame.Start();
+        FreshGame.Give(GameDefine.EN_ObjectType.ObjectDiamond, 8888, 30);
+        ItemChooseManager shop = new GameObject("ItemChooseBoard").AddComponent<ItemChooseManager>();
+        UnityEngine.Main.RunFrames(1);
+
+        shop.addItemNum(1);
+        Assert.Equal(1, ItemManager.instance.getItemNumById(402));
+        Assert.Equal(10, Player.Diamonds);
+
+        shop.buyBuff();
+        shop.setPlayerBuffStatus();
+        Assert.Equal(0, Player.Diamonds);
+        Assert.InRange(Player.m_battlebuffID, 601, 608);
+        Assert.InRange(Player.m_battlebuffValue, 0.05f, 0.3f);
+        Assert.EndsWith((Player.m_battlebuffValue * 100).ToString("f0") + "%", GameObject.Find("BattleButton/bufferBoard/bufferText").GetComponent<Text>().text);
+
+        // Nothing left to pay with: nothing is granted.
+        shop.addItemNum(1);
+        Assert.Equal(1, ItemManager.instance.getItemNumById(402));
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
     public void LuckBoxRewardIsTakenOnceThenOnlyShown()
     {
         FreshGame.Start();

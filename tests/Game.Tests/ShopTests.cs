@@ -22,7 +22,7 @@ public class ShopTests
         Assert.Equal(1000, Player.GoldMoney);
         Assert.Equal(1000, (int)SaveManager.Instance.LoadPlayerInfo().m_GoldMoney);
         Assert.False(WeaponDataManager.instance.IsNoHaveGunById(1104));
-        Assert.NotNull(GameObject.Find("NewWeaponBoard(Clone)"));
+        Assert.NotNull(Object.FindObjectOfType<NewWeaponBoard>());
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 
@@ -62,7 +62,7 @@ public class ShopTests
         Assert.Equal(100, Player.Diamonds);
         Assert.True(WeaponDataManager.instance.IsNoHaveGunById(1204));
         Assert.Equal(BuyManager.EN_KindType.e_VeryBigDiamond, BuyManager.GetInstance().CurBuyKindType);
-        Assert.NotNull(GameObject.Find("PresentModel(Clone)"));
+        Assert.NotNull(Object.FindObjectOfType<PresentModel>());
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 
@@ -80,5 +80,28 @@ public class ShopTests
         Assert.Equal(10, Player.Diamonds);
         Assert.Equal(5500, Player.GoldMoney);
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
+    public void DiamondCapRefusesADiamondPackBeforeThePaymentSdk()
+    {
+        FreshGame.Start();
+        FreshGame.Give(GameDefine.EN_ObjectType.ObjectDiamond, 8888, GameDefine.MONEY_UP_LINE - 10);
+        bool answered = false;
+        vp_GlobalCallback onBuyState = () => answered = true;
+        vp_GlobalEvent.Register(EventName.BUYSTATE, onBuyState);
+        try
+        {
+            BuyManager.GetInstance().GoodBuy(BuyManager.EN_KindType.e_SmallDiamond, DataReportManager.EN_ITEMSOURCE.ITEM_SHOP);
+            UnityEngine.Main.RunFrames(3);
+        }
+        finally
+        {
+            vp_GlobalEvent.Unregister(EventName.BUYSTATE, onBuyState);
+        }
+
+        Assert.False(answered);
+        Assert.Equal(GameDefine.MONEY_UP_LINE - 10, Player.Diamonds);
+        Assert.NotNull(Object.FindObjectOfType<SuccessBuyBorad>());
     }
 }

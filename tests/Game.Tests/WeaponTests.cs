@@ -47,6 +47,29 @@ public class WeaponTests
     }
 
     [Fact]
+    public void FragmentsFromTheHonorShopCraftTheGun()
+    {
+        FreshGame.Start();
+        int debrisID = WeapoCompositionData.Instance.GetDebrisID(1204);
+        // The honor shop grants fragments (UIHonorGoods), twice 5.
+        Assert.True(WeapoCompositionData.Instance.AddDebris(debrisID, 5, 0));
+        Assert.True(WeapoCompositionData.Instance.AddDebris(debrisID, 5, 0));
+
+        WeaponInif gun = new WeaponInif();
+        gun.initWeaponInif("1204_1");
+        Assert.Equal(10, (int)gun.m_curDebNum);
+        Assert.True(gun.m_IsHold && gun.m_NeedDebNum <= gun.m_curDebNum);
+
+        // As the weapon page's craft button does (WeaponCanvasUI.Synthetic).
+        WeapoCompositionData.Instance.AddDebris(debrisID, -(int)gun.m_NeedDebNum, 59);
+        FreshGame.Give(GameDefine.EN_ObjectType.ObjectWeapen, 1204, 1);
+
+        Assert.False(WeaponDataManager.instance.IsNoHaveGunById(1204));
+        Assert.Equal(0, (int)WeapoCompositionData.Instance.GetDebris(debrisID));
+        Assert.Equal(0, (int)SaveManager.Instance.GetDebris(debrisID));
+    }
+
+    [Fact]
     public void GearGoldUpgradeRaisesLevelAndHeroHp()
     {
         FreshGame.Start();
@@ -66,6 +89,10 @@ public class WeaponTests
         Assert.False(EquipDataManager.Instance.GoldUpgrade(helmet, 0));
         Assert.Equal(2, (int)helmet.m_mainData.m_level);
         Assert.Equal(50, Player.GoldMoney);
+
+        FreshGame.Restart();
+        Assert.Equal(2, (int)EquipDataManager.Instance.m_equipDatas[0].m_mainData.m_level);
+        Assert.Equal(hpBefore + 20, Player.m_playerData.GetHeroMaxHP());
     }
 
     [Fact]

@@ -32,6 +32,20 @@ namespace UnityEngine.SceneManagement
         {
             get { return m_index; }
         }
+
+        // The scene's root objects, active or not (not prefab templates, not DontDestroyOnLoad ones).
+        public GameObject[] GetRootGameObjects()
+        {
+            List<GameObject> roots = new List<GameObject>();
+            foreach (GameObject go in World.Roots())
+            {
+                if (!go.m_isTemplate && !go.m_dontDestroy)
+                {
+                    roots.Add(go);
+                }
+            }
+            return roots.ToArray();
+        }
     }
 
     public static class SceneManager

@@ -1,0 +1,34 @@
+using System;
+using System.IO;
+using Xunit;
+
+// Job 32: analytics calls reach the DataEye stand-in's log channel.
+public class AnalyticsTests
+{
+    [Fact]
+    public void PurchasesAreReportedAndTheFirstPaymentTagsThePayer()
+    {
+        FreshGame.Start();
+        FreshGame.Give(GameDefine.EN_ObjectType.ObjectGold, 9999, 6000);
+        StringWriter log = new StringWriter();
+        TextWriter old = Console.Out;
+        Console.SetOut(log);
+        try
+        {
+            BuyManager.GetInstance().GoodBuy(BuyManager.EN_KindType.e_M4A1, DataReportManager.EN_ITEMSOURCE.ITEM_SHOP);
+            UnityEngine.AndroidJavaObject.AnswerPaidForTest(true);
+            BuyManager.GetInstance().GoodBuy(BuyManager.EN_KindType.e_SmallDiamond, DataReportManager.EN_ITEMSOURCE.ITEM_SHOP);
+            UnityEngine.Main.RunFrames(3);
+        }
+        finally
+        {
+            UnityEngine.AndroidJavaObject.AnswerPaidForTest(false);
+            Console.SetOut(old);
+        }
+
+        string text = log.ToString();
+        Assert.Contains("DataEye useGold 95|5000|1000", text);
+        Assert.Contains("DataEye paySdk 004|0|1", text);
+        Assert.Contains("DataEye: DRAccount.addTag 付费用户", text);
+    }
+}
