@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Analytics reports of the game (buttons, levels, purchases, currencies, guide steps). Each report
-/// becomes one "DataEye" line of the log (the channel that DRAccount also reports to); POP_PLACE
+/// goes to the DataEye SDK as one event (DREvent.onEvent); POP_PLACE
 /// remembers from which screen the current purchase was offered, and GameBeginTime when the
 /// current battle began.
 /// </summary>
@@ -215,17 +215,16 @@ public class DataReportManager
 
     private void Report(string name, params object[] values)
     {
-        StringBuilder line = new StringBuilder("DataEye ");
-        line.Append(name);
+        StringBuilder line = new StringBuilder();
         for (int i = 0; i < values.Length; i++)
         {
-            line.Append(i == 0 ? " " : "|");
+            line.Append(i == 0 ? "" : "|");
             line.Append(values[i]);
         }
         if (!m_inited)
         {
             line.Append(" (before init)");
         }
-        Debug.Log(line.ToString());
+        DREvent.onEvent(name, line.ToString());
     }
 }

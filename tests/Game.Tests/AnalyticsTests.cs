@@ -27,8 +27,8 @@ public class AnalyticsTests
         }
 
         string text = log.ToString();
-        Assert.Contains("DataEye useGold 95|5000|1000", text);
-        Assert.Contains("DataEye paySdk 004|0|1", text);
+        Assert.Contains("DataEye: DREvent.onEvent useGold 95|5000|1000", text);
+        Assert.Contains("DataEye: DREvent.onEvent paySdk 004|0|1", text);
         Assert.Contains("DataEye: DRAccount.addTag 付费用户", text);
     }
 }
