@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// The aiming point of the battle HUD. Answers GETUISLIP with its own transform and GETSIGHTPOINT
-/// with the world point under it (what a ray from the main camera through it hits, or a point 100
-/// ahead). aimAssist records the side the player is dragging toward.
+/// with the world point under it (the first thing a ray from the main camera through it meets of
+/// what the player's shots can hit, or a point 100 ahead). aimAssist records the side the player
+/// is dragging toward.
 /// </summary>
 public class CrossHairSight : MonoBehaviour
 {
@@ -37,7 +38,7 @@ public class CrossHairSight : MonoBehaviour
         Vector2 screenPos = new Vector2(Screen.width / 2f, Screen.height / 2f);
         Ray ray = cam.ScreenPointToRay(screenPos);
         RaycastHit hit;
-        if (Physics.Raycast(ray, out hit, c_maxDistance))
+        if (Physics.Raycast(ray, out hit, c_maxDistance, Layers.Mask.PlayerBlockers))
         {
             return hit.point;
         }

@@ -82,7 +82,7 @@ public class DamageHandler : MonoBehaviour
             {
                 // With no shield, damage goes straight to HP and is truncated to an int, clamped
                 // at 0.
-                m_CurrentHealth = (int)Mathf.Max(m_CurrentHealth - damage.DamageF, 0f);
+                m_CurrentHealth = (int)Mathf.Max((int)m_playerData.Hero_CurHP - damage.DamageF, 0f);
                 m_playerData.Hero_CurHP = (CodeStage.AntiCheat.ObscuredTypes.ObscuredInt)((int)m_CurrentHealth);
             }
             else

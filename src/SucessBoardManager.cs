@@ -9,12 +9,13 @@ using CodeStage.AntiCheat.ObscuredTypes;
 /// (SucessBoardManager3) boards. When it opens it judges the level's three star missions
 /// (MissionInfo, level columns obj_N_type/obj_N_param), keeps the best star count, marks the level
 /// passed and unlocks the next one (level column unlock_1_param), and grants the level's gold and
-/// experience (reward_coin, reward_exp) and the items dropped in battle; all saved at once.
+/// experience (reward_coin, reward_exp) with what dropped in battle (gold and items); all saved at once.
 /// Its "ok" button goes back to the menu.
 /// </summary>
 public class SucessBoardManager : MonoBehaviour
 {
     private const int c_missionCount = 3;
+    private const int c_dropGold = 9999;
 
     private GameObject[] m_stars = new GameObject[c_missionCount];
     private Text m_coinValue;
@@ -82,21 +83,28 @@ public class SucessBoardManager : MonoBehaviour
             SaveManager.Instance.saveLevelStatus(next, 1);
         }
 
+        // The battle's drops: gold (drop id 9999) adds to the level's gold, the rest are items.
         ObscuredInt coin = MissionInfo.GetMissonAward(levelNum, 2);
         ObscuredInt exp = MissionInfo.GetMissonAward(levelNum, 1);
-        GameDefine.ObjectInfo reward = new GameDefine.ObjectInfo();
-        reward.objectType = GameDefine.EN_ObjectType.ObjectGold;
-        reward.objectNum = coin;
-        AddObjectManager.Instance.AddObjectByObjectInfo(reward, 9);
+        GameDefine.ObjectInfo reward;
         Dictionary<int, DropItem> backpack = DropItemDataManger.Instance.GetItems();
         foreach (int itemId in backpack.Keys)
         {
+            if (itemId == c_dropGold)
+            {
+                coin += backpack[itemId].itemCount;
+                continue;
+            }
             reward = new GameDefine.ObjectInfo();
             reward.objectType = GameDefine.EN_ObjectType.ObjectItem;
             reward.objectId = itemId;
             reward.objectNum = backpack[itemId].itemCount;
             AddObjectManager.Instance.AddObjectByObjectInfo(reward, 9);
         }
+        reward = new GameDefine.ObjectInfo();
+        reward.objectType = GameDefine.EN_ObjectType.ObjectGold;
+        reward.objectNum = coin;
+        AddObjectManager.Instance.AddObjectByObjectInfo(reward, 9);
         PlayerDataManager.GetInstance().P_playerData.m_curExp = (int)PlayerDataManager.GetInstance().P_playerData.m_curExp + exp;
         PlayerDataManager.GetInstance().BattleOver();
 

@@ -5,7 +5,6 @@ namespace BehaviorDesigner.Runtime.Tasks
 {
     public enum TaskStatus
     {
-        Inactive,
         Failure,
         Success,
         Running

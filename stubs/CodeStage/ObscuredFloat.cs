@@ -23,16 +23,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
             return value.m_value;
         }
 
-        public static ObscuredFloat operator ++(ObscuredFloat value)
-        {
-            return new ObscuredFloat(value.m_value + 1);
-        }
-
-        public static ObscuredFloat operator --(ObscuredFloat value)
-        {
-            return new ObscuredFloat(value.m_value - 1);
-        }
-
         public bool Equals(ObscuredFloat other)
         {
             return m_value.Equals(other.m_value);
@@ -60,11 +50,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public override string ToString()
         {
             return m_value.ToString();
-        }
-
-        public string ToString(string format)
-        {
-            return m_value.ToString(format);
         }
     }
 }

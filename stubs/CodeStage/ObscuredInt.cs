@@ -61,10 +61,5 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         {
             return m_value.ToString();
         }
-
-        public string ToString(string format)
-        {
-            return m_value.ToString(format);
-        }
     }
 }

@@ -13,11 +13,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
             m_value = value;
         }
 
-        public int Length
-        {
-            get { return m_value.Length; }
-        }
-
         public static implicit operator ObscuredString(string value)
         {
             if (value == null)

@@ -38,11 +38,6 @@ namespace DG.Tweening
         internal float m_seqStart;
         internal TweenCallback m_onComplete;
 
-        public bool IsPlaying()
-        {
-            return m_playing && !m_complete && !m_killed;
-        }
-
         internal bool TargetGone()
         {
             // A Unity object destroyed under a running tween ends it quietly.

@@ -50,10 +50,5 @@ namespace DG.Tweening
         {
             t.Play();
         }
-
-        public static void Restart(this Tween t, bool includeDelay = true)
-        {
-            t.Restart(includeDelay);
-        }
     }
 }

@@ -3,13 +3,10 @@ using UnityEngine;
 
 public enum UniWebViewOrientation
 {
-    Portrait,
-    LandScape
 }
 
 public struct UniWebViewMessage
 {
-    public string rawMessage;
 }
 
 public class UniWebViewEdgeInsets

@@ -84,6 +84,12 @@ public class MenuTests
             Assert.True(Find(Menu).activeSelf);
         }
 
+        // Red dot: with the gold for a gear upgrade, the role button shows it on the way back.
+        Assert.False(Find(Menu + "/PanelBtm/Imagefuc1/RedState").activeSelf);
+        FreshGame.Give(GameDefine.EN_ObjectType.ObjectGold, 9999, 100000);
+        Run("click " + Modes + "SceneButton", "wait 1", "click " + Back, "wait 1");
+        Assert.True(Find(Menu + "/PanelBtm/Imagefuc1/RedState").activeSelf);
+
         // On the main menu the back button is the settings button; about shows version and UID.
         Run("click " + Back);
         Assert.Equal("设备ID  ：" + FunctionSwitch.UID, GameObject.Find("SettingPanelBoard(Clone)/bg/UniqueId").GetComponent<Text>().text);
@@ -91,10 +97,13 @@ public class MenuTests
         Assert.Contains(FunctionSwitch.VERSION, Text(Menu + "/AboutPanel/bg/aboutInfo"));
         Assert.Contains(FunctionSwitch.UID, Text(Menu + "/AboutPanel/bg/aboutInfo"));
 
-        // The second character: its buy panel with the hero table's row 302; back closes it.
+        // The second character: its buy panel with the hero table's row 302.
         Run("send " + Menu + " ShowCharacterBuy", "wait 1");
         Assert.True(Find(Menu + "/CharacterBuy").activeSelf);
         Assert.Equal(hero.Instance().getById("302", "hero_name"), Text(Menu + "/CharacterBuy/CharacterInfoBoard/infoTitle"));
+        // Buying it goes to the payment SDK, whose stand-in answers unpaid: not granted.
+        Run("click " + Menu + "/CharacterBuy/CharacterInfoBoard/BuyButton", "frames 3");
+        Assert.False(SaveManager.Instance.HaveRole(GameDefine.CHARACTER_CAYAH));
         NoNewExceptions();
     }
 
@@ -115,8 +124,8 @@ public class MenuTests
         Assert.Equal(!aim, SaveManager.Instance.GetAssistAim());
 
         Run("click SettingPanelBoard(Clone)/bg/cdKey");
-        Assert.Null(GameObject.Find("SettingPanelBoard(Clone)"));
-        Assert.NotNull(GameObject.Find("CdKeyBoard(Clone)"));
+        Assert.Null(UnityEngine.Object.FindObjectOfType<SettingPanelBoard>());
+        Assert.Contains(SceneManager.GetActiveScene().GetRootGameObjects(), r => r.name == "CdKeyBoard(Clone)");
         NoNewExceptions();
     }
 
@@ -129,6 +138,13 @@ public class MenuTests
         Assert.False(Find(Map + "scollNode/MapPanel1/level/level_2").GetComponent<Button>().interactable);
         Assert.Equal(level.Instance().getById("1_1", "name"), Text(Map + "infoBoard/nameText"));
 
+        // Pages: the next chapter of the same difficulty, locked.
+        Assert.False(Find(Map + "directionButton/leftButton").GetComponent<Button>().interactable);
+        Run("click " + Map + "directionButton/rightButton", "wait 1");
+        Assert.Equal("6", Text(Map + "infoBoard/levelText"));
+        Assert.True(Find(Map + "infoBoard/lockImage").activeSelf);
+        Assert.True(Find(Map + "directionButton/leftButton").GetComponent<Button>().interactable);
+
         // Hard: its first chapter is locked.
         Run("click " + Map + "difficultyManager/hard", "wait 1");
         Assert.Equal("31", Text(Map + "infoBoard/levelText"));
@@ -140,10 +156,19 @@ public class MenuTests
         Assert.Equal(MissionInfo.GetMissionInfo(1, 1), Text(Map + "LevelInfoBoard/unlockInfo/target/missionOne/missionTextOne"));
         Assert.Equal(level.Instance().getById("1_1", "reward_exp"), Text(Map + "LevelInfoBoard/unlockInfo/award/coinBoard/coinNumber"));
 
-        Run("send " + Map + "LevelInfoBoard StartLoading", "wait 4");
-        Assert.Equal("loading", SceneManager.GetActiveScene().name);
+        // Start: `loading`, then the level's battle scene (level table playscene).
+        Run("send " + Map + "LevelInfoBoard StartLoading");
         Assert.Equal(EN_MODETYPE.E_Adventure, GlobalLevelData.Instance.CurModeType);
         Assert.Equal(1, (int)GlobalLevelData.Instance.levelNum);
+        string battle = "mini_" + level.Instance().getById("1_1", "playscene");
+        bool loadingSeen = false;
+        for (int i = 0; i < 900 && SceneManager.GetActiveScene().name != battle; i++)
+        {
+            UnityEngine.Main.RunFrames(1);
+            loadingSeen |= SceneManager.GetActiveScene().name == "loading";
+        }
+        Assert.True(loadingSeen);
+        Assert.Equal(battle, SceneManager.GetActiveScene().name);
     }
 
     [Fact]
@@ -170,7 +195,8 @@ public class MenuTests
     [Fact]
     public void EndlessScreenShowsBestWaveAndStartsEndless()
     {
-        OpenMenu(s => s.SaveMaxScrollLevel("maxInfinite", 12));
+        // The best wave as the endless mode saves it (SaveManager.SaveMaxScrollLevel).
+        OpenMenu(s => PlayerPrefs.SetInt("maxInfinite", 12));
         Run("click " + Modes + "InfiniteButton", "wait 1");
         Assert.Equal("12", Text("MainCanvas/RankCanvas/root/highestScore/scoreText"));
 

@@ -65,20 +65,6 @@ namespace UnityEngine
             return r is T ? (T)r : default(T);
         }
 
-        public void CallStatic(string methodName, params object[] args)
-        {
-        }
-
-        public T CallStatic<T>(string methodName, params object[] args)
-        {
-            return default(T);
-        }
-
-        public T Get<T>(string fieldName)
-        {
-            return default(T);
-        }
-
         public T GetStatic<T>(string fieldName)
         {
             if (typeof(T) == typeof(AndroidJavaObject))

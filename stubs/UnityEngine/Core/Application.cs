@@ -8,35 +8,13 @@ namespace UnityEngine
     public enum RuntimePlatform
     {
         OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
         WindowsEditor = 7,
-        IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16
-    }
-
-    public enum NetworkReachability
-    {
-        NotReachable = 0,
-        ReachableViaCarrierDataNetwork = 1,
-        ReachableViaLocalAreaNetwork = 2
-    }
-
-    public enum SystemLanguage
-    {
-        Chinese = 6,
-        English = 10,
-        ChineseSimplified = 40,
-        ChineseTraditional = 41,
-        Unknown = 42
+        Android = 11
     }
 
     public enum LogType
     {
         Error = 0,
-        Assert = 1,
         Warning = 2,
         Log = 3,
         Exception = 4
@@ -94,44 +72,14 @@ namespace UnityEngine
             }
         }
 
-        public static string temporaryCachePath
-        {
-            get
-            {
-                string dir = Path.Combine(persistentDataPath, "cache");
-                Directory.CreateDirectory(dir);
-                return dir;
-            }
-        }
-
         public static string dataPath
         {
             get { return BaseDir; }
         }
 
-        public static string streamingAssetsPath
-        {
-            get { return Path.Combine(BaseDir, "StreamingAssets"); }
-        }
-
-        public static string version
-        {
-            get { return "1.0"; }
-        }
-
         public static string unityVersion
         {
             get { return "5.6.4f1"; }
-        }
-
-        public static NetworkReachability internetReachability
-        {
-            get { return NetworkReachability.ReachableViaLocalAreaNetwork; }
-        }
-
-        public static SystemLanguage systemLanguage
-        {
-            get { return SystemLanguage.ChineseSimplified; }
         }
 
         public static int targetFrameRate { get; set; }
@@ -145,19 +93,9 @@ namespace UnityEngine
             }
         }
 
-        public static void OpenURL(string url)
-        {
-            Console.WriteLine("OpenURL: " + url);
-        }
-
         public static void LoadLevel(string name)
         {
             SceneManagement.SceneManager.LoadScene(name);
-        }
-
-        public static void LoadLevel(int index)
-        {
-            SceneManagement.SceneManager.LoadScene(index);
         }
 
         public static AsyncOperation LoadLevelAsync(string name)
@@ -165,19 +103,9 @@ namespace UnityEngine
             return SceneManagement.SceneManager.LoadSceneAsync(name);
         }
 
-        public static AsyncOperation LoadLevelAsync(int index)
-        {
-            return SceneManagement.SceneManager.LoadSceneAsync(index);
-        }
-
         public static string loadedLevelName
         {
             get { return SceneManagement.SceneManager.GetActiveScene().name; }
-        }
-
-        public static int loadedLevel
-        {
-            get { return SceneManagement.SceneManager.GetActiveScene().buildIndex; }
         }
     }
 
@@ -200,14 +128,8 @@ namespace UnityEngine
         }
 
         public static void Log(object message) { Write(Text(message), LogType.Log); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { Write("Warning: " + Text(message), LogType.Warning); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Write("Error: " + Text(message), LogType.Error); }
-        public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-        public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
 
         // A logged (caught) exception is printed like Unity's console shows it; it is not a crash.
         public static void LogException(Exception exception)
@@ -215,23 +137,11 @@ namespace UnityEngine
             Write("Exception (logged): " + exception, LogType.Exception);
         }
 
-        public static void LogException(Exception exception, Object context)
-        {
-            LogException(exception);
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
     }
 
     public enum FullScreenMovieControlMode
     {
-        Full = 0,
-        Minimal = 1,
         CancelOnInput = 2,
         Hidden = 3
     }

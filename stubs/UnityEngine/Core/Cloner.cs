@@ -77,7 +77,6 @@ namespace UnityEngine
             dst.m_isBlank = src.m_isBlank;
             dst.tag = src.tag;
             dst.layer = src.layer;
-            dst.hideFlags = src.hideFlags;
             Transform st = src.m_transform;
             Transform dt = dst.m_transform;
             dt.m_localPosition = st.m_localPosition;

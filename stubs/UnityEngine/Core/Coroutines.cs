@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: coroutines and the things they yield (WaitForSeconds,
-// WaitForEndOfFrame, WaitForFixedUpdate, WaitUntil/WaitWhile, CustomYieldInstruction,
+// WaitForEndOfFrame, WaitForFixedUpdate, CustomYieldInstruction,
 // AsyncOperation, nested IEnumerator/Coroutine), and the Invoke/InvokeRepeating timers.
 using System;
 using System.Collections;
@@ -49,59 +49,10 @@ namespace UnityEngine
         }
     }
 
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private float m_until;
-
-        public WaitForSecondsRealtime(float time)
-        {
-            waitTime = time;
-            m_until = Time.realtimeSinceStartup + time;
-        }
-
-        public float waitTime { get; set; }
-
-        public override bool keepWaiting
-        {
-            get { return Time.realtimeSinceStartup < m_until; }
-        }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_predicate;
-
-        public WaitUntil(Func<bool> predicate)
-        {
-            m_predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return !m_predicate(); }
-        }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            m_predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return m_predicate(); }
-        }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         internal bool m_isDone;
         internal float m_progress;
-        internal Action m_onActivate;
         private bool m_allow = true;
 
         public bool isDone

@@ -68,11 +68,6 @@ namespace UnityEngine
             get { return World.s_exceptions; }
         }
 
-        public static bool QuitRequested
-        {
-            get { return Application.s_quitRequested; }
-        }
-
         // Runs one typed command, then at least one frame (more while its input is pending).
         // Words are split at spaces; a word in double quotes may hold spaces ("Main Camera").
         //   frames N            run N frames

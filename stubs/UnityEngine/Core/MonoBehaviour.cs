@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: MonoBehaviour (lifecycle state, coroutines, Invoke family, print).
+// Stand-in for the Unity engine: MonoBehaviour (lifecycle state, coroutines, Invoke family).
 // The lifecycle calls themselves are made by World (World.cs) through reflection.
 using System;
 using System.Collections;
@@ -11,11 +11,6 @@ namespace UnityEngine
         internal bool m_awoken;
         internal bool m_started;
         internal bool m_enableCalled;
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
 
         // ---- coroutines ----
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -57,16 +52,6 @@ namespace UnityEngine
             return co;
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Coroutines.Stop(this, c => c.m_routine == routine);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            Coroutines.Stop(this, c => c == routine);
-        }
-
         public void StopCoroutine(string methodName)
         {
             Coroutines.Stop(this, c => c.m_methodName == methodName);
@@ -96,11 +81,6 @@ namespace UnityEngine
         public void CancelInvoke(string methodName)
         {
             Invokes.Cancel(this, methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return Invokes.IsInvoking(this, null);
         }
 
         public bool IsInvoking(string methodName)

@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using System.Text;
 
 namespace UnityEngine
@@ -35,11 +34,6 @@ namespace UnityEngine
                 int skip = m_bytes.Length >= 3 && m_bytes[0] == 0xEF && m_bytes[1] == 0xBB && m_bytes[2] == 0xBF ? 3 : 0;
                 return Encoding.UTF8.GetString(m_bytes, skip, m_bytes.Length - skip);
             }
-        }
-
-        public byte[] bytes
-        {
-            get { return m_bytes; }
         }
 
         public override string ToString()
@@ -114,16 +108,6 @@ namespace UnityEngine
             {
                 return null;
             }
-            // An asset kept as text (e.g. a behaviour tree): built by its type's static Parse(name, text).
-            MethodInfo parse = type.GetMethod("Parse", BindingFlags.Public | BindingFlags.Static, null, new Type[] { typeof(string), typeof(string) }, null);
-            if (parse != null && type.IsAssignableFrom(parse.ReturnType))
-            {
-                TextAsset source = LoadText(path);
-                if (source != null)
-                {
-                    return (Object)parse.Invoke(null, new object[] { source.name, source.text });
-                }
-            }
             Object placeholder = (Object)Activator.CreateInstance(type, true);
             placeholder.name = LastPart(path);
             return placeholder;
@@ -190,22 +174,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static Object[] LoadAll(string path)
-        {
-            return LoadAll(path, typeof(Object));
-        }
-
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            Object[] all = LoadAll(path, typeof(T));
-            T[] result = new T[all.Length];
-            for (int i = 0; i < all.Length; i++)
-            {
-                result[i] = (T)all[i];
-            }
-            return result;
-        }
-
         public static Object[] LoadAll(string path, Type systemTypeInstance)
         {
             List<Object> list = new List<Object>();
@@ -223,11 +191,6 @@ namespace UnityEngine
         public static ResourceRequest LoadAsync(string path)
         {
             return LoadAsync(path, typeof(Object));
-        }
-
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object
-        {
-            return LoadAsync(path, typeof(T));
         }
 
         // The asset is ready at once; isDone turns true a frame later, as a short load would.

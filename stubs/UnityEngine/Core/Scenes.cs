@@ -8,8 +8,7 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single = 0,
-        Additive = 1
+        Single = 0
     }
 
     public struct Scene
@@ -160,7 +159,6 @@ namespace UnityEngine.SceneManagement
             }
             World.ProcessDestroys();
             s_activeName = name;
-            Time.LevelLoaded();
             Layout.BuildScene(name);
             World.SendLevelLoaded(Layout.SceneNames().IndexOf(name));
         }

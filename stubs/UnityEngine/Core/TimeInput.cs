@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: Time (a fixed frame of 1/30 s scaled by timeScale), Input (fed by
-// the player's typed commands), Touch, KeyCode, Screen, SleepTimeout and SystemInfo (an Android phone).
+// the player's typed commands), Touch, Screen, SleepTimeout and SystemInfo (an Android phone).
 using System;
 using System.Collections.Generic;
 
@@ -12,7 +12,6 @@ namespace UnityEngine
         private static float s_time;
         private static float s_unscaledTime;
         private static float s_deltaTime;
-        private static float s_levelLoadTime;
         private static int s_frameCount;
         private static float s_timeScale = 1f;
         private static float s_fixedDeltaTime = 0.02f;
@@ -30,16 +29,10 @@ namespace UnityEngine
             s_time = 0f;
             s_unscaledTime = 0f;
             s_deltaTime = 0f;
-            s_levelLoadTime = 0f;
             s_frameCount = 0;
             s_timeScale = 1f;
             s_fixedDeltaTime = 0.02f;
             s_inFixed = false;
-        }
-
-        internal static void LevelLoaded()
-        {
-            s_levelLoadTime = s_time;
         }
 
         public static float deltaTime
@@ -57,19 +50,9 @@ namespace UnityEngine
             get { return s_time; }
         }
 
-        public static float unscaledTime
-        {
-            get { return s_unscaledTime; }
-        }
-
         public static float realtimeSinceStartup
         {
             get { return s_unscaledTime; }
-        }
-
-        public static float timeSinceLevelLoad
-        {
-            get { return s_time - s_levelLoadTime; }
         }
 
         public static int frameCount
@@ -103,43 +86,9 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public float deltaTime { get; set; }
         public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
-    }
-
-    public enum KeyCode
-    {
-        None = 0,
-        Backspace = 8,
-        Tab = 9,
-        Clear = 12,
-        Return = 13,
-        Pause = 19,
-        Escape = 27,
-        Space = 32,
-        Alpha0 = 48, Alpha1 = 49, Alpha2 = 50, Alpha3 = 51, Alpha4 = 52,
-        Alpha5 = 53, Alpha6 = 54, Alpha7 = 55, Alpha8 = 56, Alpha9 = 57,
-        A = 97, B = 98, C = 99, D = 100, E = 101, F = 102, G = 103, H = 104, I = 105, J = 106,
-        K = 107, L = 108, M = 109, N = 110, O = 111, P = 112, Q = 113, R = 114, S = 115, T = 116,
-        U = 117, V = 118, W = 119, X = 120, Y = 121, Z = 122,
-        Delete = 127,
-        UpArrow = 273,
-        DownArrow = 274,
-        RightArrow = 275,
-        LeftArrow = 276,
-        Home = 278,
-        Menu = 319,
-        RightShift = 303,
-        LeftShift = 304,
-        RightControl = 305,
-        LeftControl = 306,
-        RightAlt = 307,
-        LeftAlt = 308,
-        Mouse0 = 323,
-        Mouse1 = 324,
-        Mouse2 = 325
     }
 
     public static class Input
@@ -151,8 +100,6 @@ namespace UnityEngine
         private static readonly List<Touch> s_touches = new List<Touch>();
         private static bool s_pointerHeld;
         private static Vector3 s_mouse = new Vector3(640f, 360f, 0f);
-
-        public static bool multiTouchEnabled { get; set; }
 
         // The player's command queue: each step is applied at the start of one frame.
         internal static void Queue(params Action[] frames)
@@ -267,54 +214,18 @@ namespace UnityEngine
             return n;
         }
 
-        private static string NameOf(KeyCode key)
-        {
-            if (key >= KeyCode.A && key <= KeyCode.Z)
-            {
-                return ((char)key).ToString();
-            }
-            if (key >= KeyCode.Alpha0 && key <= KeyCode.Alpha9)
-            {
-                return ((char)key).ToString();
-            }
-            switch (key)
-            {
-                case KeyCode.UpArrow: return "up";
-                case KeyCode.DownArrow: return "down";
-                case KeyCode.LeftArrow: return "left";
-                case KeyCode.RightArrow: return "right";
-                case KeyCode.Mouse0: return "mouse 0";
-                case KeyCode.Mouse1: return "mouse 1";
-                case KeyCode.Mouse2: return "mouse 2";
-                case KeyCode.LeftShift: return "left shift";
-                case KeyCode.RightShift: return "right shift";
-                case KeyCode.LeftControl: return "left ctrl";
-                case KeyCode.RightControl: return "right ctrl";
-                case KeyCode.LeftAlt: return "left alt";
-                case KeyCode.RightAlt: return "right alt";
-            }
-            return key.ToString().ToLowerInvariant();
-        }
-
-        public static bool GetKey(string name) { return s_held.Contains(Normalize(name)); }
         public static bool GetKeyDown(string name) { return s_down.Contains(Normalize(name)); }
         public static bool GetKeyUp(string name) { return s_up.Contains(Normalize(name)); }
-        public static bool GetKey(KeyCode key) { return s_held.Contains(NameOf(key)); }
-        public static bool GetKeyDown(KeyCode key) { return s_down.Contains(NameOf(key)); }
-        public static bool GetKeyUp(KeyCode key) { return s_up.Contains(NameOf(key)); }
 
         public static bool GetMouseButton(int button) { return s_held.Contains("mouse " + button); }
         public static bool GetMouseButtonDown(int button) { return s_down.Contains("mouse " + button); }
         public static bool GetMouseButtonUp(int button) { return s_up.Contains("mouse " + button); }
 
         // Only the fire button is mapped (to the primary pointer), as on a phone.
-        public static bool GetButton(string buttonName) { return buttonName == "Fire1" && GetMouseButton(0); }
         public static bool GetButtonDown(string buttonName) { return buttonName == "Fire1" && GetMouseButtonDown(0); }
         public static bool GetButtonUp(string buttonName) { return buttonName == "Fire1" && GetMouseButtonUp(0); }
 
         public static float GetAxis(string axisName) { return 0f; }
-
-        public static bool anyKeyDown { get { return s_down.Count > 0; } }
 
         public static Vector3 mousePosition
         {
@@ -324,11 +235,6 @@ namespace UnityEngine
         public static int touchCount
         {
             get { return s_touches.Count; }
-        }
-
-        public static Touch[] touches
-        {
-            get { return s_touches.ToArray(); }
         }
 
         public static Touch GetTouch(int index)
@@ -341,38 +247,21 @@ namespace UnityEngine
         }
     }
 
-    public enum ScreenOrientation
-    {
-        Unknown = 0,
-        Portrait = 1,
-        PortraitUpsideDown = 2,
-        LandscapeLeft = 3,
-        LandscapeRight = 4,
-        AutoRotation = 5,
-        Landscape = 3
-    }
-
     public sealed class SleepTimeout
     {
         public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     public static class Screen
     {
         public static int width { get { return 1280; } }
         public static int height { get { return 720; } }
-        public static float dpi { get { return 320f; } }
         public static int sleepTimeout { get; set; }
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
     }
 
     public enum DeviceType
     {
-        Unknown = 0,
-        Handheld = 1,
-        Console = 2,
-        Desktop = 3
+        Handheld = 1
     }
 
     public static class SystemInfo

@@ -11,7 +11,6 @@ namespace UnityEngine
         private static readonly HttpClient s_client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         private volatile bool m_done;
         private string m_text = string.Empty;
-        private byte[] m_bytes = new byte[0];
         private string m_error;
 
         public WWW(string url)
@@ -23,7 +22,6 @@ namespace UnityEngine
                 {
                     HttpResponseMessage r = await s_client.GetAsync(url).ConfigureAwait(false);
                     byte[] body = await r.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-                    m_bytes = body;
                     m_text = System.Text.Encoding.UTF8.GetString(body);
                     if (!r.IsSuccessStatusCode)
                     {
@@ -40,19 +38,9 @@ namespace UnityEngine
 
         public string url { get; private set; }
 
-        public bool isDone
-        {
-            get { return m_done; }
-        }
-
         public string text
         {
             get { return m_done ? m_text : string.Empty; }
-        }
-
-        public byte[] bytes
-        {
-            get { return m_done ? m_bytes : new byte[0]; }
         }
 
         public string error

@@ -16,8 +16,6 @@ namespace UnityEngine.UI
 
         public virtual Material material { get; set; }
 
-        public bool raycastTarget { get; set; } = true;
-
         public RectTransform rectTransform
         {
             get { return transform as RectTransform; }

@@ -1,6 +1,5 @@
-// Stand-in for the Unity engine: UnityEngine.UI selectables (Selectable, Button, Toggle, ToggleGroup, Slider,
+// Stand-in for the Unity engine: UnityEngine.UI selectables (Selectable, Button, Toggle, Slider,
 // Scrollbar, InputField). They keep their values and answer the player's pointer events as Unity's do.
-using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -113,30 +112,8 @@ namespace UnityEngine.UI
         }
 
         private bool m_IsOn;
-        private ToggleGroup m_Group;
 
         public ToggleEvent onValueChanged = new ToggleEvent();
-
-        public ToggleGroup group
-        {
-            get { return m_Group; }
-            set
-            {
-                if (m_Group != null)
-                {
-                    m_Group.UnregisterToggle(this);
-                }
-                m_Group = value;
-                if (m_Group != null)
-                {
-                    m_Group.RegisterToggle(this);
-                    if (m_IsOn)
-                    {
-                        m_Group.NotifyToggleOn(this);
-                    }
-                }
-            }
-        }
 
         public bool isOn
         {
@@ -151,15 +128,6 @@ namespace UnityEngine.UI
                 return;
             }
             m_IsOn = value;
-            if (m_Group != null && IsActive())
-            {
-                // In a group that may not be all off, the last toggle on stays on.
-                if (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff))
-                {
-                    m_IsOn = true;
-                    m_Group.NotifyToggleOn(this);
-                }
-            }
             if (sendCallback)
             {
                 onValueChanged.Invoke(m_IsOn);
@@ -180,42 +148,6 @@ namespace UnityEngine.UI
         }
     }
 
-    public class ToggleGroup : UIBehaviour
-    {
-        private readonly List<Toggle> m_Toggles = new List<Toggle>();
-
-        public bool allowSwitchOff { get; set; }
-
-        internal void RegisterToggle(Toggle toggle)
-        {
-            if (!m_Toggles.Contains(toggle))
-            {
-                m_Toggles.Add(toggle);
-            }
-        }
-
-        internal void UnregisterToggle(Toggle toggle)
-        {
-            m_Toggles.Remove(toggle);
-        }
-
-        internal void NotifyToggleOn(Toggle toggle)
-        {
-            foreach (Toggle other in m_Toggles.ToArray())
-            {
-                if (other != toggle)
-                {
-                    other.isOn = false;
-                }
-            }
-        }
-
-        public bool AnyTogglesOn()
-        {
-            return m_Toggles.Exists(t => t.isOn);
-        }
-    }
-
     public class Slider : Selectable
     {
         public class SliderEvent : UnityEvent<float>
@@ -227,18 +159,6 @@ namespace UnityEngine.UI
         private float m_Value;
 
         public SliderEvent onValueChanged = new SliderEvent();
-
-        public float minValue
-        {
-            get { return m_MinValue; }
-            set { m_MinValue = value; Set(m_Value, true); }
-        }
-
-        public float maxValue
-        {
-            get { return m_MaxValue; }
-            set { m_MaxValue = value; Set(m_Value, true); }
-        }
 
         public virtual float value
         {

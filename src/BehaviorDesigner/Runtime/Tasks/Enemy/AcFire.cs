@@ -5,8 +5,9 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
     /// <summary>
     /// Keeps a placed enemy shooting: it turns the enemy's animator on and holds it in the fire
     /// state, whose animation event "Attack" (EnemyModel.Attack) fires the Shooter at the target
-    /// the game mode gives. It fails (and the tree waits) while the enemy is not placed (Loaded)
-    /// or dead; the fire state's name is a field of the tree.
+    /// the game mode gives. It never ends: while the enemy is not placed (Loaded) or dead it holds
+    /// without shooting, so the tree does not start over (a reused enemy's tree is started again
+    /// when it is placed). The fire state's name is a field of the tree.
     /// </summary>
     [TaskCategory("Enemy")]
     public class AcFire : Action
@@ -29,7 +30,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
         {
             if (!m_enemyModel.Loaded || m_enemyModel.dead)
             {
-                return TaskStatus.Failure;
+                return TaskStatus.Running;
             }
             Animator animator = m_enemyModel.Animator;
             if (!animator.enabled)

@@ -1,0 +1,238 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Jobs 8-14: the first adventure level played from its start on the stand-in, through the game's
+// own code: level 1 is started as the adventure map does, `loading` loads its scene, then the
+// player aims (drag) and fires (the fire button) with typed commands.
+public class BattleTests
+{
+    private const string Joy = "sceneUI/Canvas/joyStickControl";
+
+    // Level 1 (Resources/layout/battle.txt, level_all.txt): the player's camera looks down +z at
+    // the middle spawn point 20.45 away; wave 1 is enemy1 (middle) and enemy2 (3 to the left),
+    // wave 2 is enemy3 (3 to the right). One pixel of drag turns the view by about 0.1 degree.
+    private const float DragToSide = 71f;
+    private const float DragToHead = 16f;
+
+    private static void StartLevel1()
+    {
+        FreshGame.Start();
+        UnityEngine.Random.seed = 7;
+        // The title goes on to the menu through `loading` (the first loading preloads the pools).
+        GlobalLevelData.Instance.NextScene = "MenuScene";
+        Application.LoadLevel("loading");
+        RunUntil(() => SceneManager.GetActiveScene().name == "MenuScene", 900);
+
+        // As the adventure map (level info board) and StartBattle.StartLoading do.
+        GameStatistics.ResetData();
+        GlobalLevelData.Instance.levelNum = 1;
+        GlobalLevelData.Instance.SetModeType(EN_MODETYPE.E_Adventure);
+        Application.LoadLevel("loading");
+        RunUntil(() => SceneManager.GetActiveScene().name == "mini_1" && EnemyBornManager.Instance != null
+            && Enemy("enemy1") != null && Enemy("enemy1").Loaded, 900);
+        // The first press of the fire button stands the player up from cover.
+        Run("click " + Joy + "/fireButton", "frames 20");
+    }
+
+    private static void Run(params string[] commands)
+    {
+        foreach (string c in commands)
+        {
+            UnityEngine.Main.Execute(c);
+        }
+    }
+
+    private static void Fire(int shots)
+    {
+        for (int i = 0; i < shots; i++)
+        {
+            Run("click " + Joy + "/fireButton", "frames 6");
+        }
+    }
+
+    private static void RunUntil(Func<bool> done, int maxFrames)
+    {
+        for (int i = 0; i < maxFrames && !done(); i++)
+        {
+            UnityEngine.Main.RunFrames(1);
+        }
+        Assert.True(done(), "scene " + SceneManager.GetActiveScene().name + ", exceptions " + UnityEngine.Main.ExceptionCount);
+    }
+
+    private static EnemyModel Enemy(string id)
+    {
+        List<EnemyModel> list = EnemyBornManager.Instance.GetModels(new List<string> { id });
+        return list.Count > 0 ? list[0] : null;
+    }
+
+    private static string TextOf(string path)
+    {
+        return GameObject.Find(path).GetComponent<UnityEngine.UI.Text>().text;
+    }
+
+    [Fact]
+    public void Job8_FireButtonShootsUnderTheCrosshairAndDragAims()
+    {
+        StartLevel1();
+        Fire(1);
+        Assert.Equal("29/30", TextOf(Joy + "/wp_change/reloadbulletNum"));
+        Assert.InRange(Enemy("enemy1").Enemy_CurrentHp, 50f, 60f);
+        Assert.Equal(120f, Enemy("enemy2").Enemy_CurrentHp);
+
+        Run("drag " + Joy + " -" + DragToSide + " 0");
+        Fire(1);
+        Assert.InRange(Enemy("enemy2").Enemy_CurrentHp, 70f, 80f);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
+    public void Job9_CrouchButtonTakesCoverAndGrenadeBlastsTheGroup()
+    {
+        StartLevel1();
+        Run("click " + Joy + "/crouchButton", "frames 20");
+        Assert.Equal(GameDefine.RoleActionType.E_Crouch, vp_GlobalEventReturn<GameDefine.RoleActionType>.Send(EventName.ROLESTATE));
+        // A shot from cover only stands up: no bullet leaves the magazine.
+        Run("click " + Joy + "/fireButton", "frames 20");
+        Assert.Equal("30/30", TextOf(Joy + "/wp_change/reloadbulletNum"));
+        Assert.NotEqual(GameDefine.RoleActionType.E_Crouch, vp_GlobalEventReturn<GameDefine.RoleActionType>.Send(EventName.ROLESTATE));
+
+        // Grenade (item 401, range 5, damage 200-300) thrown at the middle enemy: both of wave 1 fall.
+        FreshGame.Give(GameDefine.EN_ObjectType.ObjectItem, 401, 3);
+        Run("click " + Joy + "/itemManager/item_2", "frames 20", "click " + Joy + "/fireButton", "wait 2");
+        Assert.Equal("2", TextOf(Joy + "/itemManager/item_2/NumText"));
+        Assert.True(Enemy("enemy1").dead);
+        Assert.True(Enemy("enemy2").dead);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    private static int Hp()
+    {
+        return int.Parse(TextOf(Joy + "/hpBar/hpProgressText").Split('/')[0]);
+    }
+
+    [Fact]
+    public void Job9_MedKitHealsAndTheHealOutlastsTheNextHits()
+    {
+        StartLevel1();
+        FreshGame.Give(GameDefine.EN_ObjectType.ObjectItem, 403, 2);
+        Run("wait 25");
+        int hurt = Hp();
+        Assert.InRange(hurt, 1, 700);
+
+        // Item 403 heals 20-30% of the 1000 HP, times the item power (1 + the hero's 1).
+        Run("click " + Joy + "/itemManager/item_3", "frames 1");
+        Assert.Equal("1", TextOf(Joy + "/itemManager/item_3/NumText"));
+        int healed = Hp();
+        Assert.InRange(healed, Math.Min(1000, hurt + 400), Math.Min(1000, hurt + 600));
+        // Enemy fire goes on from the healed HP, not from the HP before the heal.
+        Run("wait 2");
+        Assert.InRange(Hp(), healed - 150, healed);
+    }
+
+    [Fact]
+    public void Job10_EnemyFireKillsThePlayerThenReviveOfferThenFailBoard()
+    {
+        StartLevel1();
+        Run("wait 10");
+        int hp = int.Parse(TextOf(Joy + "/hpBar/hpProgressText").Split('/')[0]);
+        Assert.InRange(hp, 1, 999);
+
+        // (GameObject.Find makes a blank node for a missing path: boards are looked up by script.)
+        RunUntil(() => UnityEngine.Object.FindObjectOfType<ReBornManager>() != null, 9000);
+        Assert.Equal(GameDefine.RoleActionType.E_Dead, vp_GlobalEventReturn<GameDefine.RoleActionType>.Send(EventName.ROLESTATE));
+        Run("send ReBornPresent(Clone)/ReBorn ClickButton 0", "frames 5");
+        Assert.Null(UnityEngine.Object.FindObjectOfType<ReBornManager>());
+        Assert.Equal("resultFail(Clone)", UnityEngine.Object.FindObjectOfType<FailBoardManager>().transform.parent.name);
+        Assert.Equal(1, SaveManager.Instance.LoadTodayFaileNum());
+        // A lost level saves no stars and unlocks nothing.
+        Assert.Equal(0, SaveManager.Instance.loadLevelStar()[0]);
+        Assert.Equal(0, SaveManager.Instance.loadLevelStatus()[1]);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
+    public void Job11_WavesSpawnFromTheLevelTableAndEnemiesShoot()
+    {
+        StartLevel1();
+        Assert.Equal(new Vector3(0, 0, 20), Enemy("enemy1").transform.position);
+        Assert.Equal(new Vector3(-3, 0, 20), Enemy("enemy2").transform.position);
+        Assert.False(Enemy("enemy3").Loaded);
+        // Their behaviour trees keep them firing (the animator's Attack event).
+        Assert.True(Enemy("enemy1").Animator.enabled);
+
+        Fire(4);
+        Assert.True(Enemy("enemy1").dead);
+        RunUntil(() => Enemy("enemy3").Loaded, 60);
+        Assert.Equal(new Vector3(3, 0, 20), Enemy("enemy3").transform.position);
+    }
+
+    [Fact]
+    public void Job12_HeadShotHitsHarderThanBodyShotAndCountsAsHeadshot()
+    {
+        StartLevel1();
+        Run("drag " + Joy + " 0 " + DragToHead);
+        Fire(1);
+        float head = 100f - Enemy("enemy1").Enemy_CurrentHp;
+        Run("drag " + Joy + " -" + DragToSide + " -" + DragToHead);
+        Fire(1);
+        float body = 120f - Enemy("enemy2").Enemy_CurrentHp;
+
+        // Weapon 1101 fire power 42 against defence 0, plus 0..2: head x1.5.
+        Assert.InRange(body, 42f, 44f);
+        Assert.InRange(head, 63f, 65f);
+    }
+
+    [Fact]
+    public void Job13_HeadshotKillCountsAsHeadshotComboAndDrops()
+    {
+        StartLevel1();
+        Run("drag " + Joy + " 0 " + DragToHead);
+        Fire(2);
+
+        Assert.True(Enemy("enemy1").dead);
+        Assert.Equal(1, GameStatistics.GetKillEnemyCount());
+        Assert.Equal(1, GameStatistics.GetHitHeadCount());
+        Assert.Equal("1", TextOf(Joy + "/commbo/comboText"));
+        // A kill earns ticket 5001, beside the row's drop (drop 1: gold, a material or a grenade).
+        Assert.Equal(1, (int)DropItemDataManger.Instance.GetDropRealItemNumByType(5001));
+        Assert.Equal(2, DropItemDataManger.Instance.GetItems().Count);
+    }
+
+    [Fact]
+    public void Job14_ClearingTheLevelShowsTheSuccessBoardAndSavesStarsRewardsAndUnlock()
+    {
+        StartLevel1();
+        int gold = PlayerDataManager.GetInstance().GoldMoney;
+        Fire(4);
+        Run("drag " + Joy + " -" + DragToSide + " 0");
+        Fire(4);
+        // Wave 1 is down but wave 2 stands: the level goes on.
+        Run("wait 3");
+        Assert.Null(UnityEngine.Object.FindObjectOfType<SucessBoardManager>());
+        Assert.Equal(1, SaveManager.Instance.loadLevelStatus()[0]);
+
+        Run("drag " + Joy + " " + (2 * DragToSide) + " 0");
+        Fire(4);
+        RunUntil(() => UnityEngine.Object.FindObjectOfType<SucessBoardManager>() != null, 600);
+        Run("frames 2");
+        int drops = DropItemDataManger.Instance.GetDropRealItemNumByType(9999);
+
+        // Missions of level 1: kill 2 (done), 1 headshot (not done), HP at least 50% (done).
+        Assert.Equal(2, SaveManager.Instance.loadLevelStar()[0]);
+        Assert.Equal(2, SaveManager.Instance.loadLevelStatus()[0]);
+        Assert.Equal(1, SaveManager.Instance.loadLevelStatus()[1]);
+        Assert.Equal(gold + 110 + drops, PlayerDataManager.GetInstance().GoldMoney);
+        Assert.Equal((110 + drops).ToString(), TextOf("sceneUI/Canvas/resultSucess/resultSucessImage/passImg/goldImg/coin_value"));
+        Transform stars = UnityEngine.Object.FindObjectOfType<SucessBoardManager>().transform.Find("stars");
+        Assert.True(stars.Find("star_1").gameObject.activeSelf);
+        Assert.False(stars.Find("star_2").gameObject.activeSelf);
+
+        // Saved: a later run of the program reads them back.
+        FreshGame.Restart();
+        Assert.Equal(2, SaveManager.Instance.loadLevelStar()[0]);
+        Assert.Equal(gold + 110 + drops, PlayerDataManager.GetInstance().GoldMoney);
+    }
+}
