@@ -18,7 +18,6 @@ public class CoversManager : MonoBehaviour
 
     public struct CoverPointEntry
     {
-        public int index;
         public Vector3 targetPosition;
         public Transform targetTransform;
         public bool ShouldStop;
@@ -112,7 +111,6 @@ public class CoversManager : MonoBehaviour
             return;
         }
         Transform rootTrans = root.transform;
-        int index = 0;
         for (int i = 0; i < rootTrans.childCount; i++)
         {
             Transform cover = rootTrans.GetChild(i);
@@ -120,8 +118,7 @@ public class CoversManager : MonoBehaviour
             {
                 continue;
             }
-            m_endPosList.Add(MakeEntry(index, cover));
-            index++;
+            m_endPosList.Add(MakeEntry(cover));
         }
         if (curIndex >= m_endPosList.Count)
         {
@@ -129,10 +126,9 @@ public class CoversManager : MonoBehaviour
         }
     }
 
-    private CoverPointEntry MakeEntry(int _index, Transform _transform)
+    private CoverPointEntry MakeEntry(Transform _transform)
     {
         CoverPointEntry entry = new CoverPointEntry();
-        entry.index = _index;
         entry.targetPosition = _transform.position;
         entry.targetTransform = _transform;
         entry.ShouldStop = true;
@@ -176,7 +172,7 @@ public class CoversManager : MonoBehaviour
             Transform cover = root.transform.Find(rootName + "_" + models[0].spawn_pos);
             if (cover != null)
             {
-                return MakeEntry(cover.GetSiblingIndex(), cover);
+                return MakeEntry(cover);
             }
         }
         return new CoverPointEntry();
@@ -202,7 +198,7 @@ public class CoversManager : MonoBehaviour
                 Transform cover = rootTrans.GetChild(i);
                 if (cover.gameObject.activeInHierarchy && Vector3.Distance(cover.position, _pos) <= _radius)
                 {
-                    list.Add(MakeEntry(i, cover));
+                    list.Add(MakeEntry(cover));
                 }
             }
         }

@@ -3,13 +3,12 @@ using UnityEngine;
 /// <summary>
 /// The aiming point of the battle HUD. Answers GETUISLIP with its own transform and GETSIGHTPOINT
 /// with the world point under it (the first thing a ray from the main camera through it meets of
-/// what the player's shots can hit, or a point 100 ahead). aimAssist records the side the player
-/// is dragging toward.
+/// what the player's shots can hit, or a point 100 ahead). aimAssist (the side the player is
+/// dragging toward) needs nothing of it.
 /// </summary>
 public class CrossHairSight : MonoBehaviour
 {
     private const float c_maxDistance = 100f;
-    private bool m_aimAssistLeft;
 
     void Awake()
     {
@@ -47,6 +46,5 @@ public class CrossHairSight : MonoBehaviour
 
     public void aimAssist(bool _isLeft)
     {
-        m_aimAssistLeft = _isLeft;
     }
 }

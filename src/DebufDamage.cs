@@ -11,7 +11,6 @@ public class DebufDamage : MonoBehaviour
     public float m_tickTime = 1f;
 
     private DamageInfo m_damage;
-    private object m_buffId;
     private int m_ticksLeft;
     private float m_time;
 
@@ -28,7 +27,6 @@ public class DebufDamage : MonoBehaviour
     private void DebuffCreate(DamageInfo _damage, object _buffId)
     {
         m_damage = _damage;
-        m_buffId = _buffId;
         m_ticksLeft = m_tickCount;
         m_time = m_tickTime;
     }

@@ -24,8 +24,6 @@ public class EndModeS1 : MonoBehaviour
     public int TotalCount;
     public float m_showTime = 1f;
 
-    private EnemyModel m_model;
-
     void OnDestroy()
     {
         if (m_instance == this)
@@ -36,7 +34,6 @@ public class EndModeS1 : MonoBehaviour
 
     public void SetModel(EnemyModel _model)
     {
-        m_model = _model;
         CancelInvoke("Success");
         Invoke("Success", m_showTime);
     }

@@ -2,10 +2,10 @@ using UnityEngine;
 
 /// <summary>
 /// The step-by-step guide over the "guide" table. The current step waits for GUIDE_START with its
-/// conditions_start number, then shows the guide overlay (GuideEffectManager, which reads the
-/// step from here, prefab Resources/common/GuideEffect); GUIDE_FINISH with the step's
-/// conditions_finish number closes it and moves on to the next row. The reached step is kept in
-/// PlayerPrefs.
+/// conditions_start number, then shows the guide overlay (prefab common/GuideEffect: its
+/// GuideEffectManager, two levels below the root beside the closeUp rig, reads the step from
+/// here); GUIDE_FINISH with the step's conditions_finish number closes it and moves on to the next
+/// row. The reached step is kept in PlayerPrefs.
 /// </summary>
 public class GuideManager
 {
@@ -80,7 +80,7 @@ public class GuideManager
         {
             is_guideing = true;
             m_guideObject = (GameObject)Object.Instantiate(prefab);
-            GuideEffectManager effect = m_guideObject.GetComponent<GuideEffectManager>();
+            GuideEffectManager effect = m_guideObject.GetComponentInChildren<GuideEffectManager>();
             if (effect != null)
             {
                 effect.showGuide();
@@ -103,7 +103,7 @@ public class GuideManager
     {
         if (m_guideObject != null)
         {
-            GuideEffectManager effect = m_guideObject.GetComponent<GuideEffectManager>();
+            GuideEffectManager effect = m_guideObject.GetComponentInChildren<GuideEffectManager>();
             if (effect != null)
             {
                 effect.backGuidePause();

@@ -140,21 +140,11 @@ public class GunLevelManager
     {
         string id = WeaponStarManager.Instance.GetWeaponID(wpnStarID) + "_" + (int)level;
         CSVReader table = wpn_up.Instance();
-        ST_WEAPON data = new ST_WEAPON();
         if (table.getById(id, "wpn_combat") == "-1")
         {
-            return data;
+            return new ST_WEAPON();
         }
-        data.CE = table.getIntById(id, "wpn_combat");
-        data.Attack = table.getFloatById(id, "wpn_attack");
-        data.Penetrate = table.getFloatById(id, "wpn_penetrate");
-        data.MagazineSize = table.getFloatById(id, "wpn_magazine_size");
-        data.Crit = table.getFloatById(id, "wpn_crit");
-        data.Recoil = table.getFloatById(id, "wpn_recoil");
-        data.Accuracy = table.getFloatById(id, "wpn_accuracy");
-        data.FireRate = table.getFloatById(id, "wpn_fire_rate");
-        data.ReloadSpeed = table.getFloatById(id, "wpn_reload_speed");
-        return data;
+        return ST_WEAPON.FromRow(table, id);
     }
 
     public ST_WEAPON GetMaxWeaponData(string wpnStarID)

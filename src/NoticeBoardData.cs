@@ -7,11 +7,9 @@ using UnityEngine;
 /// </summary>
 public class NoticeBoardData
 {
-    /// <summary>A notice: its title and text.</summary>
+    /// <summary>A notice (the boards are sent it with UPDATE_NOTICE).</summary>
     public class NoticeData
     {
-        public string m_title = string.Empty;
-        public string m_content = string.Empty;
     }
 
     private static NoticeBoardData m_instance;

@@ -80,10 +80,12 @@ public class PVPData
     /// <summary>
     /// Puts the player in (AllTeam 0, PlayerTeam 0) and one fighter for each row of the level
     /// data at the index of the row's ID; EnemyBornManager gives the AI fighters their teams and
-    /// values when they spawn.
+    /// values when they spawn. The player's PVP HP (GlobalData.m_pvpPlayerHp, which the battle
+    /// gives the player and scales the robots by) is taken from the hero here.
     /// </summary>
     public void AddInitialData()
     {
+        GlobalData.m_pvpPlayerHp = getPvpPlayerHp();
         List<PvpRoleData> all = PvpTeamDic[GameDefine.PVP_Define.AllTeam];
         PvpRoleData player = new PvpRoleData();
         player.m_id = 0;
@@ -112,10 +114,12 @@ public class PVPData
 
     /// <summary>
     /// Reports the player's values for the match before it starts (the match checks them against
-    /// what the player's level allows).
+    /// what the player's level allows); the player's PVP HP is set from the hero as for a robot
+    /// match.
     /// </summary>
     public void UploadCheatInfo()
     {
+        GlobalData.m_pvpPlayerHp = getPvpPlayerHp();
         Debugger.Log("PVP values: power " + PlayerDataManager.GetInstance().AllPower() + " hp " + getPvpPlayerHp());
     }
 

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Kills of each team in the current PVP battle.
+/// Kills of each team in the current PVP battle. A fighter's death is reported with the dead
+/// fighter's own team (HPProgressUpdate for the player, EnemyModel.PvpRevive for a robot); the
+/// kill counts for the other team, and the PVP count panel is told (CHANGE_PVP_COUNT).
 /// </summary>
 public class PVPGameStatistics
 {
@@ -14,7 +16,9 @@ public class PVPGameStatistics
 
     public static void addTeamKillNum(EnemyModel.E_PVP_TEAM team)
     {
-        m_teamKillNum[team] = GetTeamKillNum(team) + 1;
+        EnemyModel.E_PVP_TEAM killer = team == EnemyModel.E_PVP_TEAM.Player ? EnemyModel.E_PVP_TEAM.Enemy : EnemyModel.E_PVP_TEAM.Player;
+        m_teamKillNum[killer] = GetTeamKillNum(killer) + 1;
+        vp_GlobalEvent.Send(EventName.CHANGE_PVP_COUNT);
     }
 
     public static int GetTeamKillNum(EnemyModel.E_PVP_TEAM team)

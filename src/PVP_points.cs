@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Lazily loaded PVP_points table, shared by all callers.
 /// </summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
 
 /// <summary>
 /// The parachute twin of BalloonController for the gold mode E_Golden5: drops waves of parachutes

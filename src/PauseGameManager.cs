@@ -1,15 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// Stops and restarts the game clock for pop-up boards and guide steps. A pause keeps the time
-/// scale that was running and a resume puts it back; a second pause while paused changes nothing.
+/// Stops and restarts the game clock for pop-up boards and guide steps. A resume runs the game at
+/// full speed again, which also ends a slow motion begun before the pause (the guide close-up).
 /// </summary>
 public class PauseGameManager
 {
     private static PauseGameManager m_instance;
-
-    private bool m_isPaused = false;
-    private float m_timeScale = 1f;
 
     public static PauseGameManager Instance()
     {
@@ -22,17 +19,11 @@ public class PauseGameManager
 
     public void PauseGame()
     {
-        if (!m_isPaused)
-        {
-            m_timeScale = Time.timeScale > 0f ? Time.timeScale : 1f;
-            m_isPaused = true;
-        }
         Time.timeScale = 0f;
     }
 
     public void ResumeGame()
     {
-        Time.timeScale = m_isPaused ? m_timeScale : 1f;
-        m_isPaused = false;
+        Time.timeScale = 1f;
     }
 }

@@ -43,7 +43,6 @@ public class PlayerData : MonoBehaviour
 
     public GameDefine.P_RoleData P_playerdata;
     public GameDefine.P_WeaponData[] P_weapondata;
-    public GameDefine.P_ItemData[] P_itemdata;
 
     public HeroData HeroData1;
     public HeroWeaponData WeaponData;
@@ -85,7 +84,6 @@ public class PlayerData : MonoBehaviour
     {
         P_playerdata = _roleData;
         P_weapondata = _weaponData;
-        P_itemdata = _itemData;
 
         HeroData1 = PlayerDataManager.GetInstance().GetHeroDataByLevel((int)_roleData.m_level);
         if (P_weapondata != null && P_weapondata.Length > 0 && (int)P_weapondata[0].m_weaponID > 0)

@@ -47,20 +47,7 @@ public class PvpEventPanelController : MonoBehaviour
     private void OnRewards(List<GoodsInfo> _goods, int _rank)
     {
         GameDefine.ObjectInfo[] infos = PvpEventRewardController.ToObjectInfos(_goods == null ? new List<GoodsInfo>() : _goods);
-        while (m_items.Count < infos.Length && m_items.Count > 0)
-        {
-            GameObject go = Instantiate(m_items[0].gameObject) as GameObject;
-            go.transform.SetParent(m_grid, false);
-            m_items.Add(go.GetComponent<AwardItem>());
-        }
-        for (int i = 0; i < m_items.Count; i++)
-        {
-            m_items[i].gameObject.SetActive(i < infos.Length);
-            if (i < infos.Length)
-            {
-                m_items[i].UpdateUI(infos[i]);
-            }
-        }
+        PvpEventRewardController.ShowItems(m_grid, m_items, infos);
     }
 
     private void OnError(int _code)

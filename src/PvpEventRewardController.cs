@@ -31,19 +31,27 @@ public class PvpEventRewardController : MonoBehaviour
         m_goods = _goods == null ? new List<GoodsInfo>() : _goods;
         m_activityId = _activityId;
         m_rankText.text = _rank.ToString();
-        GameDefine.ObjectInfo[] infos = ToObjectInfos(m_goods);
-        while (m_items.Count < infos.Length && m_items.Count > 0)
+        ShowItems(m_grid, m_items, ToObjectInfos(m_goods));
+    }
+
+    /// <summary>
+    /// Shows one AwardItem of the grid per reward (the first item is copied when there are more
+    /// rewards than items) and hides the rest.
+    /// </summary>
+    public static void ShowItems(Transform _grid, List<AwardItem> _items, GameDefine.ObjectInfo[] _infos)
+    {
+        while (_items.Count < _infos.Length && _items.Count > 0)
         {
-            GameObject go = Instantiate(m_items[0].gameObject) as GameObject;
-            go.transform.SetParent(m_grid, false);
-            m_items.Add(go.GetComponent<AwardItem>());
+            GameObject go = Instantiate(_items[0].gameObject) as GameObject;
+            go.transform.SetParent(_grid, false);
+            _items.Add(go.GetComponent<AwardItem>());
         }
-        for (int i = 0; i < m_items.Count; i++)
+        for (int i = 0; i < _items.Count; i++)
         {
-            m_items[i].gameObject.SetActive(i < infos.Length);
-            if (i < infos.Length)
+            _items[i].gameObject.SetActive(i < _infos.Length);
+            if (i < _infos.Length)
             {
-                m_items[i].UpdateUI(infos[i]);
+                _items[i].UpdateUI(_infos[i]);
             }
         }
     }

@@ -103,20 +103,4 @@ public class RightDirectionButtonPress : MonoBehaviour, IPointerDownHandler
         crouch.setCrouchStatus(true);
         crouch.changeCrossCircle();
     }
-
-    public void SetButtonStatus(bool buttonStatus)
-    {
-        m_isShowButton = buttonStatus;
-        Color disable;
-        if (m_isShowButton)
-        {
-            disable = m_showColor;
-        }
-        else
-        {
-            disable = new Color(1, 1, 1, 0);
-        }
-        GetComponent<Button>().interactable = buttonStatus;
-        GetComponent<Image>().color = disable;
-    }
 }

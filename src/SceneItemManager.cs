@@ -11,12 +11,10 @@ public class SceneItemManager
         Both,
     }
 
-    public string m_levelConfigId;
     public Dictionary<string, string> m_levelConfig;
 
     public void LoadConfigData(CSVReader levelConfig, string levelConfigId)
     {
-        m_levelConfigId = levelConfigId;
         m_levelConfig = null;
         if (levelConfig != null && levelConfig.Datadic != null)
         {

@@ -43,18 +43,8 @@ public class WeaponStarManager
     {
         int star = GetWeaponStar(wpnStarID);
         string id = GetWeaponID(wpnStarID) + "_" + star;
-        CSVReader table = wpn_star.Instance();
-        ST_WEAPON data = new ST_WEAPON();
+        ST_WEAPON data = ST_WEAPON.FromRow(wpn_star.Instance(), id);
         data.Star = star;
-        data.CE = table.getIntById(id, "wpn_combat");
-        data.Attack = table.getFloatById(id, "wpn_attack");
-        data.Penetrate = table.getFloatById(id, "wpn_penetrate");
-        data.MagazineSize = table.getFloatById(id, "wpn_magazine_size");
-        data.Crit = table.getFloatById(id, "wpn_crit");
-        data.Recoil = table.getFloatById(id, "wpn_recoil");
-        data.Accuracy = table.getFloatById(id, "wpn_accuracy");
-        data.FireRate = table.getFloatById(id, "wpn_fire_rate");
-        data.ReloadSpeed = table.getFloatById(id, "wpn_reload_speed");
         return data;
     }
 }

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Lazily loaded active_collect_local table, shared by all callers.
 /// </summary>

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Lazily loaded active_mission table, shared by all callers.
 /// </summary>

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Lazily loaded boss_skill table, shared by all callers.
 /// </summary>

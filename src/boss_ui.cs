@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Lazily loaded boss_ui table, shared by all callers.
 /// </summary>

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Lazily loaded drop_bless table, shared by all callers.
 /// </summary>

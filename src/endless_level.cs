@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Lazily loaded endless_level table, shared by all callers.
 /// </summary>

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Lazily loaded endless_level_reward table, shared by all callers.
 /// </summary>

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Lazily loaded golden_buy table, shared by all callers.
 /// </summary>

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Lazily loaded guide_compatible table, shared by all callers.
 /// </summary>

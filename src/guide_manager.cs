@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Lazily loaded guide_manager table, shared by all callers.
 /// </summary>

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Lazily loaded hero_up table, shared by all callers.
 /// </summary>

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Lazily loaded honorshop table, shared by all callers.
 /// </summary>

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Lazily loaded initial_info table, shared by all callers.
 /// </summary>

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Lazily loaded item_shop table, shared by all callers.
 /// </summary>

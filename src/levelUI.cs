@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Lazily loaded levelUI table, shared by all callers.
 /// </summary>

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Lazily loaded level_title table, shared by all callers.
 /// </summary>

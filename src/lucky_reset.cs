@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Lazily loaded lucky_reset table, shared by all callers.
 /// </summary>

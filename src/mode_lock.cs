@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Lazily loaded mode_lock table, shared by all callers.
 /// </summary>

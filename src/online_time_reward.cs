@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Lazily loaded online_time_reward table, shared by all callers.
 /// </summary>

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Lazily loaded pvp_rule table, shared by all callers.
 /// </summary>

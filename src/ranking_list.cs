@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Lazily loaded ranking_list table, shared by all callers.
 /// </summary>

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Lazily loaded scene_item table, shared by all callers.
 /// </summary>

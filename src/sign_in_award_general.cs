@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Lazily loaded sign_in_award_general table, shared by all callers.
 /// </summary>

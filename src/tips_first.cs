@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Lazily loaded tips_first table, shared by all callers.
 /// </summary>

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Lazily loaded uac_lvup_cost table, shared by all callers.
 /// </summary>

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Lazily loaded uac_prefab table, shared by all callers.
 /// </summary>

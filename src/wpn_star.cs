@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Lazily loaded wpn_star table, shared by all callers.
 /// </summary>

@@ -13,11 +13,8 @@ namespace BehaviorDesigner.Runtime.Tasks
     [System.AttributeUsage(System.AttributeTargets.Class)]
     public class TaskCategoryAttribute : System.Attribute
     {
-        public string Category;
-
         public TaskCategoryAttribute(string category)
         {
-            Category = category;
         }
     }
 

@@ -28,8 +28,8 @@ public static class BuglyAgent
         Debug.Log("Bugly: exception handler on");
     }
 
-    public static void PrintLog(LogSeverity level, string format, params object[] args)
+    public static void PrintLog(LogSeverity level, string message)
     {
-        Debug.Log("Bugly: " + string.Format(format, args));
+        Debug.Log("Bugly: " + message);
     }
 }

@@ -12,7 +12,7 @@ namespace DG.Tweening
                 (s, e, p) => target.position = Vector3.Lerp((Vector3)s, (Vector3)e, p), endValue, duration);
         }
 
-        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
         {
             return new Tweener(target, () => target.localPosition.x,
                 (s, e, p) =>
@@ -95,30 +95,20 @@ namespace DG.Tweening
             return DOTween.Pause(target);
         }
 
-        public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
+        public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration)
         {
             return new Tweener(target, () => target.anchoredPosition,
                 (s, e, p) => target.anchoredPosition = Vector2.Lerp((Vector2)s, (Vector2)e, p), endValue, duration);
         }
 
-        public static Tweener DOAnchorPos3D(this RectTransform target, Vector3 endValue, float duration, bool snapping = false)
+        public static Tweener DOAnchorPos3D(this RectTransform target, Vector3 endValue, float duration)
         {
             return new Tweener(target, () => target.anchoredPosition3D,
                 (s, e, p) => target.anchoredPosition3D = Vector3.Lerp((Vector3)s, (Vector3)e, p), endValue, duration);
         }
 
-        public static Tweener DOFade(this Image target, float endValue, float duration)
-        {
-            return new Tweener(target, () => target.color.a,
-                (s, e, p) =>
-                {
-                    Color c = target.color;
-                    c.a = Mathf.Lerp((float)s, (float)e, p);
-                    target.color = c;
-                }, endValue, duration);
-        }
-
-        public static Tweener DOFade(this Text target, float endValue, float duration)
+        // The game fades Images and Texts; both are Graphics.
+        public static Tweener DOFade(this Graphic target, float endValue, float duration)
         {
             return new Tweener(target, () => target.color.a,
                 (s, e, p) =>

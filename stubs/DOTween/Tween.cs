@@ -174,7 +174,7 @@ namespace DG.Tweening
             }
         }
 
-        public Tweener ChangeEndValue(object newEndValue, float newDuration = -1f, bool snapStartValue = false)
+        public Tweener ChangeEndValue(object newEndValue, float newDuration = -1f)
         {
             m_endValue = newEndValue;
             if (newDuration > 0f)

@@ -11,17 +11,8 @@ public struct UniWebViewMessage
 
 public class UniWebViewEdgeInsets
 {
-    public int top;
-    public int left;
-    public int bottom;
-    public int right;
-
     public UniWebViewEdgeInsets(int aTop, int aLeft, int aBottom, int aRight)
     {
-        top = aTop;
-        left = aLeft;
-        bottom = aBottom;
-        right = aRight;
     }
 }
 

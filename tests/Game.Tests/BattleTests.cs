@@ -5,32 +5,31 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 // Jobs 8-14: the first adventure level played from its start on the stand-in, through the game's
-// own code: level 1 is started as the adventure map does, `loading` loads its scene, then the
-// player aims (drag) and fires (the fire button) with typed commands.
+// own code: the menu's adventure map starts level 1, `loading` loads its scene, then the player
+// aims (drag) and fires (the fire button) with typed commands.
 public class BattleTests
 {
     private const string Joy = "sceneUI/Canvas/joyStickControl";
+    private const string Modes = "MainCanvas/MainMenu/SelectMode/Mode/";
+    private const string Map = "MainCanvas/AdventureMenu/background/";
 
-    // Level 1 (Resources/layout/battle.txt, level_all.txt): the player's camera looks down +z at
-    // the middle spawn point 20.45 away; wave 1 is enemy1 (middle) and enemy2 (3 to the left),
-    // wave 2 is enemy3 (3 to the right). One pixel of drag turns the view by about 0.1 degree.
-    private const float DragToSide = 71f;
-    private const float DragToHead = 16f;
+    // Level 1 (Resources/layout/battle.txt, level_all.txt): the player runs to the middle cover,
+    // from where the camera looks down +z at the middle spawn point 19.2 away; wave 1 is enemy1
+    // (middle) and enemy2 (3 to the left), wave 2 is enemy3 (3 to the right). One pixel of drag
+    // turns the view by about 0.1 degree.
+    private const float DragToSide = 76f;
+    private const float DragToHead = 17f;
 
     private static void StartLevel1()
     {
         FreshGame.Start();
         UnityEngine.Random.seed = 7;
-        // The title goes on to the menu through `loading` (the first loading preloads the pools).
-        GlobalLevelData.Instance.NextScene = "MenuScene";
-        Application.LoadLevel("loading");
+        // The title goes on to the menu (TitleMain.StartGame, `loading` preloads the pools); the
+        // adventure map's level info board starts level 1 (StartBattle.StartLoading).
+        Run("send TitleMain StartGame");
         RunUntil(() => SceneManager.GetActiveScene().name == "MenuScene", 900);
-
-        // As the adventure map (level info board) and StartBattle.StartLoading do.
-        GameStatistics.ResetData();
-        GlobalLevelData.Instance.levelNum = 1;
-        GlobalLevelData.Instance.SetModeType(EN_MODETYPE.E_Adventure);
-        Application.LoadLevel("loading");
+        Run("frames 5", "click " + Modes + "SceneButton", "wait 1", "click " + Map + "infoBoard/battleStart",
+            "send " + Map + "LevelInfoBoard StartLoading");
         RunUntil(() => SceneManager.GetActiveScene().name == "mini_1" && EnemyBornManager.Instance != null
             && Enemy("enemy1") != null && Enemy("enemy1").Loaded, 900);
         // The first press of the fire button stands the player up from cover.
@@ -73,6 +72,11 @@ public class BattleTests
         return GameObject.Find(path).GetComponent<UnityEngine.UI.Text>().text;
     }
 
+    private static int Hp()
+    {
+        return int.Parse(TextOf(Joy + "/hpBar/hpProgressText").Split('/')[0]);
+    }
+
     [Fact]
     public void Job8_FireButtonShootsUnderTheCrosshairAndDragAims()
     {
@@ -85,6 +89,12 @@ public class BattleTests
         Run("drag " + Joy + " -" + DragToSide + " 0");
         Fire(1);
         Assert.InRange(Enemy("enemy2").Enemy_CurrentHp, 70f, 80f);
+
+        // An empty magazine reloads by itself.
+        Fire(28);
+        Assert.Equal("0/30", TextOf(Joy + "/wp_change/reloadbulletNum"));
+        Run("wait 3");
+        Assert.Equal("30/30", TextOf(Joy + "/wp_change/reloadbulletNum"));
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 
@@ -108,9 +118,19 @@ public class BattleTests
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 
-    private static int Hp()
+    [Fact]
+    public void Job9_DirectionButtonsMoveThePlayerBetweenCovers()
     {
-        return int.Parse(TextOf(Joy + "/hpBar/hpProgressText").Split('/')[0]);
+        StartLevel1();
+        Transform role = GameObject.Find("Player/Police").transform;
+        Assert.InRange(role.position.x, -0.1f, 0.1f);
+
+        // barrier_1 (x -2), barrier_2 (x 0), barrier_3 (x 2): left from the middle, then back.
+        Run("click " + Joy + "/leftDirection", "wait 2");
+        Assert.InRange(role.position.x, -2.1f, -1.5f);
+        Run("click " + Joy + "/fireButton", "frames 10", "click " + Joy + "/rightDirection", "wait 2");
+        Assert.InRange(role.position.x, -0.5f, 0.5f);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 
     [Fact]
@@ -137,8 +157,7 @@ public class BattleTests
     {
         StartLevel1();
         Run("wait 10");
-        int hp = int.Parse(TextOf(Joy + "/hpBar/hpProgressText").Split('/')[0]);
-        Assert.InRange(hp, 1, 999);
+        Assert.InRange(Hp(), 1, 999);
 
         // (GameObject.Find makes a blank node for a missing path: boards are looked up by script.)
         RunUntil(() => UnityEngine.Object.FindObjectOfType<ReBornManager>() != null, 9000);
@@ -160,8 +179,13 @@ public class BattleTests
         Assert.Equal(new Vector3(0, 0, 20), Enemy("enemy1").transform.position);
         Assert.Equal(new Vector3(-3, 0, 20), Enemy("enemy2").transform.position);
         Assert.False(Enemy("enemy3").Loaded);
-        // Their behaviour trees keep them firing (the animator's Attack event).
+        // Their behaviour trees keep them firing (the animator's Attack event); the grenadier
+        // (enemy2, type 4) first throws a grenade at the player's cover.
         Assert.True(Enemy("enemy1").Animator.enabled);
+        Grenades grenade = UnityEngine.Object.FindObjectOfType<Grenades>();
+        float z = grenade.transform.position.z;
+        Run("frames 5");
+        Assert.True(grenade.transform.position.z < z);
 
         Fire(4);
         Assert.True(Enemy("enemy1").dead);
@@ -170,7 +194,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void Job12_HeadShotHitsHarderThanBodyShotAndCountsAsHeadshot()
+    public void Job12_HeadShotHitsHarderThanBodyShot()
     {
         StartLevel1();
         Run("drag " + Joy + " 0 " + DragToHead);
@@ -180,7 +204,7 @@ public class BattleTests
         Fire(1);
         float body = 120f - Enemy("enemy2").Enemy_CurrentHp;
 
-        // Weapon 1101 fire power 42 against defence 0, plus 0..2: head x1.5.
+        // The rifle's attack (42 at its first star) against defence 0, plus 0..2; the head x1.5.
         Assert.InRange(body, 42f, 44f);
         Assert.InRange(head, 63f, 65f);
     }

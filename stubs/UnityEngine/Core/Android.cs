@@ -15,7 +15,7 @@ namespace UnityEngine
         private static bool s_answerPaid;
         private readonly string m_className;
 
-        public AndroidJavaObject(string className, params object[] args)
+        public AndroidJavaObject(string className)
         {
             m_className = className;
         }

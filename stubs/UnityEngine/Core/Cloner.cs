@@ -13,7 +13,7 @@ namespace UnityEngine
     {
         private static readonly MethodInfo s_memberwise = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
-        internal static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
+        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             if (original == null)
             {
@@ -45,10 +45,6 @@ namespace UnityEngine
                     {
                         CopyFields(from, (Component)pair.Value, map);
                     }
-                }
-                if (parent != null)
-                {
-                    root.m_transform.SetParent(parent, worldStays && position == null);
                 }
                 if (position != null)
                 {

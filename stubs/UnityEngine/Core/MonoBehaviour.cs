@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: MonoBehaviour (lifecycle state, coroutines, Invoke family).
 // The lifecycle calls themselves are made by World (World.cs) through reflection.
-using System;
 using System.Collections;
 using System.Reflection;
 

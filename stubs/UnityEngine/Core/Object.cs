@@ -77,22 +77,22 @@ namespace UnityEngine
         // ---- Instantiate ----
         public static Object Instantiate(Object original)
         {
-            return Cloner.Clone(original, null, false, null, null);
+            return Cloner.Clone(original, null, null);
         }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            return Cloner.Clone(original, null, true, position, rotation);
+            return Cloner.Clone(original, position, rotation);
         }
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Cloner.Clone(original, null, false, null, null);
+            return (T)Cloner.Clone(original, null, null);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return (T)Cloner.Clone(original, null, true, position, rotation);
+            return (T)Cloner.Clone(original, position, rotation);
         }
 
         // ---- Destroy ----

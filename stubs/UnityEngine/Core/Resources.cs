@@ -174,20 +174,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static Object[] LoadAll(string path, Type systemTypeInstance)
-        {
-            List<Object> list = new List<Object>();
-            string dir = Path.Combine(Folder, path);
-            if (Directory.Exists(dir) && (systemTypeInstance == typeof(Object) || systemTypeInstance == typeof(TextAsset)))
-            {
-                foreach (string file in Directory.GetFiles(dir))
-                {
-                    list.Add(new TextAsset(File.ReadAllBytes(file), Path.GetFileNameWithoutExtension(file)));
-                }
-            }
-            return list.ToArray();
-        }
-
         public static ResourceRequest LoadAsync(string path)
         {
             return LoadAsync(path, typeof(Object));

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: SceneManager and Scene. A load (done at the end of the frame, as
 // Unity does) destroys the roots not kept by DontDestroyOnLoad and builds the scene from the
 // layout (Resources/layout.txt); the build index is the scene's place in that file.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
@@ -14,22 +13,15 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         private readonly string m_name;
-        private readonly int m_index;
 
-        internal Scene(string name, int index)
+        internal Scene(string name)
         {
             m_name = name;
-            m_index = index;
         }
 
         public string name
         {
             get { return m_name; }
-        }
-
-        public int buildIndex
-        {
-            get { return m_index; }
         }
 
         // The scene's root objects, active or not (not prefab templates, not DontDestroyOnLoad ones).
@@ -56,13 +48,7 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene()
         {
-            return new Scene(s_activeName, Layout.SceneNames().IndexOf(s_activeName));
-        }
-
-        private static string NameOf(int index)
-        {
-            List<string> names = Layout.SceneNames();
-            return index >= 0 && index < names.Count ? names[index] : null;
+            return new Scene(s_activeName);
         }
 
         private static bool Known(string name)
@@ -89,11 +75,6 @@ namespace UnityEngine.SceneManagement
             }
         }
 
-        public static void LoadScene(int sceneBuildIndex)
-        {
-            LoadScene(NameOf(sceneBuildIndex) ?? ("#" + sceneBuildIndex));
-        }
-
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             return LoadSceneAsync(sceneName, LoadSceneMode.Single);
@@ -108,11 +89,6 @@ namespace UnityEngine.SceneManagement
             AsyncOperation op = new AsyncOperation();
             s_async.Add(new KeyValuePair<string, AsyncOperation>(sceneName, op));
             return op;
-        }
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
-        {
-            return LoadSceneAsync(NameOf(sceneBuildIndex) ?? ("#" + sceneBuildIndex));
         }
 
         // Called at the end of each frame: an async load reads for one frame (progress 0.9),

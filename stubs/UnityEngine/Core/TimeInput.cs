@@ -84,10 +84,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -142,10 +139,7 @@ namespace UnityEngine
         {
             string key = "mouse 0";
             Touch t = new Touch();
-            t.fingerId = 0;
             t.position = new Vector2(s_mouse.x, s_mouse.y);
-            t.tapCount = 1;
-            t.deltaTime = Time.FrameSeconds;
             t.phase = down ? TouchPhase.Began : TouchPhase.Ended;
             s_touches.Clear();
             s_touches.Add(t);

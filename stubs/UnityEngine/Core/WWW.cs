@@ -15,7 +15,6 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
             Task.Run(async () =>
             {
                 try
@@ -35,8 +34,6 @@ namespace UnityEngine
                 m_done = true;
             });
         }
-
-        public string url { get; private set; }
 
         public string text
         {

@@ -77,13 +77,9 @@ namespace UnityEngine
         {
             PointerEventData data = new PointerEventData(EventSystem.current);
             data.position = RectTransformUtility.WorldToScreenPoint(null, go.transform.position);
-            data.pressPosition = data.position;
             data.delta = Vector2.zero;
-            data.pointerId = 0;
-            data.pointerEnter = go;
             data.eligibleForClick = true;
             data.dragging = false;
-            data.clickCount = 1;
             GameObject pressed = ExecuteHierarchy<IPointerDownHandler>(go, h => h.OnPointerDown(data));
             if (pressed == null)
             {

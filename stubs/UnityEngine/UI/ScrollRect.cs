@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.UI.ScrollRect. A drag moves its content by the pointer's movement
-// along the allowed axes; there is no inertia, so velocity stays zero.
+// along the allowed axes; there is no inertia, so StopMovement has nothing to stop.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -13,7 +13,6 @@ namespace UnityEngine.UI
 
         public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;
-        public Vector2 velocity { get; set; }
 
         // The content is an Inspector reference in Unity. A layout without it scrolls the child called
         // "Content" (also under "Viewport"), else the first child, else a blank "Content" node.
@@ -55,7 +54,6 @@ namespace UnityEngine.UI
 
         public void StopMovement()
         {
-            velocity = Vector2.zero;
         }
 
         public virtual void OnBeginDrag(PointerEventData eventData)

@@ -235,6 +235,15 @@ namespace UnityEngine
             {
                 b.extents = b.extents + new Vector3(radius, radius, radius);
             }
+            // As in Unity, a cast does not detect a collider its origin is inside (a shot from
+            // inside the shooter's own body goes on through it).
+            Vector3 o = ray.origin;
+            Vector3 lo = b.min;
+            Vector3 hi = b.max;
+            if (o.x > lo.x && o.x < hi.x && o.y > lo.y && o.y < hi.y && o.z > lo.z && o.z < hi.z)
+            {
+                return false;
+            }
             float d;
             if (!b.IntersectRay(ray, out d) || d > maxDistance)
             {

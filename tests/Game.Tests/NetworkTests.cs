@@ -1,0 +1,146 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Threading.Tasks;
+using bj;
+using Network;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Job 31 error paths: the game server down (not started: its port from Resources/server.txt
+// answers nothing), the failure callbacks, the resend and the boards the player sees. The class
+// has no server fixture; a test starts the server itself where it needs it.
+public class NetworkTests
+{
+    private static void RunFramesUntil(Func<bool> done)
+    {
+        DateTime end = DateTime.UtcNow.AddSeconds(15);
+        while (!done() && DateTime.UtcNow < end)
+        {
+            UnityEngine.Main.RunFrames(1);
+            System.Threading.Thread.Sleep(5);
+        }
+    }
+
+    private static bool Exists(string name)
+    {
+        return UnityEngine.Object.FindObjectsOfType<Transform>().Any(t => t.name == name);
+    }
+
+    // Lets the requests the first run sends (activities, ranking) fail and finish first.
+    private static void StartFreshGameOffline()
+    {
+        FreshGame.Start();
+        DateTime end = DateTime.UtcNow.AddSeconds(1);
+        while (DateTime.UtcNow < end)
+        {
+            UnityEngine.Main.RunFrames(1);
+            System.Threading.Thread.Sleep(10);
+        }
+    }
+
+    [Fact]
+    public void SevenDaySignInWithoutServerTimeGrantsNothingUntilTheResendIsAnswered()
+    {
+        StartFreshGameOffline();
+        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_SevenDayBoard, false);
+        UnityEngine.Main.RunFrames(1);
+
+        UnityEngine.Main.Execute("click SevenDaySignInBoard(Clone)/Board/PanelBoard/CollectButton");
+        Assert.True(Exists("LoadingBoard(Clone)"));
+        RunFramesUntil(() => UnityEngine.Object.FindObjectOfType<SuccessBuyBorad>() != null);
+
+        // The failed time request reaches the board as no reply: error -2, nothing granted.
+        SuccessBuyBorad dialog = UnityEngine.Object.FindObjectOfType<SuccessBuyBorad>();
+        Assert.NotNull(dialog);
+        Assert.Contains("错误码-2", dialog.transform.Find("PanelBg/shopSuccess/buySuccessText").GetComponent<Text>().text);
+        Assert.Equal(0, (int)SaveManager.Instance.LoadSignInDay());
+        Assert.Equal(0, PlayerDataManager.GetInstance().GoldMoney);
+        Assert.False(Exists("LoadingBoard(Clone)"));
+
+        // The server comes up; the resend of the last request is answered and the claim goes on.
+        using (new GameServerFixture())
+        {
+            HttpUtility.Instance.ReHttpRequest();
+            Assert.True(Exists("LoadingBoard(Clone)"));
+            RunFramesUntil(() => SaveManager.Instance.LoadSignInDay() == 1);
+        }
+        Assert.Equal(1, (int)SaveManager.Instance.LoadSignInDay());
+        Assert.Equal(1000, PlayerDataManager.GetInstance().GoldMoney);
+        Assert.False(Exists("LoadingBoard(Clone)"));
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
+    public void ValentineSignInWithoutServerTimeShowsTheNetErrorBoardWhichClosesAndResumes()
+    {
+        StartFreshGameOffline();
+
+        SingletonCS<ValentineMgr>.Instance.ShowUI();
+        RunFramesUntil(() => UnityEngine.Object.FindObjectOfType<NetErrorBoard>() != null);
+
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<NetErrorBoard>());
+        Assert.Null(UnityEngine.Object.FindObjectOfType<UIValentine>());
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(0, PlayerPrefs.GetInt("Valentine_Get_Count", 0));
+
+        // The board's button (wired in the prefab to RemoveSelf) closes it and the game goes on.
+        UnityEngine.Main.Execute("send NetErrorBoard(Clone)/CurUi RemoveSelf");
+        Assert.Null(UnityEngine.Object.FindObjectOfType<NetErrorBoard>());
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
+    public void SevenDaySignInGrantsNothingOnAReplyThatIsNotAServerTime()
+    {
+        StartFreshGameOffline();
+        // Something else on the server's address answers the time command with another command's
+        // reply (an activity info) in a well-formed package.
+        HttpListener listener = new HttpListener();
+        listener.Prefixes.Add(ServerAdress.AllAddress);
+        listener.Start();
+        Task.Run(() =>
+        {
+            while (listener.IsListening)
+            {
+                HttpListenerContext context;
+                try
+                {
+                    context = listener.GetContext();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                CSGetActiveInfoRes other = new CSGetActiveInfoRes();
+                other.active_type = 5;
+                CSPkg reply = new CSPkg();
+                reply.Head = new CSPkgHead();
+                reply.Head.CmdID = 1015;
+                reply.Body = Convert.ToBase64String(PackCodec.Serialize(other));
+                byte[] data = new Encryption().Encrypt(PackCodec.Serialize(reply));
+                Array.Resize(ref data, data.Length + 1);
+                context.Response.OutputStream.Write(data, 0, data.Length);
+                context.Response.Close();
+            }
+        });
+        try
+        {
+            PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_SevenDayBoard, false);
+            UnityEngine.Main.RunFrames(1);
+            UnityEngine.Main.Execute("click SevenDaySignInBoard(Clone)/Board/PanelBoard/CollectButton");
+            RunFramesUntil(() => UnityEngine.Object.FindObjectOfType<SuccessBuyBorad>() != null);
+        }
+        finally
+        {
+            listener.Close();
+        }
+
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<SuccessBuyBorad>());
+        Assert.Equal(0, (int)SaveManager.Instance.LoadSignInDay());
+        Assert.Equal(0, PlayerDataManager.GetInstance().GoldMoney);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+}
