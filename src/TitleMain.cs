@@ -286,6 +286,7 @@ public class TitleMain : MonoBehaviour
 	/// </summary>
 	void initGameData(){
 		DataReportManager.instance.DataReportInit();
+		BugReportManager.instance.BuglyInit();
 
 		WeaponDataManager.instance.weaponDataInitLocal ();
 		ItemManager.instance.initItems ();

@@ -2,19 +2,19 @@ using System;
 using System.IO;
 using Xunit;
 
-// Job 32: analytics calls reach the DataEye stand-in's log channel.
+// Job 32: analytics calls reach the DataEye stand-in, crash reporting the Bugly stand-in.
 public class AnalyticsTests
 {
     [Fact]
     public void PurchasesAreReportedAndTheFirstPaymentTagsThePayer()
     {
-        FreshGame.Start();
-        FreshGame.Give(GameDefine.EN_ObjectType.ObjectGold, 9999, 6000);
         StringWriter log = new StringWriter();
         TextWriter old = Console.Out;
         Console.SetOut(log);
         try
         {
+            FreshGame.Start();
+            FreshGame.Give(GameDefine.EN_ObjectType.ObjectGold, 9999, 6000);
             BuyManager.GetInstance().GoodBuy(BuyManager.EN_KindType.e_M4A1, DataReportManager.EN_ITEMSOURCE.ITEM_SHOP);
             UnityEngine.AndroidJavaObject.AnswerPaidForTest(true);
             BuyManager.GetInstance().GoodBuy(BuyManager.EN_KindType.e_SmallDiamond, DataReportManager.EN_ITEMSOURCE.ITEM_SHOP);
@@ -30,5 +30,6 @@ public class AnalyticsTests
         Assert.Contains("DataEye: DREvent.onEvent useGold 95|5000|1000", text);
         Assert.Contains("DataEye: DREvent.onEvent paySdk 004|0|1", text);
         Assert.Contains("DataEye: DRAccount.addTag 付费用户", text);
+        Assert.Contains("Bugly: init", text);
     }
 }

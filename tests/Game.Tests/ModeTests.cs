@@ -63,10 +63,12 @@ public class ModeTests
             Run("click " + Joy + "/fireButton", "frames 6");
         }
         Assert.True(done(), "scene " + SceneManager.GetActiveScene().name + ", exceptions " + UnityEngine.Main.ExceptionCount
-            + ", kills " + GameStatistics.GetKillEnemyCount() + ", wave " + GlobalLevelData.Instance.GetScrollLevelCount() + ", time " + Time.time + " cam " + Camera.main.transform.position + Camera.main.transform.forward + " " + vp_GlobalEventReturn<GameDefine.RoleActionType>.Send(EventName.ROLESTATE) + Dump());
+            + ", kills " + GameStatistics.GetKillEnemyCount() + ", wave " + GlobalLevelData.Instance.GetScrollLevelCount()
+            + ", view " + Camera.main.transform.position + Camera.main.transform.forward);
     }
 
-    // About 0.1 degree of view a pixel of drag (right and up positive).
+    // The view turns about 0.1 degree a pixel of drag (right and up positive); a few drags
+    // bring the crosshair onto the body.
     private static void AimAtPlacedEnemy()
     {
         EnemyModel target = null;
@@ -85,9 +87,8 @@ public class ModeTests
         {
             Transform cam = Camera.main.transform;
             Vector3 to = target.transform.position + Vector3.up * 1.1f - cam.position;
-            double yaw = Math.Atan2(to.x, to.z) * 180 / Math.PI - Math.Atan2(cam.forward.x, cam.forward.z) * 180 / Math.PI;
-            yaw = Math.IEEERemainder(yaw, 360);
-            double pitch = (Math.Atan2(to.y, Math.Sqrt(to.x * to.x + to.z * to.z)) - Math.Asin(Math.Clamp(cam.forward.y, -1f, 1f))) * 180 / Math.PI;
+            double yaw = Math.IEEERemainder(Degrees(Math.Atan2(to.x, to.z) - Math.Atan2(cam.forward.x, cam.forward.z)), 360);
+            double pitch = Degrees(Math.Atan2(to.y, Math.Sqrt(to.x * to.x + to.z * to.z)) - Math.Asin(Math.Clamp(cam.forward.y, -1f, 1f)));
             if (Math.Abs(yaw) < 0.5 && Math.Abs(pitch) < 0.5)
             {
                 return;
@@ -96,11 +97,9 @@ public class ModeTests
         }
     }
 
-    private static string Dump()
+    private static double Degrees(double radians)
     {
-        string m = "";
-        foreach (EnemyModel e in UnityEngine.Object.FindObjectsOfType<EnemyModel>()) m += " " + e.name + ":" + e.ID + ":" + e.Enemy_CurrentHp + ":" + e.dead + ":" + e.Loaded + "@" + e.transform.position;
-        return m;
+        return radians * 180 / Math.PI;
     }
 
     private static T Board<T>() where T : Component
@@ -314,6 +313,7 @@ public class ModeTests
         Run("wait 3");
 
         pvp_victory board = Board<pvp_victory>();
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<pvp_victory>());
         Assert.True(board.transform.Find("victoryBoard/successful").gameObject.activeSelf);
         Assert.Equal("10", TextOf(board, "victoryBoard/TeammatesAll/allnumber"));
         Assert.Equal(PVPGameStatistics.GetTeamKillNum(EnemyModel.E_PVP_TEAM.Enemy).ToString(), TextOf(board, "victoryBoard/EnemyAll/allnumber"));

@@ -49,6 +49,10 @@ public sealed class GameServerFixture : IDisposable
         while ((line = m_process.StandardOutput.ReadLine()) != null && !line.Contains("listening"))
         {
         }
+        if (line == null)
+        {
+            throw new InvalidOperationException("the game server stand-in did not start");
+        }
     }
 
     public void Dispose()
@@ -56,6 +60,7 @@ public sealed class GameServerFixture : IDisposable
         if (!m_process.HasExited)
         {
             m_process.Kill();
+            m_process.WaitForExit();
         }
         m_process.Dispose();
     }
