@@ -186,7 +186,7 @@ public class ModeTests
         ToMenu();
         int gold = Gold;
         StartEndless();
-        // Two waves down; in the third the player stays in cover until the soldier's fire kills him.
+        // Two waves down; in the third the player holds fire until the soldier's fire kills him.
         FireUntil(() => GameStatistics.GetKillEnemyCount() == 2, 300, true);
         RunUntil(() => Board<ReBornManager>() != null, 9000);
         Run("send ReBornPresent(Clone)/ReBorn ClickButton 0", "frames 5");
