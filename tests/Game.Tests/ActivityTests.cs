@@ -1,7 +1,9 @@
+using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
-// Jobs 25-27: server-configured events (UDActMgr from the act data), rank power-stage rewards, gift
+// Jobs 24-27: the lottery's draw board, server-configured events (UDActMgr from the act data), rank power-stage rewards, gift
 // offers and pushes.
 public class ActivityTests
 {
@@ -62,6 +64,80 @@ public class ActivityTests
         Assert.Equal(5000, PlayerDataManager.GetInstance().GoldMoney);
         Assert.Equal(3, ItemManager.instance.getItemNumById(401));
         Assert.False(PopGiftManager.PopSingleGift(BuyManager.EN_KindType.e_NewBiePre, DataReportManager.EN_ITEMSOURCE.ITEM_MAINGIFT));
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
+    public void TenDrawBoardGrantsTheFirstRewardOfEachDrawAndTellsOfANewWeapon()
+    {
+        FreshGame.Start();
+        GameObject turnCanvas = new GameObject("TurnCanvas");
+        new GameObject("Canvas").AddComponent<Canvas>().transform.SetParent(turnCanvas.transform);
+        MainFunc.TurnCanvas = turnCanvas;
+        List<LotteryData> draws = new List<LotteryData>();
+        draws.Add(new LotteryData { RewardID = "1" });
+        draws.Add(new LotteryData { RewardID = "3" });
+        draws.Add(new LotteryData { RewardID = "5", FinalReward = true });
+
+        RewardManager.ShowTenReward(draws, "Ten draws", 0);
+
+        // Reward 3 holds two items; a draw gives only its first.
+        Assert.Equal(500, PlayerDataManager.GetInstance().GoldMoney);
+        Assert.Equal(2, ItemManager.instance.getItemNumById(401));
+        Assert.Equal(0, ItemManager.instance.getItemNumById(403));
+        Assert.False(WeaponDataManager.instance.IsNoHaveGunById(1104));
+        Assert.Equal("X2", GameObject.Find("TurnCanvas/Canvas/TenAwardBoard(Clone)/Board/Background/info/Grid/Item2/numText").GetComponent<Text>().text);
+
+        UnityEngine.Main.Execute("click TurnCanvas/Canvas/TenAwardBoard(Clone)/Board/Background/info/GetButton");
+        UnityEngine.Main.RunFrames(1);
+        Assert.Null(Object.FindObjectOfType<TenAwardUI>());
+        Assert.NotNull(Object.FindObjectOfType<NewWeaponBoard>());
+        Assert.Equal(500, PlayerDataManager.GetInstance().GoldMoney);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
+    public void ChapterStarChestOpensAtFifteenStarsAndPaysItsDiamondsOnce()
+    {
+        FreshGame.Start();
+        for (int level = 1; level <= 5; level++)
+        {
+            SaveManager.Instance.SetModeLevel(EN_MODETYPE.E_Adventure, level, 2);
+            SaveManager.Instance.SetModeStar(EN_MODETYPE.E_Adventure, level, 3);
+        }
+        GlobalLevelData.Instance.SetModeType(EN_MODETYPE.E_Adventure);
+        GameObject map = new GameObject("Map");
+        GameObject chest = new GameObject("Chest");
+        chest.transform.SetParent(map.transform);
+        StarAwardManager chestScript = chest.AddComponent<StarAwardManager>();
+        chestScript.m_sprites = new Sprite[] { Resources.Load<Sprite>("chest/award"), Resources.Load<Sprite>("chest/got") };
+        chestScript.m_BoxSprites = new Sprite[] { Resources.Load<Sprite>("chest/box"), Resources.Load<Sprite>("chest/open") };
+        GameObject page = new GameObject("StarAwardPg");
+        page.SetActive(false);
+        page.transform.SetParent(map.transform);
+        GameObject pageBoard = new GameObject("StarAwardPg");
+        pageBoard.transform.SetParent(page.transform);
+        pageBoard.AddComponent<StarAwardPg>();
+
+        // The adventure map turns to chapter 1.
+        vp_GlobalEvent<int>.Send(EventName.CURCHAPTER, 1);
+        Assert.Equal("15/15", chest.transform.Find("StarCount").GetComponent<Text>().text);
+        Assert.Equal(1, SaveManager.Instance.GetChapterDimandFlag(1));
+
+        UnityEngine.Main.Execute("send Map/Chest BoxBtnClick");
+        Assert.True(page.activeSelf);
+        Assert.True(pageBoard.transform.Find("BtnStatus/BeReceive").gameObject.activeSelf);
+        UnityEngine.Main.Execute("send Map/StarAwardPg/StarAwardPg GetDiamond");
+        UnityEngine.Main.Execute("send Map/StarAwardPg/StarAwardPg GetDiamond");
+
+        Assert.Equal(20, PlayerDataManager.GetInstance().Diamonds);
+        Assert.Equal(2, SaveManager.Instance.GetChapterDimandFlag(1));
+        Assert.False(pageBoard.transform.Find("BtnStatus/BeReceive").gameObject.activeSelf);
+        Assert.False(chest.transform.Find("Box/ef_baoxiang_texiao").gameObject.activeSelf);
+
+        UnityEngine.Main.Execute("send Map/StarAwardPg/StarAwardPg ClosePage");
+        Assert.False(page.activeSelf);
+        Assert.False(chest.transform.Find("Box/ef_baoxiang_texiao").gameObject.activeSelf);
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 }

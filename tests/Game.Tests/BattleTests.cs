@@ -20,9 +20,10 @@ public class BattleTests
     private const float DragToSide = 76f;
     private const float DragToHead = 17f;
 
-    private static void StartLevel1()
+    private static void StartLevel1(Action prepare = null)
     {
         FreshGame.Start();
+        prepare?.Invoke();
         UnityEngine.Random.seed = 7;
         // The title goes on to the menu (TitleMain.StartGame, `loading` preloads the pools); the
         // adventure map's level info board starts level 1 (StartBattle.StartLoading).
@@ -258,5 +259,37 @@ public class BattleTests
         FreshGame.Restart();
         Assert.Equal(2, SaveManager.Instance.loadLevelStar()[0]);
         Assert.Equal(gold + 110 + drops, PlayerDataManager.GetInstance().GoldMoney);
+    }
+
+    [Fact]
+    public void Job9_WeaponButtonSwitchesAmongTheThreeBoughtWeapons()
+    {
+        // Bought weapons go to the empty slot of their type (WeaponDataManager.weaponUnLock).
+        StartLevel1(() =>
+        {
+            FreshGame.Give(GameDefine.EN_ObjectType.ObjectWeapen, 1201, 1);
+            FreshGame.Give(GameDefine.EN_ObjectType.ObjectWeapen, 1301, 1);
+        });
+        PlayerData data = vp_GlobalEventReturn<PlayerData>.Send(EventName.GETPLAYERDATA);
+        // The weapon button (ChangeWeapon.ClickChangeButton and its UIChangeWeapon) plays the
+        // player's swap: rifle -> sniper -> machine gun -> rifle.
+        SwitchWeapon();
+        Assert.Equal(1201, (int)data.WeaponData.wpn_ID);
+        Assert.Equal("5/5", TextOf(Joy + "/wp_change/reloadbulletNum"));
+        // The sniper (fire power 120 at its third star) fells the 100 HP soldier with one shot.
+        Fire(1);
+        Assert.True(Enemy("enemy1").dead);
+
+        SwitchWeapon();
+        Assert.Equal(1301, (int)data.WeaponData.wpn_ID);
+        Assert.Equal("100/100", TextOf(Joy + "/wp_change/reloadbulletNum"));
+        SwitchWeapon();
+        Assert.Equal(1101, (int)data.WeaponData.wpn_ID);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    private static void SwitchWeapon()
+    {
+        Run("send " + Joy + "/wp_change ClickChangeButton 1", "send " + Joy + "/wp_change UIChangeWeapon", "frames 30");
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // Jobs 22-23: sign-ins against server time, missions and daily tasks.
@@ -81,5 +82,144 @@ public class DailyTests : IClassFixture<GameServerFixture>
         Assert.Equal(50, PlayerDataManager.GetInstance().Diamonds);
         Assert.False(MissionManager.Instance.IsAnyMissionCompleteNotGetByType(MissionDataManager.EN_MissionType.e_daily));
         Assert.True(SaveManager.Instance.getMissionAwardDataById(2));
+    }
+
+    [Fact]
+    public void ValentineSignInGrantsTheNextDayOnceAgainstTheServerTime()
+    {
+        FreshGame.Start();
+        SingletonCS<ValentineMgr>.Instance.ShowUI();
+        RunFramesUntil(() => UnityEngine.Object.FindObjectOfType<UIValentine>() != null);
+        UIValentine panel = UnityEngine.Object.FindObjectOfType<UIValentine>();
+        Assert.True(panel.btnGetAwardYellow.gameObject.activeSelf);
+
+        UnityEngine.Main.Execute("click valentine_ui(Clone)/Board/btnGetAwardYellow");
+        RunFramesUntil(() => PlayerPrefs.GetInt("Valentine_Get_Count", 0) == 1);
+
+        Assert.Equal(500, PlayerDataManager.GetInstance().GoldMoney);
+        Assert.Equal(DateTime.Now.Date, Convert.ToDateTime(PlayerPrefs.GetString("Valentine_Get_Time")).Date);
+        Assert.False(panel.btnGetAwardYellow.gameObject.activeSelf);
+        Assert.True(panel.btnGetAwardGray.gameObject.activeSelf);
+        Assert.True(panel.transform.Find("Board/Days/day1/got").gameObject.activeSelf);
+
+        // Closed and opened again the same day: today stays taken.
+        UnityEngine.Main.Execute("click valentine_ui(Clone)/Board/btnClose");
+        UnityEngine.Main.RunFrames(1);
+        SingletonCS<ValentineMgr>.Instance.ShowUI();
+        RunFramesUntil(() => UnityEngine.Object.FindObjectOfType<UIValentine>() != null);
+        panel = UnityEngine.Object.FindObjectOfType<UIValentine>();
+        Assert.False(panel.btnGetAwardYellow.gameObject.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("Valentine_Get_Count", 0));
+        Assert.Equal(500, PlayerDataManager.GetInstance().GoldMoney);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
+    public void SpringSignInGrantsItsRewardOnceADayAfterTheServerTime()
+    {
+        FreshGame.Start();
+        GameObject root = new GameObject("SpringRoot");
+        GameObject panel = new GameObject("Spring");
+        panel.SetActive(false);
+        panel.transform.SetParent(root.transform);
+        panel.AddComponent<SpringActivity>();
+        panel.SetActive(true);
+        Button signIn = panel.transform.Find("AwardScroll/grid/Award1/ExchangeButton").GetComponent<Button>();
+        Assert.True(signIn.interactable);
+
+        UnityEngine.Main.Execute("click SpringRoot/Spring/AwardScroll/grid/Award1/ExchangeButton");
+        RunFramesUntil(() => PlayerDataManager.GetInstance().Diamonds == 28);
+
+        Assert.Equal(28, PlayerDataManager.GetInstance().Diamonds);
+        Assert.Equal(8888, PlayerDataManager.GetInstance().GoldMoney);
+        Assert.Equal(DateTime.Now.Date, SaveManager.Instance.LoadSpringSignInDate().Date);
+        Assert.False(signIn.interactable);
+        Assert.Equal("已领取", panel.transform.Find("AwardScroll/grid/Award1/ExchangeButton/Text").GetComponent<Text>().text);
+
+        // Asked again the same day (the button's handler runs anyway): the server time answers,
+        // the saved date refuses.
+        signIn.onClick.Invoke();
+        Func<bool> refused = () => Array.Exists(UnityEngine.Object.FindObjectsOfType<SuccessBuyBorad>(),
+            b => b.transform.Find("PanelBg/shopSuccess/buySuccessText").GetComponent<Text>().text.Contains("今日已领取"));
+        RunFramesUntil(refused);
+        Assert.True(refused());
+        Assert.Equal(28, PlayerDataManager.GetInstance().Diamonds);
+        Assert.Equal(8888, PlayerDataManager.GetInstance().GoldMoney);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
+    public void OnlineRewardThatCanBeTakenIsGrantedOnceAndItsStateSaved()
+    {
+        FreshGame.Start();
+        // An earlier run counted the first online stage as reached and the second as running.
+        PlayerPrefs.SetInt("OnlineCount", 3);
+        PlayerPrefs.SetInt("OnlineStates_0", 2);
+        PlayerPrefs.SetInt("OnlineStates_1", 1);
+        PlayerPrefs.SetFloat("OnlineCountDownTime", 400f);
+        FreshGame.Restart();
+
+        GameObject board = new GameObject("OnlineBoard");
+        board.SetActive(false);
+        GameObject row = new GameObject("ActivityItem");
+        row.transform.SetParent(board.transform);
+        new GameObject("awardItem").AddComponent<AwardItem>().transform.SetParent(row.transform);
+        row.AddComponent<ActivityItem>();
+        board.AddComponent<OnlineUI>();
+        board.SetActive(true);
+        UnityEngine.Main.RunFrames(1);
+
+        Transform first = board.transform.Find("scrollrect/grid").GetChild(0);
+        Transform second = board.transform.Find("scrollrect/grid").GetChild(1);
+        Assert.True(first.Find("UnGetButton").gameObject.activeSelf);
+        Assert.False(second.Find("UnGetButton").gameObject.activeSelf);
+        Assert.True(second.Find("WaitButton").gameObject.activeSelf);
+
+        first.Find("UnGetButton").GetComponent<Button>().onClick.Invoke();
+        UnityEngine.Main.RunFrames(40);
+
+        Assert.Equal(300, PlayerDataManager.GetInstance().GoldMoney);
+        Assert.Equal(3, PlayerPrefs.GetInt("OnlineStates_0"));
+        Assert.False(first.Find("UnGetButton").gameObject.activeSelf);
+        Assert.True(first.Find("GetButton").gameObject.activeSelf);
+        // The countdown of the running stage: 900 s less the 400 s already online.
+        Assert.Contains("08:20", second.Find("TimeText").GetComponent<Text>().text);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
+    public void MainLineMissionPaysOnceWhenTheLevelsArePassed()
+    {
+        FreshGame.Start();
+        GameObject screen = UnityEngine.Object.Instantiate(Resources.Load("PreLoadUI/MissionCanvas")) as GameObject;
+        UnityEngine.Main.RunFrames(1);
+        UnityEngine.Main.Execute("send MissionCanvas(Clone) ClickButton 2");
+        Transform row = screen.transform.Find("MissionScoll/Scoll2/Content").GetChild(0);
+        Button receive = row.Find("ReceiveButton").GetComponent<Button>();
+        Assert.True(screen.transform.Find("MissionScoll/Scoll2").gameObject.activeSelf);
+        Assert.Equal("0/5", row.Find("Progress").GetComponent<Text>().text);
+        Assert.False(receive.interactable);
+
+        // Five adventure levels passed in battle: the next opening shows the mission done.
+        for (int level = 1; level <= 5; level++)
+        {
+            SaveManager.Instance.SetModeLevel(EN_MODETYPE.E_Adventure, level, 2);
+        }
+        screen.SetActive(false);
+        screen.SetActive(true);
+        UnityEngine.Main.Execute("send MissionCanvas(Clone) ClickButton 2");
+        Assert.True(receive.interactable);
+        Assert.True(screen.transform.Find("BottomBoard/Mission2/NewMess").gameObject.activeSelf);
+
+        UnityEngine.Main.Execute("click MissionCanvas(Clone)/MissionScoll/Scoll2/Content/MissionItem(Clone)/ReceiveButton");
+        Assert.Equal(3, ItemManager.instance.getItemNumById(8012));
+        Assert.True(SaveManager.Instance.getMissionAwardDataById(3));
+        Assert.True(row.Find("Got").gameObject.activeSelf);
+        Assert.False(screen.transform.Find("BottomBoard/Mission2/NewMess").gameObject.activeSelf);
+        Assert.True(screen.transform.Find("AwardPop").gameObject.activeSelf);
+
+        UnityEngine.Main.Execute("click MissionCanvas(Clone)/MissionScoll/Scoll2/Content/MissionItem(Clone)/ReceiveButton");
+        Assert.Equal(3, ItemManager.instance.getItemNumById(8012));
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 }

@@ -408,7 +408,8 @@ namespace UnityEngine
                         continue;
                     }
                     int n = m.GetParameters().Length;
-                    if (n == 1 && (value == null || m.GetParameters()[0].ParameterType.IsInstanceOfType(value)))
+                    // Without a value the method without parameters is taken before an overload with one.
+                    if (n == 1 ? value != null && m.GetParameters()[0].ParameterType.IsInstanceOfType(value) : n == 0 && value == null)
                     {
                         return m;
                     }
