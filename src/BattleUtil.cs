@@ -65,7 +65,9 @@ public class BattleUtil
             }
             else
             {
-                ItemUseData item = damage.Type == DamageInfo.DamageType.PlayerExplosion ? player.ItemData1 : null;
+                // A rocket's blast is the RPG's (item 402), any other the grenade's (item 401).
+                bool rocket = damage.AttackItem != null && damage.AttackItem.GetComponent<RPGProjectile>() != null;
+                ItemUseData item = damage.Type == DamageInfo.DamageType.PlayerExplosion ? (rocket ? player.ItemData2 : player.ItemData1) : null;
                 attackStu.attack = ItemAttack(item);
             }
         }

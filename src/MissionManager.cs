@@ -133,16 +133,18 @@ public class MissionManager
     }
 
     /// <summary>
-    /// Rewards taken once a day are read from their own dates; energy windows from EnergyMgr.
+    /// Rewards taken once a day are read from their own dates, or from the taken flag that
+    /// ReceiveAward saves (MissionUIManager saves the date only after the reward is given, and the
+    /// daily reset clears the flag); energy windows from EnergyMgr.
     /// </summary>
     private bool IsGot(MissionDataManager.STR_MissionContent content)
     {
         switch (content.condition.conditionId)
         {
             case MissionDataManager.EN_missionConditionId.e_buyVip:
-                return SaveManager.Instance.getLastGetVipAwardDate().Date == DateTime.Now.Date;
+                return SaveManager.Instance.getLastGetVipAwardDate().Date == DateTime.Now.Date || SaveManager.Instance.getMissionAwardDataById(content.id);
             case MissionDataManager.EN_missionConditionId.e_dailyLogin:
-                return SaveManager.Instance.GetLastLogin1AwardDate().Date == DateTime.Now.Date;
+                return SaveManager.Instance.GetLastLogin1AwardDate().Date == DateTime.Now.Date || SaveManager.Instance.getMissionAwardDataById(content.id);
             case MissionDataManager.EN_missionConditionId.e_dailyAddEnergy1:
             case MissionDataManager.EN_missionConditionId.e_dailyAddEnergy2:
             case MissionDataManager.EN_missionConditionId.e_dailyAddEnergy3:

@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 24-27: the lottery's draw board, server-configured events (UDActMgr from the act data), rank power-stage rewards, gift
-// offers and pushes.
+// Jobs 24-27: the lottery's draw board, server-configured events (UDActMgr from the act data),
+// chapter star chests, rank power-stage rewards, gift offers.
 public class ActivityTests
 {
     [Fact]

@@ -3,7 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 22-23: sign-ins against server time, missions and daily tasks.
+// Jobs 22-23 (and the VIP bonus of 27): sign-ins against server time (seven-day, Valentine,
+// Spring), online-time rewards, missions and daily tasks, the VIP daily bonus.
 public class DailyTests : IClassFixture<GameServerFixture>
 {
     private static void RunFramesUntil(Func<bool> done)
@@ -115,26 +116,31 @@ public class DailyTests : IClassFixture<GameServerFixture>
     }
 
     [Fact]
-    public void SpringSignInGrantsItsRewardOnceADayAfterTheServerTime()
+    public void SpringSignInOpensFromTheGiftBarWhenTheServerRunsItAndPaysOnceADay()
     {
+        GlobalData.m_springActIsOpen = false;
         FreshGame.Start();
-        GameObject root = new GameObject("SpringRoot");
-        GameObject panel = new GameObject("Spring");
-        panel.SetActive(false);
-        panel.transform.SetParent(root.transform);
-        panel.AddComponent<SpringActivity>();
-        panel.SetActive(true);
-        Button signIn = panel.transform.Find("AwardScroll/grid/Award1/ExchangeButton").GetComponent<Button>();
+        // The start asks the server for its activities; the stand-in answers the spring one.
+        RunFramesUntil(() => GlobalData.m_springActIsOpen);
+        GameObject giftBar = new GameObject("MainPopGift");
+        giftBar.AddComponent<MainPopGift>();
+        Assert.True(giftBar.transform.Find("LayoutNO2/SpringActButton").gameObject.activeSelf);
+
+        UnityEngine.Main.Execute("click MainPopGift/LayoutNO2/SpringActButton");
+        RunFramesUntil(() => UnityEngine.Object.FindObjectOfType<SpringActivity>() != null);
+        SpringActivity board = UnityEngine.Object.FindObjectOfType<SpringActivity>();
+        Assert.NotNull(board);
+        Button signIn = board.transform.Find("AwardScroll/grid/Award1/ExchangeButton").GetComponent<Button>();
         Assert.True(signIn.interactable);
 
-        UnityEngine.Main.Execute("click SpringRoot/Spring/AwardScroll/grid/Award1/ExchangeButton");
+        UnityEngine.Main.Execute("click SpringActBoard(Clone)/Board/AwardScroll/grid/Award1/ExchangeButton");
         RunFramesUntil(() => PlayerDataManager.GetInstance().Diamonds == 28);
 
         Assert.Equal(28, PlayerDataManager.GetInstance().Diamonds);
         Assert.Equal(8888, PlayerDataManager.GetInstance().GoldMoney);
         Assert.Equal(DateTime.Now.Date, SaveManager.Instance.LoadSpringSignInDate().Date);
         Assert.False(signIn.interactable);
-        Assert.Equal("已领取", panel.transform.Find("AwardScroll/grid/Award1/ExchangeButton/Text").GetComponent<Text>().text);
+        Assert.Equal("已领取", board.transform.Find("AwardScroll/grid/Award1/ExchangeButton/Text").GetComponent<Text>().text);
 
         // Asked again the same day (the button's handler runs anyway): the server time answers,
         // the saved date refuses.
@@ -145,6 +151,10 @@ public class DailyTests : IClassFixture<GameServerFixture>
         Assert.True(refused());
         Assert.Equal(28, PlayerDataManager.GetInstance().Diamonds);
         Assert.Equal(8888, PlayerDataManager.GetInstance().GoldMoney);
+
+        UnityEngine.Main.Execute("click SpringActBoard(Clone)/Board/CloseButton");
+        UnityEngine.Main.RunFrames(1);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<SpringActivity>());
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 
@@ -221,5 +231,51 @@ public class DailyTests : IClassFixture<GameServerFixture>
         UnityEngine.Main.Execute("click MissionCanvas(Clone)/MissionScoll/Scoll2/Content/MissionItem(Clone)/ReceiveButton");
         Assert.Equal(3, ItemManager.instance.getItemNumById(8012));
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
+    public void VipPackMakesTheDailyVipBonusClaimableOnceADayAfterTheServerTime()
+    {
+        FreshGame.Start();
+        GameObject screen = UnityEngine.Object.Instantiate(Resources.Load("PreLoadUI/MissionCanvas")) as GameObject;
+        UnityEngine.Main.RunFrames(1);
+        Transform vipRow = screen.transform.Find("MissionScoll/Scoll1/Content").GetChild(2);
+        Button receive = vipRow.Find("ReceiveButton").GetComponent<Button>();
+        Assert.Equal("VIP bonus", vipRow.Find("Name").GetComponent<Text>().text);
+        Assert.False(receive.interactable);
+
+        try
+        {
+            AndroidJavaObject.AnswerPaidForTest(true);
+            BuyManager.GetInstance().GoodBuy(BuyManager.EN_KindType.e_VIPPre, DataReportManager.EN_ITEMSOURCE.ITEM_MAINGIFT);
+            UnityEngine.Main.RunFrames(3);
+            AndroidJavaObject.AnswerPaidForTest(false);
+            Assert.True(VipManage.GetInstance().GetIsBuyVip());
+            int diamonds = PlayerDataManager.GetInstance().Diamonds;
+
+            screen.SetActive(false);
+            screen.SetActive(true);
+            Assert.True(receive.interactable);
+            receive.onClick.Invoke();
+            Assert.False(receive.interactable);
+            RunFramesUntil(() => PlayerDataManager.GetInstance().Diamonds > diamonds);
+
+            Assert.Equal(diamonds + 50, PlayerDataManager.GetInstance().Diamonds);
+            Assert.Equal(DateTime.Now.Date, SaveManager.Instance.getLastGetVipAwardDate().Date);
+            Assert.True(vipRow.Find("Got").gameObject.activeSelf);
+            Assert.False(receive.gameObject.activeSelf);
+
+            // Opened again the same day: the bonus stays taken.
+            screen.SetActive(false);
+            screen.SetActive(true);
+            Assert.False(receive.gameObject.activeSelf);
+            Assert.Equal(diamonds + 50, PlayerDataManager.GetInstance().Diamonds);
+            Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+        }
+        finally
+        {
+            AndroidJavaObject.AnswerPaidForTest(false);
+            VipManage.GetInstance().SetIsBuyVip(false);
+        }
     }
 }
