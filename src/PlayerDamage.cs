@@ -8,7 +8,10 @@ public class PlayerDamage : MonoBehaviour
 {
     void Awake()
     {
-        ColliderCache.Instance.Add(gameObject, gameObject);
+        // The player is the damage root of all its parts, so a blast reaching several parts hits
+        // the player once (BattleUtil.AttackMulti counts roots).
+        PlayerData player = GetComponentInParent<PlayerData>();
+        ColliderCache.Instance.Add(gameObject, player != null ? player.gameObject : gameObject);
     }
 
     void OnEnable()

@@ -7,6 +7,11 @@ using Xunit;
 // chapter star chests, rank power-stage rewards, gift offers.
 public class ActivityTests
 {
+    private const string PowerStageRow = "MainCanvas/RankCanvas/root/powerStage/scrollrect/grid/powerStageItem(Clone)";
+    private const string Board = "MainCanvas/TurnCanvas/Canvas/TenAwardBoard(Clone)/Board/Background/info/";
+    private const string Chest = "MainCanvas/AdventureMenu/background/StarAward";
+    private const string Page = "MainCanvas/AdventureMenu/background/StarAwardPg";
+
     [Fact]
     public void ActDataOpensTheEventAndItsTaskFollowsTheSave()
     {
@@ -38,10 +43,13 @@ public class ActivityTests
         Assert.Equal((int)EN_AWARDSTATE.e_CanGet, (int)RankManager.Instance.PowerStages[0].m_state);
         Assert.Equal((int)EN_AWARDSTATE.e_CanNotGet, (int)RankManager.Instance.PowerStages[1].m_state);
 
-        PowerStageItem stage = new GameObject("Stage1").AddComponent<PowerStageItem>();
-        stage.UpdateUI(RankManager.Instance.GetReward((int)RankManager.Instance.PowerStages[0].m_rewardID), 0);
-        UnityEngine.Main.Execute("click Stage1/GetButton");
-        UnityEngine.Main.Execute("click Stage1/GetButton");
+        // The endless board's wave rewards: the first row's get button, pressed twice.
+        FreshGame.OpenMenu();
+        UnityEngine.Main.Execute("click MainCanvas/MainMenu/SelectMode/Mode/InfiniteButton");
+        UnityEngine.Main.Execute("wait 1");
+        UnityEngine.Main.Execute("click MainCanvas/RankCanvas/root/powerStageButton");
+        UnityEngine.Main.Execute("click " + PowerStageRow + "/GetButton");
+        UnityEngine.Main.Execute("click " + PowerStageRow + "/GetButton");
 
         Assert.Equal(500, PlayerDataManager.GetInstance().GoldMoney);
         Assert.Equal((int)EN_AWARDSTATE.e_AlreadyGet, (int)SaveManager.Instance.LoadPowerStage()[0].m_state);
@@ -71,9 +79,7 @@ public class ActivityTests
     public void TenDrawBoardGrantsTheFirstRewardOfEachDrawAndTellsOfANewWeapon()
     {
         FreshGame.Start();
-        GameObject turnCanvas = new GameObject("TurnCanvas");
-        new GameObject("Canvas").AddComponent<Canvas>().transform.SetParent(turnCanvas.transform);
-        MainFunc.TurnCanvas = turnCanvas;
+        FreshGame.OpenMenu();
         List<LotteryData> draws = new List<LotteryData>();
         draws.Add(new LotteryData { RewardID = "1" });
         draws.Add(new LotteryData { RewardID = "3" });
@@ -86,9 +92,9 @@ public class ActivityTests
         Assert.Equal(2, ItemManager.instance.getItemNumById(401));
         Assert.Equal(0, ItemManager.instance.getItemNumById(403));
         Assert.False(WeaponDataManager.instance.IsNoHaveGunById(1104));
-        Assert.Equal("X2", GameObject.Find("TurnCanvas/Canvas/TenAwardBoard(Clone)/Board/Background/info/Grid/Item2/numText").GetComponent<Text>().text);
+        Assert.Equal("X2", GameObject.Find(Board + "Grid/Item2/numText").GetComponent<Text>().text);
 
-        UnityEngine.Main.Execute("click TurnCanvas/Canvas/TenAwardBoard(Clone)/Board/Background/info/GetButton");
+        UnityEngine.Main.Execute("click " + Board + "GetButton");
         UnityEngine.Main.RunFrames(1);
         Assert.Null(Object.FindObjectOfType<TenAwardUI>());
         Assert.NotNull(Object.FindObjectOfType<NewWeaponBoard>());
@@ -105,39 +111,32 @@ public class ActivityTests
             SaveManager.Instance.SetModeLevel(EN_MODETYPE.E_Adventure, level, 2);
             SaveManager.Instance.SetModeStar(EN_MODETYPE.E_Adventure, level, 3);
         }
-        GlobalLevelData.Instance.SetModeType(EN_MODETYPE.E_Adventure);
-        GameObject map = new GameObject("Map");
-        GameObject chest = new GameObject("Chest");
-        chest.transform.SetParent(map.transform);
-        StarAwardManager chestScript = chest.AddComponent<StarAwardManager>();
-        chestScript.m_sprites = new Sprite[] { Resources.Load<Sprite>("chest/award"), Resources.Load<Sprite>("chest/got") };
-        chestScript.m_BoxSprites = new Sprite[] { Resources.Load<Sprite>("chest/box"), Resources.Load<Sprite>("chest/open") };
-        GameObject page = new GameObject("StarAwardPg");
-        page.SetActive(false);
-        page.transform.SetParent(map.transform);
-        GameObject pageBoard = new GameObject("StarAwardPg");
-        pageBoard.transform.SetParent(page.transform);
-        pageBoard.AddComponent<StarAwardPg>();
+        FreshGame.OpenMenu();
+        UnityEngine.Main.Execute("click MainCanvas/MainMenu/SelectMode/Mode/SceneButton");
+        UnityEngine.Main.Execute("wait 1");
+        // The chest takes the chapter the map shows from the next refresh: the difficulty tab's.
+        UnityEngine.Main.Execute("click MainCanvas/AdventureMenu/background/difficultyManager/simple");
+        Transform chest = GameObject.Find(Chest).transform;
+        GameObject page = chest.parent.Find("StarAwardPg").gameObject;
+        Transform pageBoard = page.transform.Find("StarAwardPg");
 
-        // The adventure map turns to chapter 1.
-        vp_GlobalEvent<int>.Send(EventName.CURCHAPTER, 1);
-        Assert.Equal("15/15", chest.transform.Find("StarCount").GetComponent<Text>().text);
+        Assert.Equal("15/15", chest.Find("StarCount").GetComponent<Text>().text);
         Assert.Equal(1, SaveManager.Instance.GetChapterDimandFlag(1));
 
-        UnityEngine.Main.Execute("send Map/Chest BoxBtnClick");
+        UnityEngine.Main.Execute("send " + Chest + " BoxBtnClick");
         Assert.True(page.activeSelf);
-        Assert.True(pageBoard.transform.Find("BtnStatus/BeReceive").gameObject.activeSelf);
-        UnityEngine.Main.Execute("send Map/StarAwardPg/StarAwardPg GetDiamond");
-        UnityEngine.Main.Execute("send Map/StarAwardPg/StarAwardPg GetDiamond");
+        Assert.True(pageBoard.Find("BtnStatus/BeReceive").gameObject.activeSelf);
+        UnityEngine.Main.Execute("send " + Page + "/StarAwardPg GetDiamond");
+        UnityEngine.Main.Execute("send " + Page + "/StarAwardPg GetDiamond");
 
         Assert.Equal(20, PlayerDataManager.GetInstance().Diamonds);
         Assert.Equal(2, SaveManager.Instance.GetChapterDimandFlag(1));
-        Assert.False(pageBoard.transform.Find("BtnStatus/BeReceive").gameObject.activeSelf);
-        Assert.False(chest.transform.Find("Box/ef_baoxiang_texiao").gameObject.activeSelf);
+        Assert.False(pageBoard.Find("BtnStatus/BeReceive").gameObject.activeSelf);
+        Assert.False(chest.Find("Box/ef_baoxiang_texiao").gameObject.activeSelf);
 
-        UnityEngine.Main.Execute("send Map/StarAwardPg/StarAwardPg ClosePage");
+        UnityEngine.Main.Execute("send " + Page + "/StarAwardPg ClosePage");
         Assert.False(page.activeSelf);
-        Assert.False(chest.transform.Find("Box/ef_baoxiang_texiao").gameObject.activeSelf);
+        Assert.False(chest.Find("Box/ef_baoxiang_texiao").gameObject.activeSelf);
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 }

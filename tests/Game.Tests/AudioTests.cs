@@ -16,9 +16,10 @@ public class AudioTests
         Assert.True(source.isPlaying);
         Assert.Equal("UI_button", source.clip.name);
 
-        // The settings switch turns effects off; the player data is saved at a battle's end.
-        new GameObject("musicEffect").AddComponent<SwitchManager>();
-        UnityEngine.Main.Execute("click musicEffect");
+        // The settings board's switch turns effects off; the player data is saved at a battle's end.
+        FreshGame.OpenMenu();
+        UnityEngine.Main.Execute("click TopCanvas/PanelTop/BackBtnImage");
+        UnityEngine.Main.Execute("click SettingPanelBoard(Clone)/bg/musicEffect");
         PlayerDataManager.GetInstance().BattleOver();
 
         FreshGame.Restart();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -35,6 +36,21 @@ public class BattleTests
             && Enemy("enemy1") != null && Enemy("enemy1").Loaded, 900);
         // The first press of the fire button stands the player up from cover.
         Run("click " + Joy + "/fireButton", "frames 20");
+    }
+
+    // Level n started from the map by a player who passed the levels before it.
+    private static void StartLevel(int n, Action prepare = null)
+    {
+        StartLevel1(() =>
+        {
+            for (int i = 1; i < n; i++)
+            {
+                SaveManager.Instance.saveLevelStatus(i, 2);
+            }
+            SaveManager.Instance.saveLevelStatus(n, 1);
+            prepare?.Invoke();
+        });
+        Assert.Equal(n, (int)GlobalLevelData.Instance.levelNum);
     }
 
     private static void Run(params string[] commands)
@@ -139,7 +155,7 @@ public class BattleTests
     {
         StartLevel1();
         FreshGame.Give(GameDefine.EN_ObjectType.ObjectItem, 403, 2);
-        Run("wait 25");
+        Run("wait 30");
         int hurt = Hp();
         Assert.InRange(hurt, 1, 700);
 
@@ -221,6 +237,10 @@ public class BattleTests
         Assert.Equal(1, GameStatistics.GetKillEnemyCount());
         Assert.Equal(1, GameStatistics.GetHitHeadCount());
         Assert.Equal("1", TextOf(Joy + "/commbo/comboText"));
+        // The headshot banner (HitHeadEffect) shows the headshot image.
+        UnityEngine.UI.Image banner = UnityEngine.Object.FindObjectOfType<HitHeadEffect>().transform.Find("hitHeadImg").GetComponent<UnityEngine.UI.Image>();
+        Assert.Equal("hitHead_1", banner.sprite.name);
+        Assert.True(banner.color.a > 0f);
         // A kill earns ticket 5001, beside the row's drop (drop 1: gold, a material or a grenade).
         Assert.Equal(1, (int)DropItemDataManger.Instance.GetDropRealItemNumByType(5001));
         Assert.Equal(2, DropItemDataManger.Instance.GetItems().Count);
@@ -291,5 +311,170 @@ public class BattleTests
     private static void SwitchWeapon()
     {
         Run("send " + Joy + "/wp_change ClickChangeButton 1", "send " + Joy + "/wp_change UIChangeWeapon", "frames 30");
+    }
+
+    [Fact]
+    public void Job14_RpgBlastKillsTheBossAndTheBossLevelEndsAtOnce()
+    {
+        // Level 2 (level 1 passed) is a boss level (level_mode 6): the boss shooter (enemy 10003,
+        // 1000 HP, model 3, tree AI/enemy_15) in the middle beside a grenadier, a soldier in wave 2.
+        StartLevel(2, () => FreshGame.Give(GameDefine.EN_ObjectType.ObjectItem, 402, 1));
+        EnemyModel boss = Enemy("enemy1");
+        Assert.Equal(1000f, boss.Enemy_CurrentHp);
+
+        // The rocket (item 402: 500-600 times the item power 2, range 6) flies to the crosshair on
+        // the boss: a blast of 1000-1200, not the grenade's 400-600.
+        Run("click " + Joy + "/itemManager/item_1", "frames 20", "click " + Joy + "/fireButton", "wait 3");
+        Assert.Equal(0, ItemManager.instance.getItemNumById(402));
+        Assert.True(boss.dead);
+        // The boss's death wins the level though the grenadier stands and wave 2 has not come.
+        RunUntil(() => UnityEngine.Object.FindObjectOfType<SucessBoardManager>() != null, 600);
+        Run("frames 2");
+        Assert.False(Enemy("enemy3").Loaded);
+        Assert.Equal(2, SaveManager.Instance.loadLevelStatus()[1]);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
+    public void Job12_ShotsOnTheEnemyCoverCritSometimesAndBreakIt()
+    {
+        StartLevel1();
+        // The middle enemy's cover (blindage_1, 2 in front of it, 1 high) has the level's
+        // enemy_blindageHP (500). A shot on it does the rifle's 42 at the limb weight 0.8, plus
+        // 0..4; a critical hit (weapon 0.1 + hero 0.05) doubles it.
+        Run("drag " + Joy + " 0 -" + DragToHead);
+        GameObject piece = GameObject.Find("blindage/blindage_1/break_1");
+        BlindageDamage cover = piece.GetComponent<BlindageDamage>();
+        Assert.Equal(500f, cover.CurrentHp);
+        int plain = 0, crits = 0;
+        while (piece.activeSelf && plain + crits < 20)
+        {
+            float before = cover.CurrentHp;
+            Fire(1);
+            float hit = before - cover.CurrentHp;
+            if (cover.CurrentHp > 0f)
+            {
+                Assert.True(hit > 33.5f && hit < 37.7f || hit > 67.1f && hit < 71.3f, "hit " + hit);
+                if (hit < 40f) { plain++; } else { crits++; }
+            }
+            else
+            {
+                plain++;
+            }
+        }
+        Assert.False(piece.activeSelf);
+        Assert.InRange(crits, 1, plain);
+        Assert.True(GameObject.Find("blindage/blindage_1/ef_yanti_posui").activeSelf);
+        // The cover took the shots: the enemy behind it is unhurt.
+        Assert.Equal(100f, Enemy("enemy1").Enemy_CurrentHp);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
+    public void Job12_BossDefenceIsLowestAtItsHead()
+    {
+        StartLevel(2);
+        EnemyModel boss = Enemy("enemy1");
+        // The boss's defence 20 times the zone factor of the defense table: head 0.5, body 1.
+        // The rifle's 42 then does (42 - 10) x 1.5 at the head and 42 - 20 at the body, plus
+        // 0..2 (a critical hit doubles the part before the 0..2).
+        Run("drag " + Joy + " 0 " + DragToHead);
+        Fire(1);
+        float head = 1000f - boss.Enemy_CurrentHp;
+        Assert.True(head >= 48f && head <= 50f || head >= 96f && head <= 98f, "head " + head);
+        Assert.True(BattleUIManager.Instance.BossUIMgr.gameObject.activeSelf);
+        Run("drag " + Joy + " 0 -" + DragToHead);
+        Fire(1);
+        float body = 1000f - head - boss.Enemy_CurrentHp;
+        Assert.True(body >= 22f && body <= 24f || body >= 44f && body <= 46f, "body " + body);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
+    public void Job9_BigSkillDropsBombsOnTheNearEnemy()
+    {
+        // Level 3 (levels before it passed) shows the big-skill button (level_lock); its first
+        // enemy stands 10 ahead of the player (spawnPoint_4), the grenadier 20 ahead.
+        StartLevel(3, () => FreshGame.Give(GameDefine.EN_ObjectType.ObjectItem, 901, 1));
+        Assert.Equal("1", TextOf(Joy + "/BigSkill/BombNumText"));
+        // The player calls the skill (AvatarDown): six bombs (item 901: 300-400 times the item
+        // power 2, range 8) fall on a grid 2 to 6 ahead of the player.
+        Run("send " + Joy + "/BigSkill PlaySkillClick", "wait 3");
+        Assert.Equal("0", TextOf(Joy + "/BigSkill/BombNumText"));
+        Assert.Equal(0, ItemManager.instance.getItemNumById(901));
+        Assert.True(Enemy("enemy1").dead);
+        Assert.Equal(120f, Enemy("enemy2").Enemy_CurrentHp);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
+    public void Job11_RpgTrooperFiresARocketThatBlastsThePlayer()
+    {
+        // Level 4 (levels before it passed): wave 1 is the RPG trooper (enemy 10004, type 6, tree
+        // AI/enemy_6) alone; its rocket (range 6, the row's item_attack 50) goes for the player's
+        // cover and its blast hits the player once, though it reaches both head and body.
+        StartLevel(4);
+        Assert.True(Enemy("enemy1").RpgGun.gameObject.activeSelf);
+        RunUntil(() => Hp() <= 950, 150);
+        // The blast, with at most a couple of the trooper's rifle hits (5-8 each) beside it.
+        Assert.InRange(Hp(), 1000 - 50 - 16, 950);
+        Assert.False(Enemy("enemy2").Loaded);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
+    public void Job11_HostageBeforeTheEnemyTakesTheShotsAndCostsTheHostageMission()
+    {
+        // Level 5 (levels before it passed) is a hostage level (level_mode 3): with its first enemy the
+        // hostage (30001, type 8, tree AI/enemy_8) comes, 10 ahead in the line of fire.
+        StartLevel(5);
+        EnemyModel hostage = UnityEngine.Object.FindObjectsOfType<EnemyModel>().First(m => m.enemy_type == 8 && m.Loaded);
+        Assert.Equal(new Vector3(0, 0, 10), hostage.transform.position);
+
+        // Shots at the middle enemy hit the hostage; its death flashes the shot-hostage warning.
+        for (int i = 0; i < 4 && !hostage.dead; i++)
+        {
+            Fire(1);
+        }
+        Assert.True(hostage.dead);
+        Assert.Equal(100f, Enemy("enemy1").Enemy_CurrentHp);
+        Assert.True(BattleUIManager.Instance.transform.Find("ShotHostage").gameObject.activeSelf);
+        // The level's third mission (no hostage hurt) is lost.
+        Assert.False(MissionInfo.isFinishMission(MissionInfo.TYPE_HOSTAGE, 0));
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
+    public void Job12_ShotOilBarrelPaysGoldAndItsBlastKillsTheEnemies()
+    {
+        StartLevel1();
+        int gold = PlayerDataManager.GetInstance().GoldMoney;
+        // The barrel (scene_item 1: 1 HP at level 1, 10 gold; buff 604) stands 1.5 right of the
+        // middle enemy.
+        Run("drag " + Joy + " " + (DragToSide / 2) + " 0");
+        Fire(1);
+        Assert.False(GameObject.Find("props/barrel_1").GetComponent<MeshRenderer>().enabled);
+        Assert.Equal(gold + 10, PlayerDataManager.GetInstance().GoldMoney);
+        // Its oil blast (range 100) takes every enemy of the wave, counted as the player's kills.
+        Run("frames 5");
+        Assert.True(Enemy("enemy1").dead);
+        Assert.True(Enemy("enemy2").dead);
+        Assert.Equal(2, GameStatistics.GetKillEnemyCount());
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
+    public void Job11_NinjaWarpsFromItsSpawnPointAndShoots()
+    {
+        // Level 6: its first enemy is the ninja (enemy 10005, type 29, tree AI/enemy_29), which
+        // warps from spawnPoint_1 to its next point through two warp gates.
+        StartLevel(6);
+        EnemyModel ninja = Enemy("enemy1");
+        Assert.Equal(new Vector3(3, 0, 14), ninja.transform.position);
+        Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == "WarpGate"));
+        Run("wait 4");
+        Assert.Equal(0, UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == "WarpGate"));
+        Assert.True(ninja.Animator.GetCurrentAnimatorStateInfo(0).IsName("fire"));
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 }

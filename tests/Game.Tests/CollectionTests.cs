@@ -13,6 +13,8 @@ using Xunit;
 // activities, so this class answers the game's activity requests itself with a running one.
 public class CollectionTests
 {
+    private const string GiftBar = "MainCanvas/MainMenu/MainPopGift";
+
     private static void RunFramesUntil(Func<bool> done)
     {
         DateTime end = DateTime.UtcNow.AddSeconds(15);
@@ -89,12 +91,12 @@ public class CollectionTests
             Assert.True(CollectionManager.Instance.InDropIDRange(5001));
             Assert.False(CollectionManager.Instance.InDropIDRange(401));
 
-            GameObject giftBar = new GameObject("MainPopGift");
-            giftBar.AddComponent<MainPopGift>();
+            FreshGame.OpenMenu();
+            GameObject giftBar = GameObject.Find(GiftBar);
             Assert.True(giftBar.transform.Find("LayoutNO1/CollectionAct").gameObject.activeSelf);
 
             // Before level 10 is passed the board stays shut.
-            UnityEngine.Main.Execute("click MainPopGift/LayoutNO1/CollectionAct");
+            UnityEngine.Main.Execute("click " + GiftBar + "/LayoutNO1/CollectionAct");
             RunFramesUntil(() => UnityEngine.Object.FindObjectOfType<SuccessBuyBorad>() != null);
             Assert.Contains("2-5", UnityEngine.Object.FindObjectOfType<SuccessBuyBorad>().transform.Find("PanelBg/shopSuccess/buySuccessText").GetComponent<Text>().text);
             Assert.False(Exists("CollectionActivity(Clone)"));
@@ -103,7 +105,7 @@ public class CollectionTests
             {
                 SaveManager.Instance.SetModeLevel(EN_MODETYPE.E_Adventure, level, 2);
             }
-            UnityEngine.Main.Execute("click MainPopGift/LayoutNO1/CollectionAct");
+            UnityEngine.Main.Execute("click " + GiftBar + "/LayoutNO1/CollectionAct");
             RunFramesUntil(() => Exists("CollectionActivity(Clone)"));
             Assert.True(Exists("CollectionActivity(Clone)"));
             Assert.Equal(0, UnityEngine.Main.ExceptionCount);

@@ -7,6 +7,18 @@ using Xunit;
 // Spring), online-time rewards, missions and daily tasks, the VIP daily bonus.
 public class DailyTests : IClassFixture<GameServerFixture>
 {
+    // The main menu's task button opens the mission screen beside the menus (MainSceneControl).
+    private const string TaskButton = "MainCanvas/MainMenu/PanelBtm/Imagefuc4";
+    private const string Missions = "MainCanvas/MissionCanvas(Clone)";
+
+    // Back to the main menu, then the task button again.
+    private static void ReopenMissions()
+    {
+        UnityEngine.Main.Execute("click TopCanvas/PanelTop/BackBtnImage");
+        UnityEngine.Main.Execute("wait 1");
+        UnityEngine.Main.Execute("click " + TaskButton);
+    }
+
     private static void RunFramesUntil(Func<bool> done)
     {
         DateTime end = DateTime.UtcNow.AddSeconds(15);
@@ -122,11 +134,11 @@ public class DailyTests : IClassFixture<GameServerFixture>
         FreshGame.Start();
         // The start asks the server for its activities; the stand-in answers the spring one.
         RunFramesUntil(() => GlobalData.m_springActIsOpen);
-        GameObject giftBar = new GameObject("MainPopGift");
-        giftBar.AddComponent<MainPopGift>();
+        FreshGame.OpenMenu();
+        GameObject giftBar = GameObject.Find("MainCanvas/MainMenu/MainPopGift");
         Assert.True(giftBar.transform.Find("LayoutNO2/SpringActButton").gameObject.activeSelf);
 
-        UnityEngine.Main.Execute("click MainPopGift/LayoutNO2/SpringActButton");
+        UnityEngine.Main.Execute("click MainCanvas/MainMenu/MainPopGift/LayoutNO2/SpringActButton");
         RunFramesUntil(() => UnityEngine.Object.FindObjectOfType<SpringActivity>() != null);
         SpringActivity board = UnityEngine.Object.FindObjectOfType<SpringActivity>();
         Assert.NotNull(board);
@@ -201,9 +213,10 @@ public class DailyTests : IClassFixture<GameServerFixture>
     public void MainLineMissionPaysOnceWhenTheLevelsArePassed()
     {
         FreshGame.Start();
-        GameObject screen = UnityEngine.Object.Instantiate(Resources.Load("PreLoadUI/MissionCanvas")) as GameObject;
-        UnityEngine.Main.RunFrames(1);
-        UnityEngine.Main.Execute("send MissionCanvas(Clone) ClickButton 2");
+        FreshGame.OpenMenu();
+        UnityEngine.Main.Execute("click " + TaskButton);
+        GameObject screen = GameObject.Find(Missions);
+        UnityEngine.Main.Execute("send " + Missions + " ClickButton 2");
         Transform row = screen.transform.Find("MissionScoll/Scoll2/Content").GetChild(0);
         Button receive = row.Find("ReceiveButton").GetComponent<Button>();
         Assert.True(screen.transform.Find("MissionScoll/Scoll2").gameObject.activeSelf);
@@ -215,20 +228,19 @@ public class DailyTests : IClassFixture<GameServerFixture>
         {
             SaveManager.Instance.SetModeLevel(EN_MODETYPE.E_Adventure, level, 2);
         }
-        screen.SetActive(false);
-        screen.SetActive(true);
-        UnityEngine.Main.Execute("send MissionCanvas(Clone) ClickButton 2");
+        ReopenMissions();
+        UnityEngine.Main.Execute("send " + Missions + " ClickButton 2");
         Assert.True(receive.interactable);
         Assert.True(screen.transform.Find("BottomBoard/Mission2/NewMess").gameObject.activeSelf);
 
-        UnityEngine.Main.Execute("click MissionCanvas(Clone)/MissionScoll/Scoll2/Content/MissionItem(Clone)/ReceiveButton");
+        UnityEngine.Main.Execute("click " + Missions + "/MissionScoll/Scoll2/Content/MissionItem(Clone)/ReceiveButton");
         Assert.Equal(3, ItemManager.instance.getItemNumById(8012));
         Assert.True(SaveManager.Instance.getMissionAwardDataById(3));
         Assert.True(row.Find("Got").gameObject.activeSelf);
         Assert.False(screen.transform.Find("BottomBoard/Mission2/NewMess").gameObject.activeSelf);
         Assert.True(screen.transform.Find("AwardPop").gameObject.activeSelf);
 
-        UnityEngine.Main.Execute("click MissionCanvas(Clone)/MissionScoll/Scoll2/Content/MissionItem(Clone)/ReceiveButton");
+        UnityEngine.Main.Execute("click " + Missions + "/MissionScoll/Scoll2/Content/MissionItem(Clone)/ReceiveButton");
         Assert.Equal(3, ItemManager.instance.getItemNumById(8012));
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
@@ -237,8 +249,9 @@ public class DailyTests : IClassFixture<GameServerFixture>
     public void VipPackMakesTheDailyVipBonusClaimableOnceADayAfterTheServerTime()
     {
         FreshGame.Start();
-        GameObject screen = UnityEngine.Object.Instantiate(Resources.Load("PreLoadUI/MissionCanvas")) as GameObject;
-        UnityEngine.Main.RunFrames(1);
+        FreshGame.OpenMenu();
+        UnityEngine.Main.Execute("click " + TaskButton);
+        GameObject screen = GameObject.Find(Missions);
         Transform vipRow = screen.transform.Find("MissionScoll/Scoll1/Content").GetChild(2);
         Button receive = vipRow.Find("ReceiveButton").GetComponent<Button>();
         Assert.Equal("VIP bonus", vipRow.Find("Name").GetComponent<Text>().text);
@@ -253,8 +266,7 @@ public class DailyTests : IClassFixture<GameServerFixture>
             Assert.True(VipManage.GetInstance().GetIsBuyVip());
             int diamonds = PlayerDataManager.GetInstance().Diamonds;
 
-            screen.SetActive(false);
-            screen.SetActive(true);
+            ReopenMissions();
             Assert.True(receive.interactable);
             receive.onClick.Invoke();
             Assert.False(receive.interactable);
@@ -266,8 +278,7 @@ public class DailyTests : IClassFixture<GameServerFixture>
             Assert.False(receive.gameObject.activeSelf);
 
             // Opened again the same day: the bonus stays taken.
-            screen.SetActive(false);
-            screen.SetActive(true);
+            ReopenMissions();
             Assert.False(receive.gameObject.activeSelf);
             Assert.Equal(diamonds + 50, PlayerDataManager.GetInstance().Diamonds);
             Assert.Equal(0, UnityEngine.Main.ExceptionCount);

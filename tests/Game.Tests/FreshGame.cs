@@ -26,17 +26,22 @@ public static class FreshGame
         ForgetInstance(typeof(PopUiManager), "m_popUiManager");
         ForgetInstance(typeof(WeapoCompositionData), "m_instance");
         SdkManager.m_isFirstPay = true;
+        // ... and without a server time (an earlier test's server may have answered one).
+        GlobalData.isCurrentTime = false;
         TitleMain.m_isInit = true;
         UnityEngine.Main.Boot();
-        if (UnityEngine.Object.FindObjectOfType<TitleMain>() == null)
-        {
-            new GameObject("TitleMain").AddComponent<TitleMain>();
-        }
-        if (UnityEngine.Object.FindObjectOfType<BuyCallBackManager>() == null)
-        {
-            new GameObject("BuyCallBackManager").AddComponent<BuyCallBackManager>();
-        }
         UnityEngine.Main.RunFrames(2);
+    }
+
+    /// <summary>The title's start button (TitleMain.StartGame): `loading`, then the main menu.</summary>
+    public static void OpenMenu()
+    {
+        UnityEngine.Main.Execute("send TitleMain StartGame");
+        for (int i = 0; i < 900 && UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != "MenuScene"; i++)
+        {
+            UnityEngine.Main.RunFrames(1);
+        }
+        UnityEngine.Main.RunFrames(5);
     }
 
     private static void ForgetInstance(Type type, string field)

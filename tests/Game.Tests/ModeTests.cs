@@ -18,16 +18,6 @@ public class ModeTests
         // A new run of the program starts with no battle statistics.
         GameStatistics.ResetData();
         UnityEngine.Random.seed = 7;
-        if (ResoucesLoading.Instance == null)
-        {
-            // The owner of the "MyGame" pools lives from the title scene on.
-            GameObject host = new GameObject("ResoucesLoading");
-            host.SetActive(false);
-            UnityEngine.Object.DontDestroyOnLoad(host);
-            host.AddComponent<PathologicalGames.SpawnPool>().poolName = "MyGame";
-            host.AddComponent<ResoucesLoading>();
-            host.SetActive(true);
-        }
         GlobalLevelData.Instance.NextScene = "MenuScene";
         Application.LoadLevel("loading");
         RunUntil(() => SceneManager.GetActiveScene().name == "MenuScene", 900);

@@ -6,6 +6,9 @@ using Xunit;
 // board, luck boxes of the lottery.
 public class RewardTests
 {
+    // The menu's reward boards go under MainCanvas/TurnCanvas/Canvas (RewardManager).
+    private const string AwardBoard = "MainCanvas/TurnCanvas/Canvas/AwardBoard(Clone)/Board/Background/info/";
+
     private static PlayerDataManager Player
     {
         get { return PlayerDataManager.GetInstance(); }
@@ -16,12 +19,12 @@ public class RewardTests
     {
         FreshGame.Start();
         FreshGame.Give(GameDefine.EN_ObjectType.ObjectGold, 9999, GameDefine.MONEY_UP_LINE - 500);
-        Transform canvas = new GameObject("Canvas").transform;
+        FreshGame.OpenMenu();
 
-        AwardUI board = RewardManager.ShowReward(RewardManager.GetReward(6), "Chest", EN_REWARDSHOW.e_ShowAndGet, null, 0, canvas);
+        AwardUI board = RewardManager.ShowReward(RewardManager.GetReward(6), "Chest", EN_REWARDSHOW.e_ShowAndGet, null, 0);
         UnityEngine.Main.RunFrames(1);
         Assert.Equal(0, Player.Diamonds);
-        UnityEngine.Main.Execute("click Canvas/AwardBoard(Clone)/Board/Background/info/GetButton");
+        UnityEngine.Main.Execute("click " + AwardBoard + "GetButton");
 
         Assert.Equal(GameDefine.MONEY_UP_LINE, Player.GoldMoney);
         Assert.Equal(20, Player.Diamonds);
@@ -77,9 +80,8 @@ public class RewardTests
     public void LuckBoxRewardIsTakenOnceThenOnlyShown()
     {
         FreshGame.Start();
-        GameObject turnCanvas = new GameObject("TurnCanvas");
-        new GameObject("Canvas").AddComponent<Canvas>().transform.SetParent(turnCanvas.transform);
-        MainFunc.TurnCanvas = turnCanvas;
+        FreshGame.OpenMenu();
+        // Nothing in the game calls LuckBoxItem.UpdateItem: the box is made here.
         TurnTableData table = new TurnTableData();
         table.Type = 1;
         LuckBoxData box = new LuckBoxData();
@@ -96,13 +98,13 @@ public class RewardTests
         UnityEngine.Main.RunFrames(1);
 
         UnityEngine.Main.Execute("click LuckBox1");
-        UnityEngine.Main.Execute("click TurnCanvas/Canvas/AwardBoard(Clone)/Board/Background/info/GetButton");
+        UnityEngine.Main.Execute("click " + AwardBoard + "GetButton");
         Assert.Equal(50, Player.Diamonds);
         Assert.Equal(2, PlayerPrefs.GetInt("LuckBoxState_1"));
 
         // The taken box only shows its reward again.
         UnityEngine.Main.Execute("click LuckBox1");
-        UnityEngine.Main.Execute("click TurnCanvas/Canvas/AwardBoard(Clone)/Board/Background/info/GetButton");
+        UnityEngine.Main.Execute("click " + AwardBoard + "GetButton");
         Assert.Equal(50, Player.Diamonds);
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
