@@ -15,21 +15,6 @@ public class CollectionTests
 {
     private const string GiftBar = "MainCanvas/MainMenu/MainPopGift";
 
-    private static void RunFramesUntil(Func<bool> done)
-    {
-        DateTime end = DateTime.UtcNow.AddSeconds(15);
-        while (!done() && DateTime.UtcNow < end)
-        {
-            UnityEngine.Main.RunFrames(1);
-            System.Threading.Thread.Sleep(5);
-        }
-    }
-
-    private static bool Exists(string name)
-    {
-        return UnityEngine.Object.FindObjectsOfType<Transform>().Any(t => t.name == name);
-    }
-
     // A server whose every command reply is an activity info with collection activity 1 running.
     private static HttpListener StartActivityServer()
     {
@@ -83,7 +68,7 @@ public class CollectionTests
         try
         {
             FreshGame.Start();
-            RunFramesUntil(() => GlobalData.m_collectionActivityIsOpen);
+            FreshGame.RunFramesUntil(() => GlobalData.m_collectionActivityIsOpen);
             Assert.True(GlobalData.m_collectionActivityIsOpen);
             // The activity's drop item from active_collect_local counts for it in battle (DropHand).
             Assert.Equal(1, SaveManager.Instance.GetCollectActID());
@@ -97,17 +82,17 @@ public class CollectionTests
 
             // Before level 10 is passed the board stays shut.
             UnityEngine.Main.Execute("click " + GiftBar + "/LayoutNO1/CollectionAct");
-            RunFramesUntil(() => UnityEngine.Object.FindObjectOfType<SuccessBuyBorad>() != null);
+            FreshGame.RunFramesUntil(() => UnityEngine.Object.FindObjectOfType<SuccessBuyBorad>() != null);
             Assert.Contains("2-5", UnityEngine.Object.FindObjectOfType<SuccessBuyBorad>().transform.Find("PanelBg/shopSuccess/buySuccessText").GetComponent<Text>().text);
-            Assert.False(Exists("CollectionActivity(Clone)"));
+            Assert.False(FreshGame.Exists("CollectionActivity(Clone)"));
 
             for (int level = 1; level <= 10; level++)
             {
                 SaveManager.Instance.SetModeLevel(EN_MODETYPE.E_Adventure, level, 2);
             }
             UnityEngine.Main.Execute("click " + GiftBar + "/LayoutNO1/CollectionAct");
-            RunFramesUntil(() => Exists("CollectionActivity(Clone)"));
-            Assert.True(Exists("CollectionActivity(Clone)"));
+            FreshGame.RunFramesUntil(() => FreshGame.Exists("CollectionActivity(Clone)"));
+            Assert.True(FreshGame.Exists("CollectionActivity(Clone)"));
             Assert.Equal(0, UnityEngine.Main.ExceptionCount);
         }
         finally

@@ -19,16 +19,6 @@ public class DailyTests : IClassFixture<GameServerFixture>
         UnityEngine.Main.Execute("click " + TaskButton);
     }
 
-    private static void RunFramesUntil(Func<bool> done)
-    {
-        DateTime end = DateTime.UtcNow.AddSeconds(15);
-        while (!done() && DateTime.UtcNow < end)
-        {
-            UnityEngine.Main.RunFrames(1);
-            System.Threading.Thread.Sleep(5);
-        }
-    }
-
     [Fact]
     public void SevenDaySignInGrantsTodaysRewardOnceAfterTheServerTime()
     {
@@ -37,7 +27,7 @@ public class DailyTests : IClassFixture<GameServerFixture>
         UnityEngine.Main.RunFrames(1);
 
         UnityEngine.Main.Execute("click SevenDaySignInBoard(Clone)/Board/PanelBoard/CollectButton");
-        RunFramesUntil(() => SaveManager.Instance.LoadSignInDay() == 1);
+        FreshGame.RunFramesUntil(() => SaveManager.Instance.LoadSignInDay() == 1);
 
         Assert.Equal(1, (int)SaveManager.Instance.LoadSignInDay());
         Assert.Equal(1000, PlayerDataManager.GetInstance().GoldMoney);
@@ -63,7 +53,7 @@ public class DailyTests : IClassFixture<GameServerFixture>
         PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_SevenDayBoard, false);
         UnityEngine.Main.RunFrames(1);
         UnityEngine.Main.Execute("click SevenDaySignInBoard(Clone)/Board/PanelBoard/CollectButton");
-        RunFramesUntil(() => SaveManager.Instance.LoadSignInDay() == 2);
+        FreshGame.RunFramesUntil(() => SaveManager.Instance.LoadSignInDay() == 2);
 
         Assert.Equal(2, (int)SaveManager.Instance.LoadSignInDay());
         Assert.Equal(20, PlayerDataManager.GetInstance().Diamonds);
@@ -102,12 +92,12 @@ public class DailyTests : IClassFixture<GameServerFixture>
     {
         FreshGame.Start();
         SingletonCS<ValentineMgr>.Instance.ShowUI();
-        RunFramesUntil(() => UnityEngine.Object.FindObjectOfType<UIValentine>() != null);
+        FreshGame.RunFramesUntil(() => UnityEngine.Object.FindObjectOfType<UIValentine>() != null);
         UIValentine panel = UnityEngine.Object.FindObjectOfType<UIValentine>();
         Assert.True(panel.btnGetAwardYellow.gameObject.activeSelf);
 
         UnityEngine.Main.Execute("click valentine_ui(Clone)/Board/btnGetAwardYellow");
-        RunFramesUntil(() => PlayerPrefs.GetInt("Valentine_Get_Count", 0) == 1);
+        FreshGame.RunFramesUntil(() => PlayerPrefs.GetInt("Valentine_Get_Count", 0) == 1);
 
         Assert.Equal(500, PlayerDataManager.GetInstance().GoldMoney);
         Assert.Equal(DateTime.Now.Date, Convert.ToDateTime(PlayerPrefs.GetString("Valentine_Get_Time")).Date);
@@ -119,7 +109,7 @@ public class DailyTests : IClassFixture<GameServerFixture>
         UnityEngine.Main.Execute("click valentine_ui(Clone)/Board/btnClose");
         UnityEngine.Main.RunFrames(1);
         SingletonCS<ValentineMgr>.Instance.ShowUI();
-        RunFramesUntil(() => UnityEngine.Object.FindObjectOfType<UIValentine>() != null);
+        FreshGame.RunFramesUntil(() => UnityEngine.Object.FindObjectOfType<UIValentine>() != null);
         panel = UnityEngine.Object.FindObjectOfType<UIValentine>();
         Assert.False(panel.btnGetAwardYellow.gameObject.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("Valentine_Get_Count", 0));
@@ -133,20 +123,20 @@ public class DailyTests : IClassFixture<GameServerFixture>
         GlobalData.m_springActIsOpen = false;
         FreshGame.Start();
         // The start asks the server for its activities; the stand-in answers the spring one.
-        RunFramesUntil(() => GlobalData.m_springActIsOpen);
+        FreshGame.RunFramesUntil(() => GlobalData.m_springActIsOpen);
         FreshGame.OpenMenu();
         GameObject giftBar = GameObject.Find("MainCanvas/MainMenu/MainPopGift");
         Assert.True(giftBar.transform.Find("LayoutNO2/SpringActButton").gameObject.activeSelf);
 
         UnityEngine.Main.Execute("click MainCanvas/MainMenu/MainPopGift/LayoutNO2/SpringActButton");
-        RunFramesUntil(() => UnityEngine.Object.FindObjectOfType<SpringActivity>() != null);
+        FreshGame.RunFramesUntil(() => UnityEngine.Object.FindObjectOfType<SpringActivity>() != null);
         SpringActivity board = UnityEngine.Object.FindObjectOfType<SpringActivity>();
         Assert.NotNull(board);
         Button signIn = board.transform.Find("AwardScroll/grid/Award1/ExchangeButton").GetComponent<Button>();
         Assert.True(signIn.interactable);
 
         UnityEngine.Main.Execute("click SpringActBoard(Clone)/Board/AwardScroll/grid/Award1/ExchangeButton");
-        RunFramesUntil(() => PlayerDataManager.GetInstance().Diamonds == 28);
+        FreshGame.RunFramesUntil(() => PlayerDataManager.GetInstance().Diamonds == 28);
 
         Assert.Equal(28, PlayerDataManager.GetInstance().Diamonds);
         Assert.Equal(8888, PlayerDataManager.GetInstance().GoldMoney);
@@ -159,7 +149,7 @@ public class DailyTests : IClassFixture<GameServerFixture>
         signIn.onClick.Invoke();
         Func<bool> refused = () => Array.Exists(UnityEngine.Object.FindObjectsOfType<SuccessBuyBorad>(),
             b => b.transform.Find("PanelBg/shopSuccess/buySuccessText").GetComponent<Text>().text.Contains("今日已领取"));
-        RunFramesUntil(refused);
+        FreshGame.RunFramesUntil(refused);
         Assert.True(refused());
         Assert.Equal(28, PlayerDataManager.GetInstance().Diamonds);
         Assert.Equal(8888, PlayerDataManager.GetInstance().GoldMoney);
@@ -270,7 +260,7 @@ public class DailyTests : IClassFixture<GameServerFixture>
             Assert.True(receive.interactable);
             receive.onClick.Invoke();
             Assert.False(receive.interactable);
-            RunFramesUntil(() => PlayerDataManager.GetInstance().Diamonds > diamonds);
+            FreshGame.RunFramesUntil(() => PlayerDataManager.GetInstance().Diamonds > diamonds);
 
             Assert.Equal(diamonds + 50, PlayerDataManager.GetInstance().Diamonds);
             Assert.Equal(DateTime.Now.Date, SaveManager.Instance.getLastGetVipAwardDate().Date);

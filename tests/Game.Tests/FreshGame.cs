@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -57,5 +58,22 @@ public static class FreshGame
         info.objectId = id;
         info.objectNum = num;
         AddObjectManager.Instance.AddObjectByObjectInfo(info);
+    }
+
+    /// <summary>Runs frames until done() holds, 15 s at most (server answers arrive between frames).</summary>
+    public static void RunFramesUntil(Func<bool> done)
+    {
+        DateTime end = DateTime.UtcNow.AddSeconds(15);
+        while (!done() && DateTime.UtcNow < end)
+        {
+            UnityEngine.Main.RunFrames(1);
+            System.Threading.Thread.Sleep(5);
+        }
+    }
+
+    /// <summary>Whether an object of that name is in the world (GameObject.Find would make a blank one).</summary>
+    public static bool Exists(string name)
+    {
+        return UnityEngine.Object.FindObjectsOfType<Transform>().Any(t => t.name == name);
     }
 }

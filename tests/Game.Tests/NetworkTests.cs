@@ -13,21 +13,6 @@ using Xunit;
 // has no server fixture; a test starts the server itself where it needs it.
 public class NetworkTests
 {
-    private static void RunFramesUntil(Func<bool> done)
-    {
-        DateTime end = DateTime.UtcNow.AddSeconds(15);
-        while (!done() && DateTime.UtcNow < end)
-        {
-            UnityEngine.Main.RunFrames(1);
-            System.Threading.Thread.Sleep(5);
-        }
-    }
-
-    private static bool Exists(string name)
-    {
-        return UnityEngine.Object.FindObjectsOfType<Transform>().Any(t => t.name == name);
-    }
-
     // Lets the requests the first run sends (activities, ranking) fail and finish first.
     private static void StartFreshGameOffline()
     {
@@ -48,8 +33,8 @@ public class NetworkTests
         UnityEngine.Main.RunFrames(1);
 
         UnityEngine.Main.Execute("click SevenDaySignInBoard(Clone)/Board/PanelBoard/CollectButton");
-        Assert.True(Exists("LoadingBoard(Clone)"));
-        RunFramesUntil(() => UnityEngine.Object.FindObjectOfType<SuccessBuyBorad>() != null);
+        Assert.True(FreshGame.Exists("LoadingBoard(Clone)"));
+        FreshGame.RunFramesUntil(() => UnityEngine.Object.FindObjectOfType<SuccessBuyBorad>() != null);
 
         // The failed time request reaches the board as no reply: error -2, nothing granted.
         SuccessBuyBorad dialog = UnityEngine.Object.FindObjectOfType<SuccessBuyBorad>();
@@ -57,18 +42,18 @@ public class NetworkTests
         Assert.Contains("错误码-2", dialog.transform.Find("PanelBg/shopSuccess/buySuccessText").GetComponent<Text>().text);
         Assert.Equal(0, (int)SaveManager.Instance.LoadSignInDay());
         Assert.Equal(0, PlayerDataManager.GetInstance().GoldMoney);
-        Assert.False(Exists("LoadingBoard(Clone)"));
+        Assert.False(FreshGame.Exists("LoadingBoard(Clone)"));
 
         // The server comes up; the resend of the last request is answered and the claim goes on.
         using (new GameServerFixture())
         {
             HttpUtility.Instance.ReHttpRequest();
-            Assert.True(Exists("LoadingBoard(Clone)"));
-            RunFramesUntil(() => SaveManager.Instance.LoadSignInDay() == 1);
+            Assert.True(FreshGame.Exists("LoadingBoard(Clone)"));
+            FreshGame.RunFramesUntil(() => SaveManager.Instance.LoadSignInDay() == 1);
         }
         Assert.Equal(1, (int)SaveManager.Instance.LoadSignInDay());
         Assert.Equal(1000, PlayerDataManager.GetInstance().GoldMoney);
-        Assert.False(Exists("LoadingBoard(Clone)"));
+        Assert.False(FreshGame.Exists("LoadingBoard(Clone)"));
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 
@@ -78,7 +63,7 @@ public class NetworkTests
         StartFreshGameOffline();
 
         SingletonCS<ValentineMgr>.Instance.ShowUI();
-        RunFramesUntil(() => UnityEngine.Object.FindObjectOfType<NetErrorBoard>() != null);
+        FreshGame.RunFramesUntil(() => UnityEngine.Object.FindObjectOfType<NetErrorBoard>() != null);
 
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<NetErrorBoard>());
         Assert.Null(UnityEngine.Object.FindObjectOfType<UIValentine>());
@@ -131,7 +116,7 @@ public class NetworkTests
             PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_SevenDayBoard, false);
             UnityEngine.Main.RunFrames(1);
             UnityEngine.Main.Execute("click SevenDaySignInBoard(Clone)/Board/PanelBoard/CollectButton");
-            RunFramesUntil(() => UnityEngine.Object.FindObjectOfType<SuccessBuyBorad>() != null);
+            FreshGame.RunFramesUntil(() => UnityEngine.Object.FindObjectOfType<SuccessBuyBorad>() != null);
         }
         finally
         {

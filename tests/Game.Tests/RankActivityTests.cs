@@ -7,16 +7,6 @@ using Xunit;
 // ranks and answers with empty ones.
 public class RankActivityTests : IClassFixture<GameServerFixture>
 {
-    private static void RunFramesUntil(Func<bool> done)
-    {
-        DateTime end = DateTime.UtcNow.AddSeconds(15);
-        while (!done() && DateTime.UtcNow < end)
-        {
-            UnityEngine.Main.RunFrames(1);
-            System.Threading.Thread.Sleep(5);
-        }
-    }
-
     [Fact]
     public void PvpActivityPanelWithEmptyServerAnswersShowsNoRankAndNoRewards()
     {
@@ -25,7 +15,7 @@ public class RankActivityTests : IClassFixture<GameServerFixture>
         SaveManager.Instance.SaveUID(1001);
         PvpRankActivityManager.PvpActivity = null;
         FreshGame.Restart();
-        RunFramesUntil(() => PvpRankActivityManager.PvpActivity != null);
+        FreshGame.RunFramesUntil(() => PvpRankActivityManager.PvpActivity != null);
         Assert.NotNull(PvpRankActivityManager.PvpActivity);
         Assert.False(PvpRankActivityManager.HasActiveEvent());
 
@@ -33,7 +23,7 @@ public class RankActivityTests : IClassFixture<GameServerFixture>
         PvpRankActivityManager.ShowActivityPanel();
         GameObject panel = GameObject.Find("PvpActivityPanel(Clone)");
         Transform reward1 = panel.transform.Find("Panel/Grid/Reward1");
-        RunFramesUntil(() => !reward1.gameObject.activeSelf);
+        FreshGame.RunFramesUntil(() => !reward1.gameObject.activeSelf);
 
         Assert.False(reward1.gameObject.activeSelf);
         Assert.False(panel.transform.Find("Panel/Grid/Reward2").gameObject.activeSelf);

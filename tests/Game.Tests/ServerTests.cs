@@ -7,16 +7,6 @@ using Xunit;
 // Job 31: the game's own HttpUtility reaches the game server stand-in for the time and a protobuf command.
 public class ServerTests : IClassFixture<GameServerFixture>
 {
-    private static void RunFramesUntil(Func<bool> done)
-    {
-        DateTime end = DateTime.UtcNow.AddSeconds(15);
-        while (!done() && DateTime.UtcNow < end)
-        {
-            UnityEngine.Main.RunFrames(1);
-            System.Threading.Thread.Sleep(5);
-        }
-    }
-
     [Fact]
     public void ServerTimeAndProtobufCommandComeBackThroughHttpUtility()
     {
@@ -28,7 +18,7 @@ public class ServerTests : IClassFixture<GameServerFixture>
         uint replyCmd = 0;
         byte[] replyBody = null;
         HttpUtility.Instance.HttpRequest(5, false, false, 1015, new GetServerTimeReq(), (cmd, body) => { replyCmd = cmd; replyBody = body ?? new byte[0]; });
-        RunFramesUntil(() => time != null && replyBody != null);
+        FreshGame.RunFramesUntil(() => time != null && replyBody != null);
 
         Assert.InRange(long.Parse((string)time), now - 60, now + 60);
         Assert.Equal(1015u, replyCmd);
