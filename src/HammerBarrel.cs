@@ -1,8 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// The barrel of the gun the player mans in vehicle levels (answered by GET_BARREL); plays its
-/// recoil animation on each shot.
+/// The barrel of the gun the player mans in vehicle levels (answered by GET_BARREL): each press of
+/// the fire button (FireButtonPress, which takes no bullet in vehicle levels) fires it: it plays its
+/// recoil animation and sends the shot (FIRE) that the player's gun (PlayerGunFire) fires through
+/// the crosshair.
 /// </summary>
 public class HammerBarrel : MonoBehaviour
 {
@@ -30,5 +32,6 @@ public class HammerBarrel : MonoBehaviour
         {
             m_animator.Play("fire", 0, 0f);
         }
+        vp_GlobalEvent.Send(EventName.FIRE);
     }
 }

@@ -3,8 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Sits on the muzzle effect mounted under an enemy's (or cannon's) right hand. Fire shoots one
 /// instant-hit bullet (pool "EnemyGunBullet") from the muzzle at the target the game mode gives the
-/// owner (SetWeaponData: the EnemyModel or Cannon that shoots), with the owner as the bullet's
-/// source. It also switches the aiming laser (LaserOwer) and the muzzle flash (MuzzleFlashOwer):
+/// owner, or at a cannon's scanned enemy (SetWeaponData: the EnemyModel or Cannon that shoots), with
+/// the owner as the bullet's source. It also switches the aiming laser (LaserOwer) and the muzzle flash (MuzzleFlashOwer):
 /// 1 (or any count) shows a part, -1 hides it.
 /// </summary>
 public class Shooter : MonoBehaviour
@@ -42,11 +42,27 @@ public class Shooter : MonoBehaviour
         {
             team = model.PvpRoleData.m_team;
         }
-        Transform target = GameModeManager.Instance.GetEnemyTarget(Random.Range(0, 2), team);
         Quaternion rotation = transform.rotation;
-        if (target != null)
+        Cannon cannon = m_owner as Cannon;
+        if (cannon != null)
         {
-            rotation = Quaternion.LookRotation(target.position - transform.position);
+            // A cannon shoots the enemy its last scan took, at the middle of its body.
+            EnemyModel enemy = cannon.m_scanTarget != null ? cannon.m_scanTarget.GetComponent<EnemyModel>() : null;
+            if (enemy != null && enemy.BodyPoint != null && enemy.BodyPoint.Length > 0)
+            {
+                Transform body = enemy.BodyPoint[0].transform;
+                BoxCollider box = body.GetComponent<BoxCollider>();
+                Vector3 aim = box != null ? body.TransformPoint(box.center) : body.position;
+                rotation = Quaternion.LookRotation(aim - transform.position);
+            }
+        }
+        else
+        {
+            Transform target = GameModeManager.Instance.GetEnemyTarget(Random.Range(0, 2), team);
+            if (target != null)
+            {
+                rotation = Quaternion.LookRotation(target.position - transform.position);
+            }
         }
         GameObject bullet = ResoucesLoading.Instance.Instantiate(ResoucesLoading.ENEMY_BULLET, transform.position, rotation);
         vp_TargetEvent<object, int>.Send(bullet, EventName.CREATE_BULLET, m_owner, m_attackCount, vp_TargetEventOptions.DontRequireReceiver);

@@ -1,4 +1,6 @@
 // Stand-in for the BehaviorDesigner Behavior and BehaviorTree components: run the tasks of their ExternalBehavior in sequence, one frame at a time, and keep the tree's variables.
+// A tree a scene or prefab object carries (in Unity, serialized on the component) is given by the layout as m_treeText, a text
+// in ExternalBehavior's form (e.g. res:AI/cannon): it is read when the object wakes and starts whenever the object is enabled.
 using System.Collections.Generic;
 using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
@@ -14,6 +16,24 @@ namespace BehaviorDesigner.Runtime
         private bool m_running;
         private int m_current;
         private bool m_entered;
+
+        public TextAsset m_treeText;
+
+        private void Awake()
+        {
+            if (m_treeText != null && m_externalBehavior == null)
+            {
+                ExternalBehavior = ExternalBehavior.Parse(m_treeText.name, m_treeText.text);
+            }
+        }
+
+        private void OnEnable()
+        {
+            if (m_treeText != null)
+            {
+                EnableBehavior();
+            }
+        }
 
         // Setting a definition gives this tree its own copy of its variables and tasks; they wake on the next EnableBehavior.
         public ExternalBehavior ExternalBehavior

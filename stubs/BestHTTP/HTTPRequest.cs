@@ -1,6 +1,7 @@
 // Stand-in for BestHTTP's HTTPRequest, HTTPMethods and OnRequestFinishedDelegate: real HTTP through HttpClient, the callback run on the main thread in a later frame. Also carries the fields the game added to its copy (PAction, IsZlib, Action, ObjAction).
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading;
 using UnityEngine;
@@ -18,7 +19,7 @@ namespace BestHTTP
     public class HTTPRequest
     {
         private static HttpClient m_client;
-        private static ConcurrentQueue<System.Action> m_finished = new ConcurrentQueue<System.Action>();
+        private static ConcurrentQueue<KeyValuePair<HTTPUpdateDelegator, System.Action>> m_finished = new ConcurrentQueue<KeyValuePair<HTTPUpdateDelegator, System.Action>>();
         private static HTTPUpdateDelegator m_delegator;
 
         public Uri Uri;
@@ -61,6 +62,8 @@ namespace BestHTTP
             {
                 message.Content = new ByteArrayContent(RawData);
             }
+            // A request sent before the world was reset (a new run, in tests) answers nobody.
+            HTTPUpdateDelegator owner = m_delegator;
             CancellationTokenSource cancel = new CancellationTokenSource(ConnectTimeout + Timeout);
             System.Threading.Tasks.Task.Run(async () =>
             {
@@ -82,7 +85,7 @@ namespace BestHTTP
                 {
                     cancel.Dispose();
                 }
-                m_finished.Enqueue(() =>
+                m_finished.Enqueue(new KeyValuePair<HTTPUpdateDelegator, System.Action>(owner, () =>
                 {
                     if (error != null)
                     {
@@ -92,19 +95,23 @@ namespace BestHTTP
                     {
                         Callback(this, response);
                     }
-                });
+                }));
             });
         }
 
         // Runs the callbacks of the requests that have finished (main thread).
         internal static void Dispatch()
         {
-            System.Action finished;
+            KeyValuePair<HTTPUpdateDelegator, System.Action> finished;
             while (m_finished.TryDequeue(out finished))
             {
+                if (!ReferenceEquals(finished.Key, m_delegator))
+                {
+                    continue;
+                }
                 try
                 {
-                    finished();
+                    finished.Value();
                 }
                 catch (Exception e)
                 {

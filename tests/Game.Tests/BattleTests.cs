@@ -32,7 +32,7 @@ public class BattleTests
         RunUntil(() => SceneManager.GetActiveScene().name == "MenuScene", 900);
         Run("frames 5", "click " + Modes + "SceneButton", "wait 1", "click " + Map + "infoBoard/battleStart",
             "send " + Map + "LevelInfoBoard StartLoading");
-        RunUntil(() => SceneManager.GetActiveScene().name == "mini_1" && EnemyBornManager.Instance != null
+        RunUntil(() => SceneManager.GetActiveScene().name.StartsWith("mini_") && EnemyBornManager.Instance != null
             && Enemy("enemy1") != null && Enemy("enemy1").Loaded, 900);
         // The first press of the fire button stands the player up from cover.
         Run("click " + Joy + "/fireButton", "frames 20");
@@ -476,5 +476,68 @@ public class BattleTests
         Assert.Equal(0, UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == "WarpGate"));
         Assert.True(ninja.Animator.GetCurrentAnimatorStateInfo(0).IsName("fire"));
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
+    public void Job11_SceneCannonShootsTheNearEnemyInItsSectorOnly()
+    {
+        // Level 7 plays in mini_2, whose cannon (3.4 right, 12.3 ahead; item 801: 60-degree sector,
+        // range 10; weapon 2002) runs its own tree (AI/cannon) from the layout. The player does
+        // not shoot.
+        StartLevel(7);
+        Assert.Equal("mini_2", SceneManager.GetActiveScene().name);
+        Transform turret = GameObject.Find("cannons/cannon_1/m010_cannon/up").transform;
+        // It shot the middle enemy (8.4 away) dead; the left one (10.01 away) is out of its range.
+        RunUntil(() => Enemy("enemy1").dead, 300);
+        Assert.Equal(120f, Enemy("enemy2").Enemy_CurrentHp);
+        Assert.Equal("30/30", TextOf(Joy + "/wp_change/reloadbulletNum"));
+        // Wave 2 comes at the right spawn point, 7.7 ahead of the cannon: it turns to it and
+        // shoots it dead too.
+        RunUntil(() => Enemy("enemy3") != null && Enemy("enemy3").dead, 600);
+        Vector3 down = turret.rotation * Vector3.down;
+        Assert.True(Vector3.Dot(new Vector3(down.x, 0, down.z).normalized, Vector3.forward) > 0.99f, "aim " + down);
+        Assert.Equal(120f, Enemy("enemy2").Enemy_CurrentHp);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
+    public void Job14_VehicleLevelIsWonByClearingItFromTheVehicle()
+    {
+        // Level 8 is a vehicle level (level_mode 10): the player mans the vehicle (Hammer, HP =
+        // hero HP + 2000) instead of the soldier, and its gun fires with no magazine.
+        StartLevel(8);
+        Assert.Equal("Hammer", UnityEngine.Object.FindObjectOfType<RoleController>().name);
+        Assert.Equal("3000", TextOf(Joy + "/hpBar/hpProgressText").Split('/')[1]);
+        Assert.False(BattleUIManager.Instance.transform.Find("wp_change").gameObject.activeSelf);
+        // The gun's camera sits 0.7 left of the middle enemy's line and low: aim 18 pixels right and
+        // 12 up, over the cover in front of it.
+        Run("drag " + Joy + " 18 12");
+        FireUntil(() => Enemy("enemy1").dead);
+        Run("drag " + Joy + " -76 0");
+        // The gun's turret turns with the view.
+        Transform view = GameObject.Find("Player/CameraRoot").transform;
+        Assert.Equal(view.localEulerAngles.y, GameObject.Find("Player/Hammer/turret").transform.localEulerAngles.y, 2);
+        FireUntil(() => Enemy("enemy2").dead);
+        RunUntil(() => Enemy("enemy3").Loaded, 300);
+        Run("drag " + Joy + " 154 0");
+        FireUntil(() => Enemy("enemy3").dead);
+        // The enemies' shots hit the vehicle (VehicleDamage), not a soldier.
+        string hp = BattleUIManager.Instance.transform.Find("hpBar/hpProgressText").GetComponent<UnityEngine.UI.Text>().text;
+        Assert.InRange(int.Parse(hp.Split('/')[0]), 2000, 2999);
+        // The last kill wins the level the vehicle way (VEHICLE_SUCCESS): the success board, and
+        // the level passed and saved.
+        RunUntil(() => UnityEngine.Object.FindObjectOfType<SucessBoardManager>() != null, 600);
+        Run("frames 2");
+        Assert.Equal(2, SaveManager.Instance.loadLevelStatus()[7]);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    private static void FireUntil(Func<bool> done)
+    {
+        for (int i = 0; i < 20 && !done(); i++)
+        {
+            Fire(1);
+        }
+        Assert.True(done());
     }
 }
