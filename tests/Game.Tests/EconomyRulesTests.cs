@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 16, 17, 21: refusals and caps of the economy the other tests do not reach: a gold
-// shortfall, the honor shop's refusal and sale, the caps on granted diamonds and fragments.
+// Jobs 16, 17, 21: refusals and caps of the economy the other tests do not reach:
+// the honor shop's refusal and sale, the caps on granted diamonds and fragments.
 public class EconomyRulesTests
 {
     private const string Card = "UIHonorShop(Clone)/Middile/ScrollRect/Grid/UIHonorGoods(Clone)";
@@ -11,22 +11,6 @@ public class EconomyRulesTests
     private static PlayerDataManager Player
     {
         get { return PlayerDataManager.GetInstance(); }
-    }
-
-    [Fact]
-    public void GoldShortfallTakesNothingAndOffersTheGoldPack()
-    {
-        FreshGame.Start();
-        FreshGame.Give(GameDefine.EN_ObjectType.ObjectGold, 9999, 4000);
-
-        BuyManager.GetInstance().GoodBuy(BuyManager.EN_KindType.e_M4A1, DataReportManager.EN_ITEMSOURCE.ITEM_SHOP);
-        UnityEngine.Main.RunFrames(2);
-
-        Assert.Equal(4000, Player.GoldMoney);
-        Assert.True(WeaponDataManager.instance.IsNoHaveGunById(1104));
-        Assert.Equal(BuyManager.EN_KindType.e_VeryBigGold, BuyManager.GetInstance().CurBuyKindType);
-        Assert.NotNull(Object.FindObjectOfType<PresentModel>());
-        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 
     [Fact]

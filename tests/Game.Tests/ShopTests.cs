@@ -51,10 +51,11 @@ public class ShopTests
     }
 
     [Fact]
-    public void DiamondShortfallTakesNothingAndOffersTheDiamondPack()
+    public void ShortfallTakesNothingAndOffersThePackOfThatCurrency()
     {
         FreshGame.Start();
         FreshGame.Give(GameDefine.EN_ObjectType.ObjectDiamond, 8888, 100);
+        FreshGame.Give(GameDefine.EN_ObjectType.ObjectGold, 9999, 4000);
 
         BuyManager.GetInstance().GoodBuy(BuyManager.EN_KindType.e_AWP, DataReportManager.EN_ITEMSOURCE.ITEM_SHOP);
         UnityEngine.Main.RunFrames(2);
@@ -63,6 +64,13 @@ public class ShopTests
         Assert.True(WeaponDataManager.instance.IsNoHaveGunById(1204));
         Assert.Equal(BuyManager.EN_KindType.e_VeryBigDiamond, BuyManager.GetInstance().CurBuyKindType);
         Assert.NotNull(Object.FindObjectOfType<PresentModel>());
+
+        BuyManager.GetInstance().GoodBuy(BuyManager.EN_KindType.e_M4A1, DataReportManager.EN_ITEMSOURCE.ITEM_SHOP);
+        UnityEngine.Main.RunFrames(2);
+
+        Assert.Equal(4000, Player.GoldMoney);
+        Assert.True(WeaponDataManager.instance.IsNoHaveGunById(1104));
+        Assert.Equal(BuyManager.EN_KindType.e_VeryBigGold, BuyManager.GetInstance().CurBuyKindType);
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 
