@@ -12,14 +12,16 @@ public class PanelChangeWep : MonoBehaviour
     private List<Transform> m_items = new List<Transform>();
     private int m_selected = -1;
 
-    void Awake()
-    {
-        CollectItems();
-    }
-
+    /// <summary>
+    /// The items, collected on first use: the weapon page asks for them from its own OnEnable,
+    /// before this panel's Awake.
+    /// </summary>
     private void CollectItems()
     {
-        m_items.Clear();
+        if (m_items.Count > 0)
+        {
+            return;
+        }
         string[] lists = { "RifleScroll", "SniperScroll" };
         for (int l = 0; l < lists.Length; l++)
         {
@@ -40,6 +42,7 @@ public class PanelChangeWep : MonoBehaviour
     /// </summary>
     public int getWeaponsItemID(int _weaponID)
     {
+        CollectItems();
         string name = _weaponID.ToString();
         for (int i = 0; i < m_items.Count; i++)
         {
@@ -69,6 +72,7 @@ public class PanelChangeWep : MonoBehaviour
     /// </summary>
     public void UpdatePanel()
     {
+        CollectItems();
         for (int i = 0; i < m_items.Count; i++)
         {
             int weaponID;
