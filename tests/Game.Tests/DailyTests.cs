@@ -32,6 +32,10 @@ public class DailyTests : IClassFixture<GameServerFixture>
         Assert.Equal(1, (int)SaveManager.Instance.LoadSignInDay());
         Assert.Equal(1000, PlayerDataManager.GetInstance().GoldMoney);
         Assert.Equal(DateTime.Now.Date, SaveManager.Instance.LoadSignInDate().Date);
+        // The reward popup shows what was granted: its icon and count.
+        Transform shown = GameObject.Find("SevenDaySignInBoard(Clone)/Board/GetBoard/ScrollRect/GridLayout/AdvancedRewardItems").transform;
+        Assert.Equal("X1000", shown.Find("numText").GetComponent<Text>().text);
+        Assert.NotNull(shown.Find("iconImage").GetComponent<Image>().sprite);
 
         // The same day the claim button is off: another click grants nothing.
         SevenDaySignInBoard board = UnityEngine.Object.FindObjectOfType<SevenDaySignInBoard>();

@@ -214,6 +214,10 @@ public class MenuTests
         Assert.False(Find("GoldenCanvas/scrall/Root/GoldButton").GetComponent<Button>().interactable);
         Run("click GoldenCanvas/GoGoldenButton");
         Assert.Equal("MenuScene", SceneManager.GetActiveScene().name);
+        // A locked difficulty answers with the game hint.
+        Run("click GoldenCanvas/scrall/Root/GoldButton/difficulty/simpleButton/lock");
+        Assert.Equal("暂未解锁", Text("GoldenCanvas/GameHintUI"));
+        NoNewExceptions();
 
         // Clearing the level the balloon mode asks for opens it, with the attempts of the save.
         Run("click " + Back, "wait 1");

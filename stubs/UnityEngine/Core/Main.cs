@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine.SceneManagement;
@@ -192,7 +193,15 @@ namespace UnityEngine
         private static void Show(GameObject go, int depth)
         {
             StringBuilder sb = new StringBuilder();
-            sb.Append(' ', depth * 2).Append(go.name).Append(go.activeSelf ? " (active)" : " (inactive)");
+            sb.Append(' ', depth * 2).Append(go.name);
+            // One of several same-named siblings shows its index, as a path names it: NAME[n].
+            Transform parent = go.transform.m_parent;
+            List<Transform> named = parent != null ? parent.m_children.Where(c => c.name == go.name && !c.m_gameObject.m_destroyed).ToList() : null;
+            if (named != null && named.Count > 1)
+            {
+                sb.Append('[').Append(named.IndexOf(go.transform)).Append(']');
+            }
+            sb.Append(go.activeSelf ? " (active)" : " (inactive)");
             if (go.m_isBlank)
             {
                 sb.Append(" (blank)");
@@ -210,6 +219,16 @@ namespace UnityEngine
                 if (b != null && !b.enabled)
                 {
                     sb.Append(" (disabled)");
+                }
+                AudioSource audio = c as AudioSource;
+                if (audio != null)
+                {
+                    sb.Append(" clip=").Append(audio.clip != null ? audio.clip.name : "none").Append(audio.isPlaying ? " playing" : " stopped");
+                }
+                UI.Image image = c as UI.Image;
+                if (image != null && image.sprite != null)
+                {
+                    sb.Append(" sprite=").Append(image.sprite.name);
                 }
                 string text = TextOf(c);
                 if (text != null)

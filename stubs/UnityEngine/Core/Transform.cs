@@ -3,6 +3,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
@@ -174,7 +176,7 @@ namespace UnityEngine
         public Transform Find(string n)
         {
             Transform found = FindPath(n);
-            if (found == null && n != null)
+            if (found == null && n != null && !Layout.IsRuntimeName(n))
             {
                 found = World.MakeBlankPath(this, n);
             }
@@ -186,7 +188,8 @@ namespace UnityEngine
             return Find(n);
         }
 
-        // Exact lookup by slash path below this transform (inactive children too), no blanks.
+        // Exact lookup by slash path below this transform (inactive children too), no blanks. A part
+        // "NAME[n]" that matches no child by its whole name is the n-th (from 0) child named NAME.
         internal Transform FindPath(string n)
         {
             if (n == null)
@@ -208,6 +211,12 @@ namespace UnityEngine
                         next = c;
                         break;
                     }
+                }
+                Match indexed = next == null ? Regex.Match(part, @"^(.*)\[(\d+)\]$") : Match.Empty;
+                if (indexed.Success)
+                {
+                    next = t.m_children.Where(c => c.m_gameObject.name == indexed.Groups[1].Value && !c.m_gameObject.m_destroyed)
+                        .ElementAtOrDefault(int.Parse(indexed.Groups[2].Value));
                 }
                 if (next == null)
                 {

@@ -447,7 +447,7 @@ namespace UnityEngine
                 return null;
             }
             string path = name.TrimStart('/');
-            if (path.Length == 0)
+            if (path.Length == 0 || Layout.IsRuntimeName(path))
             {
                 return null;
             }
