@@ -82,22 +82,23 @@ public class WeaponTests
         Assert.True(Active(Weapon + "dress/dressedImage"));
         Assert.Equal(0, (int)WeapoCompositionData.Instance.GetDebris(51102));
 
-        // Star advance of gun 1101: star 3 to 4 (30 fragments), 4 to the top star 5 (40), which
-        // shows no further advance.
-        FreshGame.Give(GameDefine.EN_ObjectType.ObjectItem, 51101, 70);
+        // Star advance of gun 1101: star 3 to 4 (30 fragments), then on to the top star 7 (40, 50,
+        // 60), which shows no further advance.
+        FreshGame.Give(GameDefine.EN_ObjectType.ObjectItem, 51101, 180);
         Run("click " + Weapon + "ButtonWpLeft", "click " + Weapon + "info/tagbg/advancedBoardButton",
             "click " + Weapon + "info/grrid/advancedButton", "frames 2");
         Assert.Equal("升星成功", Text("weaponSyntheticBoard(Clone)/Board/TitleText"));
         Assert.Equal(4, (int)GunDataManager.Instance.GetGunDataByWeaponID(1101).WeaponStar);
-        Assert.Equal("40/40", Text(Weapon + "info/grrid/DebrisScrollbar/DebrisNum"));
-        Run("click " + Weapon + "info/grrid/advancedButton", "frames 2");
-        Assert.True(Active(Weapon + "start/star5"));
+        Assert.Equal("150/40", Text(Weapon + "info/grrid/DebrisScrollbar/DebrisNum"));
+        Run("click " + Weapon + "info/grrid/advancedButton", "click " + Weapon + "info/grrid/advancedButton",
+            "click " + Weapon + "info/grrid/advancedButton", "frames 2");
+        Assert.True(Active(Weapon + "start/star7"));
         Assert.True(Active(Weapon + "info/max/star"));
         Assert.False(Active(Weapon + "info/grrid"));
 
         FreshGame.Restart();
-        Assert.Equal(11, GunLevelManager.Instance.GetGunLevelData("1101_5").Level);
-        Assert.Equal(5, (int)GunDataManager.Instance.GetGunDataByWeaponID(1101).WeaponStar);
+        Assert.Equal(11, GunLevelManager.Instance.GetGunLevelData("1101_7").Level);
+        Assert.Equal(7, (int)GunDataManager.Instance.GetGunDataByWeaponID(1101).WeaponStar);
         Assert.Equal(1102001, Player.GetFirstWeaponIDs());
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
