@@ -31,7 +31,8 @@ public class PlayerDataManager
 
     /// <summary>
     /// The music and sound switches of the settings (SwitchManager) send MUSIC and EFFECT with the
-    /// new "closed" state: the audio manager follows it and the setting is saved at once.
+    /// new "closed" state: the audio manager follows it and the setting is saved at once; the
+    /// scene's music (SingleAudioSource) stops or plays again through MUSICSTOP.
     /// </summary>
     private PlayerDataManager()
     {
@@ -44,6 +45,7 @@ public class PlayerDataManager
         P_playerinfo.m_IsMusicClose = close;
         AudioMusicManager.IsMusicClose = close;
         SaveManager.Instance.SavePlayerInfo(P_playerinfo);
+        vp_GlobalEvent<bool>.Send(EventName.MUSICSTOP, close);
     }
 
     private void OnEffectSwitch(bool close)

@@ -175,6 +175,9 @@ public class BattleTests
         StartLevel1();
         Run("wait 10");
         Assert.InRange(Hp(), 1, 999);
+        // The battle's music plays on the main camera until the fail board stops it (MUSICSTOP).
+        AudioSource music = Camera.main.GetComponent<AudioSource>();
+        Assert.True(music.isPlaying);
 
         // (GameObject.Find makes a blank node for a missing path: boards are looked up by script.)
         RunUntil(() => UnityEngine.Object.FindObjectOfType<ReBornManager>() != null, 9000);
@@ -182,6 +185,7 @@ public class BattleTests
         Run("send ReBornPresent(Clone)/ReBorn ClickButton 0", "frames 5");
         Assert.Null(UnityEngine.Object.FindObjectOfType<ReBornManager>());
         Assert.Equal("resultFail(Clone)", UnityEngine.Object.FindObjectOfType<FailBoardManager>().transform.parent.name);
+        Assert.False(music.isPlaying);
         Assert.Equal(1, SaveManager.Instance.LoadTodayFaileNum());
         // A lost level saves no stars and unlocks nothing.
         Assert.Equal(0, SaveManager.Instance.loadLevelStar()[0]);
@@ -437,6 +441,7 @@ public class BattleTests
             Fire(1);
         }
         Assert.True(hostage.dead);
+        Assert.Equal("rz_die", hostage.GetComponent<AudioSource>().clip.name);
         Assert.Equal(100f, Enemy("enemy1").Enemy_CurrentHp);
         Assert.True(BattleUIManager.Instance.transform.Find("ShotHostage").gameObject.activeSelf);
         // The level's third mission (no hostage hurt) is lost.

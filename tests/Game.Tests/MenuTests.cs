@@ -107,15 +107,29 @@ public class MenuTests
         NoNewExceptions();
     }
 
+    private static AudioSource Music()
+    {
+        return UnityEngine.Object.FindObjectOfType<SingleAudioSource>().GetComponent<AudioSource>();
+    }
+
+    private static void RedeemCdKey(string key)
+    {
+        Run("click " + Back, "click SettingPanelBoard(Clone)/bg/cdKey", "type CdKeyBoard(Clone)/bg/InputField " + key,
+            "click CdKeyBoard(Clone)/bg/confirm");
+    }
+
     [Fact]
     public void SettingSwitchesAreSavedAndCdKeyBoardOpens()
     {
         OpenMenu();
+        Assert.True(Music().isPlaying);
+        Assert.Equal("BG_out_music", Music().clip.name);
         Run("click " + Back);
         bool aim = SaveManager.Instance.GetAssistAim();
         Run("click SettingPanelBoard(Clone)/bg/musicVol", "click SettingPanelBoard(Clone)/bg/musicEffect",
             "click SettingPanelBoard(Clone)/bg/aimSwitch");
 
+        Assert.False(Music().isPlaying);
         Assert.True(AudioMusicManager.IsMusicClose);
         Assert.True(AudioMusicManager.IsEffectClose);
         GameDefine.P_PlayerInfo saved = SaveManager.Instance.LoadPlayerInfo();
@@ -123,10 +137,23 @@ public class MenuTests
         Assert.True((bool)saved.m_IsEffectclose);
         Assert.Equal(!aim, SaveManager.Instance.GetAssistAim());
 
-        Run("click SettingPanelBoard(Clone)/bg/cdKey");
+        // A typed CD key (Resources/cdkey.txt) grants its 100 diamonds once; after a restart the
+        // music stays off and the used key is refused.
+        int diamonds = PlayerDataManager.GetInstance().Diamonds;
+        Run("click SettingPanelBoard(Clone)/bg/back");
+        RedeemCdKey("WELCOME2026");
         Assert.Null(UnityEngine.Object.FindObjectOfType<SettingPanelBoard>());
-        Assert.Contains(SceneManager.GetActiveScene().GetRootGameObjects(), r => r.name == "CdKeyBoard(Clone)");
+        Assert.Null(UnityEngine.Object.FindObjectOfType<CdKeyBoard>());
+        Assert.Equal(diamonds + 100, PlayerDataManager.GetInstance().Diamonds);
         NoNewExceptions();
+
+        FreshGame.Restart();
+        FreshGame.OpenMenu();
+        Assert.False(Music().isPlaying);
+        RedeemCdKey("WELCOME2026");
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<CdKeyBoard>());
+        Assert.Equal(diamonds + 100, PlayerDataManager.GetInstance().Diamonds);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 
     [Fact]
@@ -177,6 +204,7 @@ public class MenuTests
         // Level 2 asks for level 1 finished (level table condition_2 type 1).
         OpenMenu(s => { s.saveLevelStatus(1, 2); s.saveLevelStar(1, 3); s.saveLevelStatus(2, 1); });
         Run("click " + Modes + "SceneButton", "wait 1");
+        Assert.Equal("3/15", Text(Map + "StarAward/StarCount"));
         Assert.True(Find(Map + "scollNode/MapPanel1/level/level_2").GetComponent<Button>().interactable);
         Assert.False(Find(Map + "scollNode/MapPanel1/level/level_3").GetComponent<Button>().interactable);
         Assert.Equal("2", Text(Map + "infoBoard/levelText"));

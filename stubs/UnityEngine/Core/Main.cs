@@ -77,6 +77,7 @@ namespace UnityEngine
         //   drag PATH DX DY     a drag from that object (PlayerPointer.Drag)
         //   send PATH METHOD [ARG...]   SendMessage(METHOD, ARG) to that object
         //   key NAME            a key down, then up, for Input.GetKeyDown/GetKeyUp ("a", "space", "escape")
+        //   type PATH TEXT      types TEXT into that object's InputField
         //   show [PATH]         the hierarchy (below PATH): active state, parts, Text contents
         //   scene               prints "scene NAME" of the active scene
         //   quit                quits (OnApplicationQuit)
@@ -131,6 +132,15 @@ namespace UnityEngine
                             {
                                 string arg = words.Count > 3 ? string.Join(" ", words.GetRange(3, words.Count - 3)) : null;
                                 go.SendMessage(words[2], arg, SendMessageOptions.RequireReceiver);
+                            }
+                        }
+                        break;
+                    case "type":
+                        {
+                            GameObject go = Lookup(words[1]);
+                            if (go != null)
+                            {
+                                go.GetComponent<UI.InputField>().text = string.Join(" ", words.GetRange(2, words.Count - 2));
                             }
                         }
                         break;

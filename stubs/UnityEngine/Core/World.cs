@@ -224,6 +224,21 @@ namespace UnityEngine
 
         internal static void Activate(GameObject root)
         {
+            // Scripts given an earlier execution order (Unity's Script Execution Order settings, the
+            // layout's "order" lines) wake first, lowest number first; then the hierarchy in order.
+            List<MonoBehaviour> early = new List<MonoBehaviour>();
+            foreach (GameObject go in root.Descendants(false))
+            {
+                foreach (Component c in go.m_components)
+                {
+                    if (c is MonoBehaviour && !go.m_isTemplate && Layout.OrderOf(c.GetType()) < 0)
+                    {
+                        early.Add((MonoBehaviour)c);
+                    }
+                }
+            }
+            early.Sort((a, b) => Layout.OrderOf(a.GetType()).CompareTo(Layout.OrderOf(b.GetType())));
+            early.ForEach(Wake);
             foreach (GameObject go in root.Descendants(false))
             {
                 foreach (Component c in go.m_components.ToArray())

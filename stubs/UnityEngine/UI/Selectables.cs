@@ -194,5 +194,23 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable
     {
+        private string m_Text = string.Empty;
+
+        // The Text that shows what is typed.
+        public Text textComponent;
+
+        // What is typed (the player's `type` command), shown by textComponent.
+        public string text
+        {
+            get { return m_Text; }
+            set
+            {
+                m_Text = value ?? string.Empty;
+                if (textComponent != null)
+                {
+                    textComponent.text = m_Text;
+                }
+            }
+        }
     }
 }
