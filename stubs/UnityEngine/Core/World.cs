@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine.SceneManagement;
@@ -237,8 +238,10 @@ namespace UnityEngine
                     }
                 }
             }
-            early.Sort((a, b) => Layout.OrderOf(a.GetType()).CompareTo(Layout.OrderOf(b.GetType())));
-            early.ForEach(Wake);
+            foreach (MonoBehaviour mb in early.OrderBy(m => Layout.OrderOf(m.GetType())).ToList())
+            {
+                Wake(mb);
+            }
             foreach (GameObject go in root.Descendants(false))
             {
                 foreach (Component c in go.m_components.ToArray())
