@@ -33,6 +33,7 @@ public class PlaySkills : MonoBehaviour {
 		vp_GlobalEvent.Register("SkillAct",this.SkillRelease);
 		
 		m_SkillButton = transform.GetComponent<Button>();
+		m_SkillButton.onClick.AddListener(PlaySkillClick);
 		
 		m_AvatarBomb = new GameObject[6];
 

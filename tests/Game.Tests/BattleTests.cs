@@ -10,7 +10,7 @@ using Xunit;
 // aims (drag) and fires (the fire button) with typed commands.
 public class BattleTests
 {
-    private const string Joy = "sceneUI/Canvas/joyStickControl";
+    internal const string Joy = "sceneUI/Canvas/joyStickControl";
     private const string Modes = "MainCanvas/MainMenu/SelectMode/Mode/";
     private const string Map = "MainCanvas/AdventureMenu/background/";
 
@@ -18,10 +18,10 @@ public class BattleTests
     // from where the camera looks down +z at the middle spawn point 19.2 away; wave 1 is enemy1
     // (middle) and enemy2 (3 to the left), wave 2 is enemy3 (3 to the right). One pixel of drag
     // turns the view by about 0.1 degree.
-    private const float DragToSide = 76f;
-    private const float DragToHead = 17f;
+    internal const float DragToSide = 76f;
+    internal const float DragToHead = 17f;
 
-    private static void StartLevel1(Action prepare = null)
+    internal static void StartLevel1(Action prepare = null)
     {
         FreshGame.Start();
         prepare?.Invoke();
@@ -39,7 +39,7 @@ public class BattleTests
     }
 
     // Level n started from the map by a player who passed the levels before it.
-    private static void StartLevel(int n, Action prepare = null)
+    internal static void StartLevel(int n, Action prepare = null)
     {
         StartLevel1(() =>
         {
@@ -53,7 +53,7 @@ public class BattleTests
         Assert.Equal(n, (int)GlobalLevelData.Instance.levelNum);
     }
 
-    private static void Run(params string[] commands)
+    internal static void Run(params string[] commands)
     {
         foreach (string c in commands)
         {
@@ -61,7 +61,7 @@ public class BattleTests
         }
     }
 
-    private static void Fire(int shots)
+    internal static void Fire(int shots)
     {
         for (int i = 0; i < shots; i++)
         {
@@ -69,7 +69,7 @@ public class BattleTests
         }
     }
 
-    private static void RunUntil(Func<bool> done, int maxFrames)
+    internal static void RunUntil(Func<bool> done, int maxFrames)
     {
         for (int i = 0; i < maxFrames && !done(); i++)
         {
@@ -78,18 +78,18 @@ public class BattleTests
         Assert.True(done(), "scene " + SceneManager.GetActiveScene().name + ", exceptions " + UnityEngine.Main.ExceptionCount);
     }
 
-    private static EnemyModel Enemy(string id)
+    internal static EnemyModel Enemy(string id)
     {
         List<EnemyModel> list = EnemyBornManager.Instance.GetModels(new List<string> { id });
         return list.Count > 0 ? list[0] : null;
     }
 
-    private static string TextOf(string path)
+    internal static string TextOf(string path)
     {
         return GameObject.Find(path).GetComponent<UnityEngine.UI.Text>().text;
     }
 
-    private static int Hp()
+    internal static int Hp()
     {
         return int.Parse(TextOf(Joy + "/hpBar/hpProgressText").Split('/')[0]);
     }
@@ -399,7 +399,7 @@ public class BattleTests
         Assert.Equal("1", TextOf(Joy + "/BigSkill/BombNumText"));
         // The player calls the skill (AvatarDown): six bombs (item 901: 300-400 times the item
         // power 2, range 8) fall on a grid 2 to 6 ahead of the player.
-        Run("send " + Joy + "/BigSkill PlaySkillClick", "wait 3");
+        Run("click " + Joy + "/BigSkill", "wait 3");
         Assert.Equal("0", TextOf(Joy + "/BigSkill/BombNumText"));
         Assert.Equal(0, ItemManager.instance.getItemNumById(901));
         Assert.True(Enemy("enemy1").dead);
