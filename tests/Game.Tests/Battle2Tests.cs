@@ -55,4 +55,39 @@ public class Battle2Tests
         Assert.Equal(place, camera.localPosition);
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
+
+    [Fact]
+    public void Job3And30_PausePanelStopsPlayAndSoundAndSetsTheSavedTouchSensitivity()
+    {
+        StartLevel1();
+        string panel = "sceneUI/Canvas/pausePanel";
+        Run("click " + Joy + "/pauseButton", "frames 2");
+        GameObject board = GameObject.Find(panel);
+        Assert.True(board.activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(AudioMusicManager.isPause);
+        Assert.True(Camera.main.GetComponent<AudioSource>().mute);
+        // The level's objectives (level 1: kill 2 enemies...).
+        Assert.NotEqual("", TextOf(panel + "/missionManager/award_1/awardText"));
+
+        // A new player's sensitivity is 0 (the camera keeps its 50): + three times and - once.
+        Run("click " + panel + "/sensitivity/addButton", "click " + panel + "/sensitivity/addButton",
+            "click " + panel + "/sensitivity/addButton", "click " + panel + "/sensitivity/minButton");
+        CameraRootController view = GameObject.Find("Player/CameraRoot").GetComponent<CameraRootController>();
+        Assert.InRange(view.CameraMoveSpeed, 1.99f, 2.01f);
+
+        Run("click " + panel + "/exitGame", "frames 2");
+        Assert.False(board.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(AudioMusicManager.isPause);
+        Assert.False(Camera.main.GetComponent<AudioSource>().mute);
+
+        // Saved with the player's data when the battle ends (the player falls and takes no
+        // revival): a later run reads it back.
+        RunUntil(() => Object.FindObjectOfType<ReBornManager>() != null, 9000);
+        Run("send ReBornPresent(Clone)/ReBorn ClickButton 0", "frames 5");
+        FreshGame.Restart();
+        Assert.Equal(2, (int)PlayerDataManager.GetInstance().P_playerinfo.m_TouchSen);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
 }

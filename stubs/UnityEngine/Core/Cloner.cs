@@ -203,6 +203,19 @@ namespace UnityEngine
             {
                 return true;
             }
+            Events.UnityEventBase ev = v as Events.UnityEventBase;
+            if (ev != null)
+            {
+                Events.UnityEventBase copy = (Events.UnityEventBase)Activator.CreateInstance(t, true);
+                foreach (KeyValuePair<Component, string> call in ev.m_persistent)
+                {
+                    Object target;
+                    map.TryGetValue(call.Key, out target);
+                    copy.m_persistent.Add(new KeyValuePair<Component, string>((Component)(target ?? call.Key), call.Value));
+                }
+                result = copy;
+                return true;
+            }
             if (depth > 8 || v is Delegate)
             {
                 return false;

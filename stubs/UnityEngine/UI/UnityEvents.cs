@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: UnityEngine.Events (UnityAction delegates and UnityEvent with runtime listeners).
+// Stand-in for the Unity engine: UnityEngine.Events (UnityAction delegates and UnityEvent with runtime
+// listeners, and the persistent calls a scene wires to an event).
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
@@ -11,6 +12,20 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         internal readonly List<System.Delegate> m_calls = new List<System.Delegate>();
+
+        // Persistent calls (set in the layout): the method of that name on the target component,
+        // given the event's argument when it takes one; called before the runtime listeners.
+        // Instantiate copies them onto the copied targets, not the runtime listeners.
+        internal readonly List<KeyValuePair<Component, string>> m_persistent = new List<KeyValuePair<Component, string>>();
+
+        internal void InvokePersistent(object arg)
+        {
+            foreach (KeyValuePair<Component, string> call in m_persistent.ToArray())
+            {
+                System.Reflection.MethodInfo m = Messages.Find(call.Key.GetType(), call.Value, arg);
+                World.Call((MonoBehaviour)call.Key, m, m.GetParameters().Length == 0 ? null : new object[] { arg });
+            }
+        }
 
         internal void Add(System.Delegate call)
         {
@@ -47,6 +62,7 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
+            InvokePersistent(null);
             foreach (System.Delegate call in Calls())
             {
                 ((UnityAction)call)();
@@ -60,6 +76,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0)
         {
+            InvokePersistent(arg0);
             foreach (System.Delegate call in Calls())
             {
                 ((UnityAction<T0>)call)(arg0);
