@@ -23,7 +23,7 @@ namespace UnityEngine.Events
             foreach (KeyValuePair<Component, string> call in m_persistent.ToArray())
             {
                 System.Reflection.MethodInfo m = Messages.Find(call.Key.GetType(), call.Value, arg);
-                World.Call((MonoBehaviour)call.Key, m, m.GetParameters().Length == 0 ? null : new object[] { arg });
+                World.Call((MonoBehaviour)call.Key, m, m == null || m.GetParameters().Length == 0 ? null : new object[] { arg });
             }
         }
 
