@@ -126,6 +126,14 @@ public class MainUiControl : MonoBehaviour
         m_UIPlayerButton = gameObject.transform.Find("PanelInfo/UIPlayerController").gameObject.GetComponent<Button>();
 
         m_characterSwitchButton = transform.Find("CharacterSwitchButton").GetComponent<Button>();
+        m_btnValentine = transform.Find("ValentineButton").GetComponent<Button>();
+        m_btnValentine.onClick.AddListener(OpenValentineActive);
+        m_onlineButton = transform.Find("OnlineButton").GetComponent<Button>();
+        m_onlineButton.onClick.AddListener(GotoOnlineInfo);
+        m_onlineGo = transform.Find("OnlinePanel").gameObject;
+        m_timeGo = transform.Find("OnlineButton/time").gameObject;
+        m_onlineTipGo = transform.Find("OnlineButton/tip").gameObject;
+        m_onlineTimeText = transform.Find("OnlineButton/time/Text").GetComponent<Text>();
 
         versionText = transform.Find("VersionText").GetComponent<Text>();
         m_aboutText = transform.Find("AboutPanel/bg/aboutInfo").GetComponent<Text>();
@@ -857,8 +865,7 @@ public class MainUiControl : MonoBehaviour
     {
         m_onlineTipGo.SetActive(false);
         m_timeValue = 0.0f;
-        // If any reward is counting, the tip shows "可领取" at once. m_onlineTipGo and
-        // m_onlineTimeText are not assigned in Awake.
+        // If any reward is counting, the tip shows "可领取" at once.
         for (int i = 0; i < SaveManager.Instance.OnlineStates.Length; i++)
         {
             if ((int)SaveManager.Instance.OnlineStates[i] == (int)OnlineState.OS_COUNTING)
@@ -879,6 +886,15 @@ public class MainUiControl : MonoBehaviour
 
 
     private float m_timeValue = 0.0f;
+
+    // Online time counts while the menu runs; a reward whose time is reached becomes claimable.
+    void Update()
+    {
+        SaveManager.Instance.OnlineTime += Time.deltaTime;
+        SaveManager.Instance.CheckState();
+        OnlineInit();
+        UpdateTime();
+    }
 
     public void UpdateTime()
     {

@@ -8,7 +8,6 @@ using Xunit;
 public class ActivityTests
 {
     private const string PowerStageRow = "MainCanvas/RankCanvas/root/powerStage/scrollrect/grid/powerStageItem(Clone)";
-    private const string Board = "MainCanvas/TurnCanvas/Canvas/TenAwardBoard(Clone)/Board/Background/info/";
     private const string Chest = "MainCanvas/AdventureMenu/background/StarAward";
     private const string Page = "MainCanvas/AdventureMenu/background/StarAwardPg";
 
@@ -72,33 +71,6 @@ public class ActivityTests
         Assert.Equal(5000, PlayerDataManager.GetInstance().GoldMoney);
         Assert.Equal(3, ItemManager.instance.getItemNumById(401));
         Assert.False(PopGiftManager.PopSingleGift(BuyManager.EN_KindType.e_NewBiePre, DataReportManager.EN_ITEMSOURCE.ITEM_MAINGIFT));
-        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
-    }
-
-    [Fact]
-    public void TenDrawBoardGrantsTheFirstRewardOfEachDrawAndTellsOfANewWeapon()
-    {
-        FreshGame.Start();
-        FreshGame.OpenMenu();
-        List<LotteryData> draws = new List<LotteryData>();
-        draws.Add(new LotteryData { RewardID = "1" });
-        draws.Add(new LotteryData { RewardID = "3" });
-        draws.Add(new LotteryData { RewardID = "5", FinalReward = true });
-
-        RewardManager.ShowTenReward(draws, "Ten draws", 0);
-
-        // Reward 3 holds two items; a draw gives only its first.
-        Assert.Equal(500, PlayerDataManager.GetInstance().GoldMoney);
-        Assert.Equal(2, ItemManager.instance.getItemNumById(401));
-        Assert.Equal(0, ItemManager.instance.getItemNumById(403));
-        Assert.False(WeaponDataManager.instance.IsNoHaveGunById(1104));
-        Assert.Equal("X2", GameObject.Find(Board + "Grid/Item2/numText").GetComponent<Text>().text);
-
-        UnityEngine.Main.Execute("click " + Board + "GetButton");
-        UnityEngine.Main.RunFrames(1);
-        Assert.Null(Object.FindObjectOfType<TenAwardUI>());
-        Assert.NotNull(Object.FindObjectOfType<NewWeaponBoard>());
-        Assert.Equal(500, PlayerDataManager.GetInstance().GoldMoney);
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 

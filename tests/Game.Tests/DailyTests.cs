@@ -91,7 +91,8 @@ public class DailyTests : IClassFixture<GameServerFixture>
     public void ValentineSignInGrantsTheNextDayOnceAgainstTheServerTime()
     {
         FreshGame.Start();
-        SingletonCS<ValentineMgr>.Instance.ShowUI();
+        FreshGame.OpenMenu();
+        UnityEngine.Main.Execute("click MainCanvas/MainMenu/ValentineButton");
         FreshGame.RunFramesUntil(() => UnityEngine.Object.FindObjectOfType<UIValentine>() != null);
         UIValentine panel = UnityEngine.Object.FindObjectOfType<UIValentine>();
         Assert.True(panel.btnGetAwardYellow.gameObject.activeSelf);
@@ -108,7 +109,7 @@ public class DailyTests : IClassFixture<GameServerFixture>
         // Closed and opened again the same day: today stays taken.
         UnityEngine.Main.Execute("click valentine_ui(Clone)/Board/btnClose");
         UnityEngine.Main.RunFrames(1);
-        SingletonCS<ValentineMgr>.Instance.ShowUI();
+        UnityEngine.Main.Execute("click MainCanvas/MainMenu/ValentineButton");
         FreshGame.RunFramesUntil(() => UnityEngine.Object.FindObjectOfType<UIValentine>() != null);
         panel = UnityEngine.Object.FindObjectOfType<UIValentine>();
         Assert.False(panel.btnGetAwardYellow.gameObject.activeSelf);
