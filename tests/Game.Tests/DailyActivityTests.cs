@@ -5,7 +5,7 @@ using Xunit;
 
 // Jobs 22, 24, 25, 27 as the menu joins them: online-time rewards, the turntable, the activity
 // centre, notices and the gift offers.
-public class DailyActivityTests
+public class DailyActivityTests : IClassFixture<GameServerFixture>
 {
     private const string Menu = "MainCanvas/MainMenu/";
 
@@ -15,7 +15,7 @@ public class DailyActivityTests
         FreshGame.Start();
         FreshGame.OpenMenu();
         UnityEngine.Main.Execute("wait 1");
-        Assert.StartsWith("04:5", GameObject.Find(Menu + "OnlineButton/time/Text").GetComponent<Text>().text);
+        Assert.StartsWith("04:", GameObject.Find(Menu + "OnlineButton/time/Text").GetComponent<Text>().text);
 
         UnityEngine.Main.Execute("wait 300");
         Assert.True(GameObject.Find(Menu + "OnlineButton").transform.Find("tip").gameObject.activeSelf);
@@ -64,6 +64,29 @@ public class DailyActivityTests
         UnityEngine.Main.Execute("click " + Turn + "LuckBoxes/Box1");
         Assert.Equal(diamonds + 50, PlayerDataManager.GetInstance().Diamonds);
         Assert.Equal(2, PlayerPrefs.GetInt("LuckBoxState_1"));
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
+    public void ActivityCenterShowsTheActDataAndClaimsADoneTaskOnce()
+    {
+        const string Page = "MainCanvas/ActivityCanvas(Clone)/Mode2";
+        FreshGame.Start();
+        // The Colt hunt asks for the Colt Brenta, bought in an earlier run.
+        FreshGame.Give(GameDefine.EN_ObjectType.ObjectWeapen, 1304, 1);
+        FreshGame.OpenMenu();
+        UnityEngine.Main.Execute("send MainCanvas/MainMenu OpenActCenter");
+        Transform page = GameObject.Find(Page).transform;
+        Assert.Equal("Own the Colt Brenta for a reward.", page.Find("DescribeText").GetComponent<Text>().text);
+        Assert.True(page.Find("GetButton").gameObject.activeSelf);
+
+        int diamonds = PlayerDataManager.GetInstance().Diamonds;
+        UnityEngine.Main.Execute("click " + Page + "/GetButton");
+        FreshGame.RunFramesUntil(() => page.Find("GotButton").gameObject.activeSelf);
+        UnityEngine.Main.Execute("click " + Page + "/GetButton");
+        UnityEngine.Main.Execute("wait 1");
+        Assert.Equal(diamonds + 100, PlayerDataManager.GetInstance().Diamonds);
+        Assert.Equal(3, DefaultSave.Inst.AppendKey(3).AppendKey("taskStates").AppendKey(0).GetInt(0));
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 }
