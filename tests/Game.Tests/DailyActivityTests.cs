@@ -89,4 +89,18 @@ public class DailyActivityTests : IClassFixture<GameServerFixture>
         Assert.Equal(3, DefaultSave.Inst.AppendKey(3).AppendKey("taskStates").AppendKey(0).GetInt(0));
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
+
+    [Fact]
+    public void EveryPressOfTheMysteriousGiftShowsAnOffer()
+    {
+        FreshGame.Start();
+        FreshGame.OpenMenu();
+        for (int i = 1; i <= 6; i++)
+        {
+            UnityEngine.Main.Execute("click " + Menu + "MainPopGift/LayoutNO1/mysterious");
+            UnityEngine.Main.Execute("frames 2");
+            Assert.Equal(i, Object.FindObjectsOfType<PresentModel>().Length);
+        }
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
 }
