@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine.SceneManagement;
@@ -76,6 +77,7 @@ namespace UnityEngine
         //   drag PATH DX DY     a drag from that object (PlayerPointer.Drag)
         //   send PATH METHOD [ARG...]   SendMessage(METHOD, ARG) to that object
         //   key NAME            a key down, then up, for Input.GetKeyDown/GetKeyUp ("a", "space", "escape")
+        //   type PATH TEXT      types TEXT into that object's InputField
         //   show [PATH]         the hierarchy (below PATH): active state, parts, Text contents
         //   scene               prints "scene NAME" of the active scene
         //   quit                quits (OnApplicationQuit)
@@ -130,6 +132,15 @@ namespace UnityEngine
                             {
                                 string arg = words.Count > 3 ? string.Join(" ", words.GetRange(3, words.Count - 3)) : null;
                                 go.SendMessage(words[2], arg, SendMessageOptions.RequireReceiver);
+                            }
+                        }
+                        break;
+                    case "type":
+                        {
+                            GameObject go = Lookup(words[1]);
+                            if (go != null)
+                            {
+                                go.GetComponent<UI.InputField>().text = string.Join(" ", words.GetRange(2, words.Count - 2));
                             }
                         }
                         break;
@@ -192,7 +203,15 @@ namespace UnityEngine
         private static void Show(GameObject go, int depth)
         {
             StringBuilder sb = new StringBuilder();
-            sb.Append(' ', depth * 2).Append(go.name).Append(go.activeSelf ? " (active)" : " (inactive)");
+            sb.Append(' ', depth * 2).Append(go.name);
+            // One of several same-named siblings shows its index, as a path names it: NAME[n].
+            Transform parent = go.transform.m_parent;
+            List<Transform> named = parent != null ? parent.m_children.Where(c => c.name == go.name && !c.m_gameObject.m_destroyed).ToList() : null;
+            if (named != null && named.Count > 1)
+            {
+                sb.Append('[').Append(named.IndexOf(go.transform)).Append(']');
+            }
+            sb.Append(go.activeSelf ? " (active)" : " (inactive)");
             if (go.m_isBlank)
             {
                 sb.Append(" (blank)");
@@ -210,6 +229,16 @@ namespace UnityEngine
                 if (b != null && !b.enabled)
                 {
                     sb.Append(" (disabled)");
+                }
+                AudioSource audio = c as AudioSource;
+                if (audio != null)
+                {
+                    sb.Append(" clip=").Append(audio.clip != null ? audio.clip.name : "none").Append(audio.isPlaying ? " playing" : " stopped");
+                }
+                UI.Image image = c as UI.Image;
+                if (image != null && image.sprite != null)
+                {
+                    sb.Append(" sprite=").Append(image.sprite.name);
                 }
                 string text = TextOf(c);
                 if (text != null)
