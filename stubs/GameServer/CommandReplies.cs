@@ -9,8 +9,8 @@ namespace GameServer
 {
     /// <summary>
     /// Builds, for each command the game sends, a reply of the command's response type. The reply
-    /// carries back what the request gives it (activity type, package); everything else keeps its
-    /// empty value: the server keeps no players, ranks or activities.
+    /// carries back what the request gives it (activity type, package) and the activities as
+    /// activities.txt sets them; everything else keeps its empty value.
     /// </summary>
     public static class CommandReplies
     {
@@ -48,13 +48,24 @@ namespace GameServer
                     {
                         return null;
                     }
+                    // The asked activity (2 PVP rank, 1 collection) as activities.txt sets it.
+                    string activity = infoReq.active_type == (int)EnmActiveType.EnmActiveCollect ? "collect" : "pvp_rank";
                     CSGetActiveInfoRes info = new CSGetActiveInfoRes();
                     info.active_type = infoReq.active_type;
+                    info.newest_active_id = ServerSetting.ReadActivity(activity + "_id");
                     info.pvp_rank_info = new PvpRankActiveInfo();
+                    info.pvp_rank_info.state = ServerSetting.ReadActivity("pvp_rank_state");
                     info.collect_info = new CollectActiveInfo();
+                    info.collect_info.state = ServerSetting.ReadActivity("collect_state");
                     return info;
                 case 1021:
-                    return Read<CSActiveControlReq>(body) == null ? null : new CSActiveControlRes();
+                    if (Read<CSActiveControlReq>(body) == null)
+                    {
+                        return null;
+                    }
+                    CSActiveControlRes control = new CSActiveControlRes();
+                    control.RetCode = ServerSetting.ReadActivity("spring") == 1 ? 0 : 1;
+                    return control;
                 case 1023:
                     return Read<CSUploadUserPhoneReq>(body) == null ? null : new CSUploadUserPhoneRes();
                 case 1025:

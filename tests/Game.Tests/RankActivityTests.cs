@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 26: the PVP rank activity against the game server stand-in, which keeps no activities or
-// ranks and answers with empty ones.
+// Job 26: the PVP rank activity against the game server stand-in, which runs it (activities.txt)
+// and keeps no ranks yet.
 public class RankActivityTests : IClassFixture<GameServerFixture>
 {
     [Fact]
@@ -17,7 +17,7 @@ public class RankActivityTests : IClassFixture<GameServerFixture>
         FreshGame.Restart();
         FreshGame.RunFramesUntil(() => PvpRankActivityManager.PvpActivity != null);
         Assert.NotNull(PvpRankActivityManager.PvpActivity);
-        Assert.False(PvpRankActivityManager.HasActiveEvent());
+        Assert.True(PvpRankActivityManager.HasActiveEvent());
 
         // The PVP screen's event button (PVP_UI.OpenPvpEventPanel).
         PvpRankActivityManager.ShowActivityPanel();
