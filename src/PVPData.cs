@@ -1,5 +1,8 @@
 using System.Collections.Generic;
+using bj;
 using CodeStage.AntiCheat.ObscuredTypes;
+using Network;
+using UnityEngine;
 
 /// <summary>
 /// The data of the current PVP battle: the fighters by team (AllTeam holds the player at 0 and the
@@ -20,6 +23,7 @@ public class PVPData
         public int weapon_id;
     }
 
+    private const uint CMD_UPLOAD_CHEAT_INFO = 1011;
     private const string LEVEL_DATA = "pvp_level_all";
     private const string LEVEL_CONFIG = "pvp_level";
     private const string FORT_MODE = "Fort_mode";
@@ -115,12 +119,49 @@ public class PVPData
     /// <summary>
     /// Reports the player's values for the match before it starts (the match checks them against
     /// what the player's level allows); the player's PVP HP is set from the hero as for a robot
-    /// match.
+    /// match. The server answers the match, which starts the PVP loading.
     /// </summary>
     public void UploadCheatInfo()
     {
         GlobalData.m_pvpPlayerHp = getPvpPlayerHp();
-        Debugger.Log("PVP values: power " + PlayerDataManager.GetInstance().AllPower() + " hp " + getPvpPlayerHp());
+        CSUploadCheatInfoReq req = new CSUploadCheatInfoReq();
+        req.power = PlayerDataManager.GetInstance().AllPower();
+        req.hp = getPvpPlayerHp();
+        req.level = PlayerDataManager.GetInstance().GetPlayerLevel();
+        HttpUtility.Instance.HttpRequest(2, false, true, CMD_UPLOAD_CHEAT_INFO, req, OnMatch);
+    }
+
+    /// <summary>
+    /// Starts the matched battle as the robot match starts (PVP_UI.GotoConfirm), with the AI
+    /// fighters of the match.
+    /// </summary>
+    private void OnMatch(uint cmd, byte[] content)
+    {
+        CSUploadCheatInfoRes res = PackCodec.Deserialize<CSUploadCheatInfoRes>(content);
+        if (res == null || res.RetCode != 0)
+        {
+            PopUiManager.GetInstance().ShowNetError(res != null ? res.RetCode : -2);
+            return;
+        }
+        ClearData();
+        PVPGameStatistics.ClearData();
+        foreach (MatchAiInfo ai in res.ai_list)
+        {
+            AiInfo info = new AiInfo();
+            info.name = ai.name;
+            info.hp = ai.hp;
+            info.defend = ai.defend;
+            info.hurt = ai.hurt;
+            info.level = ai.level;
+            info.ai_ID = ai.ai_ID;
+            info.weapon_id = ai.weapon_id;
+            PvpAiList.Add(info);
+        }
+        GlobalData.m_isPvpCoeMatch = res.is_coe_match;
+        AddInitialData();
+        GlobalLevelData.Instance.SetModeType(EN_MODETYPE.E_PVP);
+        GlobalLevelData.Instance.SetScrollLevelCount(0);
+        Application.LoadLevel("loading_PVP");
     }
 
     public float getPvpPlayerHp()

@@ -110,19 +110,67 @@ public class PVP_RankManager{
     }
 
     /// <summary>
-    /// Asks the ranking server for the current race; a reply with a "rule" field sets the rules
-    /// that RankCanvas shows.
+    /// Posts the player's endless result as SaveManager.SaveMaxScrollLevelScore keeps it and asks
+    /// the ranking server for the current race: a reply with a "rule" field sets the rules that
+    /// RankCanvas shows, its "list" (name, score) is the endless leaderboard.
     /// </summary>
     public void GetMarchInfo()
     {
-        CallRanks(OnGetMarchInfo, false);
+        Call(Ranks_URL, 2, OnGetMarchInfo, true, false, EndlessResult());
+    }
+
+    /// <summary>
+    /// The rank commit at the end of an endless run (RankManager.CommitScore): as GetMarchInfo,
+    /// under the loading board; a failure offers the resend board (CommitScore).
+    /// </summary>
+    public void CommitMarchScore()
+    {
+        Call(Ranks_URL, 2, OnCommitMarchScore, true, true, EndlessResult());
+    }
+
+    private KeyValuePair<string, object>[] EndlessResult()
+    {
+        const string key = "maxInfinite";
+        return new KeyValuePair<string, object>[]
+        {
+            new KeyValuePair<string, object>("score", PlayerPrefs.GetInt(key + "_onescore", 0)),
+            new KeyValuePair<string, object>("wave", PlayerPrefs.GetInt(key + "_wave", 0)),
+            new KeyValuePair<string, object>("startlevel", PlayerPrefs.GetInt(key + "_startlevel", 0)),
+            new KeyValuePair<string, object>("endtime", PlayerPrefs.GetInt(key + "_endtime", 0)),
+        };
+    }
+
+    private void OnCommitMarchScore(JSONNode node)
+    {
+        OnGetMarchInfo(node);
+        if (!IsHttpSucess(node))
+        {
+            PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_CommitScore);
+        }
     }
 
     private void OnGetMarchInfo(JSONNode node)
     {
-        if (IsHttpSucess(node) && node["rule"] != null)
+        if (!IsHttpSucess(node))
+        {
+            return;
+        }
+        if (node["rule"] != null)
         {
             m_marchRule = node["rule"].Value;
+        }
+        if (node["list"] != null)
+        {
+            List<RankData> ranks = NoticeBoardData.Instance.InfiniteRankData;
+            ranks.Clear();
+            for (int i = 0; i < node["list"].Count; i++)
+            {
+                RankData rank = new RankData();
+                rank.m_nikeName = node["list"][i]["name"].Value;
+                rank.m_netScore = node["list"][i]["score"].AsInt;
+                ranks.Add(rank);
+            }
+            NoticeBoardData.Instance.RefreshInfiniteRank();
         }
     }
     #region 底层处理

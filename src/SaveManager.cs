@@ -2223,6 +2223,10 @@ public class SaveManager
                 int wave = (int) GlobalLevelData.Instance.GetScrollLevelCount() + 1; //坚持波次 
                 PlayerPrefs.SetInt(s + "_wave", wave);
             }
+            if (needUpload)
+            {
+                PVP_RankManager.Instance.CommitMarchScore();
+            }
         }
     }
     /// <summary>

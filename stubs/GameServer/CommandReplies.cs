@@ -23,17 +23,43 @@ namespace GameServer
             switch (cmd)
             {
                 case 1001:
-                    return Read<CSRandNameReq>(body) == null ? null : new CSRandNameRes();
-                case 1007:
-                    if (Read<CSQueryRankReq>(body) == null)
+                    if (Read<CSRandNameReq>(body) == null)
                     {
                         return null;
                     }
+                    CSRandNameRes randName = new CSRandNameRes();
+                    randName.Name = PlayerRecord.SuggestName();
+                    return randName;
+                case 1007:
+                    CSQueryRankReq rankReq = Read<CSQueryRankReq>(body);
+                    if (rankReq == null)
+                    {
+                        return null;
+                    }
+                    // Every ranking (the ladder, the rank activity) holds the one player.
                     CSQueryRankRes rank = new CSQueryRankRes();
                     rank.my_rank = new RankInfo();
+                    rank.my_rank.name = PlayerRecord.Name;
+                    rank.my_rank.score = PlayerRecord.PvpScore;
+                    rank.my_rank.rank = PlayerRecord.PvpRank;
+                    if (rank.my_rank.rank > 0 && rankReq.start <= rank.my_rank.rank && rank.my_rank.rank <= rankReq.end)
+                    {
+                        rank.query_rank_list.Add(rank.my_rank);
+                    }
                     return rank;
+                case 1011:
+                    CSUploadCheatInfoReq cheatReq = Read<CSUploadCheatInfoReq>(body);
+                    return cheatReq == null ? null : Match(cheatReq);
                 case 1013:
-                    return Read<CSEndFightReq>(body) == null ? null : new CSEndFightRes();
+                    CSEndFightReq fightReq = Read<CSEndFightReq>(body);
+                    if (fightReq == null)
+                    {
+                        return null;
+                    }
+                    CSEndFightRes fight = new CSEndFightRes();
+                    fight.score = PlayerRecord.PostFight(fightReq.is_victory);
+                    fight.total_score = PlayerRecord.PvpScore;
+                    return fight;
                 case 1015:
                     if (Read<GetServerTimeReq>(body) == null)
                     {
@@ -107,6 +133,30 @@ namespace GameServer
                 default:
                     return null;
             }
+        }
+
+        /// <summary>
+        /// A plain match built from the player's values: a coefficient match of five robots (two
+        /// partners, three rivals, as the PVP level data orders them) as strong as the player, at
+        /// the player's level, with the robot AI row 1 and robot weapon 2001 of the game's tables.
+        /// </summary>
+        private static CSUploadCheatInfoRes Match(CSUploadCheatInfoReq req)
+        {
+            CSUploadCheatInfoRes match = new CSUploadCheatInfoRes();
+            match.is_coe_match = true;
+            for (int i = 1; i <= 5; i++)
+            {
+                MatchAiInfo ai = new MatchAiInfo();
+                ai.name = "Fighter" + i;
+                ai.hp = 1;
+                ai.defend = 1;
+                ai.hurt = 1;
+                ai.level = req.level;
+                ai.ai_ID = 1;
+                ai.weapon_id = 2001;
+                match.ai_list.Add(ai);
+            }
+            return match;
         }
 
         /// <summary>

@@ -67,8 +67,9 @@ namespace GameServer
                     reply = AnswerCommand(body);
                     break;
                 case "fps_rank_list":
-                    // PVP_RankManager asks with zlib; the server keeps no ranking, so only the status.
-                    reply = Seal(Zlib(Encoding.UTF8.GetBytes("{\"status\":0}")));
+                    // PVP_RankManager posts the player's name and endless result and asks with zlib
+                    // for the endless leaderboard.
+                    reply = Seal(Zlib(Encoding.UTF8.GetBytes(PlayerRecord.PostEndless(m_encryption.Decrypt(body)))));
                     break;
                 default:
                     reply = null;

@@ -31,7 +31,7 @@ public class ModeTests
         }
     }
 
-    private static void RunUntil(Func<bool> done, int maxFrames)
+    internal static void RunUntil(Func<bool> done, int maxFrames)
     {
         for (int i = 0; i < maxFrames && !done(); i++)
         {
@@ -42,7 +42,7 @@ public class ModeTests
 
     // Presses the fire button until done (or the shots run out); with aim, first turns the view
     // (a drag on the joystick area) to the body of the enemy that stands placed.
-    private static void FireUntil(Func<bool> done, int maxShots, bool aim = false)
+    internal static void FireUntil(Func<bool> done, int maxShots, bool aim = false)
     {
         for (int i = 0; i < maxShots && !done(); i++)
         {
@@ -92,7 +92,7 @@ public class ModeTests
         return radians * 180 / Math.PI;
     }
 
-    private static T Board<T>() where T : Component
+    internal static T Board<T>() where T : Component
     {
         return UnityEngine.Object.FindObjectOfType<T>();
     }
