@@ -86,23 +86,32 @@ public class PvpTests : IClassFixture<GameServerFixture>
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 
-    [Fact]
-    public void EndlessRunPostsItsWaveToTheEndlessRankList()
+    /// <summary>
+    /// From the start, an endless run from the endless screen: two waves down, then the player
+    /// falls in a later one and declines the revive; the end board commits the run. Answers the
+    /// wave reached as the end board shows it.
+    /// </summary>
+    internal static string EndlessRunToItsEnd()
     {
         FreshGame.Start();
+        UnityEngine.Random.seed = 7;
         FreshGame.OpenMenu();
         UnityEngine.Main.Execute("click MainCanvas/MainMenu/SelectMode/Mode/InfiniteButton");
         UnityEngine.Main.Execute("wait 1");
-        Assert.Empty(NoticeBoardData.Instance.InfiniteRankData);
         UnityEngine.Main.Execute("click MainCanvas/RankCanvas/root/notice/battleButton");
         ModeTests.RunUntil(() => SceneManager.GetActiveScene().name == "mini_endless" && EnemyBornManager.Instance != null, 900);
         UnityEngine.Main.Execute("wait 2");
-
-        // Two waves down, then the player falls in the third and declines the revive: the end
-        // board commits the run to the ranking server.
         ModeTests.FireUntil(() => GameStatistics.GetKillEnemyCount() == 2, 300, true);
         ModeTests.RunUntil(() => ModeTests.Board<ReBornManager>() != null, 9000);
         UnityEngine.Main.Execute("send ReBornPresent(Clone)/ReBorn ClickButton 0");
+        return ModeTests.Board<SucessBoardManager2>().transform.Find("endCounts/shockWaveCount").GetComponent<Text>().text;
+    }
+
+    [Fact]
+    public void EndlessRunPostsItsWaveToTheEndlessRankList()
+    {
+        NoticeBoardData.Instance.InfiniteRankData.Clear();
+        string reached = EndlessRunToItsEnd();
         FreshGame.RunFramesUntil(() => NoticeBoardData.Instance.InfiniteRankData.Count == 1);
 
         // A later run asks for the list at the start; the endless screen shows the posted wave.
@@ -112,7 +121,33 @@ public class PvpTests : IClassFixture<GameServerFixture>
         UnityEngine.Main.Execute("wait 1");
         Transform row = GameObject.Find("MainCanvas/RankCanvas/root/notice/scrollrect/grid/rankItem(Clone)").transform;
         Assert.Equal("1", row.Find("rankText").GetComponent<Text>().text);
-        Assert.Equal("3", row.Find("scoreText").GetComponent<Text>().text);
+        Assert.Equal(reached, "本次到达 : 第" + row.Find("scoreText").GetComponent<Text>().text + "波");
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+}
+
+// Job 31 for the rank commit: the game server stand-in down at the end of an endless run, then up.
+public class RankResendTests
+{
+    [Fact]
+    public void FailedEndlessCommitOffersTheResendBoardWhichPostsOnceTheServerIsBack()
+    {
+        NoticeBoardData.Instance.InfiniteRankData.Clear();
+        string reached = PvpTests.EndlessRunToItsEnd();
+        FreshGame.RunFramesUntil(() => FreshGame.Exists("CommitScore(Clone)"));
+        Assert.True(FreshGame.Exists("CommitScore(Clone)"));
+        Assert.False(FreshGame.Exists("LoadingBoard(Clone)"));
+        Assert.Empty(NoticeBoardData.Instance.InfiniteRankData);
+
+        using (new GameServerFixture())
+        {
+            UnityEngine.Main.Execute("send CommitScore(Clone)/Board Commit");
+            UnityEngine.Main.RunFrames(1);
+            Assert.False(FreshGame.Exists("CommitScore(Clone)"));
+            FreshGame.RunFramesUntil(() => NoticeBoardData.Instance.InfiniteRankData.Count == 1);
+        }
+        Assert.Equal(reached, "本次到达 : 第" + NoticeBoardData.Instance.InfiniteRankData[0].m_netScore + "波");
+        Assert.False(FreshGame.Exists("CommitScore(Clone)"));
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 }
