@@ -71,6 +71,8 @@ public class PvpTests : IClassFixture<GameServerFixture>
         Assert.Equal("Hawk", Text(Pvp + "NamePanel/NameText"));
         Assert.Equal(PVP_points.Instance().getById("2", "Division"), Text(Pvp + "InfoPanel/DivisionPanel/DivisionType"));
         Assert.Equal("100/" + PVP_points.Instance().getById("3", "total_point"), Text(Pvp + "InfoPanel/DivisionPanel/DivisionExperience"));
+        // The server's ladder holds the player under the registered name.
+        Assert.Equal("Hawk", Text(Pvp + "RankPanel/RankScroll/grid/PVP_RankItem(Clone)/nameText"));
 
         // The rank activity runs (the stand-in's activities.txt): its button shows, its panel
         // lists the player's rank and score; closed, it comes back on the next click.
