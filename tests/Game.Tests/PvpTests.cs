@@ -36,7 +36,7 @@ public class PvpTests : IClassFixture<GameServerFixture>
         Assert.StartsWith("Player", Text("NikeNameBoard(Clone)/Board/NameInput/Text"));
         UnityEngine.Main.Execute("click NikeNameBoard(Clone)/Board/RandomButton");
         Assert.DoesNotContain("Player", Text("NikeNameBoard(Clone)/Board/NameInput/Text"));
-        UnityEngine.Main.Execute("send NikeNameBoard(Clone) OnNameEdit Hawk");
+        UnityEngine.Main.Execute("type NikeNameBoard(Clone)/Board/NameInput Hawk");
         UnityEngine.Main.Execute("click NikeNameBoard(Clone)/Board/ConfirmButton");
         UnityEngine.Main.RunFrames(1);
         Assert.False(FreshGame.Exists("NikeNameBoard(Clone)"));
@@ -143,7 +143,7 @@ public class RankResendTests
 
         using (new GameServerFixture())
         {
-            UnityEngine.Main.Execute("send CommitScore(Clone)/Board Commit");
+            UnityEngine.Main.Execute("click CommitScore(Clone)/Board/CommitButton");
             UnityEngine.Main.RunFrames(1);
             Assert.False(FreshGame.Exists("CommitScore(Clone)"));
             FreshGame.RunFramesUntil(() => NoticeBoardData.Instance.InfiniteRankData.Count == 1);
