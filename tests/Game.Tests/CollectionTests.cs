@@ -1,70 +1,16 @@
-using System;
-using System.Linq;
-using System.Net;
-using System.Text;
-using System.Threading.Tasks;
-using bj;
-using Network;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 25: the collection activity, configured by the server. The stand-in server runs no
-// activities, so this class answers the game's activity requests itself with a running one.
-public class CollectionTests
+// Job 25: the collection activity, configured by the server: the stand-in runs collection
+// activity 1 (stubs/GameServer/activities.txt).
+public class CollectionTests : IClassFixture<GameServerFixture>
 {
     private const string GiftBar = "MainCanvas/MainMenu/MainPopGift";
-
-    // A server whose every command reply is an activity info with collection activity 1 running.
-    private static HttpListener StartActivityServer()
-    {
-        HttpListener listener = new HttpListener();
-        listener.Prefixes.Add(ServerAdress.AllAddress);
-        listener.Start();
-        Task.Run(() =>
-        {
-            while (listener.IsListening)
-            {
-                HttpListenerContext context;
-                try
-                {
-                    context = listener.GetContext();
-                }
-                catch (Exception)
-                {
-                    return;
-                }
-                byte[] data;
-                if (context.Request.Url.AbsolutePath.EndsWith("time"))
-                {
-                    data = Encoding.UTF8.GetBytes(DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString());
-                }
-                else
-                {
-                    CSGetActiveInfoRes info = new CSGetActiveInfoRes();
-                    info.active_type = (int)EnmActiveType.EnmActiveCollect;
-                    info.newest_active_id = 1;
-                    info.pvp_rank_info = new PvpRankActiveInfo();
-                    info.collect_info = new CollectActiveInfo();
-                    info.collect_info.state = (int)ActiveState.ACT_OPEN;
-                    CSPkg reply = new CSPkg();
-                    reply.Head = new CSPkgHead();
-                    reply.Head.CmdID = 1019;
-                    reply.Body = Convert.ToBase64String(PackCodec.Serialize(info));
-                    data = new Encryption().Encrypt(PackCodec.Serialize(reply));
-                    Array.Resize(ref data, data.Length + 1);
-                }
-                context.Response.OutputStream.Write(data, 0, data.Length);
-                context.Response.Close();
-            }
-        });
-        return listener;
-    }
 
     [Fact]
     public void RunningCollectionActivityTakesItsDropItemAndOpensFromTheGiftBarAfterLevelTen()
     {
-        HttpListener server = StartActivityServer();
         try
         {
             FreshGame.Start();
@@ -97,7 +43,6 @@ public class CollectionTests
         }
         finally
         {
-            server.Close();
             GlobalData.m_collectionActivityIsOpen = false;
         }
     }
