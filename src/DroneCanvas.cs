@@ -3,9 +3,10 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The drone screen (MainFunc.m_droneCanvas, opened by the main menu's drone button): the current
-/// drone (101 until another is picked) with its level, the price of the next level, the level-up
-/// button and the perk slots (DronePerk). Opening it unlocks the first drone (SaveManager.
-/// UnlockFirstDrone); the level is kept by SaveManager.SaveDroneData.
+/// drone (101 until another is picked) with its model (uac_prefab) on the preview that dragging
+/// turns, its level, the price of the next level, the level-up button and the perk slots
+/// (DronePerk). Opening it unlocks the first drone (SaveManager.UnlockFirstDrone); the level is
+/// kept by SaveManager.SaveDroneData.
 /// </summary>
 public class DroneCanvas : MonoBehaviour
 {
@@ -13,6 +14,8 @@ public class DroneCanvas : MonoBehaviour
     private Text m_goldText;
     private Button m_levelUpButton;
     private DronePerk[] m_perks;
+    private Transform m_preview;
+    private GameObject m_model;
     private int m_droneID;
     private int m_droneLevel;
 
@@ -22,6 +25,7 @@ public class DroneCanvas : MonoBehaviour
         m_goldText = transform.Find("root/levelUpButton/goldText").GetComponent<Text>();
         m_levelUpButton = transform.Find("root/levelUpButton").GetComponent<Button>();
         m_perks = transform.Find("root/perks").GetComponentsInChildren<DronePerk>();
+        m_preview = transform.Find("root/drone");
     }
 
     void OnEnable()
@@ -42,6 +46,11 @@ public class DroneCanvas : MonoBehaviour
     {
         m_droneID = SaveManager.Instance.CurDrone() != 0 ? SaveManager.Instance.CurDrone() : (int)GameDefine.DRONE.D_1;
         m_droneLevel = SaveManager.Instance.LoadDroneData(m_droneID);
+        if (m_model == null)
+        {
+            m_model = Instantiate(Resources.Load(uac.Instance().getById(m_droneID.ToString(), "uac_prefab"))) as GameObject;
+            m_model.transform.SetParent(m_preview, false);
+        }
         m_levelText.text = "Lv." + m_droneLevel;
         m_goldText.text = DroneLevelManager.Instance.GetDroneLevelData(m_droneLevel).NeedGold.ToString();
         for (int i = 0; i < m_perks.Length; i++)

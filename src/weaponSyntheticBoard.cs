@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The result board after a weapon is crafted from fragments (type 1, WeaponCanvasUI) or raised a
-/// star (type 0, WeaponProperties): the weapon's name, icon and stars until closed.
+/// star (type 2, WeaponProperties): the weapon's name, icon and stars until closed.
 /// </summary>
 public class weaponSyntheticBoard : MonoBehaviour
 {
