@@ -64,8 +64,8 @@ public class WeaponTests
         Assert.False(Active(Weapon + "PanelChangeWep/RifleScroll/Content/1101/lock"));
         Assert.True(Active(Weapon + "PanelChangeWep/RifleScroll/Content/1102/lock"));
 
-        // Levels 2-10 cost gold only (100..900), level 11 gold and two base stones; the 12th
-        // upgrade lacks the stones and is refused.
+        // Levels 2-10 cost gold only (100..900), level 11 1000 gold and two base stones; the 11th
+        // press (level 12) lacks the stones and is refused.
         for (int i = 0; i < 11; i++)
         {
             Run("click " + Weapon + "info/nohave/upgrade/goldButton");
@@ -95,12 +95,12 @@ public class WeaponTests
         Assert.True(Active(Weapon + "start/star7"));
         Assert.True(Active(Weapon + "info/max/star"));
         Assert.False(Active(Weapon + "info/grrid"));
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
 
         FreshGame.Restart();
         Assert.Equal(11, GunLevelManager.Instance.GetGunLevelData("1101_7").Level);
         Assert.Equal(7, (int)GunDataManager.Instance.GetGunDataByWeaponID(1101).WeaponStar);
         Assert.Equal(1102001, Player.GetFirstWeaponIDs());
-        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 
     [Fact]
@@ -121,6 +121,7 @@ public class WeaponTests
         Assert.False(WeaponDataManager.instance.IsNoHaveGunById(1104));
         Assert.Equal("100", Text(Shop + "Middile/HonorNum"));
         Assert.True(Active(Card + "haveImg"));
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 
     [Fact]
@@ -146,6 +147,7 @@ public class WeaponTests
             "click " + Gear + "detailPanel/buttonGrid/upgradeButton");
         Assert.Equal("Lv.2", Text(Gear + "detailPanel/curEquipLevelText"));
         Assert.Equal(50, Player.GoldMoney);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
         FreshGame.Restart();
         Assert.Equal(20102, (int)SaveManager.Instance.LoadPlayerData().m_equipID[0]);
     }
@@ -174,12 +176,12 @@ public class WeaponTests
         // 5 diamonds do not pay for another reroll.
         Run("click " + Drone + "perks/DronePerk1/ResetButton");
         Assert.Equal(rerolled, Text(Drone + "perks/DronePerk1/Des"));
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
 
         FreshGame.Restart();
         FreshGame.OpenMenu();
         Run("click MainCanvas/MainMenu/DroneButton", "wait 1");
         Assert.Equal("Lv.2", Text(Drone + "levelText"));
         Assert.Equal(rerolled, Text(Drone + "perks/DronePerk1/Des"));
-        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 }
