@@ -137,7 +137,8 @@ public class ItemManager
     }
 
     /// <summary>
-    /// Sells count of the current item for its items_sell gold each.
+    /// Sells count of the current item for its items_sell gold each; the bag page lists its items
+    /// again (ITEMSELLUPDATE).
     /// </summary>
     public void sell(int count)
     {
@@ -149,7 +150,7 @@ public class ItemManager
         AddItem(m_curItemId, -count);
         PlayerDataManager.GetInstance().MoneyChange(price * count);
         setCurrentItemId(m_curItemId);
-        vp_GlobalEvent.Send(EventName.PLAYERDATACHANGE);
+        vp_GlobalEvent.Send(EventName.ITEMSELLUPDATE);
     }
 
     /// <summary>

@@ -73,8 +73,8 @@ public class PlayerDataManager
     }
 
     /// <summary>
-    /// Adds (or with a negative value spends) diamonds; false and no change when there are not
-    /// enough.
+    /// Adds (or with a negative value spends) diamonds and tells the screens (PLAYERDATACHANGE);
+    /// false and no change when there are not enough.
     /// </summary>
     public bool DiamondsChange(int num)
     {
@@ -85,6 +85,7 @@ public class PlayerDataManager
         }
         P_playerinfo.m_Diamonds = System.Math.Min(now + num, GameDefine.MONEY_UP_LINE);
         SaveManager.Instance.SavePlayerInfo(P_playerinfo);
+        vp_GlobalEvent.Send(EventName.PLAYERDATACHANGE);
         return true;
     }
 
@@ -97,6 +98,7 @@ public class PlayerDataManager
         }
         P_playerinfo.m_GoldMoney = System.Math.Min(now + num, GameDefine.MONEY_UP_LINE);
         SaveManager.Instance.SavePlayerInfo(P_playerinfo);
+        vp_GlobalEvent.Send(EventName.PLAYERDATACHANGE);
         return true;
     }
 

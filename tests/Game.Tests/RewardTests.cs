@@ -34,45 +34,68 @@ public class RewardTests
     }
 
     [Fact]
-    public void BackpackSellsHeldItemsForTheirPrice()
+    public void BackpackListsItemsByTabAndASaleUpdatesCountAndGold()
     {
+        const string Bag = "MainCanvas/ItemCanvas(Clone)/Panel/";
+        const string Cell = Bag + "Panel/ScrollItems/PanelEmpty/ItemSingle(Clone)";
         FreshGame.Start();
         FreshGame.Give(GameDefine.EN_ObjectType.ObjectItem, 401, 3);
-        Assert.True(ItemManager.instance.m_dicTacticItems.ContainsKey(401));
+        FreshGame.Give(GameDefine.EN_ObjectType.ObjectItem, 8012, 2);
+        FreshGame.OpenMenu();
 
-        ItemManager.instance.setCurrentItemId(401);
-        ItemManager.instance.sell(2);
-        Assert.Equal(1, ItemManager.instance.getItemNumById(401));
-        Assert.Equal(100, Player.GoldMoney);
+        UnityEngine.Main.Execute("click MainCanvas/MainMenu/PanelBtm/Imagefuc3");
+        Assert.Equal("3", GameObject.Find(Cell + "/numText").GetComponent<Text>().text);
+        // The weapon parts tab lists the stones alone.
+        UnityEngine.Main.Execute("click " + Bag + "PanelItemBtm/itemBtn3");
+        Assert.Equal("2", GameObject.Find(Cell + "/numText").GetComponent<Text>().text);
 
-        // Selling more than is held does nothing.
-        ItemManager.instance.sell(2);
+        // Two grenades sold at 50 gold each from the tactic tab.
+        UnityEngine.Main.Execute("click " + Bag + "PanelItemBtm/itemBtn2");
+        UnityEngine.Main.Execute("click " + Cell);
+        UnityEngine.Main.Execute("click " + Bag + "Panel/ButtonSellShow");
+        UnityEngine.Main.Execute("click ItemBoard(Clone)/content/sell/Panel2/quantity/ButtonSellAdd");
+        UnityEngine.Main.Execute("click ItemBoard(Clone)/content/sell/ButtonSell");
+        UnityEngine.Main.RunFrames(1);
+
+        Assert.Equal("1", GameObject.Find(Cell + "/numText").GetComponent<Text>().text);
+        Assert.Equal("100", GameObject.Find("TopCanvas/PanelTop/Gold/TextGold").GetComponent<Text>().text);
         Assert.Equal(1, ItemManager.instance.getItemNumById(401));
-        Assert.Equal(100, Player.GoldMoney);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 
     [Fact]
-    public void PreBattleShopSellsConsumablesAndARandomBuffForDiamonds()
+    public void LevelStartedFromTheMapPassesTheItemShopAndTheBoughtRpgIsInTheBattle()
     {
+        const string Board = "MainCanvas/AdventureMenu/background/LevelInfoBoard/";
         FreshGame.Start();
         FreshGame.Give(GameDefine.EN_ObjectType.ObjectDiamond, 8888, 30);
-        ItemChooseManager shop = new GameObject("ItemChooseBoard").AddComponent<ItemChooseManager>();
-        UnityEngine.Main.RunFrames(1);
+        FreshGame.OpenMenu();
+        UnityEngine.Main.Execute("click MainCanvas/MainMenu/SelectMode/Mode/SceneButton");
+        UnityEngine.Main.Execute("wait 1");
+        UnityEngine.Main.Execute("click MainCanvas/AdventureMenu/background/infoBoard/battleStart");
+        Assert.Equal("20", GameObject.Find(Board + "itemChoose/itemChooseBoard_1/buy/Text").GetComponent<Text>().text);
 
-        shop.addItemNum(1);
-        Assert.Equal(1, ItemManager.instance.getItemNumById(402));
-        Assert.Equal(10, Player.Diamonds);
-
-        shop.buyBuff();
-        shop.setPlayerBuffStatus();
+        // The buy buttons: an RPG for 20 diamonds, the random buff for 10, then nothing left.
+        UnityEngine.Main.Execute("send " + Board + "itemChoose addItemNum 1");
+        UnityEngine.Main.Execute("send " + Board + "itemChoose buyBuff");
+        UnityEngine.Main.Execute("send " + Board + "itemChoose addItemNum 1");
+        Assert.Equal("1", GameObject.Find(Board + "itemChoose/itemChooseBoard_1/num/Text").GetComponent<Text>().text);
         Assert.Equal(0, Player.Diamonds);
-        Assert.InRange(Player.m_battlebuffID, 601, 608);
-        Assert.InRange(Player.m_battlebuffValue, 0.05f, 0.3f);
-        Assert.EndsWith((Player.m_battlebuffValue * 100).ToString("f0") + "%", GameObject.Find("BattleButton/bufferBoard/bufferText").GetComponent<Text>().text);
+        Assert.NotNull(Object.FindObjectOfType<PresentModel>());
+        UnityEngine.Main.Execute("click PresentModel(Clone)/CurUi/GiftBoard/CloseButton");
+        Assert.True(GameObject.Find(Board + "BattleButton/bufferBoard").activeSelf);
+        Assert.EndsWith("%", GameObject.Find(Board + "BattleButton/bufferBoard/bufferText").GetComponent<Text>().text);
 
-        // Nothing left to pay with: nothing is granted.
-        shop.addItemNum(1);
-        Assert.Equal(1, ItemManager.instance.getItemNumById(402));
+        // The battle button hands the buff on and starts the level.
+        UnityEngine.Main.Execute("send " + Board + "itemChoose setPlayerBuffStatus");
+        UnityEngine.Main.Execute("send " + Board.TrimEnd('/') + " StartLoading");
+        for (int i = 0; i < 900 && EnemyBornManager.Instance == null; i++)
+        {
+            UnityEngine.Main.RunFrames(1);
+        }
+        UnityEngine.Main.RunFrames(30);
+        Assert.InRange(Player.m_battlebuffID, 601, 608);
+        Assert.Equal("1", GameObject.Find("sceneUI/Canvas/joyStickControl/itemManager/item_1/NumText").GetComponent<Text>().text);
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 

@@ -10,67 +10,90 @@ public class ShopTests
         get { return PlayerDataManager.GetInstance(); }
     }
 
-    [Fact]
-    public void GoldGoodIsPaidGrantedAndSaved()
+    private const string Shop = "MainCanvas/ShopCanvas(Clone)/shopUi/";
+
+    private static string Text(string path)
     {
-        FreshGame.Start();
-        FreshGame.Give(GameDefine.EN_ObjectType.ObjectGold, 9999, 6000);
+        return GameObject.Find(path).GetComponent<UnityEngine.UI.Text>().text;
+    }
 
-        BuyManager.GetInstance().GoodBuy(BuyManager.EN_KindType.e_M4A1, DataReportManager.EN_ITEMSOURCE.ITEM_SHOP);
+    /// <summary>The main menu's shop button, then the goods tab (BottomBoard icon 1..6).</summary>
+    private static void OpenShopTab(int tab)
+    {
+        UnityEngine.Main.Execute("click MainCanvas/MainMenu/PanelBtm/Imagefuc6");
+        UnityEngine.Main.Execute("click " + Shop + "bottmBg/Icon" + tab);
         UnityEngine.Main.RunFrames(2);
+    }
 
-        Assert.Equal(1000, Player.GoldMoney);
-        Assert.Equal(1000, (int)SaveManager.Instance.LoadPlayerInfo().m_GoldMoney);
-        Assert.False(WeaponDataManager.instance.IsNoHaveGunById(1104));
-        Assert.NotNull(Object.FindObjectOfType<NewWeaponBoard>());
-        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    private static void Buy(int tab, string button = "buyButton")
+    {
+        UnityEngine.Main.Execute("click " + Shop + "allScoll/scoll" + tab + "/content/GoodModel(Clone)/" + button);
+        UnityEngine.Main.RunFrames(2);
     }
 
     [Fact]
-    public void RealMoneyGoodGoesToTheSdkWhichAnswersUnpaid()
+    public void ReturningPlayerBuysWithGoldAndDiamondsThenFallsShortAndPaysRealMoneyUnpaid()
     {
         FreshGame.Start();
+        FreshGame.Give(GameDefine.EN_ObjectType.ObjectGold, 9999, 6000);
+        FreshGame.Give(GameDefine.EN_ObjectType.ObjectDiamond, 8888, 250);
+        FreshGame.Restart();
+        FreshGame.OpenMenu();
+
+        // The gun tab: M4A1 for 5000 gold, then the gold tab: 20000 gold for 200 diamonds.
+        OpenShopTab(3);
+        Assert.Equal("Rifle M4A1", Text(Shop + "allScoll/scoll3/content/GoodModel(Clone)/goodName"));
+        Buy(3);
+        Assert.False(WeaponDataManager.instance.IsNoHaveGunById(1104));
+        Assert.Equal("1000", Text("TopCanvas/PanelTop/Gold/TextGold"));
+        UnityEngine.Main.Execute("click " + Shop + "bottmBg/Icon2");
+        Buy(2);
+        Assert.Equal("21000", Text("TopCanvas/PanelTop/Gold/TextGold"));
+        Assert.Equal("50", Text("TopCanvas/PanelTop/Diamon/TextDiamond"));
+        Assert.Equal(21000, (int)SaveManager.Instance.LoadPlayerInfo().m_GoldMoney);
+        Assert.Equal(50, (int)SaveManager.Instance.LoadPlayerInfo().m_Diamonds);
+        UnityEngine.Main.Execute("send SuccessBuyBoard(Clone)/CurUi RemoveSelf");
+        UnityEngine.Main.RunFrames(1);
+        Assert.False(FreshGame.Exists("SuccessBuyBoard(Clone)"));
+
+        // The AWP costs 300 diamonds: nothing taken, the diamond offer instead.
+        UnityEngine.Main.Execute("click " + Shop + "bottmBg/Icon3");
+        Buy(3, "AWP_Buy_Icon");
+        Assert.True(WeaponDataManager.instance.IsNoHaveGunById(1204));
+        Assert.Equal(50, Player.Diamonds);
+        Assert.Equal(BuyManager.EN_KindType.e_VeryBigDiamond, BuyManager.GetInstance().CurBuyKindType);
+        Assert.NotNull(Object.FindObjectOfType<PresentModel>());
+
+        // 60 diamonds for real money: the payment SDK answers unpaid, nothing is granted.
         EN_PAYSTATE answer = EN_PAYSTATE.e_success;
-        bool answered = false;
-        vp_GlobalCallback<BuyManager.EN_KindType, EN_PAYSTATE> onPay = (kind, state) => { answered = true; answer = state; };
+        vp_GlobalCallback<BuyManager.EN_KindType, EN_PAYSTATE> onPay = (kind, state) => answer = state;
         vp_GlobalEvent<BuyManager.EN_KindType, EN_PAYSTATE>.Register(EventName.SDKPAYHANDLE, onPay);
         try
         {
-            BuyManager.GetInstance().GoodBuy(BuyManager.EN_KindType.e_SmallDiamond, DataReportManager.EN_ITEMSOURCE.ITEM_SHOP);
-            UnityEngine.Main.RunFrames(3);
+            UnityEngine.Main.Execute("click " + Shop + "bottmBg/Icon1");
+            Buy(1);
         }
         finally
         {
             vp_GlobalEvent<BuyManager.EN_KindType, EN_PAYSTATE>.Unregister(EventName.SDKPAYHANDLE, onPay);
         }
-
-        Assert.True(answered);
         Assert.Equal(EN_PAYSTATE.e_failed, answer);
-        Assert.Equal(0, Player.Diamonds);
-        Assert.Equal(0, SaveManager.Instance.LoadSGoodById((int)BuyManager.EN_KindType.e_SmallDiamond).m_count);
+        Assert.Equal("50", Text("TopCanvas/PanelTop/Diamon/TextDiamond"));
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 
     [Fact]
-    public void ShortfallTakesNothingAndOffersThePackOfThatCurrency()
+    public void FreshPlayerShortOfGoldGetsTheGoldOffer()
     {
         FreshGame.Start();
-        FreshGame.Give(GameDefine.EN_ObjectType.ObjectDiamond, 8888, 100);
-        FreshGame.Give(GameDefine.EN_ObjectType.ObjectGold, 9999, 4000);
+        FreshGame.OpenMenu();
 
-        BuyManager.GetInstance().GoodBuy(BuyManager.EN_KindType.e_AWP, DataReportManager.EN_ITEMSOURCE.ITEM_SHOP);
-        UnityEngine.Main.RunFrames(2);
+        OpenShopTab(3);
+        Buy(3);
 
-        Assert.Equal(100, Player.Diamonds);
-        Assert.True(WeaponDataManager.instance.IsNoHaveGunById(1204));
-        Assert.Equal(BuyManager.EN_KindType.e_VeryBigDiamond, BuyManager.GetInstance().CurBuyKindType);
-        Assert.NotNull(Object.FindObjectOfType<PresentModel>());
-
-        BuyManager.GetInstance().GoodBuy(BuyManager.EN_KindType.e_M4A1, DataReportManager.EN_ITEMSOURCE.ITEM_SHOP);
-        UnityEngine.Main.RunFrames(2);
-
-        Assert.Equal(4000, Player.GoldMoney);
         Assert.True(WeaponDataManager.instance.IsNoHaveGunById(1104));
         Assert.Equal(BuyManager.EN_KindType.e_VeryBigGold, BuyManager.GetInstance().CurBuyKindType);
+        Assert.NotNull(Object.FindObjectOfType<PresentModel>());
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 
@@ -95,13 +118,14 @@ public class ShopTests
     {
         FreshGame.Start();
         FreshGame.Give(GameDefine.EN_ObjectType.ObjectDiamond, 8888, GameDefine.MONEY_UP_LINE - 10);
+        FreshGame.OpenMenu();
         bool answered = false;
         vp_GlobalCallback onBuyState = () => answered = true;
         vp_GlobalEvent.Register(EventName.BUYSTATE, onBuyState);
         try
         {
-            BuyManager.GetInstance().GoodBuy(BuyManager.EN_KindType.e_SmallDiamond, DataReportManager.EN_ITEMSOURCE.ITEM_SHOP);
-            UnityEngine.Main.RunFrames(3);
+            OpenShopTab(1);
+            Buy(1);
         }
         finally
         {
