@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine.SceneManagement;
@@ -224,6 +225,23 @@ namespace UnityEngine
 
         internal static void Activate(GameObject root)
         {
+            // Scripts given an earlier execution order (Unity's Script Execution Order settings, the
+            // layout's "order" lines) wake first, lowest number first; then the hierarchy in order.
+            List<MonoBehaviour> early = new List<MonoBehaviour>();
+            foreach (GameObject go in root.Descendants(false))
+            {
+                foreach (Component c in go.m_components)
+                {
+                    if (c is MonoBehaviour && !go.m_isTemplate && Layout.OrderOf(c.GetType()) < 0)
+                    {
+                        early.Add((MonoBehaviour)c);
+                    }
+                }
+            }
+            foreach (MonoBehaviour mb in early.OrderBy(m => Layout.OrderOf(m.GetType())).ToList())
+            {
+                Wake(mb);
+            }
             foreach (GameObject go in root.Descendants(false))
             {
                 foreach (Component c in go.m_components.ToArray())
@@ -447,7 +465,7 @@ namespace UnityEngine
                 return null;
             }
             string path = name.TrimStart('/');
-            if (path.Length == 0)
+            if (path.Length == 0 || Layout.IsRuntimeName(path))
             {
                 return null;
             }
