@@ -24,6 +24,8 @@ public class RewardTests
         AwardUI board = RewardManager.ShowReward(RewardManager.GetReward(6), "Chest", EN_REWARDSHOW.e_ShowAndGet, null, 0);
         UnityEngine.Main.RunFrames(1);
         Assert.Equal(0, Player.Diamonds);
+        // The board shows what it grants: 2000 gold, 20 diamonds, 5 stones.
+        Assert.Equal("X20", GameObject.Find(AwardBoard + "Grid/Item(Clone)[0]/numText").GetComponent<Text>().text);
         UnityEngine.Main.Execute("click " + AwardBoard + "GetButton");
 
         Assert.Equal(GameDefine.MONEY_UP_LINE, Player.GoldMoney);
@@ -77,7 +79,7 @@ public class RewardTests
 
         // The buy buttons: an RPG for 20 diamonds, the random buff for 10, then nothing left.
         UnityEngine.Main.Execute("send " + Board + "itemChoose addItemNum 1");
-        UnityEngine.Main.Execute("send " + Board + "itemChoose buyBuff");
+        UnityEngine.Main.Execute("click " + Board + "itemChoose/itemChooseBoard_4/buy");
         UnityEngine.Main.Execute("send " + Board + "itemChoose addItemNum 1");
         Assert.Equal("1", GameObject.Find(Board + "itemChoose/itemChooseBoard_1/num/Text").GetComponent<Text>().text);
         Assert.Equal(0, Player.Diamonds);
@@ -88,7 +90,7 @@ public class RewardTests
 
         // The battle button hands the buff on and starts the level.
         UnityEngine.Main.Execute("send " + Board + "itemChoose setPlayerBuffStatus");
-        UnityEngine.Main.Execute("send " + Board.TrimEnd('/') + " StartLoading");
+        UnityEngine.Main.Execute("click " + Board + "BattleButton");
         for (int i = 0; i < 900 && EnemyBornManager.Instance == null; i++)
         {
             UnityEngine.Main.RunFrames(1);

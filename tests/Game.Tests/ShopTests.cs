@@ -52,7 +52,7 @@ public class ShopTests
         Assert.Equal("50", Text("TopCanvas/PanelTop/Diamon/TextDiamond"));
         Assert.Equal(21000, (int)SaveManager.Instance.LoadPlayerInfo().m_GoldMoney);
         Assert.Equal(50, (int)SaveManager.Instance.LoadPlayerInfo().m_Diamonds);
-        UnityEngine.Main.Execute("send SuccessBuyBoard(Clone)/CurUi RemoveSelf");
+        UnityEngine.Main.Execute("click SuccessBuyBoard(Clone)/CurUi/PanelBg/shopSuccess");
         UnityEngine.Main.RunFrames(1);
         Assert.False(FreshGame.Exists("SuccessBuyBoard(Clone)"));
 
