@@ -66,22 +66,24 @@ public class RewardTests
     }
 
     [Fact]
-    public void LevelStartedFromTheMapPassesTheItemShopAndTheBoughtRpgIsInTheBattle()
+    public void LevelStartedFromTheMapPassesTheItemShopAndTheBoughtGrenadeIsInTheBattle()
     {
         const string Board = "MainCanvas/AdventureMenu/background/LevelInfoBoard/";
         FreshGame.Start();
-        FreshGame.Give(GameDefine.EN_ObjectType.ObjectDiamond, 8888, 30);
+        FreshGame.Give(GameDefine.EN_ObjectType.ObjectDiamond, 8888, 20);
         FreshGame.OpenMenu();
         UnityEngine.Main.Execute("click MainCanvas/MainMenu/SelectMode/Mode/SceneButton");
         UnityEngine.Main.Execute("wait 1");
         UnityEngine.Main.Execute("click MainCanvas/AdventureMenu/background/infoBoard/battleStart");
-        Assert.Equal("20", GameObject.Find(Board + "itemChoose/itemChooseBoard_1/buy/Text").GetComponent<Text>().text);
+        Assert.Equal("10", GameObject.Find(Board + "itemChoose/itemChooseBoard_2/buy/Text").GetComponent<Text>().text);
+        // The RPG is not open on the first level.
+        Assert.True(GameObject.Find(Board + "itemChoose/itemChooseBoard_1/greyShader").activeSelf);
 
-        // The buy buttons: an RPG for 20 diamonds, the random buff for 10, then nothing left.
-        UnityEngine.Main.Execute("send " + Board + "itemChoose addItemNum 1");
+        // The buy buttons: a grenade for 10 diamonds, the random buff for 10, then nothing left.
+        UnityEngine.Main.Execute("send " + Board + "itemChoose addItemNum 2");
         UnityEngine.Main.Execute("click " + Board + "itemChoose/itemChooseBoard_4/buy");
-        UnityEngine.Main.Execute("send " + Board + "itemChoose addItemNum 1");
-        Assert.Equal("1", GameObject.Find(Board + "itemChoose/itemChooseBoard_1/num/Text").GetComponent<Text>().text);
+        UnityEngine.Main.Execute("send " + Board + "itemChoose addItemNum 2");
+        Assert.Equal("1", GameObject.Find(Board + "itemChoose/itemChooseBoard_2/num/Text").GetComponent<Text>().text);
         Assert.Equal(0, Player.Diamonds);
         Assert.NotNull(Object.FindObjectOfType<PresentModel>());
         UnityEngine.Main.Execute("click PresentModel(Clone)/CurUi/GiftBoard/CloseButton");
@@ -97,7 +99,7 @@ public class RewardTests
         }
         UnityEngine.Main.RunFrames(30);
         Assert.InRange(Player.m_battlebuffID, 601, 608);
-        Assert.Equal("1", GameObject.Find("sceneUI/Canvas/joyStickControl/itemManager/item_1/NumText").GetComponent<Text>().text);
+        Assert.Equal("1", GameObject.Find("sceneUI/Canvas/joyStickControl/itemManager/item_2/NumText").GetComponent<Text>().text);
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 
