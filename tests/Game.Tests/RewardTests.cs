@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 20, 21, 24: backpack and pre-battle item shop, granting rewards with caps and the reward
-// board, luck boxes of the lottery.
+// Jobs 20, 21: backpack and pre-battle item shop, granting rewards with caps and the reward board
+// (the turntable's luck boxes: DailyActivityTests).
 public class RewardTests
 {
     // The menu's reward boards go under MainCanvas/TurnCanvas/Canvas (RewardManager).
@@ -100,39 +100,6 @@ public class RewardTests
         UnityEngine.Main.RunFrames(30);
         Assert.InRange(Player.m_battlebuffID, 601, 608);
         Assert.Equal("1", GameObject.Find("sceneUI/Canvas/joyStickControl/itemManager/item_2/NumText").GetComponent<Text>().text);
-        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
-    }
-
-    [Fact]
-    public void LuckBoxRewardIsTakenOnceThenOnlyShown()
-    {
-        FreshGame.Start();
-        FreshGame.OpenMenu();
-        // Nothing in the game calls LuckBoxItem.UpdateItem: the box is made here.
-        TurnTableData table = new TurnTableData();
-        table.Type = 1;
-        LuckBoxData box = new LuckBoxData();
-        box.ID = "1";
-        box.RequestPoint = 100;
-        box.NickName = "Box";
-        box.RewardID = "4";
-        GameObject boxObject = new GameObject("LuckBox1");
-        boxObject.SetActive(false);
-        boxObject.AddComponent<Button>();
-        boxObject.AddComponent<Image>();
-        boxObject.AddComponent<LuckBoxItem>().UpdateItem(table, box, 1, 0);
-        boxObject.SetActive(true);
-        UnityEngine.Main.RunFrames(1);
-
-        UnityEngine.Main.Execute("click LuckBox1");
-        UnityEngine.Main.Execute("click " + AwardBoard + "GetButton");
-        Assert.Equal(50, Player.Diamonds);
-        Assert.Equal(2, PlayerPrefs.GetInt("LuckBoxState_1"));
-
-        // The taken box only shows its reward again.
-        UnityEngine.Main.Execute("click LuckBox1");
-        UnityEngine.Main.Execute("click " + AwardBoard + "GetButton");
-        Assert.Equal(50, Player.Diamonds);
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 }
