@@ -26,6 +26,7 @@ public class FailBoardManager : MonoBehaviour
 		m_gotoEquipButton.onClick.AddListener(GotoEquip);
 		m_gotoWeaponButton.onClick.AddListener(GotoWeapon);
 		m_gotoShopButton.onClick.AddListener(GotoShop);
+		m_exit.GetComponent<Button>().onClick.AddListener(ReturnMainScene);
 
 		vp_GlobalEvent<BuyManager.EN_KindType, EN_PAYSTATE>.Register(EventName.SDKPAYHANDLE, OnSdkCallBack);
 
@@ -133,6 +134,7 @@ public class FailBoardManager : MonoBehaviour
 		m_gotoEquipButton.onClick.RemoveAllListeners();
 		m_gotoWeaponButton.onClick.RemoveAllListeners();
 		m_gotoShopButton.onClick.RemoveAllListeners();
+		m_exit.GetComponent<Button>().onClick.RemoveAllListeners();
 
 		vp_GlobalEvent<BuyManager.EN_KindType, EN_PAYSTATE>.Unregister(EventName.SDKPAYHANDLE, OnSdkCallBack);
 	}

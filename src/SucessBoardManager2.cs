@@ -54,6 +54,7 @@ public class SucessBoardManager2 : MonoBehaviour
 				m_shockWaveMaxT = transform.Find ("endCounts/shockWaveMax").GetComponent<Text> ();
 
 				m_returnChoose = transform.Find ("ok").GetComponent<Button> ();
+				m_returnChoose.onClick.AddListener (ExitButton);
 				m_repeatGame = transform.Find ("repeat").GetComponent<Button> ();
 
 				m_success_ScrollZ = transform.Find ("sucess_ScrollP/sucess_ScrollZ");
@@ -190,7 +191,7 @@ public class SucessBoardManager2 : MonoBehaviour
 
 		public void ExitButton ()
 		{
-		
+				vp_GlobalEvent.Send (EventName.END_PVP_BOARD);
 		}
 
 		public void repeatButton ()

@@ -19,6 +19,7 @@ public class SucessBoardManager3 : MonoBehaviour
 				m_diamondValue = transform.Find ("GoldenSuccessImage/scroll/horizontal/DiamondGroup/count").GetComponent<Text> ();
 				m_luckValue = transform.Find ("GoldenSuccessImage/scroll/horizontal/LuckyGroup/count").GetComponent<Text> ();
 				m_returnChoose = transform.Find ("GoldenSuccessImage/exit").GetComponent<Button> ();
+				m_returnChoose.onClick.AddListener (ExitButton);
 
 				// Any running countdowns are closed before the board shows.
 				CountDownCtrl.Instance.CloseAll ();
@@ -90,7 +91,7 @@ public class SucessBoardManager3 : MonoBehaviour
 
 		public void ExitButton ()
 		{
-		
+				vp_GlobalEvent.Send (EventName.END_PVP_BOARD);
 		}
 
 		public void repeatButton ()

@@ -118,11 +118,13 @@ public class pvp_victory : MonoBehaviour
         // Listeners are added on each enable and all removed on disable, so Again is never
         // registered twice.
         m_againButton.onClick.AddListener(Again);
+        m_determineButton.onClick.AddListener(() => vp_GlobalEvent.Send(EventName.END_PVP_BOARD));
     }
 
     void OnDisable()
     {
         m_againButton.onClick.RemoveAllListeners();
+        m_determineButton.onClick.RemoveAllListeners();
     }
 
     public void Init(CodeStage.AntiCheat.ObscuredTypes.ObscuredBool _isVictory, CodeStage.AntiCheat.ObscuredTypes.ObscuredInt _why)

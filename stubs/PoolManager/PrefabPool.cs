@@ -11,7 +11,7 @@ namespace PathologicalGames
         public bool cullDespawned;
         public int cullAbove = 50;
         public int cullDelay = 60;
-        // Set by the game on the pools of shared effects; DespawnAll2 takes these copies back.
+        // Set by the game on the pools it preloads in `loading` (not on enemy pools).
         public bool isCommon;
 
         internal SpawnPool spawnPool;

@@ -73,15 +73,11 @@ namespace PathologicalGames
             }
         }
 
-        // Takes back every copy of the common (isCommon) pools; the other copies stay out.
+        // Takes back every spawned copy of every pool (the enemies too), as DespawnAll does.
         public void DespawnAll2()
         {
             foreach (PrefabPool pool in prefabPools.Values)
             {
-                if (!pool.isCommon)
-                {
-                    continue;
-                }
                 Transform[] list = pool.spawned.ToArray();
                 for (int i = 0; i < list.Length; i++)
                 {

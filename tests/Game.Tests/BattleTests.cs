@@ -10,7 +10,7 @@ using Xunit;
 // aims (drag) and fires (the fire button) with typed commands.
 public class BattleTests
 {
-    private const string Joy = "sceneUI/Canvas/joyStickControl";
+    internal const string Joy = "sceneUI/Canvas/joyStickControl";
     private const string Modes = "MainCanvas/MainMenu/SelectMode/Mode/";
     private const string Map = "MainCanvas/AdventureMenu/background/";
 
@@ -21,7 +21,7 @@ public class BattleTests
     private const float DragToSide = 76f;
     private const float DragToHead = 17f;
 
-    private static void StartLevel1(Action prepare = null)
+    internal static void StartLevel1(Action prepare = null)
     {
         FreshGame.Start();
         prepare?.Invoke();
@@ -39,7 +39,7 @@ public class BattleTests
     }
 
     // Level n started from the map by a player who passed the levels before it.
-    private static void StartLevel(int n, Action prepare = null)
+    internal static void StartLevel(int n, Action prepare = null)
     {
         StartLevel1(() =>
         {
@@ -53,7 +53,7 @@ public class BattleTests
         Assert.Equal(n, (int)GlobalLevelData.Instance.levelNum);
     }
 
-    private static void Run(params string[] commands)
+    internal static void Run(params string[] commands)
     {
         foreach (string c in commands)
         {
@@ -61,7 +61,7 @@ public class BattleTests
         }
     }
 
-    private static void Fire(int shots)
+    internal static void Fire(int shots)
     {
         for (int i = 0; i < shots; i++)
         {
@@ -69,7 +69,7 @@ public class BattleTests
         }
     }
 
-    private static void RunUntil(Func<bool> done, int maxFrames)
+    internal static void RunUntil(Func<bool> done, int maxFrames)
     {
         for (int i = 0; i < maxFrames && !done(); i++)
         {
@@ -78,7 +78,7 @@ public class BattleTests
         Assert.True(done(), "scene " + SceneManager.GetActiveScene().name + ", exceptions " + UnityEngine.Main.ExceptionCount);
     }
 
-    private static EnemyModel Enemy(string id)
+    internal static EnemyModel Enemy(string id)
     {
         List<EnemyModel> list = EnemyBornManager.Instance.GetModels(new List<string> { id });
         return list.Count > 0 ? list[0] : null;

@@ -193,6 +193,9 @@ public class ModeTests
         Run("wait 2");
         Assert.Equal(gold + 150, Gold);
         Assert.True(board.transform.Find("ok").GetComponent<UnityEngine.UI.Button>().interactable);
+        // Its ok goes back to the menu (END_PVP_BOARD).
+        Run("click sceneUI/Canvas/resultSucess/resultSucessImage2/ok");
+        RunUntil(() => SceneManager.GetActiveScene().name == "MenuScene", 900);
 
         // The rank commit keeps the run's score and the wave reached for a later run of the program.
         FreshGame.Restart();
@@ -244,6 +247,8 @@ public class ModeTests
         Assert.Equal(diamonds + shot / 100, PlayerDataManager.GetInstance().Diamonds);
         // The round spent this bounty mode's try (SaveManager.GoldenTimes).
         Assert.Equal(0, (int)SaveManager.Instance.LoadGoldenTimes(EN_MODETYPE.E_Golden5));
+        Run("wait 2", "click sceneUI/Canvas/resultSucess/GoldenSuccess/GoldenSuccessImage/exit");
+        RunUntil(() => SceneManager.GetActiveScene().name == "MenuScene", 900);
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 
@@ -315,6 +320,8 @@ public class ModeTests
         // A robot battle earns no reward and no score; it marks the first robot battle as passed.
         Assert.False(board.transform.Find("victoryBoard/AwardPanel").gameObject.activeSelf);
         Assert.True((bool)SaveManager.Instance.IsPassFirstPvpRobotMode());
+        Run("click sceneUI/Canvas/resultSucess/pvp_victoryUi/victoryBoard/determineButton");
+        RunUntil(() => SceneManager.GetActiveScene().name == "MenuScene", 900);
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 

@@ -1,0 +1,51 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using static BattleTests;
+
+// Jobs 5, 6, 11, 14: enemies and the level end, played from the start through the game's own code.
+public class LevelEndTests
+{
+    private const string Result = "sceneUI/Canvas/resultSucess/";
+
+    [Fact]
+    public void Job14_NextPlaysTheNextLevelCleanWithFreshCounts()
+    {
+        // Level 2 won by the rocket on the boss: its grenadier (2_1_enemy2) is left alive.
+        StartLevel(2, () => FreshGame.Give(GameDefine.EN_ObjectType.ObjectItem, 402, 1));
+        Run("click " + Joy + "/itemManager/item_1", "frames 20", "click " + Joy + "/fireButton", "wait 3");
+        RunUntil(() => Object.FindObjectOfType<SucessBoardManager>() != null, 600);
+        EnemyModel grenadier = Enemy("enemy2");
+        Assert.False(grenadier.dead);
+        Assert.Equal(1, GameStatistics.GetKillEnemyCount());
+
+        // "next" fills the next level's board; its battle button and the board start level 3.
+        Run("send " + Result + "resultSucessImage/next RefreshNextLeve");
+        Assert.Equal("Easy 1-3", GameObject.Find(Result + "nextLevelBoard/Title/info_text").GetComponent<UnityEngine.UI.Text>().text);
+        Run("click " + Result + "nextLevelBoard/battleStart", "send " + Result + "nextLevelBoard/battleStart EnterChooseItemInBattle",
+            "send " + Result + "nextLevelBoard NextLevelBattle");
+        Assert.Equal(0, GameStatistics.GetKillEnemyCount());
+        RunUntil(() => SceneManager.GetActiveScene().name == "loading", 300);
+        RunUntil(() => SceneManager.GetActiveScene().name.StartsWith("mini_") && EnemyBornManager.Instance != null
+            && Enemy("enemy1") != null && Enemy("enemy1").Loaded, 900);
+        Assert.Equal(3, (int)GlobalLevelData.Instance.levelNum);
+        // Only level 3's enemies stand: the grenadier of level 2 went back to its pool.
+        Assert.DoesNotContain(Object.FindObjectsOfType<EnemyModel>(), e => e.name.StartsWith("2_"));
+        Assert.Equal(0, GameStatistics.GetKillEnemyCount());
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
+    public void Job10_LeavingALostBattleStopsItsEnemies()
+    {
+        StartLevel1();
+        RunUntil(() => Object.FindObjectOfType<ReBornManager>() != null, 9000);
+        Run("send ReBornPresent(Clone)/ReBorn ClickButton 0", "frames 5",
+            "click resultFail(Clone)/resultFailImage/exit");
+        RunUntil(() => SceneManager.GetActiveScene().name == "MenuScene", 900);
+        Run("wait 5");
+        Assert.DoesNotContain(Object.FindObjectsOfType<EnemyModel>(), e => e.gameObject.activeInHierarchy);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+}
