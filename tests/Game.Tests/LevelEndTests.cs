@@ -48,4 +48,24 @@ public class LevelEndTests
         Assert.DoesNotContain(Object.FindObjectsOfType<EnemyModel>(), e => e.gameObject.activeInHierarchy);
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
+
+    [Fact]
+    public void Job14_TheLevelTimeRunsOutIntoTheFailBoardOrTheSurviveWin()
+    {
+        // Level 10 gives the player 60 s (level column time): the enemies still stand at 0:00.
+        StartLevel(10);
+        Run("wait 55");
+        Assert.Null(Object.FindObjectOfType<FailBoardManager>());
+        Run("wait 6");
+        Assert.Equal("0 : 00", GameObject.Find("TimeCanvas/timeBg/timeText").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.NotNull(Object.FindObjectOfType<FailBoardManager>());
+        Assert.Equal(1, SaveManager.Instance.loadLevelStatus()[9]);
+
+        // Level 9 is a survive level (level_mode 8): lasting its 60 s wins it.
+        StartLevel(9);
+        Run("wait 61");
+        RunUntil(() => Object.FindObjectOfType<SucessBoardManager>() != null, 600);
+        Assert.Equal(2, SaveManager.Instance.loadLevelStatus()[8]);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
 }
