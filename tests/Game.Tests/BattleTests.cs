@@ -89,7 +89,7 @@ public class BattleTests
         return GameObject.Find(path).GetComponent<UnityEngine.UI.Text>().text;
     }
 
-    private static int Hp()
+    internal static int Hp()
     {
         return int.Parse(TextOf(Joy + "/hpBar/hpProgressText").Split('/')[0]);
     }

@@ -68,4 +68,21 @@ public class LevelEndTests
         Assert.Equal(2, SaveManager.Instance.loadLevelStatus()[8]);
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
+
+    [Fact]
+    public void Job11_BossShootsThenUsesItsRocketSkill()
+    {
+        // The boss of level 2 (type 15, AI/enemy_15): 3 s of fire, then a skill of boss_skill.
+        StartLevel(2);
+        EnemyModel boss = Enemy("enemy1");
+        Assert.False(boss.RpgGun.gameObject.activeSelf);
+        RunUntil(() => boss.RpgGun.gameObject.activeSelf, 150);
+        // Rocket skill (row 2): the launcher out for its param, 1 s, then the shot.
+        float drawn = Time.time;
+        int hp = Hp();
+        RunUntil(() => !boss.RpgGun.gameObject.activeSelf, 60);
+        Assert.InRange(Time.time - drawn, 0.9f, 1.1f);
+        RunUntil(() => Hp() <= hp - 50, 150);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
 }
