@@ -85,4 +85,20 @@ public class LevelEndTests
         RunUntil(() => Hp() <= hp - 50, 150);
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
+
+    [Fact]
+    public void Job11_VehicleEnemiesFightAndTheLevelPlaysToItsEnd()
+    {
+        // Level 11: a tank and a helicopter, then a fort, a UAV and a fortress (AI/enemy_<type>).
+        StartLevel(11);
+        Assert.Equal(25, Enemy("enemy1").enemy_type);
+        Assert.Equal(26, Enemy("enemy2").enemy_type);
+        Run("wait 2");
+        Assert.True(Hp() < 1000);
+        ModeTests.FireUntil(() => Enemy("enemy5") != null && Enemy("enemy5").Loaded, 300, true);
+        Assert.Equal(new[] { 27, 16, 28 }, new[] { "enemy3", "enemy4", "enemy5" }.Select(id => Enemy(id).enemy_type));
+        ModeTests.FireUntil(() => Object.FindObjectOfType<SucessBoardManager>() != null, 300, true);
+        Assert.Equal(5, GameStatistics.GetKillEnemyCount());
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
 }

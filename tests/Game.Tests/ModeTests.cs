@@ -42,7 +42,7 @@ public class ModeTests
 
     // Presses the fire button until done (or the shots run out); with aim, first turns the view
     // (a drag on the joystick area) to the body of the enemy that stands placed.
-    private static void FireUntil(Func<bool> done, int maxShots, bool aim = false)
+    internal static void FireUntil(Func<bool> done, int maxShots, bool aim = false)
     {
         for (int i = 0; i < maxShots && !done(); i++)
         {
