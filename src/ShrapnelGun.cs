@@ -104,7 +104,7 @@ public class ShrapnelGun : MonoBehaviour
             m_ShrapnelProjectile.transform.rotation = this.transform.rotation;
 
             // The projectile learns its damage type and item data here, before it can be fired.
-            vp_TargetEvent<DamageInfo.DamageType,ItemUseData>.Send(m_ShrapnelProjectile, EventName.CREATE_RPG, dt,m_itemData, vp_TargetEventOptions.DontRequireReceiver);
+            vp_TargetEvent<DamageInfo.DamageType,ItemUseData,object>.Send(m_ShrapnelProjectile, EventName.CREATE_RPG, dt,m_itemData, null, vp_TargetEventOptions.DontRequireReceiver);
 
 
             // The flash is placed at the projectile's spawn point, so it shows at the muzzle when

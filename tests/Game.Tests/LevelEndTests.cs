@@ -70,19 +70,33 @@ public class LevelEndTests
     }
 
     [Fact]
-    public void Job11_BossShootsThenUsesItsRocketSkill()
+    public void Job11_BossShootsThenUsesItsSkills()
     {
-        // The boss of level 2 (type 15, AI/enemy_15): 3 s of fire, then a skill of boss_skill.
+        // The boss of level 2 (type 15, AI/enemy_15): its entrance, then 3 s of fire and a skill of
+        // boss_skill in turn.
         StartLevel(2);
         EnemyModel boss = Enemy("enemy1");
-        Assert.False(boss.RpgGun.gameObject.activeSelf);
-        RunUntil(() => boss.RpgGun.gameObject.activeSelf, 150);
-        // Rocket skill (row 2): the launcher out for its param, 1 s, then the shot.
-        float drawn = Time.time;
-        int hp = Hp();
-        RunUntil(() => !boss.RpgGun.gameObject.activeSelf, 60);
-        Assert.InRange(Time.time - drawn, 0.9f, 1.1f);
-        RunUntil(() => Hp() <= hp - 50, 150);
+        // Its entrance shot (CameraConfig 1): the shot camera at Cam_0 for 2 s.
+        Camera shot = GameObject.Find("ConfigCamera(Clone)/Camera").GetComponent<Camera>();
+        Assert.True(shot.enabled);
+        Assert.Equal(new Vector3(0, 3, 12), shot.transform.position);
+        // Both skills come (rocket launcher or shrapnel gun out for the row's param, 1 s), and each
+        // shot hits the player's cover.
+        bool rocket = false, shrapnel = false;
+        for (int i = 0; i < 4 && !(rocket && shrapnel); i++)
+        {
+            RunUntil(() => boss.RpgGun.gameObject.activeSelf || (boss.ShrapnelGun != null && boss.ShrapnelGun.gameObject.activeSelf), 150);
+            GameObject gun = boss.RpgGun.gameObject.activeSelf ? boss.RpgGun.gameObject : boss.ShrapnelGun.gameObject;
+            rocket |= gun == boss.RpgGun.gameObject;
+            shrapnel |= gun != boss.RpgGun.gameObject;
+            float drawn = Time.time;
+            int hp = Hp();
+            RunUntil(() => !gun.activeSelf, 60);
+            Assert.InRange(Time.time - drawn, 0.9f, 1.1f);
+            RunUntil(() => Hp() <= hp - 50, 75);
+        }
+        Assert.True(rocket && shrapnel);
+        Assert.False(shot.enabled);
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 
