@@ -1,0 +1,118 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using static BattleTests;
+
+// Jobs 5, 6, 11, 14: enemies and the level end, played from the start through the game's own code.
+public class LevelEndTests
+{
+    private const string Result = "sceneUI/Canvas/resultSucess/";
+
+    [Fact]
+    public void Job14_NextPlaysTheNextLevelCleanWithFreshCounts()
+    {
+        // Level 2 won by the rocket on the boss: its grenadier (2_1_enemy2) is left alive.
+        StartLevel(2, () => FreshGame.Give(GameDefine.EN_ObjectType.ObjectItem, 402, 1));
+        Run("click " + Joy + "/itemManager/item_1", "frames 20", "click " + Joy + "/fireButton", "wait 3");
+        RunUntil(() => Object.FindObjectOfType<SucessBoardManager>() != null, 600);
+        EnemyModel grenadier = Enemy("enemy2");
+        Assert.False(grenadier.dead);
+        Assert.Equal(1, GameStatistics.GetKillEnemyCount());
+
+        // "next" fills the next level's board; its battle button and the board start level 3.
+        Run("send " + Result + "resultSucessImage/next RefreshNextLeve");
+        Assert.Equal("Easy 1-3", GameObject.Find(Result + "nextLevelBoard/Title/info_text").GetComponent<UnityEngine.UI.Text>().text);
+        Run("click " + Result + "nextLevelBoard/battleStart", "send " + Result + "nextLevelBoard/battleStart EnterChooseItemInBattle",
+            "send " + Result + "nextLevelBoard NextLevelBattle");
+        Assert.Equal(0, GameStatistics.GetKillEnemyCount());
+        RunUntil(() => SceneManager.GetActiveScene().name == "loading", 300);
+        RunUntil(() => SceneManager.GetActiveScene().name.StartsWith("mini_") && EnemyBornManager.Instance != null
+            && Enemy("enemy1") != null && Enemy("enemy1").Loaded, 900);
+        Assert.Equal(3, (int)GlobalLevelData.Instance.levelNum);
+        // Only level 3's enemies stand: the grenadier of level 2 went back to its pool.
+        Assert.DoesNotContain(Object.FindObjectsOfType<EnemyModel>(), e => e.name.StartsWith("2_"));
+        Assert.Equal(0, GameStatistics.GetKillEnemyCount());
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
+    public void Job10_LeavingALostBattleStopsItsEnemies()
+    {
+        StartLevel1();
+        RunUntil(() => Object.FindObjectOfType<ReBornManager>() != null, 9000);
+        Run("send ReBornPresent(Clone)/ReBorn ClickButton 0", "frames 5",
+            "click resultFail(Clone)/resultFailImage/exit");
+        RunUntil(() => SceneManager.GetActiveScene().name == "MenuScene", 900);
+        Run("wait 5");
+        Assert.DoesNotContain(Object.FindObjectsOfType<EnemyModel>(), e => e.gameObject.activeInHierarchy);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
+    public void Job14_TheLevelTimeRunsOutIntoTheFailBoardOrTheSurviveWin()
+    {
+        // Level 10 gives the player 60 s (level column time): the enemies still stand at 0:00.
+        StartLevel(10);
+        Run("wait 55");
+        Assert.Null(Object.FindObjectOfType<FailBoardManager>());
+        Run("wait 6");
+        Assert.Equal("0 : 00", GameObject.Find("TimeCanvas/timeBg/timeText").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.NotNull(Object.FindObjectOfType<FailBoardManager>());
+        Assert.Equal(1, SaveManager.Instance.loadLevelStatus()[9]);
+
+        // Level 9 is a survive level (level_mode 8): lasting its 60 s wins it.
+        StartLevel(9);
+        Run("wait 61");
+        RunUntil(() => Object.FindObjectOfType<SucessBoardManager>() != null, 600);
+        Assert.Equal(2, SaveManager.Instance.loadLevelStatus()[8]);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
+    public void Job11_BossShootsThenUsesItsSkills()
+    {
+        // The boss of level 2 (type 15, AI/enemy_15): its entrance, then 3 s of fire and a skill of
+        // boss_skill in turn.
+        StartLevel(2);
+        EnemyModel boss = Enemy("enemy1");
+        // Its entrance shot (CameraConfig 1): the shot camera at Cam_0 for 2 s.
+        Camera shot = GameObject.Find("ConfigCamera(Clone)/Camera").GetComponent<Camera>();
+        Assert.True(shot.enabled);
+        Assert.Equal(new Vector3(0, 3, 12), shot.transform.position);
+        // Both skills come (rocket launcher or shrapnel gun out for the row's param, 1 s), and each
+        // shot hits the player's cover.
+        bool rocket = false, shrapnel = false;
+        for (int i = 0; i < 4 && !(rocket && shrapnel); i++)
+        {
+            RunUntil(() => boss.RpgGun.gameObject.activeSelf || (boss.ShrapnelGun != null && boss.ShrapnelGun.gameObject.activeSelf), 150);
+            GameObject gun = boss.RpgGun.gameObject.activeSelf ? boss.RpgGun.gameObject : boss.ShrapnelGun.gameObject;
+            rocket |= gun == boss.RpgGun.gameObject;
+            shrapnel |= gun != boss.RpgGun.gameObject;
+            float drawn = Time.time;
+            int hp = Hp();
+            RunUntil(() => !gun.activeSelf, 60);
+            Assert.InRange(Time.time - drawn, 0.9f, 1.1f);
+            RunUntil(() => Hp() <= hp - 50, 75);
+        }
+        Assert.True(rocket && shrapnel);
+        Assert.False(shot.enabled);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
+    public void Job11_VehicleEnemiesFightAndTheLevelPlaysToItsEnd()
+    {
+        // Level 11: a tank and a helicopter, then a fort, a UAV and a fortress (AI/enemy_<type>).
+        StartLevel(11);
+        Assert.Equal(25, Enemy("enemy1").enemy_type);
+        Assert.Equal(26, Enemy("enemy2").enemy_type);
+        Run("wait 2");
+        Assert.True(Hp() < 1000);
+        ModeTests.FireUntil(() => Enemy("enemy5") != null && Enemy("enemy5").Loaded, 300, true);
+        Assert.Equal(new[] { 27, 16, 28 }, new[] { "enemy3", "enemy4", "enemy5" }.Select(id => Enemy(id).enemy_type));
+        ModeTests.FireUntil(() => Object.FindObjectOfType<SucessBoardManager>() != null, 300, true);
+        Assert.Equal(5, GameStatistics.GetKillEnemyCount());
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+}
