@@ -56,8 +56,10 @@ public class ShopTests
         UnityEngine.Main.RunFrames(1);
         Assert.False(FreshGame.Exists("SuccessBuyBoard(Clone)"));
 
-        // The AWP costs 300 diamonds: nothing taken, the diamond offer instead.
+        // The owned M4A1 sorts to the end (the second tile); the AWP, now first, costs 300
+        // diamonds: nothing taken, the diamond offer instead.
         UnityEngine.Main.Execute("click " + Shop + "bottmBg/Icon3");
+        Assert.Equal("Rifle M4A1", Text(Shop + "allScoll/scoll3/content/GoodModel(Clone)[1]/goodName"));
         Buy(3, "AWP_Buy_Icon");
         Assert.True(WeaponDataManager.instance.IsNoHaveGunById(1204));
         Assert.Equal(50, Player.Diamonds);
