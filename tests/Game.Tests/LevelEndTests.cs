@@ -21,10 +21,9 @@ public class LevelEndTests
         Assert.Equal(1, GameStatistics.GetKillEnemyCount());
 
         // "next" fills the next level's board; its battle button and the board start level 3.
-        Run("send " + Result + "resultSucessImage/next RefreshNextLeve");
+        Run("click " + Result + "resultSucessImage/next");
         Assert.Equal("Easy 1-3", GameObject.Find(Result + "nextLevelBoard/Title/info_text").GetComponent<UnityEngine.UI.Text>().text);
-        Run("click " + Result + "nextLevelBoard/battleStart", "send " + Result + "nextLevelBoard/battleStart EnterChooseItemInBattle",
-            "send " + Result + "nextLevelBoard NextLevelBattle");
+        Run("click " + Result + "nextLevelBoard/battleStart");
         Assert.Equal(0, GameStatistics.GetKillEnemyCount());
         RunUntil(() => SceneManager.GetActiveScene().name == "loading", 300);
         RunUntil(() => SceneManager.GetActiveScene().name.StartsWith("mini_") && EnemyBornManager.Instance != null
