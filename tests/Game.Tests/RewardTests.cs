@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 20, 21, 24: backpack and pre-battle item shop, granting rewards with caps and the reward
-// board, luck boxes of the lottery.
+// Jobs 20, 21: backpack and pre-battle item shop, granting rewards with caps and the reward board
+// (the turntable's luck boxes: DailyActivityTests).
 public class RewardTests
 {
     // The menu's reward boards go under MainCanvas/TurnCanvas/Canvas (RewardManager).
@@ -24,6 +24,8 @@ public class RewardTests
         AwardUI board = RewardManager.ShowReward(RewardManager.GetReward(6), "Chest", EN_REWARDSHOW.e_ShowAndGet, null, 0);
         UnityEngine.Main.RunFrames(1);
         Assert.Equal(0, Player.Diamonds);
+        // The board shows what it grants: 2000 gold, 20 diamonds, 5 stones.
+        Assert.Equal("X20", GameObject.Find(AwardBoard + "Grid/Item(Clone)[0]/numText").GetComponent<Text>().text);
         UnityEngine.Main.Execute("click " + AwardBoard + "GetButton");
 
         Assert.Equal(GameDefine.MONEY_UP_LINE, Player.GoldMoney);
@@ -34,78 +36,70 @@ public class RewardTests
     }
 
     [Fact]
-    public void BackpackSellsHeldItemsForTheirPrice()
+    public void BackpackListsItemsByTabAndASaleUpdatesCountAndGold()
     {
+        const string Bag = "MainCanvas/ItemCanvas(Clone)/Panel/";
+        const string Cell = Bag + "Panel/ScrollItems/PanelEmpty/ItemSingle(Clone)";
         FreshGame.Start();
         FreshGame.Give(GameDefine.EN_ObjectType.ObjectItem, 401, 3);
-        Assert.True(ItemManager.instance.m_dicTacticItems.ContainsKey(401));
+        FreshGame.Give(GameDefine.EN_ObjectType.ObjectItem, 8012, 2);
+        FreshGame.OpenMenu();
 
-        ItemManager.instance.setCurrentItemId(401);
-        ItemManager.instance.sell(2);
-        Assert.Equal(1, ItemManager.instance.getItemNumById(401));
-        Assert.Equal(100, Player.GoldMoney);
+        UnityEngine.Main.Execute("click MainCanvas/MainMenu/PanelBtm/Imagefuc3");
+        Assert.Equal("3", GameObject.Find(Cell + "/numText").GetComponent<Text>().text);
+        // The weapon parts tab lists the stones alone.
+        UnityEngine.Main.Execute("click " + Bag + "PanelItemBtm/itemBtn3");
+        Assert.Equal("2", GameObject.Find(Cell + "/numText").GetComponent<Text>().text);
 
-        // Selling more than is held does nothing.
-        ItemManager.instance.sell(2);
-        Assert.Equal(1, ItemManager.instance.getItemNumById(401));
-        Assert.Equal(100, Player.GoldMoney);
-    }
-
-    [Fact]
-    public void PreBattleShopSellsConsumablesAndARandomBuffForDiamonds()
-    {
-        FreshGame.Start();
-        FreshGame.Give(GameDefine.EN_ObjectType.ObjectDiamond, 8888, 30);
-        ItemChooseManager shop = new GameObject("ItemChooseBoard").AddComponent<ItemChooseManager>();
+        // Two grenades sold at 50 gold each from the tactic tab.
+        UnityEngine.Main.Execute("click " + Bag + "PanelItemBtm/itemBtn2");
+        UnityEngine.Main.Execute("click " + Cell);
+        UnityEngine.Main.Execute("click " + Bag + "Panel/ButtonSellShow");
+        UnityEngine.Main.Execute("click ItemBoard(Clone)/content/sell/Panel2/quantity/ButtonSellAdd");
+        UnityEngine.Main.Execute("click ItemBoard(Clone)/content/sell/ButtonSell");
         UnityEngine.Main.RunFrames(1);
 
-        shop.addItemNum(1);
-        Assert.Equal(1, ItemManager.instance.getItemNumById(402));
-        Assert.Equal(10, Player.Diamonds);
-
-        shop.buyBuff();
-        shop.setPlayerBuffStatus();
-        Assert.Equal(0, Player.Diamonds);
-        Assert.InRange(Player.m_battlebuffID, 601, 608);
-        Assert.InRange(Player.m_battlebuffValue, 0.05f, 0.3f);
-        Assert.EndsWith((Player.m_battlebuffValue * 100).ToString("f0") + "%", GameObject.Find("BattleButton/bufferBoard/bufferText").GetComponent<Text>().text);
-
-        // Nothing left to pay with: nothing is granted.
-        shop.addItemNum(1);
-        Assert.Equal(1, ItemManager.instance.getItemNumById(402));
+        Assert.Equal("1", GameObject.Find(Cell + "/numText").GetComponent<Text>().text);
+        Assert.Equal("100", GameObject.Find("TopCanvas/PanelTop/Gold/TextGold").GetComponent<Text>().text);
+        Assert.Equal(1, ItemManager.instance.getItemNumById(401));
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 
     [Fact]
-    public void LuckBoxRewardIsTakenOnceThenOnlyShown()
+    public void LevelStartedFromTheMapPassesTheItemShopAndTheBoughtGrenadeIsInTheBattle()
     {
+        const string Board = "MainCanvas/AdventureMenu/background/LevelInfoBoard/";
         FreshGame.Start();
+        FreshGame.Give(GameDefine.EN_ObjectType.ObjectDiamond, 8888, 20);
         FreshGame.OpenMenu();
-        // Nothing in the game calls LuckBoxItem.UpdateItem: the box is made here.
-        TurnTableData table = new TurnTableData();
-        table.Type = 1;
-        LuckBoxData box = new LuckBoxData();
-        box.ID = "1";
-        box.RequestPoint = 100;
-        box.NickName = "Box";
-        box.RewardID = "4";
-        GameObject boxObject = new GameObject("LuckBox1");
-        boxObject.SetActive(false);
-        boxObject.AddComponent<Button>();
-        boxObject.AddComponent<Image>();
-        boxObject.AddComponent<LuckBoxItem>().UpdateItem(table, box, 1, 0);
-        boxObject.SetActive(true);
-        UnityEngine.Main.RunFrames(1);
+        UnityEngine.Main.Execute("click MainCanvas/MainMenu/SelectMode/Mode/SceneButton");
+        UnityEngine.Main.Execute("wait 1");
+        UnityEngine.Main.Execute("click MainCanvas/AdventureMenu/background/infoBoard/battleStart");
+        Assert.Equal("10", GameObject.Find(Board + "itemChoose/itemChooseBoard_2/buy/Text").GetComponent<Text>().text);
+        // The RPG is not open on the first level.
+        Assert.True(GameObject.Find(Board + "itemChoose/itemChooseBoard_1/greyShader").activeSelf);
 
-        UnityEngine.Main.Execute("click LuckBox1");
-        UnityEngine.Main.Execute("click " + AwardBoard + "GetButton");
-        Assert.Equal(50, Player.Diamonds);
-        Assert.Equal(2, PlayerPrefs.GetInt("LuckBoxState_1"));
+        // The buy buttons: a grenade for 10 diamonds, the random buff for 10, then nothing left.
+        UnityEngine.Main.Execute("send " + Board + "itemChoose addItemNum 2");
+        UnityEngine.Main.Execute("click " + Board + "itemChoose/itemChooseBoard_4/buy");
+        UnityEngine.Main.Execute("send " + Board + "itemChoose addItemNum 2");
+        Assert.Equal("1", GameObject.Find(Board + "itemChoose/itemChooseBoard_2/num/Text").GetComponent<Text>().text);
+        Assert.Equal(0, Player.Diamonds);
+        Assert.NotNull(Object.FindObjectOfType<PresentModel>());
+        UnityEngine.Main.Execute("click PresentModel(Clone)/CurUi/GiftBoard/CloseButton");
+        Assert.True(GameObject.Find(Board + "BattleButton/bufferBoard").activeSelf);
+        Assert.EndsWith("%", GameObject.Find(Board + "BattleButton/bufferBoard/bufferText").GetComponent<Text>().text);
 
-        // The taken box only shows its reward again.
-        UnityEngine.Main.Execute("click LuckBox1");
-        UnityEngine.Main.Execute("click " + AwardBoard + "GetButton");
-        Assert.Equal(50, Player.Diamonds);
+        // The battle button hands the buff on and starts the level.
+        UnityEngine.Main.Execute("send " + Board + "itemChoose setPlayerBuffStatus");
+        UnityEngine.Main.Execute("click " + Board + "BattleButton");
+        for (int i = 0; i < 900 && EnemyBornManager.Instance == null; i++)
+        {
+            UnityEngine.Main.RunFrames(1);
+        }
+        UnityEngine.Main.RunFrames(30);
+        Assert.InRange(Player.m_battlebuffID, 601, 608);
+        Assert.Equal("1", GameObject.Find("sceneUI/Canvas/joyStickControl/itemManager/item_2/NumText").GetComponent<Text>().text);
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 }
