@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The slide into a cover at the end of a run, to the side the role faces.
+/// The slide into a cover at the end of a run, to the side the role faces; when the slide clip has
+/// run (0.5 s) the role crouches behind the cover.
 /// </summary>
 public class ActionSlide : BaseAction
 {
@@ -14,9 +15,17 @@ public class ActionSlide : BaseAction
     public override void ActionHandle()
     {
         if (GetDir() < 0)
-            ChangeStateRecover("State", GameDefine.RoleActionType.E_SlideLeft, false, 0.2f);
+            ChangeStateRecover("State", GameDefine.RoleActionType.E_SlideLeft, true, 0.5f);
         else
-            ChangeStateRecover("State", GameDefine.RoleActionType.E_SlideRight, false, 0.2f);
+            ChangeStateRecover("State", GameDefine.RoleActionType.E_SlideRight, true, 0.5f);
         m_RoleController.CameraMoveThird();
+    }
+
+    public override void StateRecover(object _value)
+    {
+        if (m_Act)
+        {
+            vp_GlobalEvent<GameDefine.ActionEvent, int>.Send(EventName.ACTIONEVENT, GameDefine.ActionEvent.Event_Crouch, m_RoleID);
+        }
     }
 }

@@ -8,7 +8,7 @@ using Xunit;
 // Jobs 8-14: the first adventure level played from its start on the stand-in, through the game's
 // own code: the menu's adventure map starts level 1, `loading` loads its scene, then the player
 // aims (drag) and fires (the fire button) with typed commands.
-public class BattleTests
+public partial class BattleTests
 {
     private const string Joy = "sceneUI/Canvas/joyStickControl";
     private const string Modes = "MainCanvas/MainMenu/SelectMode/Mode/";
@@ -142,10 +142,11 @@ public class BattleTests
         Transform role = GameObject.Find("Player/Police").transform;
         Assert.InRange(role.position.x, -0.1f, 0.1f);
 
-        // barrier_1 (x -2), barrier_2 (x 0), barrier_3 (x 2): left from the middle, then back.
+        // barrier_1 (x -2), barrier_2 (x 0), barrier_3 (x 2): left from the middle, then straight
+        // back (the slide into a cover ends crouching behind it, from where the next move runs).
         Run("click " + Joy + "/leftDirection", "wait 2");
         Assert.InRange(role.position.x, -2.1f, -1.5f);
-        Run("click " + Joy + "/fireButton", "frames 10", "click " + Joy + "/rightDirection", "wait 2");
+        Run("click " + Joy + "/rightDirection", "wait 2");
         Assert.InRange(role.position.x, -0.5f, 0.5f);
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
@@ -291,8 +292,8 @@ public class BattleTests
             FreshGame.Give(GameDefine.EN_ObjectType.ObjectWeapen, 1301, 1);
         });
         PlayerData data = vp_GlobalEventReturn<PlayerData>.Send(EventName.GETPLAYERDATA);
-        // The weapon button (ChangeWeapon.ClickChangeButton and its UIChangeWeapon) plays the
-        // player's swap: rifle -> sniper -> machine gun -> rifle.
+        // The weapon button (ChangeWeapon.ClickChangeButton) plays the player's swap, whose start
+        // turns the HUD to the next gun (UICHANGEWEAPON): rifle -> sniper -> machine gun -> rifle.
         SwitchWeapon();
         Assert.Equal(1201, (int)data.WeaponData.wpn_ID);
         Assert.Equal("5/5", TextOf(Joy + "/wp_change/reloadbulletNum"));
@@ -310,7 +311,7 @@ public class BattleTests
 
     private static void SwitchWeapon()
     {
-        Run("send " + Joy + "/wp_change ClickChangeButton 1", "send " + Joy + "/wp_change UIChangeWeapon", "frames 30");
+        Run("send " + Joy + "/wp_change ClickChangeButton 1", "frames 30");
     }
 
     [Fact]

@@ -73,6 +73,7 @@ namespace UnityEngine
         //   wait SECONDS        run the frames of that much time (1/30 s each)
         //   tap                 a touch/mouse press and release over two frames
         //   click PATH          pointer down/up/click on that object (PlayerPointer.Click)
+        //   hold PATH SECONDS   pointer down on that object, that long, then up and click (PlayerPointer.Hold)
         //   drag PATH DX DY     a drag from that object (PlayerPointer.Drag)
         //   send PATH METHOD [ARG...]   SendMessage(METHOD, ARG) to that object
         //   key NAME            a key down, then up, for Input.GetKeyDown/GetKeyUp ("a", "space", "escape")
@@ -111,6 +112,15 @@ namespace UnityEngine
                             if (go != null)
                             {
                                 PlayerPointer.Click(go);
+                            }
+                        }
+                        break;
+                    case "hold":
+                        {
+                            GameObject go = Lookup(words[1]);
+                            if (go != null)
+                            {
+                                PlayerPointer.Hold(go, float.Parse(words[2], CultureInfo.InvariantCulture));
                             }
                         }
                         break;

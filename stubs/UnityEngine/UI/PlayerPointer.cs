@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the pointer of the player's typed commands `click PATH` and `drag PATH DX DY`.
+// Stand-in for the Unity engine: the pointer of the player's typed commands `click PATH`, `hold PATH SECONDS` and `drag PATH DX DY`.
 // It sends the events a touch on that object would get from Unity's input module: the pointer-down goes to the
 // first object from the target up its parents that handles it, the up and click to the pressed object, and a drag
 // to the first drag handler up the parents (begin, a few drag steps, end, then the drop).
@@ -20,6 +20,26 @@ namespace UnityEngine
             }
             PointerEventData data = Press(go);
             Release(go, data);
+        }
+
+        // A hold is a finger that goes down on the object, stays there for that many seconds of
+        // frames and lifts (pointer down, then up and click).
+        public static void Hold(GameObject go, float seconds)
+        {
+            if (go == null)
+            {
+                return;
+            }
+            PointerEventData data = null;
+            List<Action> frames = new List<Action>();
+            frames.Add(() => data = Press(go));
+            int held = Math.Max(1, (int)Math.Ceiling(seconds / Time.FrameSeconds - 0.001f));
+            for (int i = 1; i < held; i++)
+            {
+                frames.Add(() => { });
+            }
+            frames.Add(() => Release(go, data));
+            Input.Queue(frames.ToArray());
         }
 
         // A drag is a finger that goes down, moves a few steps and lifts, one step a frame (as touches in
