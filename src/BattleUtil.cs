@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// Hit tests and attack values of the battle. The Attack* methods find what a shot, a melee blow
 /// or a blast reaches on the given layers, store the hit in the DamageInfo and send DAMAGE to the
-/// damage root of each object hit. GetAttackStu works out the attack of a damage from its source:
+/// damage root of each object hit (a player's bullet on an enemy also shows the crosshair's hit
+/// marker: PLAYER_GUN_ENEMY). GetAttackStu works out the attack of a damage from its source:
 /// the player's weapon (with critical hits and a head-shot weight), an enemy's attack, a cannon's
 /// weapon or an item's damage range; a damage that already carries a value keeps it.
 /// </summary>
@@ -199,6 +200,10 @@ public class BattleUtil
         if (root != null)
         {
             vp_TargetEvent<DamageInfo>.Send(root, EventName.DAMAGE, damage, vp_TargetEventOptions.DontRequireReceiver);
+        }
+        if (damage.Type == DamageInfo.DamageType.PlayerBullet && hitInfo.collider.gameObject.layer == Layers.Enemy)
+        {
+            vp_GlobalEvent.Send(EventName.PLAYER_GUN_ENEMY);
         }
     }
 }

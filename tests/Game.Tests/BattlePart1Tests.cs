@@ -40,4 +40,54 @@ public partial class BattleTests
         Assert.Equal("0", TextOf(Joy + "/itemManager/item_2/NumText"));
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
+
+    [Fact]
+    public void Job8_AimAssistTurnsTheViewOntoTheHeadNearTheCrosshair()
+    {
+        // The settings' assist switch is turned on in the menu before the level starts.
+        StartLevel1(null, () => Run("click TopCanvas/PanelTop/BackBtnImage", "click SettingPanelBoard(Clone)/bg/aimSwitch",
+            "click SettingPanelBoard(Clone)/bg/back"));
+        Assert.Equal("Body", Sight().name);
+        // A drag above the middle soldier's head: the assist brings the view onto the head.
+        Run("drag " + Joy + " 0 25", "wait 1");
+        Collider sight = Sight();
+        Assert.Equal("Head", sight.name);
+        Assert.Same(Enemy("enemy1").gameObject, ColliderCache.Instance.GetRoot(sight.gameObject));
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    // What the centre of the view meets of what the player's shots can hit.
+    private static Collider Sight()
+    {
+        Transform cam = Camera.main.transform;
+        RaycastHit hit;
+        return Physics.Raycast(new Ray(cam.position, cam.forward), out hit, 100f, Layers.Mask.PlayerBlockers) ? hit.collider : null;
+    }
+
+    [Fact]
+    public void Job8_CrosshairOnAnEnemyShowsItsPlateAndHitsShowTheHitMarker()
+    {
+        StartLevel1();
+        string cross = Joy + "/Crosshair/FireCrosshair/";
+        Transform plate = Enemy("enemy1").GetComponentInChildren<NamePlate>(true).transform;
+        // The crosshair on the middle soldier turns red and shows its name and HP bar over its head.
+        Assert.Equal(Color.red, GameObject.Find(cross + "CrosshairImage/crossFireLeft").GetComponent<UnityEngine.UI.Image>().color);
+        Assert.True(plate.Find("namePlate").gameObject.activeSelf);
+        Assert.InRange(plate.position.y, 2.2f, 2.3f);
+
+        // A hit shows the hit marker for a moment and lowers the bar.
+        Run("click " + Joy + "/fireButton");
+        Assert.True(GameObject.Find(cross + "CrossFireHit").activeSelf);
+        Run("frames 6");
+        Assert.Null(GameObject.Find(cross + "CrossFireHit"));
+        Assert.Equal(Enemy("enemy1").Enemy_CurrentHp / 100f, plate.Find("namePlate/Panel/blood").GetComponent<UnityEngine.UI.Image>().fillAmount, 3);
+
+        // Off the enemy (the view raised to the sky) the crosshair is white and the plate shows the
+        // soldier's icon in place of the bar.
+        Run("drag " + Joy + " 0 -300", "frames 5");
+        Assert.Equal(Color.white, GameObject.Find(cross + "CrosshairImage/crossFireLeft").GetComponent<UnityEngine.UI.Image>().color);
+        Assert.False(plate.Find("namePlate").gameObject.activeSelf);
+        Assert.True(plate.Find("EiconbgCav").gameObject.activeSelf);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
 }

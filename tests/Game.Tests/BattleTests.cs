@@ -21,7 +21,7 @@ public partial class BattleTests
     private const float DragToSide = 76f;
     private const float DragToHead = 17f;
 
-    private static void StartLevel1(Action prepare = null)
+    private static void StartLevel1(Action prepare = null, Action inMenu = null)
     {
         FreshGame.Start();
         prepare?.Invoke();
@@ -30,7 +30,9 @@ public partial class BattleTests
         // adventure map's level info board starts level 1 (StartBattle.StartLoading).
         Run("send TitleMain StartGame");
         RunUntil(() => SceneManager.GetActiveScene().name == "MenuScene", 900);
-        Run("frames 5", "click " + Modes + "SceneButton", "wait 1", "click " + Map + "infoBoard/battleStart",
+        Run("frames 5");
+        inMenu?.Invoke();
+        Run("click " + Modes + "SceneButton", "wait 1", "click " + Map + "infoBoard/battleStart",
             "send " + Map + "LevelInfoBoard StartLoading");
         RunUntil(() => SceneManager.GetActiveScene().name.StartsWith("mini_") && EnemyBornManager.Instance != null
             && Enemy("enemy1") != null && Enemy("enemy1").Loaded, 900);

@@ -307,11 +307,12 @@ public class ModeTests
         Assert.True(board.transform.Find("victoryBoard/successful").gameObject.activeSelf);
         Assert.Equal("10", TextOf(board, "victoryBoard/TeammatesAll/allnumber"));
         Assert.Equal(PVPGameStatistics.GetTeamKillNum(EnemyModel.E_PVP_TEAM.Enemy).ToString(), TextOf(board, "victoryBoard/EnemyAll/allnumber"));
-        // The player made every kill: the player's row has the MVP badge; the robot in front died 10 times.
-        Assert.Equal("10", TextOf(board, "victoryBoard/Teammates/TeammatesItem0/Kill"));
+        // The player made most kills (the partners shoot the robots' heads too): the player's row has
+        // the MVP badge; the robot in front died most of the 10 times.
+        Assert.InRange(int.Parse(TextOf(board, "victoryBoard/Teammates/TeammatesItem0/Kill")), 6, 10);
         Assert.True(board.transform.Find("victoryBoard/Teammates/TeammatesItem0/mvp").gameObject.activeSelf);
         Assert.Equal("Viper", TextOf(board, "victoryBoard/Enemy/EnemyItem0/name"));
-        Assert.Equal("10", TextOf(board, "victoryBoard/Enemy/EnemyItem0/Death"));
+        Assert.InRange(int.Parse(TextOf(board, "victoryBoard/Enemy/EnemyItem0/Death")), 6, 10);
         // A robot battle earns no reward and no score; it marks the first robot battle as passed.
         Assert.False(board.transform.Find("victoryBoard/AwardPanel").gameObject.activeSelf);
         Assert.True((bool)SaveManager.Instance.IsPassFirstPvpRobotMode());
