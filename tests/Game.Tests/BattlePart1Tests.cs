@@ -90,4 +90,22 @@ public partial class BattleTests
         Assert.True(plate.Find("EiconbgCav").gameObject.activeSelf);
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
+
+    [Fact]
+    public void Job9_CrouchingBehindTheCoverTakesFarLessDamageThanStanding()
+    {
+        // Standing behind the middle cover (barrier_2) for 15 s, then crouched behind it for 15 s:
+        // the cover (the level's player_blindageHP 500) stops the shots at the crouching player.
+        StartLevel1();
+        int start = Hp();
+        Run("wait 15");
+        int lostStanding = start - Hp();
+        Assert.InRange(lostStanding, 100, 400);
+        Run("click " + Joy + "/crouchButton", "frames 20");
+        int crouched = Hp();
+        Run("wait 15");
+        Assert.InRange(crouched - Hp(), 0, lostStanding / 4);
+        Assert.InRange(GameObject.Find("barrier/barrier_2/break_1").GetComponent<BlindageDamage>().CurrentHp, 1f, 499f);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
 }

@@ -176,9 +176,10 @@ public class ModeTests
         ToMenu();
         int gold = Gold;
         StartEndless();
-        // Two waves down; in the third the player holds fire until the soldier's fire kills him.
+        // Two waves down; in the third the player holds fire until the soldier's fire kills him
+        // (crouched at his new place, only the shots at his head reach him).
         FireUntil(() => GameStatistics.GetKillEnemyCount() == 2, 300, true);
-        RunUntil(() => Board<ReBornManager>() != null, 9000);
+        RunUntil(() => Board<ReBornManager>() != null, 15000);
         Run("send ReBornPresent(Clone)/ReBorn ClickButton 0", "frames 5");
         Assert.Null(Board<ReBornManager>());
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Animator (parameters, current state per layer, state lengths, animation events and simple transitions from a layout string), legacy Animation, AnimationClip, controllers, ParticleSystem, NavMeshAgent, and WorldTick that advances them once a frame. Nothing is drawn.
+// Stand-in for the Unity engine: Animator (parameters, current state per layer, state lengths, animation events, simple transitions and child poses from a layout string), legacy Animation, AnimationClip, controllers, ParticleSystem, NavMeshAgent, and WorldTick that advances them once a frame. Nothing is drawn.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -18,7 +18,10 @@ namespace UnityEngine
     // A name may carry its layer index ("1/ReloadRight") and a layer path ("BaseLayer.Dead").
     // "Param=value" stands in for the controller's transitions: when a Set call makes all of them hold,
     // the layer enters the state (a bool is "Param=true"). "->Next" enters Next once a state that does
-    // not loop has run its length. A state the layout does not list lasts one second.
+    // not loop has run its length. "pose Child=(x,y,z)&Child2=(x,y,z)" stands in for a clip moving
+    // bones: while the state plays on layer 0, those children of the animator's object stand at those
+    // local positions (and go back where they began when a state without them plays).
+    // A state the layout does not list lasts one second.
     internal sealed class StateSpec
     {
         public string Name;
@@ -29,6 +32,7 @@ namespace UnityEngine
         public string Next;
         public List<KeyValuePair<string, string>> When = new List<KeyValuePair<string, string>>();
         public List<KeyValuePair<float, string>> Events = new List<KeyValuePair<float, string>>();
+        public Dictionary<string, Vector3> Poses = new Dictionary<string, Vector3>();
 
         public static List<StateSpec> Parse(string text)
         {
@@ -72,6 +76,17 @@ namespace UnityEngine
                     if (p.StartsWith("->", StringComparison.Ordinal))
                     {
                         s.Next = p.Substring(2).Trim();
+                        continue;
+                    }
+                    if (p.StartsWith("pose ", StringComparison.Ordinal))
+                    {
+                        foreach (string c in p.Substring(5).Split('&'))
+                        {
+                            int eq = c.IndexOf('=');
+                            string[] n = c.Substring(eq + 1).Trim().Trim('(', ')').Split(',');
+                            s.Poses[c.Substring(0, eq).Trim()] = new Vector3(float.Parse(n[0], CultureInfo.InvariantCulture),
+                                float.Parse(n[1], CultureInfo.InvariantCulture), float.Parse(n[2], CultureInfo.InvariantCulture));
+                        }
                         continue;
                     }
                     if (p.IndexOf('=') > 0)
@@ -205,7 +220,7 @@ namespace UnityEngine
     {
         internal static readonly List<Animator> s_All = new List<Animator>();
 
-        // Layout: "Name:length[:method@time,...][:Param=value][:->Next][:loop];..." (see StateSpec);
+        // Layout: "Name:length[:method@time,...][:Param=value][:->Next][:loop][:pose Child=(x,y,z)];..." (see StateSpec);
         // the first state of a layer is its default state.
         public string states;
         public float speed = 1f;
@@ -223,6 +238,8 @@ namespace UnityEngine
         private readonly Dictionary<int, int> m_Ints = new Dictionary<int, int>();
         private readonly Dictionary<int, bool> m_Bools = new Dictionary<int, bool>();
         private readonly Dictionary<int, LayerState> m_Layers = new Dictionary<int, LayerState>();
+        // Where each posed child stood before any pose moved it.
+        private readonly Dictionary<Transform, Vector3> m_Rest = new Dictionary<Transform, Vector3>();
         [NonSerialized]
         private List<StateSpec> m_Specs;
         [NonSerialized]
@@ -505,6 +522,31 @@ namespace UnityEngine
                     ls.Spec.FireEvents(gameObject, 0f, over);
                     ls.Time = over;
                 }
+            }
+            Pose();
+        }
+
+        // Puts the children that a state poses where layer 0's current state wants them.
+        private void Pose()
+        {
+            StateSpec current = Layer(0).Spec;
+            foreach (StateSpec s in Specs)
+            {
+                foreach (string child in s.Poses.Keys)
+                {
+                    foreach (Transform t in transform)
+                    {
+                        if (t.name == child && !m_Rest.ContainsKey(t))
+                        {
+                            m_Rest[t] = t.localPosition;
+                        }
+                    }
+                }
+            }
+            foreach (KeyValuePair<Transform, Vector3> rest in m_Rest)
+            {
+                Vector3 at;
+                rest.Key.localPosition = current != null && current.Poses.TryGetValue(rest.Key.name, out at) ? at : rest.Value;
             }
         }
 
