@@ -296,9 +296,11 @@ public partial class BattleTests
         PlayerData data = vp_GlobalEventReturn<PlayerData>.Send(EventName.GETPLAYERDATA);
         // The weapon button (ChangeWeapon.ClickChangeButton) plays the player's swap, whose start
         // turns the HUD to the next gun (UICHANGEWEAPON): rifle -> sniper -> machine gun -> rifle.
+        Transform scope = GameObject.Find(Joy + "/Crosshair/snipeCrossHair").transform.Find("snipeCrossHairImage");
         SwitchWeapon();
         Assert.Equal(1201, (int)data.WeaponData.wpn_ID);
         Assert.Equal("5/5", TextOf(Joy + "/wp_change/reloadbulletNum"));
+        Assert.True(scope.gameObject.activeSelf);
         // The sniper (fire power 120 at its third star) fells the 100 HP soldier with one shot.
         Fire(1);
         Assert.True(Enemy("enemy1").dead);
@@ -306,6 +308,7 @@ public partial class BattleTests
         SwitchWeapon();
         Assert.Equal(1301, (int)data.WeaponData.wpn_ID);
         Assert.Equal("100/100", TextOf(Joy + "/wp_change/reloadbulletNum"));
+        Assert.False(scope.gameObject.activeSelf);
         SwitchWeapon();
         Assert.Equal(1101, (int)data.WeaponData.wpn_ID);
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
