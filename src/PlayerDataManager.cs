@@ -31,7 +31,8 @@ public class PlayerDataManager
 
     /// <summary>
     /// The music and sound switches of the settings (SwitchManager) send MUSIC and EFFECT with the
-    /// new "closed" state: the audio manager follows it and the setting is saved at once.
+    /// new "closed" state: the audio manager follows it and the setting is saved at once; the
+    /// scene's music (SingleAudioSource) stops or plays again through MUSICSTOP.
     /// </summary>
     private PlayerDataManager()
     {
@@ -44,6 +45,7 @@ public class PlayerDataManager
         P_playerinfo.m_IsMusicClose = close;
         AudioMusicManager.IsMusicClose = close;
         SaveManager.Instance.SavePlayerInfo(P_playerinfo);
+        vp_GlobalEvent<bool>.Send(EventName.MUSICSTOP, close);
     }
 
     private void OnEffectSwitch(bool close)
@@ -73,8 +75,8 @@ public class PlayerDataManager
     }
 
     /// <summary>
-    /// Adds (or with a negative value spends) diamonds; false and no change when there are not
-    /// enough.
+    /// Adds (or with a negative value spends) diamonds and tells the screens (PLAYERDATACHANGE);
+    /// false and no change when there are not enough.
     /// </summary>
     public bool DiamondsChange(int num)
     {
@@ -85,6 +87,7 @@ public class PlayerDataManager
         }
         P_playerinfo.m_Diamonds = System.Math.Min(now + num, GameDefine.MONEY_UP_LINE);
         SaveManager.Instance.SavePlayerInfo(P_playerinfo);
+        vp_GlobalEvent.Send(EventName.PLAYERDATACHANGE);
         return true;
     }
 
@@ -97,6 +100,7 @@ public class PlayerDataManager
         }
         P_playerinfo.m_GoldMoney = System.Math.Min(now + num, GameDefine.MONEY_UP_LINE);
         SaveManager.Instance.SavePlayerInfo(P_playerinfo);
+        vp_GlobalEvent.Send(EventName.PLAYERDATACHANGE);
         return true;
     }
 

@@ -32,6 +32,10 @@ public class DailyTests : IClassFixture<GameServerFixture>
         Assert.Equal(1, (int)SaveManager.Instance.LoadSignInDay());
         Assert.Equal(1000, PlayerDataManager.GetInstance().GoldMoney);
         Assert.Equal(DateTime.Now.Date, SaveManager.Instance.LoadSignInDate().Date);
+        // The reward popup shows what was granted: its icon and count.
+        Transform shown = GameObject.Find("SevenDaySignInBoard(Clone)/Board/GetBoard/ScrollRect/GridLayout/AdvancedRewardItems").transform;
+        Assert.Equal("X1000", shown.Find("numText").GetComponent<Text>().text);
+        Assert.NotNull(shown.Find("iconImage").GetComponent<Image>().sprite);
 
         // The same day the claim button is off: another click grants nothing.
         SevenDaySignInBoard board = UnityEngine.Object.FindObjectOfType<SevenDaySignInBoard>();
@@ -91,7 +95,8 @@ public class DailyTests : IClassFixture<GameServerFixture>
     public void ValentineSignInGrantsTheNextDayOnceAgainstTheServerTime()
     {
         FreshGame.Start();
-        SingletonCS<ValentineMgr>.Instance.ShowUI();
+        FreshGame.OpenMenu();
+        UnityEngine.Main.Execute("click MainCanvas/MainMenu/ValentineButton");
         FreshGame.RunFramesUntil(() => UnityEngine.Object.FindObjectOfType<UIValentine>() != null);
         UIValentine panel = UnityEngine.Object.FindObjectOfType<UIValentine>();
         Assert.True(panel.btnGetAwardYellow.gameObject.activeSelf);
@@ -108,7 +113,7 @@ public class DailyTests : IClassFixture<GameServerFixture>
         // Closed and opened again the same day: today stays taken.
         UnityEngine.Main.Execute("click valentine_ui(Clone)/Board/btnClose");
         UnityEngine.Main.RunFrames(1);
-        SingletonCS<ValentineMgr>.Instance.ShowUI();
+        UnityEngine.Main.Execute("click MainCanvas/MainMenu/ValentineButton");
         FreshGame.RunFramesUntil(() => UnityEngine.Object.FindObjectOfType<UIValentine>() != null);
         panel = UnityEngine.Object.FindObjectOfType<UIValentine>();
         Assert.False(panel.btnGetAwardYellow.gameObject.activeSelf);
