@@ -104,7 +104,8 @@ public class PvpTests : IClassFixture<GameServerFixture>
         ModeTests.RunUntil(() => SceneManager.GetActiveScene().name == "mini_endless" && EnemyBornManager.Instance != null, 900);
         UnityEngine.Main.Execute("wait 2");
         ModeTests.FireUntil(() => GameStatistics.GetKillEnemyCount() == 2, 300, true);
-        ModeTests.RunUntil(() => ModeTests.Board<ReBornManager>() != null, 9000);
+        // Crouched at his new place, only the shots at his head reach him.
+        ModeTests.RunUntil(() => ModeTests.Board<ReBornManager>() != null, 15000);
         UnityEngine.Main.Execute("send ReBornPresent(Clone)/ReBorn ClickButton 0");
         return ModeTests.Board<SucessBoardManager2>().transform.Find("endCounts/shockWaveCount").GetComponent<Text>().text;
     }
