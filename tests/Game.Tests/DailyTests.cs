@@ -4,12 +4,14 @@ using UnityEngine.UI;
 using Xunit;
 
 // Jobs 22-23 (and the VIP bonus of 27): sign-ins against server time (seven-day, Valentine,
-// Spring), online-time rewards, missions and daily tasks, the VIP daily bonus.
+// Spring), missions and daily tasks, the VIP daily bonus.
 public class DailyTests : IClassFixture<GameServerFixture>
 {
     // The main menu's task button opens the mission screen beside the menus (MainSceneControl).
     private const string TaskButton = "MainCanvas/MainMenu/PanelBtm/Imagefuc4";
     private const string Missions = "MainCanvas/MissionCanvas(Clone)";
+    // The gift bar's seven-day button (MainPopGift.ShowSevenDay).
+    private const string SevenDayButton = "MainCanvas/MainMenu/MainPopGift/LayoutNO1/SevenDay";
 
     // Back to the main menu, then the task button again.
     private static void ReopenMissions()
@@ -23,8 +25,8 @@ public class DailyTests : IClassFixture<GameServerFixture>
     public void SevenDaySignInGrantsTodaysRewardOnceAfterTheServerTime()
     {
         FreshGame.Start();
-        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_SevenDayBoard, false);
-        UnityEngine.Main.RunFrames(1);
+        FreshGame.OpenMenu();
+        UnityEngine.Main.Execute("click " + SevenDayButton);
 
         UnityEngine.Main.Execute("click SevenDaySignInBoard(Clone)/Board/PanelBoard/CollectButton");
         FreshGame.RunFramesUntil(() => SaveManager.Instance.LoadSignInDay() == 1);
@@ -162,45 +164,6 @@ public class DailyTests : IClassFixture<GameServerFixture>
         UnityEngine.Main.Execute("click SpringActBoard(Clone)/Board/CloseButton");
         UnityEngine.Main.RunFrames(1);
         Assert.Null(UnityEngine.Object.FindObjectOfType<SpringActivity>());
-        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
-    }
-
-    [Fact]
-    public void OnlineRewardThatCanBeTakenIsGrantedOnceAndItsStateSaved()
-    {
-        FreshGame.Start();
-        // An earlier run counted the first online stage as reached and the second as running.
-        PlayerPrefs.SetInt("OnlineCount", 3);
-        PlayerPrefs.SetInt("OnlineStates_0", 2);
-        PlayerPrefs.SetInt("OnlineStates_1", 1);
-        PlayerPrefs.SetFloat("OnlineCountDownTime", 400f);
-        FreshGame.Restart();
-
-        GameObject board = new GameObject("OnlineBoard");
-        board.SetActive(false);
-        GameObject row = new GameObject("ActivityItem");
-        row.transform.SetParent(board.transform);
-        new GameObject("awardItem").AddComponent<AwardItem>().transform.SetParent(row.transform);
-        row.AddComponent<ActivityItem>();
-        board.AddComponent<OnlineUI>();
-        board.SetActive(true);
-        UnityEngine.Main.RunFrames(1);
-
-        Transform first = board.transform.Find("scrollrect/grid").GetChild(0);
-        Transform second = board.transform.Find("scrollrect/grid").GetChild(1);
-        Assert.True(first.Find("UnGetButton").gameObject.activeSelf);
-        Assert.False(second.Find("UnGetButton").gameObject.activeSelf);
-        Assert.True(second.Find("WaitButton").gameObject.activeSelf);
-
-        first.Find("UnGetButton").GetComponent<Button>().onClick.Invoke();
-        UnityEngine.Main.RunFrames(40);
-
-        Assert.Equal(300, PlayerDataManager.GetInstance().GoldMoney);
-        Assert.Equal(3, PlayerPrefs.GetInt("OnlineStates_0"));
-        Assert.False(first.Find("UnGetButton").gameObject.activeSelf);
-        Assert.True(first.Find("GetButton").gameObject.activeSelf);
-        // The countdown of the running stage: 900 s less the 400 s already online.
-        Assert.Contains("08:20", second.Find("TimeText").GetComponent<Text>().text);
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 

@@ -104,7 +104,7 @@ public class WeaponTests
     }
 
     [Fact]
-    public void HonorShopFromTheWeaponScreenSellsAGunForHonor()
+    public void HonorShopFromTheWeaponScreenSellsAGunAndFragmentsForHonor()
     {
         ReturningPlayer();
         const string Shop = "MainCanvas/WeaponCanvas(Clone)/HonorShopUI/";
@@ -121,6 +121,14 @@ public class WeaponTests
         Assert.False(WeaponDataManager.instance.IsNoHaveGunById(1104));
         Assert.Equal("100", Text(Shop + "Middile/HonorNum"));
         Assert.True(Active(Card + "haveImg"));
+
+        // The item tab sells fragments for honor.
+        HonorGoods fragments = HonorShopManager.Instance.GetGoddsList(2)[0];
+        Assert.Equal((int)GameDefine.EN_ObjectType.ObjectItem, fragments.GrantType);
+        FreshGame.Give(GameDefine.EN_ObjectType.ObjectHonor, 0, fragments.Price);
+        Run("click " + Shop + "Down/Grid/itemButton", "click " + Card + "buy");
+        Assert.Equal(fragments.GrantNum, (int)WeapoCompositionData.Instance.GetDebris(fragments.GrantID));
+        Assert.Equal(100, CurrencyManager.Instance.GetHonorNum());
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 
