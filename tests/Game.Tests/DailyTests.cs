@@ -56,23 +56,22 @@ public class DailyTests : IClassFixture<GameServerFixture>
         // The previous run signed day 1 yesterday.
         PlayerPrefs.SetInt("SignInDay", 1);
         PlayerPrefs.SetString("SignInDate", DateTime.Now.AddDays(-1).ToString());
-        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_SevenDayBoard, false);
-        UnityEngine.Main.RunFrames(1);
+        FreshGame.OpenMenu();
+        UnityEngine.Main.Execute("click " + SevenDayButton);
         UnityEngine.Main.Execute("click SevenDaySignInBoard(Clone)/Board/PanelBoard/CollectButton");
         FreshGame.RunFramesUntil(() => SaveManager.Instance.LoadSignInDay() == 2);
 
         Assert.Equal(2, (int)SaveManager.Instance.LoadSignInDay());
         Assert.Equal(20, PlayerDataManager.GetInstance().Diamonds);
 
-        // All seven days taken: the board offers nothing more.
+        // All seven days taken: the gift bar offers the board no more.
         UnityEngine.Main.Execute("click SevenDaySignInBoard(Clone)/Board/TitleBoard/CloseButton");
         PlayerPrefs.SetInt("SignInDay", 7);
         PlayerPrefs.SetString("SignInDate", DateTime.Now.AddDays(-1).ToString());
-        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_SevenDayBoard, false);
-        UnityEngine.Main.RunFrames(1);
-        SevenDaySignInBoard board = UnityEngine.Object.FindObjectOfType<SevenDaySignInBoard>();
-        Assert.Single(UnityEngine.Object.FindObjectsOfType<SevenDaySignInBoard>());
-        Assert.False(board.transform.Find("PanelBoard/CollectButton").GetComponent<UnityEngine.UI.Button>().interactable);
+        FreshGame.Restart();
+        FreshGame.OpenMenu();
+        Assert.False(UnityEngine.Object.FindObjectOfType<MainPopGift>().transform.Find("LayoutNO1/SevenDay").gameObject.activeSelf);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<SevenDaySignInBoard>());
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 
