@@ -95,18 +95,18 @@ public class ActivityTests
         Assert.Equal("15/15", chest.Find("StarCount").GetComponent<Text>().text);
         Assert.Equal(1, SaveManager.Instance.GetChapterDimandFlag(1));
 
-        UnityEngine.Main.Execute("send " + Chest + " BoxBtnClick");
+        UnityEngine.Main.Execute("click " + Chest + "/Box");
         Assert.True(page.activeSelf);
         Assert.True(pageBoard.Find("BtnStatus/BeReceive").gameObject.activeSelf);
-        UnityEngine.Main.Execute("send " + Page + "/StarAwardPg GetDiamond");
-        UnityEngine.Main.Execute("send " + Page + "/StarAwardPg GetDiamond");
+        UnityEngine.Main.Execute("click " + Page + "/StarAwardPg/BtnStatus/BeReceive");
+        UnityEngine.Main.Execute("click " + Page + "/StarAwardPg/BtnStatus/BeReceive");
 
         Assert.Equal(20, PlayerDataManager.GetInstance().Diamonds);
         Assert.Equal(2, SaveManager.Instance.GetChapterDimandFlag(1));
         Assert.False(pageBoard.Find("BtnStatus/BeReceive").gameObject.activeSelf);
         Assert.False(chest.Find("Box/ef_baoxiang_texiao").gameObject.activeSelf);
 
-        UnityEngine.Main.Execute("send " + Page + "/StarAwardPg ClosePage");
+        UnityEngine.Main.Execute("click " + Page + "/StarAwardPg/CloseButton");
         Assert.False(page.activeSelf);
         Assert.False(chest.Find("Box/ef_baoxiang_texiao").gameObject.activeSelf);
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);

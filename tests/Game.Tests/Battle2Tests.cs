@@ -85,7 +85,7 @@ public class Battle2Tests
         // Saved with the player's data when the battle ends (the player falls and takes no
         // revival): a later run reads it back.
         RunUntil(() => Object.FindObjectOfType<ReBornManager>() != null, 9000);
-        Run("send ReBornPresent(Clone)/ReBorn ClickButton 0", "frames 5");
+        Run("click ReBornPresent(Clone)/ReBorn/PanelBg/ImageBg/CloseButton", "frames 5");
         FreshGame.Restart();
         Assert.Equal(2, (int)PlayerDataManager.GetInstance().P_playerinfo.m_TouchSen);
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);

@@ -27,13 +27,11 @@ public partial class BattleTests
         prepare?.Invoke();
         UnityEngine.Random.seed = 7;
         // The title goes on to the menu (TitleMain.StartGame, `loading` preloads the pools); the
-        // adventure map's level info board starts level 1 (StartBattle.StartLoading).
-        Run("send TitleMain StartGame");
-        RunUntil(() => SceneManager.GetActiveScene().name == "MenuScene", 900);
-        Run("frames 5");
+        // adventure map's level info board starts level 1 (its battle button).
+        FreshGame.OpenMenu();
         inMenu?.Invoke();
         Run("click " + Modes + "SceneButton", "wait 1", "click " + Map + "infoBoard/battleStart",
-            "send " + Map + "LevelInfoBoard StartLoading");
+            "click " + Map + "LevelInfoBoard/BattleButton");
         RunUntil(() => SceneManager.GetActiveScene().name.StartsWith("mini_") && EnemyBornManager.Instance != null
             && Enemy("enemy1") != null && Enemy("enemy1").Loaded, 900);
         // The first press of the fire button stands the player up from cover.
@@ -185,7 +183,13 @@ public partial class BattleTests
         // (GameObject.Find makes a blank node for a missing path: boards are looked up by script.)
         RunUntil(() => UnityEngine.Object.FindObjectOfType<ReBornManager>() != null, 9000);
         Assert.Equal(GameDefine.RoleActionType.E_Dead, vp_GlobalEventReturn<GameDefine.RoleActionType>.Send(EventName.ROLESTATE));
-        Run("send ReBornPresent(Clone)/ReBorn ClickButton 0", "frames 5");
+        // The paid revive goes to the billing stand-in, which answers unpaid: the player stays down.
+        Run("click ReBornPresent(Clone)/ReBorn/PanelBg/ImageBg/ButtonReborn", "frames 5");
+        Assert.Equal(1, GameStatistics.PlayerRebornCount);
+        Assert.Equal(0, Hp());
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<ReBornManager>());
+        // The decline ends the battle at once.
+        Run("click ReBornPresent(Clone)/ReBorn/PanelBg/ImageBg/CloseButton", "frames 5");
         Assert.Null(UnityEngine.Object.FindObjectOfType<ReBornManager>());
         Assert.Equal("resultFail(Clone)", UnityEngine.Object.FindObjectOfType<FailBoardManager>().transform.parent.name);
         Assert.False(music.isPlaying);
@@ -320,7 +324,7 @@ public partial class BattleTests
 
     private static void SwitchWeapon()
     {
-        Run("send " + Joy + "/wp_change ClickChangeButton 1", "frames 30");
+        Run("click " + Joy + "/wp_change/wp_change_button_1", "frames 30");
     }
 
     [Fact]

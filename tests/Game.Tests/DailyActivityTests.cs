@@ -75,7 +75,7 @@ public class DailyActivityTests : IClassFixture<GameServerFixture>
         // The Colt hunt asks for the Colt Brenta, bought in an earlier run.
         FreshGame.Give(GameDefine.EN_ObjectType.ObjectWeapen, 1304, 1);
         FreshGame.OpenMenu();
-        UnityEngine.Main.Execute("send MainCanvas/MainMenu OpenActCenter");
+        UnityEngine.Main.Execute("click MainCanvas/MainMenu/ActivityButton");
         Transform page = GameObject.Find(Page).transform;
         Assert.Equal("Own the Colt Brenta for a reward.", page.Find("DescribeText").GetComponent<Text>().text);
         Assert.True(page.Find("GetButton").gameObject.activeSelf);

@@ -173,7 +173,7 @@ public class DailyTests : IClassFixture<GameServerFixture>
         FreshGame.OpenMenu();
         UnityEngine.Main.Execute("click " + TaskButton);
         GameObject screen = GameObject.Find(Missions);
-        UnityEngine.Main.Execute("send " + Missions + " ClickButton 2");
+        UnityEngine.Main.Execute("click " + Missions + "/BottomBoard/Mission2");
         Transform row = screen.transform.Find("MissionScoll/Scoll2/Content").GetChild(0);
         Button receive = row.Find("ReceiveButton").GetComponent<Button>();
         Assert.True(screen.transform.Find("MissionScoll/Scoll2").gameObject.activeSelf);
@@ -186,7 +186,7 @@ public class DailyTests : IClassFixture<GameServerFixture>
             SaveManager.Instance.SetModeLevel(EN_MODETYPE.E_Adventure, level, 2);
         }
         ReopenMissions();
-        UnityEngine.Main.Execute("send " + Missions + " ClickButton 2");
+        UnityEngine.Main.Execute("click " + Missions + "/BottomBoard/Mission2");
         Assert.True(receive.interactable);
         Assert.True(screen.transform.Find("BottomBoard/Mission2/NewMess").gameObject.activeSelf);
 
@@ -216,14 +216,18 @@ public class DailyTests : IClassFixture<GameServerFixture>
 
         try
         {
+            // The main menu's VIP button and its offer's buy button, answered paid.
+            UnityEngine.Main.Execute("click TopCanvas/PanelTop/BackBtnImage");
+            UnityEngine.Main.Execute("wait 1");
+            UnityEngine.Main.Execute("click MainCanvas/MainMenu/VipButton");
             AndroidJavaObject.AnswerPaidForTest(true);
-            BuyManager.GetInstance().GoodBuy(BuyManager.EN_KindType.e_VIPPre, DataReportManager.EN_ITEMSOURCE.ITEM_MAINGIFT);
+            UnityEngine.Main.Execute("click PresentModel(Clone)/CurUi/GiftBoard/BuyButton");
             UnityEngine.Main.RunFrames(3);
             AndroidJavaObject.AnswerPaidForTest(false);
             Assert.True(VipManage.GetInstance().GetIsBuyVip());
             int diamonds = PlayerDataManager.GetInstance().Diamonds;
 
-            ReopenMissions();
+            UnityEngine.Main.Execute("click " + TaskButton);
             Assert.True(receive.interactable);
             receive.onClick.Invoke();
             Assert.False(receive.interactable);

@@ -34,10 +34,17 @@ public static class FreshGame
         UnityEngine.Main.RunFrames(2);
     }
 
-    /// <summary>The title's start button (TitleMain.StartGame): `loading`, then the main menu.</summary>
+    /// <summary>The title as a user starts it: after the warning screen, the agreement ticked on a
+    /// first run, then a tap (TitleMain.StartGame): `loading`, then the main menu.</summary>
     public static void OpenMenu()
     {
-        UnityEngine.Main.Execute("send TitleMain StartGame");
+        UnityEngine.Main.Execute("wait 6");
+        if (GameObject.Find("TitleMain").transform.Find("UserInstructions").gameObject.activeSelf)
+        {
+            UnityEngine.Main.Execute("click TitleMain/TitleCanvas/MainPanel/Toggle");
+            UnityEngine.Main.Execute("wait 1.5");
+        }
+        UnityEngine.Main.Execute("tap");
         for (int i = 0; i < 900 && UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != "MenuScene"; i++)
         {
             UnityEngine.Main.RunFrames(1);

@@ -212,7 +212,7 @@ public class GuideTests
 
         // Help in the settings erases the save only in a debug build; the server line stays hidden.
         OpenMenu();
-        Run("send " + Menu + " GoHelp");
+        Run("click TopCanvas/PanelTop/BackBtnImage", "click SettingPanelBoard(Clone)/bg/help");
         Assert.Equal(1, PlayerPrefs.GetInt("step"));
         Assert.False(GameObject.Find(Menu).transform.Find("ServerText").gameObject.activeSelf);
 

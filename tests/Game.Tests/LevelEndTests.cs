@@ -40,7 +40,7 @@ public class LevelEndTests
     {
         StartLevel1();
         RunUntil(() => Object.FindObjectOfType<ReBornManager>() != null, 9000);
-        Run("send ReBornPresent(Clone)/ReBorn ClickButton 0", "frames 5",
+        Run("click ReBornPresent(Clone)/ReBorn/PanelBg/ImageBg/CloseButton", "frames 5",
             "click resultFail(Clone)/resultFailImage/exit");
         RunUntil(() => SceneManager.GetActiveScene().name == "MenuScene", 900);
         Run("wait 5");

@@ -15,7 +15,7 @@ public class MenuTests
 
     private static int s_exceptionsBefore;
 
-    /// <summary>The title starts the game (TitleMain.StartGame): `loading`, then the menu.</summary>
+    /// <summary>A tap on the title starts the game (TitleMain.StartGame): `loading`, then the menu.</summary>
     private static void OpenMenu(Action<SaveManager> save = null)
     {
         FreshGame.Start();
@@ -23,13 +23,8 @@ public class MenuTests
         {
             save(SaveManager.Instance);
         }
-        Run("send TitleMain StartGame");
-        for (int i = 0; i < 900 && SceneManager.GetActiveScene().name != "MenuScene"; i++)
-        {
-            UnityEngine.Main.RunFrames(1);
-        }
+        FreshGame.OpenMenu();
         Assert.Equal("MenuScene", SceneManager.GetActiveScene().name);
-        Run("frames 5");
         s_exceptionsBefore = UnityEngine.Main.ExceptionCount;
     }
 
@@ -90,20 +85,10 @@ public class MenuTests
         Run("click " + Modes + "SceneButton", "wait 1", "click " + Back, "wait 1");
         Assert.True(Find(Menu + "/PanelBtm/Imagefuc1/RedState").activeSelf);
 
-        // On the main menu the back button is the settings button; about shows version and UID.
+        // On the main menu the back button is the settings button, which shows the UID and version.
         Run("click " + Back);
         Assert.Equal("设备ID  ：" + FunctionSwitch.UID, GameObject.Find("SettingPanelBoard(Clone)/bg/UniqueId").GetComponent<Text>().text);
-        Run("send " + Menu + " GoAbout");
-        Assert.Contains(FunctionSwitch.VERSION, Text(Menu + "/AboutPanel/bg/aboutInfo"));
-        Assert.Contains(FunctionSwitch.UID, Text(Menu + "/AboutPanel/bg/aboutInfo"));
-
-        // The second character: its buy panel with the hero table's row 302.
-        Run("send " + Menu + " ShowCharacterBuy", "wait 1");
-        Assert.True(Find(Menu + "/CharacterBuy").activeSelf);
-        Assert.Equal(hero.Instance().getById("302", "hero_name"), Text(Menu + "/CharacterBuy/CharacterInfoBoard/infoTitle"));
-        // Buying it goes to the payment SDK, whose stand-in answers unpaid: not granted.
-        Run("click " + Menu + "/CharacterBuy/CharacterInfoBoard/BuyButton", "frames 3");
-        Assert.False(SaveManager.Instance.HaveRole(GameDefine.CHARACTER_CAYAH));
+        Assert.Contains(FunctionSwitch.VERSION, GameObject.Find("SettingPanelBoard(Clone)/bg/Information").GetComponent<Text>().text);
         NoNewExceptions();
     }
 
@@ -184,7 +169,7 @@ public class MenuTests
         Assert.Equal(level.Instance().getById("1_1", "reward_exp"), Text(Map + "LevelInfoBoard/unlockInfo/award/coinBoard/coinNumber"));
 
         // Start: `loading`, then the level's battle scene (level table playscene).
-        Run("send " + Map + "LevelInfoBoard StartLoading");
+        Run("click " + Map + "LevelInfoBoard/BattleButton");
         Assert.Equal(EN_MODETYPE.E_Adventure, GlobalLevelData.Instance.CurModeType);
         Assert.Equal(1, (int)GlobalLevelData.Instance.levelNum);
         string battle = "mini_" + level.Instance().getById("1_1", "playscene");

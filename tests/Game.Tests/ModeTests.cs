@@ -18,9 +18,7 @@ public class ModeTests
         // A new run of the program starts with no battle statistics.
         GameStatistics.ResetData();
         UnityEngine.Random.seed = 7;
-        GlobalLevelData.Instance.NextScene = "MenuScene";
-        Application.LoadLevel("loading");
-        RunUntil(() => SceneManager.GetActiveScene().name == "MenuScene", 900);
+        FreshGame.OpenMenu();
     }
 
     private static void Run(params string[] commands)
@@ -129,10 +127,8 @@ public class ModeTests
 
     private static void StartEndless()
     {
-        // As the endless screen's battle button does (RankCanvas.GotoBattle).
-        GlobalLevelData.Instance.SetModeType(EN_MODETYPE.E_Infinite);
-        GlobalLevelData.Instance.SetScrollLevelCount((int)(GlobalLevelData.Instance.GetEndlessLevel(SaveManager.Instance.GetMaxScrollLevel("maxInfinite") + 1) - 1));
-        Application.LoadLevel("loading");
+        // The main menu's endless button, then the endless screen's battle button (RankCanvas.GotoBattle).
+        Run("click MainCanvas/MainMenu/SelectMode/Mode/InfiniteButton", "wait 1", "click MainCanvas/RankCanvas/root/notice/battleButton");
         RunUntil(() => SceneManager.GetActiveScene().name == "mini_endless" && EnemyBornManager.Instance != null && Placed("enemy1"), 900);
     }
 
@@ -180,7 +176,7 @@ public class ModeTests
         // (crouched at his new place, only the shots at his head reach him).
         FireUntil(() => GameStatistics.GetKillEnemyCount() == 2, 300, true);
         RunUntil(() => Board<ReBornManager>() != null, 15000);
-        Run("send ReBornPresent(Clone)/ReBorn ClickButton 0", "frames 5");
+        Run("click ReBornPresent(Clone)/ReBorn/PanelBg/ImageBg/CloseButton", "frames 5");
         Assert.Null(Board<ReBornManager>());
 
         SucessBoardManager2 board = Board<SucessBoardManager2>();
@@ -208,16 +204,13 @@ public class ModeTests
 
     // ---- golden / bounty (job 6) ----
 
-    private static void StartGolden(GameDefine.GOLDEN_MODE mode, int difficulty)
+    private static void StartGolden(string board, string difficulty)
     {
-        // As the golden screen's go button does (GoldenCanvas): the mode and difficulty picked,
-        // one attempt spent, then the bounty battle E_Golden5.
-        GlobalData.CurGoldenMode = mode;
-        GlobalData.CurGoldenModeDifficulty = (GameDefine.GOLDEN_MODE_DIFFICULTY)difficulty;
-        SaveManager.Instance.SaveGoldenTime((int)mode, -1);
-        GlobalLevelData.Instance.SetModeType(EN_MODETYPE.E_Golden5);
-        GlobalLevelData.Instance.SetScrollLevelCount(0);
-        Application.LoadLevel("loading");
+        // The main menu's golden button, then on the golden screen (GoldenCanvas) the mode's board,
+        // its difficulty and the go button: one attempt spent, then the bounty battle E_Golden5.
+        const string Root = "GoldenCanvas/scrall/Root/";
+        Run("click MainCanvas/MainMenu/SelectMode/Mode/ZombieButton", "wait 1", "click " + Root + board,
+            "click " + Root + board + "/difficulty/" + difficulty, "click GoldenCanvas/GoGoldenButton");
         RunUntil(() => SceneManager.GetActiveScene().name == "mini_golden5" && EnemyBornManager.Instance != null, 900);
         Run("wait 2", "click " + Joy + "/fireButton", "frames 20");
     }
@@ -228,7 +221,7 @@ public class ModeTests
         ToMenu();
         int gold = Gold;
         int diamonds = PlayerDataManager.GetInstance().Diamonds;
-        StartGolden(GameDefine.GOLDEN_MODE.g_ballon, 1);
+        StartGolden("GoldButton", "easyButton");
         Assert.StartsWith("1 : ", TextOf(GameObject.Find("TimeCanvas").transform, "timeBg/timeText"));
 
         // Balloons rise through the line of fire (ballon table, difficulty 1: 7-13 gold, big ones 27-33).
@@ -257,7 +250,13 @@ public class ModeTests
     public void Job6_ParachutesFallThroughTheLineOfFireAndPayGold()
     {
         ToMenu();
-        StartGolden(GameDefine.GOLDEN_MODE.g_parachute, 2);
+        // The parachute mode opens with level 6 passed, its second difficulty at player level 5.
+        for (int level = 1; level <= 6; level++)
+        {
+            SaveManager.Instance.SetModeLevel(EN_MODETYPE.E_Adventure, level, 2);
+        }
+        PlayerDataManager.GetInstance().P_playerData.m_level = 5;
+        StartGolden("CrackButton", "simpleButton");
         Assert.NotNull(GameObject.Find("SpawnController").GetComponent<ParachuteController>());
         Assert.Null(GameObject.Find("SpawnController").GetComponent<BalloonController>());
 

@@ -80,9 +80,9 @@ public class RewardTests
         Assert.True(GameObject.Find(Board + "itemChoose/itemChooseBoard_1/greyShader").activeSelf);
 
         // The buy buttons: a grenade for 10 diamonds, the random buff for 10, then nothing left.
-        UnityEngine.Main.Execute("send " + Board + "itemChoose addItemNum 2");
+        UnityEngine.Main.Execute("click " + Board + "itemChoose/itemChooseBoard_2/buy");
         UnityEngine.Main.Execute("click " + Board + "itemChoose/itemChooseBoard_4/buy");
-        UnityEngine.Main.Execute("send " + Board + "itemChoose addItemNum 2");
+        UnityEngine.Main.Execute("click " + Board + "itemChoose/itemChooseBoard_2/buy");
         Assert.Equal("1", GameObject.Find(Board + "itemChoose/itemChooseBoard_2/num/Text").GetComponent<Text>().text);
         Assert.Equal(0, Player.Diamonds);
         Assert.NotNull(Object.FindObjectOfType<PresentModel>());
@@ -91,7 +91,6 @@ public class RewardTests
         Assert.EndsWith("%", GameObject.Find(Board + "BattleButton/bufferBoard/bufferText").GetComponent<Text>().text);
 
         // The battle button hands the buff on and starts the level.
-        UnityEngine.Main.Execute("send " + Board + "itemChoose setPlayerBuffStatus");
         UnityEngine.Main.Execute("click " + Board + "BattleButton");
         for (int i = 0; i < 900 && EnemyBornManager.Instance == null; i++)
         {

@@ -100,6 +100,23 @@ public class ShopTests
     }
 
     [Fact]
+    public void TopBarAddButtonsOpenTheGoldAndDiamondOffers()
+    {
+        FreshGame.Start();
+        FreshGame.OpenMenu();
+
+        UnityEngine.Main.Execute("click TopCanvas/PanelTop/Gold/AddButton");
+        UnityEngine.Main.RunFrames(2);
+        Assert.Equal(BuyManager.EN_KindType.e_VeryBigGold, BuyManager.GetInstance().CurBuyKindType);
+        UnityEngine.Main.Execute("click PresentModel(Clone)/CurUi/GiftBoard/CloseButton");
+        UnityEngine.Main.Execute("click TopCanvas/PanelTop/Diamon/AddButton");
+        UnityEngine.Main.RunFrames(2);
+        Assert.Equal(BuyManager.EN_KindType.e_VeryBigDiamond, BuyManager.GetInstance().CurBuyKindType);
+        Assert.Single(Object.FindObjectsOfType<PresentModel>());
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
     public void ExchangeBoardTradesDiamondsForGoldByTheTable()
     {
         FreshGame.Start();

@@ -147,7 +147,7 @@ public class WeaponTests
         Assert.StartsWith("HP:" + (hpBefore + 20) + "/", Text(health));
 
         // The hero's HP on the main menu's player detail.
-        Run("click TopCanvas/PanelTop/BackBtnImage", "wait 1", "send MainCanvas/MainMenu ShowPlayerDetail", "wait 1");
+        Run("click TopCanvas/PanelTop/BackBtnImage", "wait 1", "click MainCanvas/MainMenu/PlayerDetailButton", "wait 1");
         Assert.Equal((hpBefore + 20).ToString(), Text("MainCanvas/MainMenu/PanelInfo/roleInfoBoard/PanelPropertyInfo/TextHp/hpInfoPanel/greenInfo"));
 
         // 200 gold for level 3: refused.

@@ -207,11 +207,11 @@ namespace UnityEngine
             if (ev != null)
             {
                 Events.UnityEventBase copy = (Events.UnityEventBase)Activator.CreateInstance(t, true);
-                foreach (KeyValuePair<Component, string> call in ev.m_persistent)
+                foreach ((Component target, string method, object arg) call in ev.m_persistent)
                 {
                     Object target;
-                    map.TryGetValue(call.Key, out target);
-                    copy.m_persistent.Add(new KeyValuePair<Component, string>((Component)(target ?? call.Key), call.Value));
+                    map.TryGetValue(call.target, out target);
+                    copy.m_persistent.Add(((Component)(target ?? call.target), call.method, call.arg));
                 }
                 result = copy;
                 return true;

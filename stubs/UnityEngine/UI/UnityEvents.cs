@@ -14,16 +14,18 @@ namespace UnityEngine.Events
         internal readonly List<System.Delegate> m_calls = new List<System.Delegate>();
 
         // Persistent calls (set in the layout): the method of that name on the target component,
-        // given the event's argument when it takes one; called before the runtime listeners.
+        // given the call's constant argument where it has one (int, float, string, bool), else the
+        // event's argument when it takes one; called before the runtime listeners.
         // Instantiate copies them onto the copied targets, not the runtime listeners.
-        internal readonly List<KeyValuePair<Component, string>> m_persistent = new List<KeyValuePair<Component, string>>();
+        internal readonly List<(Component target, string method, object arg)> m_persistent = new List<(Component, string, object)>();
 
         internal void InvokePersistent(object arg)
         {
-            foreach (KeyValuePair<Component, string> call in m_persistent.ToArray())
+            foreach ((Component target, string method, object constant) in m_persistent.ToArray())
             {
-                System.Reflection.MethodInfo m = Messages.Find(call.Key.GetType(), call.Value, arg);
-                World.Call((MonoBehaviour)call.Key, m, m == null || m.GetParameters().Length == 0 ? null : new object[] { arg });
+                object a = constant ?? arg;
+                System.Reflection.MethodInfo m = Messages.Find(target.GetType(), method, a);
+                World.Call((MonoBehaviour)target, m, m == null || m.GetParameters().Length == 0 ? null : new object[] { a });
             }
         }
 
