@@ -73,7 +73,9 @@ namespace PathologicalGames
             }
         }
 
-        // Takes back every spawned copy of every pool (the enemies too), as DespawnAll does.
+        // Takes back every copy of the common (isCommon) pools. The other copies (the enemies, which
+        // the game's own model cache keeps and reuses) stay spawned, so they are neither handed out
+        // again nor culled; they are only switched off until the cache switches them on.
         public void DespawnAll2()
         {
             foreach (PrefabPool pool in prefabPools.Values)
@@ -81,13 +83,17 @@ namespace PathologicalGames
                 Transform[] list = pool.spawned.ToArray();
                 for (int i = 0; i < list.Length; i++)
                 {
-                    if (list[i] != null)
+                    if (list[i] == null)
+                    {
+                        pool.spawned.Remove(list[i]);
+                    }
+                    else if (pool.isCommon)
                     {
                         pool.Despawn(list[i], transform);
                     }
                     else
                     {
-                        pool.spawned.Remove(list[i]);
+                        list[i].gameObject.SetActive(false);
                     }
                 }
             }

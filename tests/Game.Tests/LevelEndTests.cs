@@ -36,6 +36,30 @@ public class LevelEndTests
     }
 
     [Fact]
+    public void Job14_LevelsOneToElevenAreWonOneAfterAnotherInOneRun()
+    {
+        // Each success board's next button and the next level's battle button start the next level
+        // in the same run: the enemies of a battle wait in the model cache, switched off, and come
+        // again in the next, none destroyed and none handed out twice (the end check counts them).
+        StartLevel1();
+        for (int n = 1; n <= 11; n++)
+        {
+            Assert.Equal(n, (int)GlobalLevelData.Instance.levelNum);
+            ModeTests.FireUntil(() => Object.FindObjectOfType<SucessBoardManager>() != null, 300, true);
+            if (n < 11)
+            {
+                Run("frames 5", "click " + Result + "resultSucessImage/next", "click " + Result + "nextLevelBoard/battleStart");
+                RunUntil(() => SceneManager.GetActiveScene().name == "loading", 300);
+                RunUntil(() => SceneManager.GetActiveScene().name.StartsWith("mini_") && EnemyBornManager.Instance != null
+                    && Enemy("enemy1") != null && Enemy("enemy1").Loaded, 900);
+                Assert.DoesNotContain(Object.FindObjectsOfType<EnemyModel>(), e => e.name.StartsWith(n + "_"));
+                Run("click " + Joy + "/fireButton", "frames 20");
+            }
+        }
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
     public void Job10_LeavingALostBattleStopsItsEnemies()
     {
         StartLevel1();

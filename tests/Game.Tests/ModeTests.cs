@@ -64,7 +64,7 @@ public class ModeTests
         EnemyModel target = null;
         foreach (EnemyModel e in UnityEngine.Object.FindObjectsOfType<EnemyModel>())
         {
-            if (e.Loaded && !e.dead && e.gameObject.activeInHierarchy)
+            if (e.Loaded && !e.dead && e.gameObject.activeInHierarchy && e.enemy_type != (int)EnemyModel.E_ENEMY_TYPE.PEOPLE)
             {
                 target = e;
             }
