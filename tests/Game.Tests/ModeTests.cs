@@ -41,7 +41,7 @@ public class ModeTests
     }
 
     // Presses the fire button until done (or the shots run out); with aim, first turns the view
-    // (a drag on the joystick area) to the body of the enemy that stands placed.
+    // (a drag on the joystick area) to the body of the enemy (not a partner) that stands placed.
     internal static void FireUntil(Func<bool> done, int maxShots, bool aim = false)
     {
         for (int i = 0; i < maxShots && !done(); i++)
@@ -64,7 +64,7 @@ public class ModeTests
         EnemyModel target = null;
         foreach (EnemyModel e in UnityEngine.Object.FindObjectsOfType<EnemyModel>())
         {
-            if (e.Loaded && !e.dead && e.gameObject.activeInHierarchy)
+            if (e.Loaded && !e.dead && e.gameObject.activeInHierarchy && e.GetComponent<PartnerTag>() == null)
             {
                 target = e;
             }
@@ -351,6 +351,7 @@ public class ModeTests
         RunUntil(() => EnemyBornManager.Instance.m_sceneUI.transform.Find("Canvas/joyStickControl").gameObject.activeSelf, 300);
         Assert.True(Time.time - down >= 3f);
         Assert.Equal(hp + "/" + hp, HudText("hpBar/hpProgressText"));
+        Assert.Equal(GameDefine.RoleActionType.E_Crouch, vp_GlobalEventReturn<GameDefine.RoleActionType>.Send(EventName.ROLESTATE));
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 

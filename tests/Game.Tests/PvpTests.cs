@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -36,6 +37,12 @@ public class PvpTests : IClassFixture<GameServerFixture>
         Assert.StartsWith("Player", Text("NikeNameBoard(Clone)/Board/NameInput/Text"));
         UnityEngine.Main.Execute("click NikeNameBoard(Clone)/Board/RandomButton");
         Assert.DoesNotContain("Player", Text("NikeNameBoard(Clone)/Board/NameInput/Text"));
+        // An empty name is refused: the board stays and nothing is registered.
+        UnityEngine.Main.Execute("type NikeNameBoard(Clone)/Board/NameInput");
+        UnityEngine.Main.Execute("click NikeNameBoard(Clone)/Board/ConfirmButton");
+        UnityEngine.Main.RunFrames(1);
+        Assert.True(FreshGame.Exists("NikeNameBoard(Clone)"));
+        Assert.False(SaveManager.Instance.GetUIDBool());
         UnityEngine.Main.Execute("type NikeNameBoard(Clone)/Board/NameInput Hawk");
         UnityEngine.Main.Execute("click NikeNameBoard(Clone)/Board/ConfirmButton");
         UnityEngine.Main.RunFrames(1);
@@ -51,21 +58,55 @@ public class PvpTests : IClassFixture<GameServerFixture>
         Assert.Equal("Hawk", Text("Loading_PVP/Panel/BlueImage/BluePanel1/Name"));
         ModeTests.RunUntil(() => SceneManager.GetActiveScene().name.StartsWith("mini_PVP") && EnemyBornManager.Instance != null, 900);
         UnityEngine.Main.Execute("wait 2");
+        // Three fighters a side: the player with two partners against three rivals, all in the field.
+        Assert.Equal(3, PVPData.Instance.PvpTeamDic[GameDefine.PVP_Define.PlayerTeam].Count);
+        Assert.Equal(3, PVPData.Instance.PvpTeamDic[GameDefine.PVP_Define.EnemyTeam].Count);
+        Assert.Equal(5, Object.FindObjectsOfType<EnemyModel>().Count(e => e.Loaded));
         int gold = PlayerDataManager.GetInstance().GoldMoney;
         int honor = CurrencyManager.Instance.GetHonorNum();
-        ModeTests.FireUntil(() => Object.FindObjectOfType<pvp_victory>() != null, 1500);
+        ModeTests.FireUntil(() => Object.FindObjectOfType<pvp_victory>() != null, 3000, true);
+        // Won by kills before the clock ran out, the player's own among them.
+        Assert.Equal(10, PVPGameStatistics.GetTeamKillNum(EnemyModel.E_PVP_TEAM.Player));
+        Assert.True(PVPData.Instance.PvpTeamDic[GameDefine.PVP_Define.PlayerTeam][0].m_kill > 0);
         UnityEngine.Main.Execute("wait 3");
         FreshGame.RunFramesUntil(() => PlayerDataManager.GetInstance().GoldMoney > gold);
 
+        // The board: the player's row, the score, and the rewards of the division of the new
+        // total (100 points: division 2), fragments of a gun among them.
         pvp_victory board = Object.FindObjectOfType<pvp_victory>();
+        Assert.Equal("Hawk", board.transform.Find("victoryBoard/Teammates/TeammatesItem0/name").GetComponent<Text>().text);
+        Assert.Equal("10", board.transform.Find("victoryBoard/TeammatesAll/allnumber").GetComponent<Text>().text);
         Assert.True(board.transform.Find("victoryBoard/AwardPanel").gameObject.activeSelf);
         Assert.Equal("积分: +100", board.transform.Find("victoryBoard/Score").GetComponent<Text>().text);
-        // Rewards of the division of the new total (100 points: division 2).
-        Assert.InRange(PlayerDataManager.GetInstance().GoldMoney - gold, PVP_points.Instance().getIntById("2", "gold_low"), PVP_points.Instance().getIntById("2", "gold_up") - 1);
-        Assert.InRange(CurrencyManager.Instance.GetHonorNum() - honor, PVP_points.Instance().getIntById("2", "hornor_low"), PVP_points.Instance().getIntById("2", "hornor_up") - 1);
+        int goldWon = PlayerDataManager.GetInstance().GoldMoney - gold;
+        int honorWon = CurrencyManager.Instance.GetHonorNum() - honor;
+        Assert.InRange(goldWon, PVP_points.Instance().getIntById("2", "gold_low"), PVP_points.Instance().getIntById("2", "gold_up") - 1);
+        Assert.InRange(honorWon, PVP_points.Instance().getIntById("2", "hornor_low"), PVP_points.Instance().getIntById("2", "hornor_up") - 1);
+        Transform award = board.transform.Find("victoryBoard/AwardPanel/grid/pvpAward3");
+        string fragment = award.Find("icon").GetComponent<Image>().sprite.name.Split('/').Last();
+        Assert.Contains(fragment, new[] { "51102", "51202" });
+        Assert.Equal("X5", award.Find("num").GetComponent<Text>().text);
+        Assert.Equal(5, (int)WeapoCompositionData.Instance.GetDebris(int.Parse(fragment)));
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
 
-        // A later run: still registered, and the score moved the division.
+        // OK goes back to the menu; the PVP screen shows the new gold, score and rank, its honor
+        // shop the new honor.
+        UnityEngine.Main.Execute("click sceneUI/Canvas/resultSucess/pvp_victoryUi/victoryBoard/determineButton");
+        ModeTests.RunUntil(() => SceneManager.GetActiveScene().name == "MenuScene", 900);
+        UnityEngine.Main.RunFrames(5);
+        UnityEngine.Main.Execute("click MainCanvas/MainMenu/SelectMode/Mode/pvpEntranceButton");
+        UnityEngine.Main.Execute("wait 1");
+        FreshGame.RunFramesUntil(() => Text(Pvp + "InfoPanel/Rank/Rank") == "1");
+        Assert.Equal("100/" + PVP_points.Instance().getById("3", "total_point"), Text(Pvp + "InfoPanel/DivisionPanel/DivisionExperience"));
+        Assert.Equal((gold + goldWon).ToString(), Text("TopCanvas/PanelTop/Gold/TextGold"));
+        UnityEngine.Main.Execute("click " + Pvp + "InfoPanel/HonorShop");
+        Assert.Equal((honor + honorWon).ToString(), Text("MainCanvas/PVPCanvas/HonorShopUI/Middile/HonorNum"));
+
+        // A later run: the save keeps the rewards, still registered, and the score moved the division.
         FreshGame.Restart();
+        Assert.Equal(gold + goldWon, PlayerDataManager.GetInstance().GoldMoney);
+        Assert.Equal(honor + honorWon, CurrencyManager.Instance.GetHonorNum());
+        Assert.Equal(5, (int)WeapoCompositionData.Instance.GetDebris(int.Parse(fragment)));
         OpenPvpScreen();
         FreshGame.RunFramesUntil(() => Text(Pvp + "InfoPanel/Rank/Rank") == "1");
         Assert.Equal("Hawk", Text(Pvp + "NamePanel/NameText"));
