@@ -71,7 +71,7 @@ public class NetworkTests
         Assert.Equal(0, PlayerPrefs.GetInt("Valentine_Get_Count", 0));
 
         // The board's button (wired in the prefab to RemoveSelf) closes it and the game goes on.
-        UnityEngine.Main.Execute("send NetErrorBoard(Clone)/CurUi RemoveSelf");
+        UnityEngine.Main.Execute("click NetErrorBoard(Clone)/CurUi/PanelBg/netError/shopSure");
         Assert.Null(UnityEngine.Object.FindObjectOfType<NetErrorBoard>());
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);

@@ -147,7 +147,7 @@ public class PvpTests : IClassFixture<GameServerFixture>
         ModeTests.FireUntil(() => GameStatistics.GetKillEnemyCount() == 2, 300, true);
         // Crouched at his new place, only the shots at his head reach him.
         ModeTests.RunUntil(() => ModeTests.Board<ReBornManager>() != null, 15000);
-        UnityEngine.Main.Execute("send ReBornPresent(Clone)/ReBorn ClickButton 0");
+        UnityEngine.Main.Execute("click ReBornPresent(Clone)/ReBorn/PanelBg/ImageBg/CloseButton");
         return ModeTests.Board<SucessBoardManager2>().transform.Find("endCounts/shockWaveCount").GetComponent<Text>().text;
     }
 
