@@ -14,7 +14,11 @@ public class FunctionSwitch
 
     public static SDKType SDK = SDKType.SdkPay;
 
-    public static bool m_isDebug = false;
+    /// <summary>The debug switch: on in a development build only.</summary>
+    public static bool m_isDebug
+    {
+        get { return UnityEngine.Debug.isDebugBuild; }
+    }
 
     public static bool m_isGuide = true;
 

@@ -6,6 +6,8 @@ using UnityEngine.UI;
 /// </summary>
 public class GoldenCanvas : MonoBehaviour {
     private Button m_GoGoldenButton;
+    private Button m_AddGoldenButton;
+    private GoldenBuyBoard m_GoldenBuyBoard;
     private Transform m_trans;
 
     private GoldenModelBoard m_GoldModel;
@@ -20,6 +22,8 @@ public class GoldenCanvas : MonoBehaviour {
         m_CrackModel = m_trans.Find("scrall/Root/CrackButton").GetComponent<GoldenModelBoard>();
         m_ZombieModel = m_trans.Find("scrall/Root/ZombieButton").GetComponent<GoldenModelBoard>();
         m_GoGoldenButton = m_trans.Find("GoGoldenButton").GetComponent<Button>();
+        m_AddGoldenButton = m_trans.Find("AddGoldenButton").GetComponent<Button>();
+        m_GoldenBuyBoard = m_trans.Find("GoldenBuyBoard").GetComponent<GoldenBuyBoard>();
     }
 
     private void OnEnable()
@@ -27,6 +31,7 @@ public class GoldenCanvas : MonoBehaviour {
         refresh();
         vp_TargetEvent.Register(m_trans, EventName.MAINMENUBACK, OnBackMain);
         m_GoGoldenButton.onClick.AddListener(GoGolden);
+        m_AddGoldenButton.onClick.AddListener(AddGoldenNum);
         // Tag 105 is sent while this screen is shown, and -1 on disable clears it.
         vp_GlobalEvent<int>.Send(EventName.MODEMAINTAG, 105);
     }
@@ -34,6 +39,7 @@ public class GoldenCanvas : MonoBehaviour {
     private void OnDisable()
     {
         m_GoGoldenButton.onClick.RemoveAllListeners();
+        m_AddGoldenButton.onClick.RemoveAllListeners();
         vp_TargetEvent.Unregister(m_trans, EventName.MAINMENUBACK, OnBackMain);
         vp_GlobalEvent<int>.Send(EventName.MODEMAINTAG, -1);
     }
@@ -45,6 +51,9 @@ public class GoldenCanvas : MonoBehaviour {
 
     private void AddGoldenNum()
     {
+        // The screen plays E_Golden5 (its MODEMAINTAG 105), whose attempts the board sells.
+        m_GoldenBuyBoard.gameObject.SetActive(true);
+        m_GoldenBuyBoard.Refresh(EN_MODETYPE.E_Golden5);
     }
 
     private void refresh()

@@ -212,7 +212,7 @@ public class GuideTests
 
         // Help in the settings erases the save only in a debug build; the server line stays hidden.
         OpenMenu();
-        Run("send " + Menu + " GoHelp");
+        Run("click " + Back, "click SettingPanelBoard(Clone)/bg/help");
         Assert.Equal(1, PlayerPrefs.GetInt("step"));
         Assert.False(GameObject.Find(Menu).transform.Find("ServerText").gameObject.activeSelf);
 
@@ -230,5 +230,35 @@ public class GuideTests
         Assert.NotEqual(GameDefine.RoleActionType.E_Vectory, vp_GlobalEventReturn<GameDefine.RoleActionType>.Send(EventName.ROLESTATE));
         Assert.Equal("mini_1", SceneManager.GetActiveScene().name);
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
+    public void Job33_ADevelopmentBuildsHelpWipesTheSaveAndItsSliderSetsTheDebugValue()
+    {
+        // A copy of the device setting that says development build.
+        string device = System.IO.Path.Combine(TestPaths.NewSaveFolder(), "device.txt");
+        System.IO.File.WriteAllText(device, System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "device.txt"))
+            .Replace("developmentbuild=0", "developmentbuild=1"));
+        Environment.SetEnvironmentVariable("GAME_DEVICE_FILE", device);
+        try
+        {
+            NewRun(true);
+            OpenMenu();
+            Run("click " + Back, "click SettingPanelBoard(Clone)/bg/help");
+            Assert.False(PlayerPrefs.HasKey("step"));
+
+            // The debug panel's first slider scales the camera speed unit (DebugUIManager 1).
+            BattleTests.StartLevel1();
+            string panel = Joy + "/DebugPanel(Clone)/";
+            float unit = UnityEngine.Object.FindObjectOfType<CameraRootController>().GetSpeedUnit();
+            Run("drag " + panel + "Slider_1 20 0");
+            Assert.Equal(0.7f, GameObject.Find(panel + "Slider_1").GetComponent<Slider>().value, 3);
+            Assert.Equal(0.7f * unit, UnityEngine.Object.FindObjectOfType<CameraRootController>().CameraMoveSpeed, 3);
+            Assert.Equal(0.7f * unit, float.Parse(GameObject.Find(panel + "DebugValue_1").GetComponent<Text>().text), 3);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("GAME_DEVICE_FILE", null);
+        }
     }
 }

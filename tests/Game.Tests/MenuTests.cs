@@ -265,6 +265,31 @@ public class MenuTests
     }
 
     [Fact]
+    public void GoldenAttemptIsBoughtForDiamondsAndAShortfallOpensTheDiamondOffer()
+    {
+        OpenMenu(save => FreshGame.Give(GameDefine.EN_ObjectType.ObjectDiamond, 8888, 30));
+        const string Board = "GoldenCanvas/GoldenBuyBoard/Canvas/";
+        int attempts = (int)SaveManager.Instance.LoadGoldenTimes(EN_MODETYPE.E_Golden5);
+        Run("click " + Modes + "ZombieButton", "wait 1", "click GoldenCanvas/AddGoldenButton");
+        // golden_buy 1: the first attempt bought today costs 20 diamonds.
+        Assert.Equal("20", Text(Board + "NeedDiamondText"));
+        Run("click " + Board + "BuyButton");
+        Assert.Equal(10, (int)PlayerDataManager.GetInstance().Diamonds);
+        Assert.Equal(attempts + 1, (int)SaveManager.Instance.LoadGoldenTimes(EN_MODETYPE.E_Golden5));
+        Assert.False(Find("GoldenCanvas/GoldenBuyBoard").activeSelf);
+
+        // The second costs 40: with 10 diamonds the diamond offer opens and nothing is taken.
+        Run("click GoldenCanvas/AddGoldenButton");
+        Assert.Equal("(今日已购买1次)", Text(Board + "BuyCountText"));
+        Assert.Equal("40", Text(Board + "NeedDiamondText"));
+        Run("click " + Board + "BuyButton");
+        Assert.Equal(10, (int)PlayerDataManager.GetInstance().Diamonds);
+        Assert.Equal(attempts + 1, (int)SaveManager.Instance.LoadGoldenTimes(EN_MODETYPE.E_Golden5));
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<PresentModel>());
+        NoNewExceptions();
+    }
+
+    [Fact]
     public void PvpScreenShowsDivisionAndStartsTheRobotBattle()
     {
         OpenMenu();

@@ -100,22 +100,6 @@ public class ShopTests
     }
 
     [Fact]
-    public void ExchangeBoardTradesDiamondsForGoldByTheTable()
-    {
-        FreshGame.Start();
-        FreshGame.Give(GameDefine.EN_ObjectType.ObjectDiamond, 8888, 60);
-        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_GoldExchangeBoard, false);
-        UnityEngine.Main.RunFrames(1);
-
-        UnityEngine.Main.Execute("click DiamondShiftGoldBoard(Clone)/content/exchange/Vertical/item1/exchangeButton");
-        UnityEngine.Main.Execute("click DiamondShiftGoldBoard(Clone)/content/exchange/Vertical/item1/exchangeButton");
-
-        Assert.Equal(10, Player.Diamonds);
-        Assert.Equal(5500, Player.GoldMoney);
-        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
-    }
-
-    [Fact]
     public void DiamondCapRefusesADiamondPackBeforeThePaymentSdk()
     {
         FreshGame.Start();

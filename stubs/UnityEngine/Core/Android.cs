@@ -1,8 +1,9 @@
 // Stand-in for the Unity engine: AndroidJavaClass/AndroidJavaObject, standing in for the game's
 // Android activity. "request" answers device values from the setting file Resources/device.txt
-// (key=value lines); "pay" is the billing service: it answers UNPAID a frame later by sending
-// "PayCallBack" to the BuyCallBackManager object (only a test may switch it to paid with
-// AnswerPaidForTest). Every other call does nothing and returns the default value.
+// (key=value lines; the environment variable GAME_DEVICE_FILE may name another such file); "pay"
+// is the billing service: it answers UNPAID a frame later by sending "PayCallBack" to the
+// BuyCallBackManager object (only a test may switch it to paid with AnswerPaidForTest). Every
+// other call does nothing and returns the default value.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -32,12 +33,16 @@ namespace UnityEngine
             s_device = null;
         }
 
-        private static string Device(string key)
+        internal static string Device(string key)
         {
             if (s_device == null)
             {
                 s_device = new Dictionary<string, string>();
-                string file = Path.Combine(Resources.Folder, "device.txt");
+                string file = Environment.GetEnvironmentVariable("GAME_DEVICE_FILE");
+                if (string.IsNullOrEmpty(file))
+                {
+                    file = Path.Combine(Resources.Folder, "device.txt");
+                }
                 if (File.Exists(file))
                 {
                     foreach (string line in File.ReadAllLines(file))

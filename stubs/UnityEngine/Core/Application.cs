@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: Application (an Android phone: platform, paths, level loading,
-// Quit), Debug (prints to standard output), Handheld, and the enums they use.
+// Quit), Debug (prints to standard output; a release build unless the device setting
+// developmentbuild=1 says otherwise), Handheld, and the enums they use.
 using System;
 using System.IO;
 
@@ -113,7 +114,7 @@ namespace UnityEngine
     {
         public static bool isDebugBuild
         {
-            get { return false; }
+            get { return AndroidJavaObject.Device("developmentbuild") == "1"; }
         }
 
         private static string Text(object message)

@@ -148,7 +148,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Slider : Selectable
+    public class Slider : Selectable, IDragHandler
     {
         public class SliderEvent : UnityEvent<float>
         {
@@ -178,6 +178,19 @@ namespace UnityEngine.UI
             {
                 onValueChanged.Invoke(newValue);
             }
+        }
+
+        // The handle follows the finger: a drag along the slider moves the value by the dragged
+        // share of its width.
+        public virtual void OnDrag(PointerEventData eventData)
+        {
+            if (eventData.button != PointerEventData.InputButton.Left || !IsActive() || !IsInteractable())
+            {
+                return;
+            }
+            RectTransform rect = transform as RectTransform;
+            float width = rect != null && rect.sizeDelta.x > 0f ? rect.sizeDelta.x : 1f;
+            value = m_Value + eventData.delta.x / width * (m_MaxValue - m_MinValue);
         }
     }
 
