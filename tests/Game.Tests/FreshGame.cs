@@ -27,6 +27,8 @@ public static class FreshGame
         ForgetInstance(typeof(PopUiManager), "m_popUiManager");
         ForgetInstance(typeof(WeapoCompositionData), "m_instance");
         SdkManager.m_isFirstPay = true;
+        // ... and the bounty attempts unread (SaveManager loads them once per run).
+        SaveManager.Instance.GoldenTimesDict.Clear();
         // ... and without a server time (an earlier test's server may have answered one).
         GlobalData.isCurrentTime = false;
         TitleMain.m_isInit = true;
