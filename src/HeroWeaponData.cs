@@ -29,6 +29,13 @@ public class HeroWeaponData
     public void LoadDataById(string id)
     {
         int.TryParse(id, out wpn_ID);
+        // The sniper rule (RoleController) hands in the gun with its level, as old saves held it
+        // (1201001, see GunDataManager.Compatible): the row is the gun's.
+        if (wpn_ID > 10000)
+        {
+            wpn_ID /= 1000;
+            id = wpn_ID.ToString();
+        }
         CSVReader table = wpnConfig.Instance();
         wpn_type = table.getIntById(id, "wpn_type");
         wpn_model = table.getById(id, "wpn_model");

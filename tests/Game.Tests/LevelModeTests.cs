@@ -73,6 +73,10 @@ public class LevelModeTests
         PlayerData data = vp_GlobalEventReturn<PlayerData>.Send(EventName.GETPLAYERDATA);
         Assert.Equal(1201001, (int)data.HeroData1.hero_cur_weaponID);
         Assert.False(BattleUIManager.Instance.transform.Find("wp_change").gameObject.activeSelf);
+        // The sniper is the gun's own (wpnConfig 1201): it shoots the level clear.
+        Assert.Equal(2, data.WeaponData.wpn_type);
+        ModeTests.FireUntil(() => Board<SucessBoardManager>(), 300, true);
+        Assert.True(Board<SucessBoardManager>());
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 
