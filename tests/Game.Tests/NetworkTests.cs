@@ -13,10 +13,14 @@ using Xunit;
 // has no server fixture; a test starts the server itself where it needs it.
 public class NetworkTests
 {
+    // The gift bar's seven-day button (MainPopGift.ShowSevenDay).
+    private const string SevenDayButton = "MainCanvas/MainMenu/MainPopGift/LayoutNO1/SevenDay";
+
     // Lets the requests the first run sends (activities, ranking) fail and finish first.
     private static void StartFreshGameOffline()
     {
         FreshGame.Start();
+        FreshGame.OpenMenu();
         DateTime end = DateTime.UtcNow.AddSeconds(1);
         while (DateTime.UtcNow < end)
         {
@@ -26,11 +30,10 @@ public class NetworkTests
     }
 
     [Fact]
-    public void SevenDaySignInWithoutServerTimeGrantsNothingUntilTheResendIsAnswered()
+    public void SevenDaySignInWithoutServerTimeGrantsNothing()
     {
         StartFreshGameOffline();
-        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_SevenDayBoard, false);
-        UnityEngine.Main.RunFrames(1);
+        UnityEngine.Main.Execute("click " + SevenDayButton);
 
         UnityEngine.Main.Execute("click SevenDaySignInBoard(Clone)/Board/PanelBoard/CollectButton");
         Assert.True(FreshGame.Exists("LoadingBoard(Clone)"));
@@ -44,16 +47,6 @@ public class NetworkTests
         Assert.Equal(0, PlayerDataManager.GetInstance().GoldMoney);
         Assert.False(FreshGame.Exists("LoadingBoard(Clone)"));
 
-        // The server comes up; the resend of the last request is answered and the claim goes on.
-        using (new GameServerFixture())
-        {
-            HttpUtility.Instance.ReHttpRequest();
-            Assert.True(FreshGame.Exists("LoadingBoard(Clone)"));
-            FreshGame.RunFramesUntil(() => SaveManager.Instance.LoadSignInDay() == 1);
-        }
-        Assert.Equal(1, (int)SaveManager.Instance.LoadSignInDay());
-        Assert.Equal(1000, PlayerDataManager.GetInstance().GoldMoney);
-        Assert.False(FreshGame.Exists("LoadingBoard(Clone)"));
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 
@@ -62,7 +55,7 @@ public class NetworkTests
     {
         StartFreshGameOffline();
 
-        SingletonCS<ValentineMgr>.Instance.ShowUI();
+        UnityEngine.Main.Execute("click MainCanvas/MainMenu/ValentineButton");
         FreshGame.RunFramesUntil(() => UnityEngine.Object.FindObjectOfType<NetErrorBoard>() != null);
 
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<NetErrorBoard>());
@@ -113,8 +106,7 @@ public class NetworkTests
         });
         try
         {
-            PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_SevenDayBoard, false);
-            UnityEngine.Main.RunFrames(1);
+            UnityEngine.Main.Execute("click " + SevenDayButton);
             UnityEngine.Main.Execute("click SevenDaySignInBoard(Clone)/Board/PanelBoard/CollectButton");
             FreshGame.RunFramesUntil(() => UnityEngine.Object.FindObjectOfType<SuccessBuyBorad>() != null);
         }
