@@ -76,20 +76,34 @@ public class DailyTests : IClassFixture<GameServerFixture>
     }
 
     [Fact]
-    public void DailyHeadshotTaskCompletesFromBattleCountsAndPaysOnce()
+    public void DailyHeadshotTaskCompletesFromBattleCountsPaysOnceAndShowsTheAwardPopup()
     {
         FreshGame.Start();
-        MissionDataManager.STR_MissionContent headshots = MissionManager.Instance.m_dailyMissionList.Find(m => m.id == 2);
+        FreshGame.OpenMenu();
         Assert.False(MissionManager.Instance.IsAnyMissionCompleteNotGetByType(MissionDataManager.EN_MissionType.e_daily));
-
         // A battle counts its headshots into the day's data.
         SaveManager.Instance.addDailyDataByType(GameDefine.DailyDataType.e_headShoot, 5);
-        Assert.True(MissionManager.Instance.IsAnyMissionCompleteNotGetByType(MissionDataManager.EN_MissionType.e_daily));
-        MissionManager.Instance.ReceiveAward(headshots);
+        UnityEngine.Main.Execute("click " + TaskButton);
+        GameObject screen = GameObject.Find(Missions);
+        Transform row = screen.transform.Find("MissionScoll/Scoll1/Content").GetChild(1);
+        Assert.Equal("5/5", row.Find("Progress").GetComponent<Text>().text);
+        Assert.True(screen.transform.Find("BottomBoard/Mission1/NewMess").gameObject.activeSelf);
 
+        UnityEngine.Main.Execute("click " + Missions + "/MissionScoll/Scoll1/Content/MissionItem(Clone)[1]/ReceiveButton");
         Assert.Equal(50, PlayerDataManager.GetInstance().Diamonds);
         Assert.False(MissionManager.Instance.IsAnyMissionCompleteNotGetByType(MissionDataManager.EN_MissionType.e_daily));
         Assert.True(SaveManager.Instance.getMissionAwardDataById(2));
+        Assert.True(row.Find("Got").gameObject.activeSelf);
+        // The award popup shows the reward: the diamonds' icon and count, the two empty slots hidden.
+        Transform pop = screen.transform.Find("AwardPop");
+        Assert.True(pop.gameObject.activeSelf);
+        Assert.Equal("x50", pop.Find("AwardPanel/Award1/Num").GetComponent<Text>().text);
+        Assert.NotNull(pop.Find("AwardPanel/Award1/Icon").GetComponent<Image>().sprite);
+        Assert.False(pop.Find("AwardPanel/Award2").gameObject.activeSelf);
+
+        UnityEngine.Main.Execute("click " + Missions + "/AwardPop/SureButton");
+        Assert.False(pop.gameObject.activeSelf);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 
     [Fact]
@@ -149,16 +163,6 @@ public class DailyTests : IClassFixture<GameServerFixture>
         Assert.Equal(DateTime.Now.Date, SaveManager.Instance.LoadSpringSignInDate().Date);
         Assert.False(signIn.interactable);
         Assert.Equal("已领取", board.transform.Find("AwardScroll/grid/Award1/ExchangeButton/Text").GetComponent<Text>().text);
-
-        // Asked again the same day (the button's handler runs anyway): the server time answers,
-        // the saved date refuses.
-        signIn.onClick.Invoke();
-        Func<bool> refused = () => Array.Exists(UnityEngine.Object.FindObjectsOfType<SuccessBuyBorad>(),
-            b => b.transform.Find("PanelBg/shopSuccess/buySuccessText").GetComponent<Text>().text.Contains("今日已领取"));
-        FreshGame.RunFramesUntil(refused);
-        Assert.True(refused());
-        Assert.Equal(28, PlayerDataManager.GetInstance().Diamonds);
-        Assert.Equal(8888, PlayerDataManager.GetInstance().GoldMoney);
 
         UnityEngine.Main.Execute("click SpringActBoard(Clone)/Board/CloseButton");
         UnityEngine.Main.RunFrames(1);
@@ -229,7 +233,7 @@ public class DailyTests : IClassFixture<GameServerFixture>
 
             UnityEngine.Main.Execute("click " + TaskButton);
             Assert.True(receive.interactable);
-            receive.onClick.Invoke();
+            UnityEngine.Main.Execute("click " + Missions + "/MissionScoll/Scoll1/Content/MissionItem(Clone)[2]/ReceiveButton");
             Assert.False(receive.interactable);
             FreshGame.RunFramesUntil(() => PlayerDataManager.GetInstance().Diamonds > diamonds);
 

@@ -287,4 +287,32 @@ public class MenuTests
         Assert.Equal(GameDefine.PVP_MODE.p_robot, GlobalData.CurPvpMode);
         Assert.Equal(EN_MODETYPE.E_PVP, GlobalLevelData.Instance.CurModeType);
     }
+
+    [Fact]
+    public void PlayerDetailStatisticsTabShowsTheSavesFiguresAndThePropertiesTabComesBack()
+    {
+        const string Board = "MainCanvas/MainMenu/PanelInfo/roleInfoBoard/";
+        // A player who has failed three levels, with a best combo of 12.
+        OpenMenu(save =>
+        {
+            SaveManager.saveFailNum();
+            SaveManager.saveFailNum();
+            SaveManager.saveFailNum();
+            SaveManager.saveCommboNum(12);
+        });
+        Run("click " + Menu + "/PlayerDetailButton", "wait 1");
+        Assert.True(Find(Board + "PanelPropertyInfo").activeSelf);
+        Assert.False(Find(Board + "PanelStatisInfo").activeSelf);
+
+        Run("click " + Board + "StatisButton");
+        Assert.True(Find(Board + "PanelStatisInfo").activeSelf);
+        Assert.False(Find(Board + "PanelPropertyInfo").activeSelf);
+        Assert.Equal("3", Text(Board + "PanelStatisInfo/TextLevelFail/levelFailPanel/greenInfo"));
+        Assert.Equal("12", Text(Board + "PanelStatisInfo/TextMaxKill/maxKillPanel/greenInfo"));
+
+        Run("click " + Board + "PropertyButton");
+        Assert.True(Find(Board + "PanelPropertyInfo").activeSelf);
+        Assert.False(Find(Board + "PanelStatisInfo").activeSelf);
+        NoNewExceptions();
+    }
 }

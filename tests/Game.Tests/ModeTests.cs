@@ -271,16 +271,9 @@ public class ModeTests
 
     private static void StartRobotBattle()
     {
-        // As the PVP screen's robot battle button does (PVP_UI.GotoConfirm).
-        GlobalData.CurPvpMode = GameDefine.PVP_MODE.p_robot;
-        GlobalData.CurPvpType = GameDefine.PVP_TYPE.P_3V3;
-        PVPData.Instance.ClearData();
-        PVPGameStatistics.ClearData();
-        PVPData.Instance.AddInitialData();
-        GlobalLevelData.Instance.SetModeType(EN_MODETYPE.E_PVP);
-        GlobalLevelData.Instance.SetScrollLevelCount(0);
-        Application.LoadLevel("loading_PVP");
-        Run("frames 2");
+        // The main menu's PVP entrance, then the PVP screen's robot battle button (PVP_UI.GotoConfirm).
+        Run("click MainCanvas/MainMenu/SelectMode/Mode/pvpEntranceButton", "wait 1",
+            "click MainCanvas/PVPCanvas/root/RankPanel/StartButton", "frames 2");
     }
 
     private static void ToRobotBattleScene()
