@@ -78,12 +78,13 @@ public class PlayerData : MonoBehaviour
 
     /// <summary>
     /// Takes the player's saved hero, weapons and items for the battle, with full health and the
-    /// weapon of the first slot in hand.
+    /// weapon of the first slot in hand. The battle takes its own copy of the weapons, so what it
+    /// changes in them (the sniper rule, the tutorial's gun) stays out of the save.
     /// </summary>
     public void initAll(GameDefine.P_RoleData _roleData, GameDefine.P_WeaponData[] _weaponData, GameDefine.P_ItemData[] _itemData)
     {
         P_playerdata = _roleData;
-        P_weapondata = _weaponData;
+        P_weapondata = _weaponData == null ? null : (GameDefine.P_WeaponData[])_weaponData.Clone();
 
         HeroData1 = PlayerDataManager.GetInstance().GetHeroDataByLevel((int)_roleData.m_level);
         if (P_weapondata != null && P_weapondata.Length > 0 && (int)P_weapondata[0].m_weaponID > 0)

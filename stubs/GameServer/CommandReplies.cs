@@ -95,7 +95,15 @@ namespace GameServer
                 case 1023:
                     return Read<CSUploadUserPhoneReq>(body) == null ? null : new CSUploadUserPhoneRes();
                 case 1025:
-                    return Read<CSGetActiveRewardReq>(body) == null ? null : new CSGetActiveRewardRes();
+                    if (Read<CSGetActiveRewardReq>(body) == null)
+                    {
+                        return null;
+                    }
+                    // The rank activity's rewards as activities.txt lists them, at the player's place.
+                    CSGetActiveRewardRes reward = new CSGetActiveRewardRes();
+                    reward.rank_num = PlayerRecord.PvpRank;
+                    reward.reward_list.AddRange(ServerSetting.ReadRewards("pvp_rank_reward"));
+                    return reward;
                 case 100008:
                     RMBSynPackgeReq synReq = Read<RMBSynPackgeReq>(body);
                     if (synReq == null)

@@ -1,7 +1,9 @@
 // Stand-in for the game's server: reads its settings, the port from the game's setting
 // Resources/server.txt and the running activities from activities.txt beside the program.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using bj;
 
 namespace GameServer
 {
@@ -22,7 +24,28 @@ namespace GameServer
             return Read(Path.Combine(AppContext.BaseDirectory, "activities.txt"), key);
         }
 
+        /// <summary>The goods of key in activities.txt: "type:id:num" entries split by ','.</summary>
+        public static List<GoodsInfo> ReadRewards(string key)
+        {
+            List<GoodsInfo> goods = new List<GoodsInfo>();
+            foreach (string entry in ReadText(Path.Combine(AppContext.BaseDirectory, "activities.txt"), key).Split(','))
+            {
+                string[] parts = entry.Split(':');
+                GoodsInfo info = new GoodsInfo();
+                info.type = int.Parse(parts[0]);
+                info.id = int.Parse(parts[1]);
+                info.num = int.Parse(parts[2]);
+                goods.Add(info);
+            }
+            return goods;
+        }
+
         private static int Read(string path, string key)
+        {
+            return int.Parse(ReadText(path, key));
+        }
+
+        private static string ReadText(string path, string key)
         {
             string[] lines = File.ReadAllLines(path);
             for (int i = 0; i < lines.Length; i++)
@@ -30,7 +53,7 @@ namespace GameServer
                 int index = lines[i].IndexOf('=');
                 if (index > 0 && lines[i].Substring(0, index).Trim() == key)
                 {
-                    return int.Parse(lines[i].Substring(index + 1).Trim());
+                    return lines[i].Substring(index + 1).Trim();
                 }
             }
             throw new InvalidDataException("no " + key + "= line in " + path);

@@ -112,6 +112,12 @@ public partial class BattleTests
         Assert.Equal("0/30", TextOf(Joy + "/wp_change/reloadbulletNum"));
         Run("wait 3");
         Assert.Equal("30/30", TextOf(Joy + "/wp_change/reloadbulletNum"));
+        // With one gun, the weapon button shows its notice for 1 s.
+        GameObject notice = BattleUIManager.Instance.transform.Find("NoSniper").gameObject;
+        Run("click " + Joy + "/wp_change/wp_change_button_1");
+        Assert.True(notice.activeSelf);
+        Run("wait 1.2");
+        Assert.False(notice.activeSelf);
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 
@@ -125,6 +131,17 @@ public partial class BattleTests
         Run("click " + Joy + "/fireButton", "frames 20");
         Assert.Equal("30/30", TextOf(Joy + "/wp_change/reloadbulletNum"));
         Assert.NotEqual(GameDefine.RoleActionType.E_Crouch, vp_GlobalEventReturn<GameDefine.RoleActionType>.Send(EventName.ROLESTATE));
+
+        // With no grenade, the button opens the buy board, which pauses the battle until it is closed.
+        Run("click " + Joy + "/itemManager/item_2", "frames 20");
+        Assert.True(FreshGame.Exists("AvatarBombBuyBoard(Clone)"));
+        Run("click AvatarBombBuyBoard(Clone)/CurUi/PanelBg/CloseButton");
+        Assert.False(FreshGame.Exists("AvatarBombBuyBoard(Clone)"));
+        // Nothing was taken up: the fire button shoots, and a reload runs to its end.
+        Fire(1);
+        Assert.Equal("29/30", TextOf(Joy + "/wp_change/reloadbulletNum"));
+        Run("click " + Joy + "/addBulletButton", "wait 3");
+        Assert.Equal("30/30", TextOf(Joy + "/wp_change/reloadbulletNum"));
 
         // Grenade (item 401, range 5, damage 200-300) thrown at the middle enemy: both of wave 1 fall.
         FreshGame.Give(GameDefine.EN_ObjectType.ObjectItem, 401, 3);
@@ -290,6 +307,13 @@ public partial class BattleTests
         FreshGame.Restart();
         Assert.Equal(2, SaveManager.Instance.loadLevelStar()[0]);
         Assert.Equal(gold + 110 + drops, PlayerDataManager.GetInstance().GoldMoney);
+
+        // Level 1 passed: the RPG's board on the level info board is open ("Unlocks at level 2") and sells.
+        FreshGame.Give(GameDefine.EN_ObjectType.ObjectDiamond, 8888, 20);
+        FreshGame.OpenMenu();
+        Run("click " + Modes + "SceneButton", "wait 1", "click " + Map + "infoBoard/battleStart",
+            "click " + Map + "LevelInfoBoard/itemChoose/itemChooseBoard_1/buy");
+        Assert.Equal("1", TextOf(Map + "LevelInfoBoard/itemChoose/itemChooseBoard_1/num/Text"));
     }
 
     [Fact]

@@ -10,6 +10,8 @@ using static BattleTests;
 // map's mode icons.
 public class LevelModeTests
 {
+    private const string Result = "sceneUI/Canvas/resultSucess/";
+
     private static bool Board<T>() where T : Component
     {
         return Object.FindObjectOfType<T>() != null;
@@ -77,6 +79,14 @@ public class LevelModeTests
         Assert.Equal(2, data.WeaponData.wpn_type);
         ModeTests.FireUntil(() => Board<SucessBoardManager>(), 300, true);
         Assert.True(Board<SucessBoardManager>());
+        // The rule's gun was the battle's own: the save keeps the rifle, and level 17 is played with it.
+        Run("click " + Result + "resultSucessImage/next", "click " + Result + "nextLevelBoard/battleStart");
+        RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "loading", 300);
+        RunUntil(() => EnemyBornManager.Instance != null, 900);
+        Assert.Equal(17, (int)GlobalLevelData.Instance.levelNum);
+        data = vp_GlobalEventReturn<PlayerData>.Send(EventName.GETPLAYERDATA);
+        Assert.Equal(1101, (int)data.HeroData1.hero_cur_weaponID);
+        Assert.Equal(1101, (int)SaveManager.Instance.LoadWeapondata()[0].m_weaponID);
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 

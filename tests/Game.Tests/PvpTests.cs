@@ -127,6 +127,34 @@ public class PvpTests : IClassFixture<GameServerFixture>
         Assert.Single(Object.FindObjectsOfType<PvpEventPanelController>());
         Assert.NotNull(GameObject.Find("PvpActivityPanel(Clone)/Panel"));
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+
+        // The activity the save names (1) has closed: the next start's menu shows its reward board,
+        // whose get button grants the rewards once (pvp_rank_reward: 500 gold, 20 diamonds).
+        string settings = System.IO.Path.Combine(System.AppContext.BaseDirectory, "server", "activities.txt");
+        string running = System.IO.File.ReadAllText(settings);
+        System.IO.File.WriteAllText(settings, running.Replace("pvp_rank_state=1", "pvp_rank_state=3"));
+        try
+        {
+            FreshGame.Restart();
+            // The title asks for the activity; its answer comes while the warning screen shows.
+            FreshGame.RunFramesUntil(() => PvpRankActivityManager.PvpActivity.state == 3);
+            FreshGame.OpenMenu();
+            FreshGame.RunFramesUntil(() => FreshGame.Exists("PvpActiveRewardBoard(Clone)"));
+            Assert.Equal("1", Text("PvpActiveRewardBoard(Clone)/Board/RankText"));
+            Assert.Equal("X500", Text("PvpActiveRewardBoard(Clone)/Board/Grid/Reward1/numText"));
+            int before = PlayerDataManager.GetInstance().GoldMoney;
+            UnityEngine.Main.Execute("click PvpActiveRewardBoard(Clone)/Board/GetButton");
+            Assert.False(FreshGame.Exists("PvpActiveRewardBoard(Clone)"));
+            Assert.Equal(before + 500, PlayerDataManager.GetInstance().GoldMoney);
+            FreshGame.Restart();
+            FreshGame.OpenMenu();
+            UnityEngine.Main.Execute("wait 2");
+            Assert.False(FreshGame.Exists("PvpActiveRewardBoard(Clone)"));
+        }
+        finally
+        {
+            System.IO.File.WriteAllText(settings, running);
+        }
     }
 
     /// <summary>

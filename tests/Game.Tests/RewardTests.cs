@@ -76,8 +76,11 @@ public class RewardTests
         UnityEngine.Main.Execute("wait 1");
         UnityEngine.Main.Execute("click MainCanvas/AdventureMenu/background/infoBoard/battleStart");
         Assert.Equal("10", GameObject.Find(Board + "itemChoose/itemChooseBoard_2/buy/Text").GetComponent<Text>().text);
-        // The RPG is not open on the first level.
+        // The RPG is not open on the first level: its cover takes the click, nothing is sold.
         Assert.True(GameObject.Find(Board + "itemChoose/itemChooseBoard_1/greyShader").activeSelf);
+        UnityEngine.Main.Execute("click " + Board + "itemChoose/itemChooseBoard_1/buy");
+        Assert.Equal("0", GameObject.Find(Board + "itemChoose/itemChooseBoard_1/num/Text").GetComponent<Text>().text);
+        Assert.Equal(20, Player.Diamonds);
 
         // The buy buttons: a grenade for 10 diamonds, the random buff for 10, then nothing left.
         UnityEngine.Main.Execute("click " + Board + "itemChoose/itemChooseBoard_2/buy");

@@ -16,6 +16,14 @@ namespace UnityEngine.UI
 
         public virtual Material material { get; set; }
 
+        private bool m_RaycastTarget = true;
+
+        public virtual bool raycastTarget
+        {
+            get { return m_RaycastTarget; }
+            set { m_RaycastTarget = value; }
+        }
+
         public RectTransform rectTransform
         {
             get { return transform as RectTransform; }

@@ -1,10 +1,13 @@
 // Stand-in for the Unity engine: the pointer of the player's typed commands `click PATH`, `hold PATH SECONDS` and `drag PATH DX DY`.
 // It sends the events a touch on that object would get from Unity's input module: the pointer-down goes to the
 // first object from the target up its parents that handles it, the up and click to the pressed object, and a drag
-// to the first drag handler up the parents (begin, a few drag steps, end, then the drop).
+// to the first drag handler up the parents (begin, a few drag steps, end, then the drop). As Unity's raycast, a
+// touch does not reach an object that a cover lies over: an active later sibling of it or of one of its parents,
+// stretched over that parent, with a Graphic that is a raycast target.
 using System;
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 namespace UnityEngine
 {
@@ -14,7 +17,7 @@ namespace UnityEngine
 
         public static void Click(GameObject go)
         {
-            if (go == null)
+            if (go == null || Covered(go))
             {
                 return;
             }
@@ -26,7 +29,7 @@ namespace UnityEngine
         // frames and lifts (pointer down, then up and click).
         public static void Hold(GameObject go, float seconds)
         {
-            if (go == null)
+            if (go == null || Covered(go))
             {
                 return;
             }
@@ -46,7 +49,7 @@ namespace UnityEngine
         // Input and as pointer events), so the game's per-frame touch reading sees it move.
         public static void Drag(GameObject go, float dx, float dy)
         {
-            if (go == null)
+            if (go == null || Covered(go))
             {
                 return;
             }
@@ -91,6 +94,25 @@ namespace UnityEngine
                 Release(go, data);
             });
             Input.Queue(frames.ToArray());
+        }
+
+        private static bool Covered(GameObject go)
+        {
+            for (Transform t = go.transform; t.parent != null; t = t.parent)
+            {
+                for (int i = t.GetSiblingIndex() + 1; i < t.parent.childCount; i++)
+                {
+                    Transform sibling = t.parent.GetChild(i);
+                    RectTransform rect = sibling as RectTransform;
+                    Graphic graphic = sibling.GetComponent<Graphic>();
+                    if (sibling.gameObject.activeInHierarchy && rect != null && rect.anchorMin == Vector2.zero
+                        && rect.anchorMax == Vector2.one && graphic != null && graphic.enabled && graphic.raycastTarget)
+                    {
+                        return true;
+                    }
+                }
+            }
+            return false;
         }
 
         private static PointerEventData Press(GameObject go)
