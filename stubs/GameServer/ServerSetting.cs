@@ -18,17 +18,22 @@ namespace GameServer
             return Read(path, "port");
         }
 
+        private static string ActivitiesPath
+        {
+            get { return Path.Combine(AppContext.BaseDirectory, "activities.txt"); }
+        }
+
         /// <summary>The value of key in activities.txt beside the program.</summary>
         public static int ReadActivity(string key)
         {
-            return Read(Path.Combine(AppContext.BaseDirectory, "activities.txt"), key);
+            return Read(ActivitiesPath, key);
         }
 
         /// <summary>The goods of key in activities.txt: "type:id:num" entries split by ','.</summary>
         public static List<GoodsInfo> ReadRewards(string key)
         {
             List<GoodsInfo> goods = new List<GoodsInfo>();
-            foreach (string entry in ReadText(Path.Combine(AppContext.BaseDirectory, "activities.txt"), key).Split(','))
+            foreach (string entry in ReadText(ActivitiesPath, key).Split(','))
             {
                 string[] parts = entry.Split(':');
                 GoodsInfo info = new GoodsInfo();

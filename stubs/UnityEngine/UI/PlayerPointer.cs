@@ -105,8 +105,8 @@ namespace UnityEngine
                     Transform sibling = t.parent.GetChild(i);
                     RectTransform rect = sibling as RectTransform;
                     Graphic graphic = sibling.GetComponent<Graphic>();
-                    if (sibling.gameObject.activeInHierarchy && rect != null && rect.anchorMin == Vector2.zero
-                        && rect.anchorMax == Vector2.one && graphic != null && graphic.enabled && graphic.raycastTarget)
+                    if (rect != null && rect.anchorMin == Vector2.zero && rect.anchorMax == Vector2.one
+                        && graphic != null && graphic.isActiveAndEnabled && graphic.raycastTarget)
                     {
                         return true;
                     }
