@@ -11,7 +11,7 @@ public class ActionCall : BaseAction
     public override void ActionHandle()
     {
         // Plays the skill animation and notifies the skill and guide systems; firing stays
-        // disabled after it.
+        // disabled until the action ends or is broken.
         ChangeStateRecover("State", GameDefine.RoleActionType.E_AvatarSkill,false, 0.2f);
         vp_GlobalEvent.Send("SkillAct");
         vp_GlobalEvent<int>.Send("GUIDE_FINISH", 52);
@@ -19,7 +19,7 @@ public class ActionCall : BaseAction
         m_RoleController.AddShock();
         m_RoleController.CameraMoveThird();
         m_RoleController.ShowSniperAimCross();
-        // Nothing in this action sets firing back to true, unlike crouch.
+        // Firing is set back to true when the action ends or is broken.
         m_RoleController.m_IsCanFire = false;
     }
 
@@ -30,10 +30,12 @@ public class ActionCall : BaseAction
 
     public override void ActionEndHandle()
     {
+        m_RoleController.m_IsCanFire = true;
     }
 
     public override void ActionBreakHandle()
     {
+        m_RoleController.m_IsCanFire = true;
     }
 
 
