@@ -388,7 +388,7 @@ public class AdventureUI : MonoBehaviour
         m_pageNum = AdventureUIManager.GetPageNum(m_showLevel);
         ShowMode(m_mode);
         RefreshMap();
-        UnlockButton(true);
+        RefreshButton();
     }
 
     
