@@ -145,9 +145,9 @@ public class BaseEnemy : MonoBehaviour
     //蹲地
     public void RoleCrouch(bool _Crouch = true)
     {
-        // While crouched this returns early even when _Crouch is false, so it cannot stand the
-        // role up.
-        if (m_RoleActionType == GameDefine.RoleActionType.E_CrouchLeft || m_RoleActionType == GameDefine.RoleActionType.E_CrouchRight)
+        // While crouched a repeated crouch request returns early; a stand-up request still
+        // proceeds.
+        if (_Crouch && (m_RoleActionType == GameDefine.RoleActionType.E_CrouchLeft || m_RoleActionType == GameDefine.RoleActionType.E_CrouchRight))
             return;
 
         if(_Crouch)
@@ -165,9 +165,9 @@ public class BaseEnemy : MonoBehaviour
         }
         else
         {
-            // Standing up does not update m_RoleActionType, so it still reads as the previous
-            // action.
+            // Standing up records the idle action so a later crouch request is not ignored.
             ChangeStateRecover(GameDefine.RoleActionType.E_Idle, 0.1f);
+            m_RoleActionType = GameDefine.RoleActionType.E_Idle;
         }
     }
 
