@@ -19,6 +19,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
                 {
                     return TaskStatus.Success;
                 }
+                return TaskStatus.Running;
             }
             return TaskStatus.Success;
         }
