@@ -30,7 +30,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
             {
                 if (m_lowtime != null && !m_lowtime.Equals(string.Empty))
                 {
-                    float atCD = m_cannon.getValueByName(m_uppertime);
+                    float atCD = UnityEngine.Random.Range((float)m_cannon.getValueByName(m_lowtime), (float)m_cannon.getValueByName(m_uppertime));
                     Owner.SetVariableValue("m_aiTime", Time.time + atCD);
                 }
                 else
