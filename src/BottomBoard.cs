@@ -68,10 +68,11 @@ public class BottomBoard : MonoBehaviour
             vp_GlobalEvent<string, string>.Send("GuideSystemEventName", "EnterUI", "ShopUI");
             GuideSystem.NoShieldTouch();
         }
-        // m_canBuyAWP is never reset here, so after it is set the guide event and the touch
-        // unblock repeat every frame.
+        // m_canBuyAWP is reset here, so after it is set the guide event and the touch
+        // unblock happen once.
         if (m_canBuyAWP)
         {
+            m_canBuyAWP = false;
             guideBuy();
             GuideSystem.NoShieldTouch();
         }
