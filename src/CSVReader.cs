@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
+using System.Globalization;
 
 /// <summary>
 /// Reads '#'-separated tables. Line 0 is skipped, line 1 holds the column keys, and the data starts
@@ -197,7 +198,7 @@ public class CSVReader {
     {
         string value = get(dataIdx, typeName);
 
-        return float.Parse(value);
+        return float.Parse(value, CultureInfo.InvariantCulture);
     }
 
     /// <summary>
@@ -315,7 +316,7 @@ public class CSVReader {
         string s = getById(id, typeName);
         float result = -1f;
         // On a failed parse TryParse sets result to 0, not -1, so the caller gets 0.
-        if (!float.TryParse(s,out result))
+        if (!float.TryParse(s, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out result))
         {
             Debugger.Log(id + " " + typeName + " " + result);
         }
@@ -346,7 +347,7 @@ public class CSVReader {
         // numbers throw.
         if (vect3Str.Length == 3)
         {
-            Vector3 vect3 = new Vector3(float.Parse(vect3Str[0]), float.Parse(vect3Str[1]), float.Parse(vect3Str[2]));
+            Vector3 vect3 = new Vector3(float.Parse(vect3Str[0], CultureInfo.InvariantCulture), float.Parse(vect3Str[1], CultureInfo.InvariantCulture), float.Parse(vect3Str[2], CultureInfo.InvariantCulture));
             return vect3;
         }
         
