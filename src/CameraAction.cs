@@ -123,9 +123,10 @@ public class CameraAction : MonoBehaviour {
 				break;
 		}
 		
-		// The field of view is set to the target at once, so a later type 1 transition starting
-		// from here has zero range.
-		m_camera.fieldOfView=m_TargetFOV;
+		// The field of view is set to the target at once, except for a type 1 transition, which
+		// starts from the current value.
+		if(m_ChangeType != 1)
+			m_camera.fieldOfView=m_TargetFOV;
 		m_camera.enabled=false;
 		// A negative value for both fade times hides the backing image entirely.
 		if(m_FadeIn<0f && m_FadeOut<0f)
@@ -262,12 +263,11 @@ public class CameraAction : MonoBehaviour {
 	
 	IEnumerator FadeCamera(float _target)
 	{
-		// Alpha moves 0.1 per frame and stops once it comes within 0.5 of the target, so a fade
-		// never reaches the exact end value.
-		while (Mathf.Abs(m_curFadeAlpha - _target) > 0.5f) 
+		// Alpha moves 0.1 per frame toward the target and stops once it reaches it.
+		while (m_curFadeAlpha != _target) 
 		{
 				m_color = GUI.color;  
-				m_curFadeAlpha += m_FadeDir * 0.1f;  
+				m_curFadeAlpha = Mathf.MoveTowards(m_curFadeAlpha, _target, 0.1f);  
 				m_color.a = m_curFadeAlpha;
 				m_backImage.color= m_color;
 				yield return null;
@@ -324,9 +324,9 @@ public class CameraAction : MonoBehaviour {
 		while(remain>0)
 		{
 			remain-=Time.deltaTime;
-			// _speed is already a rate per second, so this divides by _time a second time; the
-			// Clamp and the final assignment keep the field of view in range.
-			curFov+=(_speed*Time.deltaTime/_time);
+			// _speed is a rate per second; the Clamp and the final assignment keep the field of
+			// view in range.
+			curFov+=(_speed*Time.deltaTime);
 			curFov =Mathf.Clamp(curFov,_down,_up);
 			m_camera.fieldOfView =curFov;
 			yield return null;

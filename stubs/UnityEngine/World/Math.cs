@@ -465,6 +465,12 @@ namespace UnityEngine
         {
             return a + (b - a) * Clamp01(t);
         }
+
+        public static float MoveTowards(float current, float target, float maxDelta)
+        {
+            if (Math.Abs(target - current) <= maxDelta) { return target; }
+            return current + Math.Sign(target - current) * maxDelta;
+        }
     }
 
     public struct Color
