@@ -186,6 +186,10 @@ public class CameraRootController : MonoBehaviour
                     return;
                 }
                 var enemy = go.GetComponent<EnemyModel>();
+                if (enemy == null)
+                {
+                    return;
+                }
                 var ePos = enemy.transform.position;
                 enemyPos2D = new Vector2(ePos.x, enemy.transform.position.z);
                 var distance = Vector2.Distance(enemyPos2D, pos2D);
@@ -222,12 +226,12 @@ public class CameraRootController : MonoBehaviour
                         else
                         {
                             Debugger.LogWarning("target is null !");
+                            m_bodyPosTr = null;
                         }
                        
                         // Picks the aim point nearer the screen centre: the last body point or the
-                        // hit point. If the enemy has no body points, the previously stored body
-                        // transform is used.
-                        if(Vector3.Distance(m_ScrennCenter, Camera.main.WorldToScreenPoint(enemy.HitPoint.transform.position)) > Vector3.Distance(m_ScrennCenter, Camera.main.WorldToScreenPoint(m_bodyPosTr.position)))
+                        // hit point. If the enemy has no body points, the hit point is used.
+                        if(m_bodyPosTr != null && Vector3.Distance(m_ScrennCenter, Camera.main.WorldToScreenPoint(enemy.HitPoint.transform.position)) > Vector3.Distance(m_ScrennCenter, Camera.main.WorldToScreenPoint(m_bodyPosTr.position)))
                         {
                             m_TargetTransform = m_bodyPosTr;
                         }
