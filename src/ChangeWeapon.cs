@@ -448,15 +448,23 @@ public class ChangeWeapon : MonoBehaviour
         m_firePress.m_isChangeWP = true;
 
         int index = 0;
-        // With 2 weapons, slot m_changePos trades positions with slot 0. With 3, positions rotate,
+        // With 2 weapons, the weapon at position m_changePos moves to position 0 and the weapon in
+        // hand, if any, takes its position. With 3, positions rotate,
         // e.g. (0,1,2) becomes (2,0,1). Any other count leaves positions unchanged.
         switch (m_WeaponNum)
         {
-            // m_changePos is a position, but here it is used as a slot index. That works because
-            // positions start out equal to slot indices.
-            case 2: index = m_BattleWeapons[m_changePos].m_pos;
-                m_BattleWeapons[m_changePos].m_pos = m_BattleWeapons[0].m_pos;
-                m_BattleWeapons[0].m_pos = index;
+            // m_changePos is a position; the slots are matched by their current positions.
+            case 2: for (index = 0; index < (int)EN_WeaponContainer.e_Max; index++)
+                {
+                    if (m_BattleWeapons[index].m_pos == 0)
+                    {
+                        m_BattleWeapons[index].m_pos = m_changePos;
+                    }
+                    else if (m_BattleWeapons[index].m_pos == m_changePos)
+                    {
+                        m_BattleWeapons[index].m_pos = 0;
+                    }
+                }
                 break;
             case 3: index = m_BattleWeapons[2].m_pos;
                 m_BattleWeapons[2].m_pos = m_BattleWeapons[1].m_pos;
