@@ -28,7 +28,8 @@ public class CommomEffect
 			}
 		}
 	    
-		// m_transform is never assigned in this class, so relying effects are parented to null.
+		// Relying effects are parented to the given transform.
+		m_transform = _parent;
 		if(m_effectinfo.m_IsRelyOn)
 		{
 			m_effect.transform.parent=m_transform;
