@@ -432,7 +432,7 @@ public class DamageHandler : MonoBehaviour
     private void RestBlood()
     {
         m_CurrentHealth = MaxHealth;
-        if (base.gameObject.layer == Layers.Enemy)
+        if (base.gameObject.layer == Layers.Enemy || base.gameObject.layer == Layers.Partner || base.gameObject.layer == Layers.People)
         {
             m_enemyModel = base.GetComponent<EnemyModel>();
             MaxHealth = m_enemyModel.enemy_HP;
