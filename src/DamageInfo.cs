@@ -108,7 +108,7 @@ public class DamageInfo
 
     public static bool IsPartner(object attackSource)
     {
-        return (attackSource.GetType() == typeof(EnemyModel) ? attackSource.GetType() == typeof(PartnerTag) : false);
+        return attackSource is EnemyModel && ((EnemyModel)attackSource).GetComponent<PartnerTag>() != null;
     }
 
     public static bool IsPlayer(object attackSource)
