@@ -94,9 +94,9 @@ public class DronePerk : MonoBehaviour {
 
     private void OnReset()
     {
-        // IsDiamondEnough has already taken m_cost by the time this branch runs, including when
-        // the confirm popup is shown.
-        if (DroneLevelManager.Instance.IsDiamondEnough(m_cost))
+        // The balance is only checked here; IsDiamondEnough takes m_cost in ConfirmReset, after
+        // the confirm popup is answered.
+        if (m_cost <= PlayerDataManager.GetInstance().Diamonds)
         {
             // Ids 11 to 15 ask for confirmation first. The answer returns through CUSTOM_CONFIRM
             // with m_perkNum, so only this slot's ConfirmReset acts on it.
@@ -121,6 +121,11 @@ public class DronePerk : MonoBehaviour {
     {
         // Every enabled DronePerk hears CUSTOM_CONFIRM, so a mismatched slot number is ignored.
         if (_id != m_perkNum) return;
+        if (!DroneLevelManager.Instance.IsDiamondEnough(m_cost))
+        {
+            PopUiManager.GetInstance().ShowDiamondGift(m_cost);
+            return;
+        }
         RandomPerk(false);
         PlayerPrefs.SetString("DronePerk" + m_droneID.ToString() + m_perkNum.ToString(), m_perkID);
         #region 数据统计
@@ -189,9 +194,9 @@ public class DronePerk : MonoBehaviour {
         int curTotalWeight = 0;
         for (int i = 0; i < uac_pupils.Instance().num(); i++)
         {
-            // Every row takes up its own bucket in the second pass, even on a first roll. Weights
-            // 3,5,2 give buckets [0,3), [3,8), [8,10), so on a first roll a pick can land in a
-            // non-B row's bucket.
+            // Each counted row takes up its own bucket in the second pass; a first roll skips
+            // non-B rows. Weights 3,5,2 give buckets [0,3), [3,8), [8,10).
+            if (_firstPerk && uac_pupils.Instance().get(i, "pupils_lv") != "B") continue;
             curTotalWeight = totalWeightIndex + uac_pupils.Instance().getInt(i, "pupils_weight");
             if(random >= totalWeightIndex && random < curTotalWeight)
             {
