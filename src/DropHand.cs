@@ -216,7 +216,7 @@ public class DropHand : MonoBehaviour
             vp_GlobalEvent<DropItem>.Send(EventName.DROPITEM, m_eDropItem);    //掉落道具
         }
 
-        if (iscrit == 3 || iscrit == 2)             //暴击
+        if ((iscrit == 3 || iscrit == 2) && m_enemy.enemy_type != 8 && m_enemy.enemy_type != 10 && m_enemy.enemy_type != 11)             //暴击
         {
             // Explosion crits reward a kill instead of a headshot.
             if (type == DamageInfo.DamageType.OilExplosion ||
