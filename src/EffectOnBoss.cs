@@ -85,7 +85,7 @@ internal class EffectOnBoss : MonoBehaviour
         if (SetEff("warn", true))
         {
             GameObject go = GetEff("warn");
-            go.transform.LookAt(direction);
+            go.transform.LookAt(go.transform.position + direction);
 
             // LookAt on a Vector3 treats it as a world point, not a direction.
             TimerUtil.In(2.0f, DestroyWarn);
