@@ -128,6 +128,9 @@ public class EnemyBornManager : MonoBehaviour
             vp_GlobalEvent.Register(EventName.PEOPLE_ARRIVED, ActiveEnemys);
         }
 
+        if (GlobalLevelData.Instance.CurModeType == EN_MODETYPE.E_PvpAsyn)
+            vp_GlobalEvent<GameDefine.MessageType, object>.Register("GlobalMessageType", HightLight);
+
         vp_GlobalEventReturn<int, int>.Register(EventName.ENEMY_TYPE_COUNT, GetEnemyCount);
 
         vp_GlobalEvent.Register(EventName.PLAYER_FIRST_ARRIVED, FirtstArrived);
@@ -189,9 +192,9 @@ public class EnemyBornManager : MonoBehaviour
     void OnDestroy()
     {
         vp_GlobalEvent.Unregister(EventName.GAME_END, StopBorn);
-        ClearEnemy();
         //清理游戏缓冲池
         ClearGameCache();
+        ClearEnemy();
         /////////////////
         vp_GlobalEvent<EnemyModel>.Unregister(EventName.ENEMYDEAD, EnemyDieEvent);
         vp_GlobalEventReturn<bool>.Unregister(EventName.ISLASTENMEY, EventIsLastEnemy);
