@@ -606,6 +606,10 @@ public class EquipManager : MonoBehaviour
         }
         else
         {
+            for (int i = 0; i < m_materItems.Count; i++)
+            {
+                m_materItems[i].gameObject.SetActive(true);
+            }
             // Starts at Count - 1 and stops before requestCount - 1, so it adds requestCount -
             // Count items; e.g. Count 2, request 4 adds two.
             for (int i = m_materItems.Count - 1; i < requestCount - 1; i++)
