@@ -29,8 +29,7 @@ public class EquipMaterItem : MonoBehaviour
 
     }
     /// <summary>
-    /// Listeners are added on every Init call and only cleared here, so re-initialising while
-    /// enabled stacks duplicate click handlers.
+    /// Listeners are cleared at the start of each Init call and here.
     /// </summary>
     void OnDisable() {
         m_fromBtn.onClick.RemoveAllListeners();
@@ -58,6 +57,7 @@ public class EquipMaterItem : MonoBehaviour
         m_countTxt.text = "x " + data.m_count;
         // The lambda captures this data's id, so each Init binds the row to the material it last
         // showed.
+        m_fromBtn.onClick.RemoveAllListeners();
         m_fromBtn.onClick.AddListener(() =>
         {
             PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_ItemGet, true);
@@ -84,6 +84,7 @@ public class EquipMaterItem : MonoBehaviour
         m_nameTxt.text = items.Instance().getById(data.m_id.ToString(), "items_name");
         // The popup must be shown before the event is sent, since ItemBoard only listens for it
         // while enabled.
+        m_fromBtn.onClick.RemoveAllListeners();
         m_fromBtn.onClick.AddListener(() =>
         {
             PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_ItemGet, true);
