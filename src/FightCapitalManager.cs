@@ -18,6 +18,10 @@ public class FightCapitalManager : MonoBehaviour
     {
         m_valueNum = transform.Find("valueNum").GetComponent<Text>();
         m_fightStatus = transform.Find("fightStatus").gameObject;
+    }
+
+    void OnEnable()
+    {
         vp_GlobalEvent.Register(EventName.FIGHTNUMCHANGE, ChangeFightVisible);
     }
 
@@ -27,8 +31,8 @@ public class FightCapitalManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The listener is removed on disable but registered only in Awake, so after re-enabling this
-    /// object gets no further changes.
+    /// The listener is removed on disable and registered again in OnEnable, so after re-enabling this
+    /// object keeps getting changes.
     /// </summary>
     void OnDisable()
     {
