@@ -127,7 +127,6 @@ public class FireBomb : MonoBehaviour
             }
             case DamageInfo.DamageType.PlayerExplosion:
             {
-                vp_TargetEvent<DamageInfo.DamageType, ItemUseData>.Send(base.gameObject, EventName.EXPLOSION_CREATE, this.m_damageType, this.m_itemData, vp_TargetEventOptions.DontRequireReceiver);
                 vp_GlobalEvent.Send(EventName.GRENADERBOOM);
                 break;
             }
