@@ -48,6 +48,10 @@ public class FireCrosshairEffect : MonoBehaviour
     {
         // Size is reset only when the marker is hidden, so hits during one spread do not restart
         // its growth.
+        if (m_crossFireHit == null)
+        {
+            return;
+        }
         if (!m_crossFireHit.gameObject.activeSelf)
         {
             m_crossFireHitImg.rectTransform.sizeDelta = m_hitV;
@@ -218,6 +222,10 @@ public void FireEffect()
     {
         // Measured on the right arm only, as the offset from rest in world x; 0 means fully
         // settled.
+        if (m_fireRight == null)
+        {
+            return 0f;
+        }
         return m_fireRight.transform.position.x - m_fireRightPos.x;
     }
     /// <summary>
