@@ -37,6 +37,7 @@ public class GameCommomHandle {
 	//位置偏移效果
 	public void LerpPosition(Transform _transform,Vector3 _target,float time,float _pretime,Callback func)
 	{
+		m_ArgCallBack = null;
 		m_CallBack = func;
 		m_TargetTransform = _transform;
 		m_targetVector3 = _target;	 
@@ -48,8 +49,7 @@ public class GameCommomHandle {
 	}	
 	public void LerpPosition(Transform _transform,Vector3 _target,float time,float _pretime,ArgCallback func,object arguments)
 	{
-		// m_CallBack is not cleared here, so a Callback stored by an earlier call still fires
-		// alongside this one.
+		m_CallBack = null;
 		m_ArgCallBack = func;
 		m_Arguments = arguments;
 		m_TargetTransform = _transform;
@@ -77,16 +77,19 @@ public class GameCommomHandle {
 			return;
 		}
 		m_TargetTransform.localPosition = Vector3.Lerp(m_TargetTransform.localPosition,m_targetVector3,m_TimeCount);  
-		// Once within 0.5 units of the target, the callbacks run on every remaining tick, not just
-		// once.
+		// Once within 0.5 units of the target, the callbacks run once.
 		if(Vector3.Distance(m_TargetTransform.localPosition,m_targetVector3)<0.5f){
+			ArgCallback argCallBack = m_ArgCallBack;
+			Callback callBack = m_CallBack;
+			m_ArgCallBack = null;
+			m_CallBack = null;
 			// The argument callback is skipped when the arguments are null, even if a callback was
 			// supplied.
-			if(m_Arguments!=null&&m_ArgCallBack!=null){
-				m_ArgCallBack(m_Arguments);
+			if(m_Arguments!=null&&argCallBack!=null){
+				argCallBack(m_Arguments);
 			}
-			if(m_CallBack != null){
-				m_CallBack();
+			if(callBack != null){
+				callBack();
 			}
 		} 
 		m_TimeCount-=m_PreTime;
@@ -138,12 +141,13 @@ public class GameCommomHandle {
     }
 
     public void CTLerpRotation(Transform _transform, Quaternion _target, float time, float _pretime, ArgCallback func) {
-        // Both func and null are passed on here, so no ArgCallback is stored by this overload.
-        CTLerpRotation(_transform, _target, time, _pretime, null, null);
+        // func is passed on here with null arguments.
+        CTLerpRotation(_transform, _target, time, _pretime, func, null);
     }
 
     public void CTLerpRotation(Transform _transform, Quaternion _target, float time, float _pretime, ArgCallback func, object arguments)
     {
+        m_CallBack = null;
         m_ArgCallBack = func;
         m_Arguments = arguments;
         m_TargetTransform = _transform;
@@ -156,15 +160,19 @@ public class GameCommomHandle {
     private void RotationUpdate() { 
         // This uses the same decaying Lerp factor scheme as PositionUpdate.
         m_TargetTransform.localRotation = Quaternion.Lerp(m_TargetTransform.localRotation, m_TargetRotation, m_TimeCount);  
-        if (Vector3.Distance(m_TargetTransform.rotation.eulerAngles, m_TargetRotation.eulerAngles) < 1.0f)
+        if (Quaternion.Angle(m_TargetTransform.localRotation, m_TargetRotation) < 1.0f)
         {
-            if (m_Arguments != null && m_ArgCallBack != null)
+            ArgCallback argCallBack = m_ArgCallBack;
+            Callback callBack = m_CallBack;
+            m_ArgCallBack = null;
+            m_CallBack = null;
+            if (argCallBack != null)
             {
-                m_ArgCallBack(m_Arguments);
+                argCallBack(m_Arguments);
             }
-            if (m_CallBack != null)
+            if (callBack != null)
             {
-                m_CallBack();
+                callBack();
             }
         } 
         m_TimeCount -= m_PreTime;
