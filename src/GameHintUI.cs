@@ -41,12 +41,12 @@ public class GameHintUI : MonoBehaviour
         if (m_isHint)
         {
             Color color = m_Hint.color;
-            // Alpha drops by one per second, so the text is fully transparent after one second.
-            color.a-=Time.deltaTime;
+            // Alpha drops so the text is fully transparent after m_maxtime seconds.
+            color.a-=Time.deltaTime / m_maxtime;
             m_Hint.color=color;
 
-            // The hide check uses a fixed one second, not m_maxtime.
-            if (m_time > 1)
+            // The hide check uses m_maxtime.
+            if (m_time > m_maxtime)
             {
                 m_time = 0;
                 m_isHint = false;
