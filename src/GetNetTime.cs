@@ -36,7 +36,7 @@ public class GetNetTime : MonoBehaviour {
     /// No in-flight guard here, so overlapping calls each start a request.
     /// </summary>
     private void GetEnergyTime(bool arg1 = false) {
-        m_isShowLoading = arg1;
+        if (!m_isRequesting) m_isShowLoading = arg1;
         StartCoroutine(IGetTimeData());
     }
 
@@ -96,8 +96,8 @@ public class GetNetTime : MonoBehaviour {
             vp_GlobalEvent<bool>.Send(EventName.RETURNENERGYTIME, false);
         } else {
             string content = www.text;
-            if (content.CompareTo(string.Empty) != 0) {
-                int seconds = int.Parse(content);
+            int seconds;
+            if (content.CompareTo(string.Empty) != 0 && int.TryParse(content, out seconds)) {
                 DateTime dataTime = new DateTime(1970, 1, 1, 8, 0, 0);
                 dataTime = dataTime.AddSeconds(seconds);
                 NetTimeManager.Instance.m_netTime = dataTime;
@@ -118,8 +118,9 @@ public class GetNetTime : MonoBehaviour {
     /// DateTime.Now is sent and does not come from the server.
     /// </summary>
     IEnumerator IGetEnergyTimeData(bool showLoading, object obj) {
+        GameObject energyLoading = null;
         if (showLoading) {
-            loading = Instantiate(Resources.Load("common/LoadingBoard")) as GameObject;
+            energyLoading = Instantiate(Resources.Load("common/LoadingBoard")) as GameObject;
         }
 
         WWW www = new WWW(m_url);
@@ -129,8 +130,8 @@ public class GetNetTime : MonoBehaviour {
             vp_GlobalEvent<bool, DateTime, object>.Send(EventName.CAN_GET_ENERGY, false, DateTime.Now, obj);
         } else {
             string content = www.text;
-            if (content.CompareTo(string.Empty) != 0) {
-                int seconds = int.Parse(content);
+            int seconds;
+            if (content.CompareTo(string.Empty) != 0 && int.TryParse(content, out seconds)) {
                 DateTime dataTime = new DateTime(1970, 1, 1, 8, 0, 0);
                 dataTime = dataTime.AddSeconds(seconds);
                 NetTimeManager.Instance.m_netTime = dataTime;
@@ -140,7 +141,7 @@ public class GetNetTime : MonoBehaviour {
             }
         }
         if (showLoading) {
-            DestroyImmediate(loading);
+            DestroyImmediate(energyLoading);
         }
     }
 }
