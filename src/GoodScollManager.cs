@@ -248,7 +248,7 @@ public class GoodScollManager : MonoBehaviour
     {
         // scollId is 1-based. The previous tab is hidden before the new one is shown, and
         // currentScollid then stores the 0-based index.
-        if (scollId < (GameDefine.EN_GoodType)ScollContent.Length)
+        if (scollId <= (GameDefine.EN_GoodType)ScollContent.Length)
         {
             m_scollContent[currentScollid].SetActive(false);
             m_scollContent[(int)scollId - 1].SetActive(true);
