@@ -46,6 +46,7 @@ public class Grenades : MonoBehaviour {
 	private Vector3 m_targeInverseDir;
 
 	private object m_attackSource;
+	private bool m_fusePending;
 	public EnemyModel.E_PVP_TEAM TargetTeamCover;
 	public int CoverIndex;
 
@@ -65,6 +66,10 @@ public class Grenades : MonoBehaviour {
 
 	void StopMove()
 	{
+		if (m_fusePending)
+		{
+			return;
+		}
 		// A far-off position is set before the immediate explosion, so the camera shake never uses
 		// a stale landing point.
 		m_explosionPos = Vector3.one * 1000;
@@ -80,6 +85,7 @@ public class Grenades : MonoBehaviour {
 
 		m_midPoint = new Vector3(0, 3, 0);
 		m_IsThrow = false;
+		m_fusePending = false;
 
 		rightHand = _rightHand;
 		m_transform.position = _rightHand.transform.position;
@@ -269,6 +275,7 @@ public class Grenades : MonoBehaviour {
 		}
 		// DoExplosion runs only after this timer fires, so the grenade and its warning marker stay
 		// alive until then.
+		m_fusePending = true;
 		TimerUtil.In ( m_explodeTime, DoExplosion );
 	}
 	
@@ -316,8 +323,8 @@ public class Grenades : MonoBehaviour {
 		m_IsThrow = false;
 		
 		if (this.gameObject.activeSelf) {		
-			// KeepOnHand takes no parameter, so the 10.0f argument has no effect.
-			StartCoroutine("KeepOnHand" , 10.0f);
+			// KeepOnHand takes no parameter.
+			StartCoroutine("KeepOnHand");
 		}
 		
 	}
