@@ -200,11 +200,14 @@ public class GuideEffectManager : MonoBehaviour, IPointerClickHandler {
 
 			int yValue = guide.Instance().getIntById(m_currentID.ToString(), "finger_Y");
             
-			//设置手指位置为高亮button位置
-			hand.localPosition = new Vector3(m_Highlightbutton.localPosition.x + xValue, m_Highlightbutton.localPosition.y + yValue, m_Highlightbutton.localPosition.z);
-			
-			//把手指层级放在button下
-			hand.SetSiblingIndex(m_Highlightbutton.GetSiblingIndex() + 1);
+			if(m_Highlightbutton)
+			{
+				//设置手指位置为高亮button位置
+				hand.localPosition = new Vector3(m_Highlightbutton.localPosition.x + xValue, m_Highlightbutton.localPosition.y + yValue, m_Highlightbutton.localPosition.z);
+				
+				//把手指层级放在button下
+				hand.SetSiblingIndex(m_Highlightbutton.GetSiblingIndex() + 1);
+			}
             
 			
 			if(guide.Instance().getIntById(m_currentID.ToString(), "finger_ctrl") == 1)
