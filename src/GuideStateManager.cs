@@ -179,9 +179,9 @@ public class GuideStateManager
         return true;
     }
 
-    /**最后一个掩体， 不能左移*/
+    /**第一个掩体， 不能左移*/
     public bool canLeftCoverMove() {
-		return CoversManager.Instance.curIndex == (CoversManager.Instance.GetPosListCount() - 1) ? false : true;
+		return CoversManager.Instance.curIndex == 0 ? false : true;
 	}
 
     public bool canRightCoverMove() {
