@@ -129,6 +129,9 @@ public class GunDataManager{
 				break;
 			}
 		}
+		if(data==null){
+			return;
+		}
 		UseGun (data);
 	}
 	
