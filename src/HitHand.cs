@@ -111,7 +111,7 @@ public class HitHand : MonoBehaviour
            
             for (int j = 0; j < cacheTweener[disPlay.gameObject].Count; j++)
             {
-                cacheTweener[disPlay.gameObject][j].PlayForward();
+                cacheTweener[disPlay.gameObject][j].Restart();
             }
 
         }
@@ -144,5 +144,13 @@ public class HitHand : MonoBehaviour
     {
         vp_TargetEvent<int, float,Vector3>.Unregister(gameObject, EventName.PLAYERHITENEMY, Hit);
         vp_TargetEvent<float>.Unregister(gameObject, EventName.CHANGEENEMYHP, ChangeHp);
+        foreach (var list in cacheTweener.Values)
+        {
+            foreach (var t in list)
+            {
+                t.Kill();
+            }
+        }
+        cacheTweener.Clear();
     }
 }

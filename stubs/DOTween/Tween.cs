@@ -95,7 +95,7 @@ namespace DG.Tweening
         // Puts the target back where it was when the tween started.
         internal abstract void Rewind();
 
-        internal void Restart(bool includeDelay)
+        internal void Restart(bool includeDelay = true)
         {
             if (m_killed)
             {
@@ -109,7 +109,7 @@ namespace DG.Tweening
             DOTween.Track(this);
         }
 
-        internal void Kill(bool complete)
+        internal void Kill(bool complete = false)
         {
             if (m_killed)
             {
