@@ -33,6 +33,7 @@ public class HttpUtility
 
     private Encryption encry = new Encryption();
     private LastRequest m_lastRequest = new LastRequest();
+    private HashSet<HTTPRequest> m_loadingRequests = new HashSet<HTTPRequest>();
 
     private GameObject m_loadingGo;
     /// <summary>
@@ -125,6 +126,10 @@ public class HttpUtility
             ShowLoading();
         }
         HTTPRequest request = new HTTPRequest(GetFullUrl(m_lastRequest.LastAddress, m_lastRequest.LastURL));
+        if (m_lastRequest.IsNeedLoad)
+        {
+            m_loadingRequests.Add(request);
+        }
         request.MethodType = HTTPMethods.Post;
         request.Callback = HttpResponse;
         request.PAction = m_lastRequest.LastAction;
@@ -172,6 +177,10 @@ public class HttpUtility
             ShowLoading();
         }
         HTTPRequest request = new HTTPRequest(GetFullUrl(address,methorUrl));
+        if (isNeedLoad)
+        {
+            m_loadingRequests.Add(request);
+        }
         request.MethodType = HTTPMethods.Post;
         request.Callback = HttpResponse;
         request.PAction = action;
@@ -247,7 +256,7 @@ public class HttpUtility
             if (!response.IsSuccess)
             {
                 originalRequest.PAction(m_lastRequest.LastCMD, null);
-                RemoveLoading();
+                RemoveLoading(originalRequest);
                 return;
             }
             byte[] decryData;
@@ -297,9 +306,9 @@ public class HttpUtility
             }
             originalRequest.PAction(m_lastRequest.LastCMD, null);
         }
-        // Each response removes one overlay count; the failure branch above returns after its own
+        // Each response that showed the overlay removes its count; the failure branch above returns after its own
         // removal, so no path removes twice.
-        RemoveLoading();
+        RemoveLoading(originalRequest);
     }
 
     public byte[] Decode(string body)
@@ -352,7 +361,7 @@ public class HttpUtility
         for (int i = 0; i < parameters.Count; i++)
         {
             var par = parameters[i];
-            var value = par.Value.ToString();
+            var value = par.Value == null ? null : par.Value.ToString();
             if (value != null)
             {
                 sb.Append(parameters[i].Key);
@@ -373,6 +382,10 @@ public class HttpUtility
         }
 
         HTTPRequest request = new HTTPRequest(GetFullUrl(address, methorUrl));
+        if (isNeedLoad)
+        {
+            m_loadingRequests.Add(request);
+        }
         request.MethodType = HTTPMethods.Post;
         request.Callback = JsonHttpResponse;
         request.Action = action;
@@ -436,7 +449,7 @@ public class HttpUtility
             originalRequest.Action(n);
         }
 
-        RemoveLoading();
+        RemoveLoading(originalRequest);
     }
 
     #endregion
@@ -466,7 +479,7 @@ public class HttpUtility
         for (int i = 0; i < pairs.Length; i++)
         {
             var par = pairs[i];
-            var value = par.Value.ToString();
+            var value = par.Value == null ? null : par.Value.ToString();
             if (value != null)
             {
                 sb.Append(pairs[i].Key);
@@ -487,6 +500,10 @@ public class HttpUtility
         }
 
         HTTPRequest request = new HTTPRequest(GetFullUrl(address, methorUrl));
+        if (isNeedLoad)
+        {
+            m_loadingRequests.Add(request);
+        }
         request.MethodType = HTTPMethods.Post;
         request.Callback = ObjHttpResponse;
         request.ObjAction = action;
@@ -553,7 +570,15 @@ public class HttpUtility
             originalRequest.ObjAction(n);
         }
 
-        RemoveLoading();
+        RemoveLoading(originalRequest);
+    }
+
+    private void RemoveLoading(HTTPRequest request)
+    {
+        if (m_loadingRequests.Remove(request))
+        {
+            RemoveLoading();
+        }
     }
 
     public void ShowLoading()
