@@ -52,6 +52,13 @@ public class ItemGet : MonoBehaviour
         m_txtItemName.text = items.Instance().getById(m_itemId + "", "items_name");
         // Found by name across the scene; a missing PanelItemGet breaks the parenting below.
         GameObject getScopeView = GameObject.Find("PanelItemGet");
+        foreach (Transform child in getScopeView.transform)
+        {
+            if (child.GetComponent<ItemSingleGet>() != null)
+            {
+                Destroy(child.gameObject);
+            }
+        }
 
         int[] getLevel = ItemManager.instance.getItemGetLevels(m_itemId);
         int n = 0;
