@@ -134,8 +134,8 @@ public class ItemUiControl : MonoBehaviour
     }
 
     /// <summary>
-    /// index_x and index_y are fixed for the whole loop, so every cell from one call gets the same
-    /// position. isShowEmpty is not read here.
+    /// index_x advances per cell and index_y follows it, so each cell gets its own grid slot.
+    /// isShowEmpty is not read here.
     /// </summary>
     private void showItem(SortedDictionary<int, ItemMember> mDic, int start_x = 0, bool isShowEmpty = false)
     {
@@ -146,6 +146,8 @@ public class ItemUiControl : MonoBehaviour
             GameObject one = CreateOne(index_x, index_y);
             one.GetComponent<ItemSingleControl>().setItemId(kvp.Value.getId());
             kvp.Value.setControl(one);
+            index_x++;
+            index_y = index_x / m_numc;
         }
     }
 
@@ -163,14 +165,14 @@ public class ItemUiControl : MonoBehaviour
         {
             for (int k = 0; k < (m_numc * m_numc - my_m_curShowType); k++)
             {
-                CreateOne(i, j);
+                CreateOne(i + k, (i + k) / m_numc);
             }
         }
         else
         {
             for (int k = 0; k < (m_numc * (j + 1) - my_m_curShowType); k++)
             {
-                CreateOne(i, j);
+                CreateOne(i + k, (i + k) / m_numc);
             }
         }
     }
