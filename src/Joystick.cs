@@ -272,10 +272,10 @@ public class Joystick : MonoBehaviour, IDragHandler, IPointerUpHandler, IPointer
 					{
 						//lower right is the skll button
 						Vector2 currPos = Input.GetTouch (i).position;
-						// Moves in the lower-right corner (x above 75% of 1280, y below 20% of
-						// 720) belong to the skill button. Hitting one ends the scan of the
-						// remaining touches for this frame.
-						if(currPos.x > sceenWidth * 0.75 && currPos.y < sceenHeight * 0.2)
+						// Moves in the lower-right corner (x above 75% of the screen width, y below
+						// 20% of the screen height) belong to the skill button. Hitting one ends the
+						// scan of the remaining touches for this frame.
+						if(currPos.x > Screen.width * 0.75f && currPos.y < Screen.height * 0.2f)
 							break;
 
 						// The delta is normalised by the reference resolution. For example, a 64
