@@ -357,10 +357,11 @@ public class LevelManager : MonoBehaviour
             // Child names are 1-based ("level_1" to "level_5"), matching the 1-based mission
             // number passed to ChooseLevel.
             m_levelButton[i] = _presentMap.transform.Find("level/level_" + (i + 1)).GetComponent<Button>();
+            m_levelButton[i].onClick.RemoveAllListeners();
         }
 
-        // AddListener does not replace earlier listeners. A panel bound more than once will call
-        // ChooseLevel once per binding on each click.
+        // Earlier runtime listeners are cleared above, so a panel bound more than once still calls
+        // ChooseLevel once per click.
         m_levelButton[0].onClick.AddListener(()=> { ChooseLevel(1, _presentMap); });
         m_levelButton[1].onClick.AddListener(()=> { ChooseLevel(2, _presentMap); });
         m_levelButton[2].onClick.AddListener(()=> { ChooseLevel(3, _presentMap); });
