@@ -27,6 +27,8 @@ public class MainUIPanel : MonoBehaviour
     float m_timt;
     float time = 1;
     bool isTime = true;
+    // Set when Start has stored a new version, so the update notes can still be shown.
+    private bool m_versionChanged;
     void Awake()
     {
         m_HelpPanel = transform.Find("HelpPanel");
@@ -48,6 +50,7 @@ public class MainUIPanel : MonoBehaviour
         if (GlobalData.m_lastversion != FunctionSwitch.VERSION && !GlobalData.m_isNewPlayer)
         {
             TryClearTurnData();
+            m_versionChanged = true;
             GlobalData.m_lastversion = FunctionSwitch.VERSION;
         }
     }
@@ -127,8 +130,9 @@ public class MainUIPanel : MonoBehaviour
     {
         // Shows notes once per version change; a Description of "-1" means there are no notes. '&'
         // in the text stands for a line break.
-        if (GlobalData.m_lastversion != FunctionSwitch.VERSION && !GlobalData.m_isNewPlayer)
+        if (m_versionChanged || (GlobalData.m_lastversion != FunctionSwitch.VERSION && !GlobalData.m_isNewPlayer))
         {
+            m_versionChanged = false;
             GlobalData.m_lastversion = FunctionSwitch.VERSION;
             if (announcement.Instance().getById(FunctionSwitch.VERSION, "Description") != "-1")
             {
