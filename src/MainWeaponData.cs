@@ -96,8 +96,7 @@ public class MainWeaponData : MonoBehaviour
 
     /// <summary>
     /// Fills the slot lists from weapon config; ids longer than four characters are skipped, type 1
-    /// goes to m_tujiList and type 2 to m_jujiList. Nothing here adds to m_jiguanList, so slot 2
-    /// cycles an empty list.
+    /// goes to m_tujiList, type 2 to m_jujiList and type 3 to m_jiguanList.
     /// </summary>
     private void GetConfig()
     {
@@ -116,6 +115,9 @@ public class MainWeaponData : MonoBehaviour
                     break;
                 case 2:
                     m_jujiList.Add(int.Parse(id));
+                    break;
+                case 3:
+                    m_jiguanList.Add(int.Parse(id));
                     break;
             }
         }
@@ -186,6 +188,11 @@ public class MainWeaponData : MonoBehaviour
                 break;
         }
 
+        if (guanqiaList.Count == 0)
+        {
+            return;
+        }
+
         // Only increments, so the negative branch below is reached only if the counter overflows.
         m_currentGuanID[m_weaponIndexId]++;
         if (m_currentGuanID[m_weaponIndexId] < 0)
@@ -197,7 +204,7 @@ public class MainWeaponData : MonoBehaviour
             m_currentGuanID[m_weaponIndexId] = 0;
         }
 
-        // With an empty list the index is 0 and this indexer throws.
+        // The list is not empty here, so the wrapped index is in range.
         int guanqiaID = guanqiaList[m_currentGuanID[m_weaponIndexId]];
 
         if (guanqiaID > 0) {
