@@ -543,24 +543,27 @@ public class MissionUIManager : MonoBehaviour
                 }
 
                 DateTime time = NetTimeManager.Instance.m_netTime;
-                // Unlike the reply handlers, this path does not check that the slot is still
-                // claimable and does not save the energy slots.
-                if (time >= DateTime.Parse("12:00") && time <= DateTime.Parse("14:00") )
+                // Like the reply handlers, this path checks that the slot is still claimable
+                // and saves the energy slots.
+                if (time >= DateTime.Parse("12:00") && time <= DateTime.Parse("14:00") && EnergyMgr.Instance.m_timeOverArray[0] == 1)
                 {
                     EnergyMgr.Instance.m_timeOverArray[0] = 2;
                     ReceiveAward();
+                    EnergyMgr.Instance.SaveEnergyTask();
                     return;
                 }
-                else if (time >= DateTime.Parse("18:00") && time <= DateTime.Parse("20:00") )
+                else if (time >= DateTime.Parse("18:00") && time <= DateTime.Parse("20:00") && EnergyMgr.Instance.m_timeOverArray[1] == 1)
                 {
                     EnergyMgr.Instance.m_timeOverArray[1] = 2;
                     ReceiveAward();
+                    EnergyMgr.Instance.SaveEnergyTask();
                     return;
                 }
-                else if (time >= DateTime.Parse("21:00") && time <= DateTime.Parse("23:00"))
+                else if (time >= DateTime.Parse("21:00") && time <= DateTime.Parse("23:00") && EnergyMgr.Instance.m_timeOverArray[2] == 1)
                 {
                     EnergyMgr.Instance.m_timeOverArray[2] = 2;
                     ReceiveAward();
+                    EnergyMgr.Instance.SaveEnergyTask();
                     return;
                 }
                 else
