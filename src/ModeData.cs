@@ -73,11 +73,10 @@ public class ModeData
 	}
 	
 	/// <summary>
-	/// level is 1-based, but the guard compares it to Length, so level == Length returns false even
-	/// when that last entry is 2; level 0 throws.
+	/// level is 1-based; a level above Length returns false and level 0 throws.
 	/// </summary>
 	public bool GetlevelIsUnlock(int level){
-		if(level >= LevelStates.Length)
+		if(level > LevelStates.Length)
 		{
 			return false;
 		}
@@ -85,12 +84,13 @@ public class ModeData
 	}
 	//获取除最后一关，通关过几关
 	public int GetThroughGateNumber(){
+		int count = 0;
 		for (int i = 0; i < LevelStates.Length; i++) {
 			if (LevelStates[i] == 1) {
-				return i+1;
+				count++;
 			}
 		}
-		return 0;
+		return count;
 	}
 	public int GetCurChapterAllStart(int chapter){
 		return 5 * 3;					//五关每关三星共计十五颗星
