@@ -7,6 +7,7 @@ using UnityEngine;
 public class PlayTankAni : MonoBehaviour
 {
     bool m_boom;
+    bool m_started;
     public bool Boom
     {
         get { return m_boom; }
@@ -34,7 +35,7 @@ public class PlayTankAni : MonoBehaviour
         gm.transform.rotation = this.transform.rotation;
         TimerUtil.In(2, DestroyE, gm);
         AudioMusicManager.PlayEffectByID("fight_bomb", gm.audio, 0, false, false);
-        // Set only after the explosion, so triggers during the animation can restart it.
+        // Set only after the explosion; triggers during the animation are ignored.
         m_boom = true;
     }
 
@@ -50,8 +51,9 @@ public class PlayTankAni : MonoBehaviour
     void OnTriggerEnter(Collider other)
     {
         // An exploded tank ignores further triggers.
-        if (Boom == false)
+        if (Boom == false && !m_started)
         {
+            m_started = true;
             PlayAni1();
         }
     }
