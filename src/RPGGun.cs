@@ -82,8 +82,11 @@ public class RPGGun : MonoBehaviour
             vp_TargetEvent<DamageInfo.DamageType, ItemUseData, object>.Send(m_rpgProjectile, EventName.CREATE_RPG, dt, m_itemData, m_attackSource);
             // m_fireEf is only created when righthand was given, so a null hand with a valid
             // damage type reaches this line with no effect.
-            m_fireEf.transform.position = m_rpgProjectile.transform.position;
-            m_fireEf.transform.rotation = m_rpgProjectile.transform.rotation;
+            if (m_fireEf != null)
+            {
+                m_fireEf.transform.position = m_rpgProjectile.transform.position;
+                m_fireEf.transform.rotation = m_rpgProjectile.transform.rotation;
+            }
         }
     }
 
