@@ -56,7 +56,7 @@ public class RealBullet : MonoBehaviour {
         // Any trail left over from an earlier use of this pooled bullet is destroyed before a new
         // one is made.
         Object.Destroy(this.m_BulletEffect);
-        this.m_Tarpos = m_transform.position;//子弹命中点
+        this.m_Tarpos = target;//子弹命中点
         m_IsHit = false;
         this.m_attackSource = attackSource;
         m_attackCount = attackCount;
@@ -101,7 +101,11 @@ public class RealBullet : MonoBehaviour {
 	//初始化
 	bool Init()
     {
-        this.m_Tarpos = this.m_transform.position;
+        // A target already given by SetDmp is kept.
+        if (m_attackCount == -1)
+        {
+            this.m_Tarpos = this.m_transform.position;
+        }
 		return true;
 	}
 
@@ -154,8 +158,8 @@ public class RealBullet : MonoBehaviour {
     void OnCollisionEnter(Collision collision)
     {
         m_IsHit = true;
-        // The impact uses m_Tarpos, the position when SetDmp or Start ran, not the collision
-        // point. Its roll is random between 0 and 359 so repeated impacts differ.
+        // The impact uses m_Tarpos, the target passed to SetDmp (or the position when Start ran),
+        // not the collision point. Its roll is random between 0 and 359 so repeated impacts differ.
         Vector3 direct = new Vector3(m_transform.eulerAngles.x, 0, Random.Range(0, 360));
         GameObject bullet = ResoucesLoading.Instance.Instantiate(ResoucesLoading.PLAYER_BULLET,m_Tarpos, Quaternion.Euler(direct));
         vp_TargetEvent<object, int>.Send(bullet, EventName.CREATE_BULLET, m_PlayerData, 0);
