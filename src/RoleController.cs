@@ -1166,6 +1166,7 @@ public class RoleController : MonoBehaviour
                     // cover's local euler angles rather than its world ones.
                     m_PlayerData.m_TargetPos = m_Nextitem.GetPos("Player") + m_Nextitem.targetTransform.forward * 1 * m_Nextitem.targetTransform.localScale.z / 4 * 3;
                     m_PlayerData.m_ShouldStop = m_Nextitem.ShouldStop;
+                    IsRunToTarget = true;
                 }
                 else
                 {
