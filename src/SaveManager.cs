@@ -419,11 +419,10 @@ public class SaveManager
         for (var i = 0; i < ModeCount; i++)
         {
             var id = mode.Instance().getInt(i, "ID");
-            // This is a break, not a continue. Modes listed after the first mode with no levels do
-            // not get their states loaded and keep the zero arrays from InitModeData.
+            // Modes with no levels are skipped, and the modes listed after them still load.
             if (ModeGroup[id].LevelCount <= 0)
             {
-                break;
+                continue;
             }
 
             // Keys are built from the table row position i, not the mode ID. Reordering rows in
@@ -699,8 +698,21 @@ public class SaveManager
         }
         for (var i = 0; i < num; i++)
         {
-            // The saved arrays are indexed up to the current table size and must be at least that
-            // long.
+            // Rows added to the table after the arrays were saved get a fresh state and reward.
+            if (i >= retValue.Length || i >= retRewardID.Length)
+            {
+                rankAward[i].m_state = 0;
+                var newStart = ranking_list.Instance().getIntById(rankAward[i].m_rank.ToString(), "reward_ID1");
+                if (newStart == -1)
+                {
+                    rankAward[i].m_rewardID = -1;
+                    rankAward[i].m_state = 3;
+                    continue;
+                }
+                var newEnd = ranking_list.Instance().getIntById(rankAward[i].m_rank.ToString(), "reward_ID2");
+                rankAward[i].m_rewardID = UnityEngine.Random.Range(newStart, newEnd + 1);
+                continue;
+            }
             rankAward[i].m_state = retValue[i];
             rankAward[i].m_rewardID = retRewardID[i];
             if (i == 0)
