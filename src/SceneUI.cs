@@ -41,6 +41,7 @@ public class SceneUI : MonoBehaviour
         m_go = null;
 
         outpath = Application.persistentDataPath + "/outLog.txt";
+        Application.logMessageReceived += HandleLog;
     }
 
     void Update()
@@ -96,6 +97,7 @@ public class SceneUI : MonoBehaviour
     void OnDestroy()
     {
         vp_GlobalEvent.Unregister(EventName.POPFAILBOARD, EventShowFailBoard);
+        Application.logMessageReceived -= HandleLog;
     }
 
     private string outpath;
