@@ -109,8 +109,11 @@ public class ShrapnelGun : MonoBehaviour
 
             // The flash is placed at the projectile's spawn point, so it shows at the muzzle when
             // fired.
-            m_fireEf.transform.position = m_ShrapnelProjectile.transform.position;
-            m_fireEf.transform.rotation = m_ShrapnelProjectile.transform.rotation;
+            if (m_fireEf != null)
+            {
+                m_fireEf.transform.position = m_ShrapnelProjectile.transform.position;
+                m_fireEf.transform.rotation = m_ShrapnelProjectile.transform.rotation;
+            }
         }
 
     }
@@ -149,7 +152,8 @@ public class ShrapnelGun : MonoBehaviour
     private void PlayFireEf(object fire)
     {
         bool setfire = (bool)fire;
-        m_fireEf.SetActive(setfire);
+        if (m_fireEf != null)
+            m_fireEf.SetActive(setfire);
 
     }
 
