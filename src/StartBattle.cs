@@ -84,9 +84,9 @@ public class StartBattle : MonoBehaviour {
         DataReportManager.instance.DotPointRecord(5);
 
         int[] tempStatues = SaveManager.Instance.loadLevelStatus();
-        // The finished check uses the level just played, before levelNum moves to the next.
-        if (tempStatues[((int)GlobalLevelData.Instance.levelNum) - 1] == 2)
-            GlobalLevelData.Instance.m_isfinishLevel = true;
+        // The finished check uses the next level, the one about to be played.
+        int next = GlobalLevelData.Instance.nextLevelNum;
+        GlobalLevelData.Instance.m_isfinishLevel = next > 0 && next <= tempStatues.Length && tempStatues[next - 1] == 2;
 
         // Mode and tracking below act on the next level from here on.
         GlobalLevelData.Instance.levelNum = GlobalLevelData.Instance.nextLevelNum;
