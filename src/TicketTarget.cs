@@ -32,7 +32,8 @@ public class TicketTarget : MonoBehaviour
         string resPath = active_collect_local.Instance().getById(SaveManager.Instance.GetCollectDropID().ToString(), "effect_id_3D");
         // Spawns 1.5 units along the object's up axis, using the object's rotation.
         GameObject effect = ResoucesLoading.Instance.Instantiate(resPath, gameObject.transform.position + gameObject.transform.up * 1.5f, gameObject.transform.rotation);
-        // m_ground is only set by Recursive, so it stays zero unless that runs first.
+        // m_ground is only set by Recursive, which runs just before the send.
+        Recursive(gameObject);
         vp_TargetEvent<int,Vector3>.Send(effect, EventName.SETCOLLECTDATA,_num,m_ground, vp_TargetEventOptions.DontRequireReceiver);
         TicketEffectIn3D ttt = effect.GetComponent<TicketEffectIn3D>();
         ttt.Init();
