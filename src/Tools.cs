@@ -20,16 +20,15 @@ public static class Tools
 
     public static string getPercentToFloat(float value)
     {
-        // Going through decimal avoids float noise: 0.15 gives "15%". Trimming zeros then the
-        // point turns "20.00" into "20".
-        return ((decimal)value * new decimal(100)).ToString().TrimEnd('0').TrimEnd('.') + "%";
+        // Going through decimal avoids float noise: 0.15 gives "15%". The format drops trailing
+        // fraction zeros, so "20.00" becomes "20".
+        return ((decimal)value * new decimal(100)).ToString("0.############################") + "%";
     }
 
     public static string GetTwoValueAdd(float arg0, float arg1)
     {
-        // Trimming is unsafe on whole numbers with no point: 10 + 10 gives "20", which becomes
-        // "2".
-        return ((decimal)arg0 + (decimal)arg1).ToString().TrimEnd('0').TrimEnd('.');
+        // The format drops only trailing fraction zeros: 10 + 10 gives "20".
+        return ((decimal)arg0 + (decimal)arg1).ToString("0.############################");
     }
 
     /// <summary>
