@@ -178,7 +178,7 @@ public class UIGenerator {
 		
 		
 		//分割线
-		string line = "\n\\\\----------------------------------------------------------------------\n";
+		string line = "\n//----------------------------------------------------------------------\n";
 		
 		
 		//设置为默认类型
@@ -344,7 +344,7 @@ public class UIGenerator {
 				
 				//委托方法
 				_GlobalFunction = 
-					"\\\\响应 *" + _node._transform.name + "* " + "\n" +
+					"//响应 *" + _node._transform.name + "* " + "\n" +
 				"private void Response" + CFL (_node._transform.name) + "() \n{\n\t" + 
 					" Debug.Log(\"OK + " + _MyName + "\"); \n}";
 			}
