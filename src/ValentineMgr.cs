@@ -82,6 +82,10 @@ public class ValentineMgr : SingletonCS<ValentineMgr>
             return;
         }
         DateTime currentTime = HttpUtility.StrToDateTime((string)obj);
+        if (isGetToday || totalFinishDay >= dataList.Count)
+        {
+            return;
+        }
         // totalFinishDay is the index of the next unclaimed day, so it must be below
         // dataList.Count.
         AddObjectManager.Instance.AddObjectByObjectInfo(dataList[totalFinishDay].RewardObj, 0);
