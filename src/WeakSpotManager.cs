@@ -82,9 +82,10 @@ public class WeakSpotManager : MonoBehaviour
 
     private void GetWeakSpot()
     {
-        // A boss with no weak spots leaves the attack flag unset.
+        // A boss with no weak spots turns the attack flag off.
         if (m_weakSpotList.Count == 0)
         {
+            GlobalData.m_weakSpotAttack = false;
             return;
         }
         GetRandomIndex();
@@ -162,7 +163,7 @@ public class WeakSpotManager : MonoBehaviour
             GlobalData.m_weakSpotAttack = false;
 
             m_waitTime -= Time.deltaTime;
-            if (m_waitTime <= 0)
+            if (m_waitTime <= 0 && m_weakSpotList.Count > 0)
             {
                 m_wait = false;
                 GetRandomIndex();
