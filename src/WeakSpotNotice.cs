@@ -20,6 +20,7 @@ public class WeakSpotNotice : MonoBehaviour
         m_skill = transform.Find("Skill").GetComponent<Text>();
         m_notice = transform.Find("Notice").GetComponent<Text>();
         m_closeButton = transform.Find("CloseButton").GetComponent<Button>();
+        m_closeButton.onClick.RemoveListener(Close);
         m_closeButton.onClick.AddListener(Close);
     }
 
