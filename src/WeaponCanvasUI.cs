@@ -169,8 +169,7 @@ public class WeaponCanvasUI : MonoBehaviour
         m_weaponInfoGo.SetActive(true);
 
         vp_GlobalEvent.Register(EventName.MAINMENUBACK, backFromWeapon);
-        // Registered on both global and targeted channels, but OnDisable unregisters only the
-        // targeted one, so the global handler stays registered after the screen closes.
+        // Registered on both global and targeted channels; OnDisable unregisters both.
         vp_TargetEvent.Register(transform, EventName.MAINMENUBACK, backFromWeapon);
 
         vp_GlobalEvent.Register(EventName.WEAPONUIREFRESH, RefreshUI);
@@ -203,6 +202,7 @@ public class WeaponCanvasUI : MonoBehaviour
     void OnDisable()
     {
         vp_GlobalEvent.Unregister(EventName.WEAPONUIREFRESH, RefreshUI);
+        vp_GlobalEvent.Unregister(EventName.MAINMENUBACK, backFromWeapon);
         vp_TargetEvent.Unregister(transform, EventName.MAINMENUBACK, backFromWeapon);
         vp_GlobalEvent.Unregister(EventName.PLAYERDATACHANGE, OnDataChange);
         vp_GlobalEvent<bool>.Unregister(EventName.SET_WEAPON_SHOW_STATUS, set3DWeapon);
