@@ -30,6 +30,13 @@ public class WeaponCompositionBoard : MonoBehaviour
     private void AddData()
     {        
         List<Debris> datas = WeaponCompositionManager.Instance.debrisList;
+        if (itemList != null)
+        {
+            foreach (WeaponCompositionItem oldItem in itemList)
+            {
+                if (oldItem != null) Destroy(oldItem.gameObject);
+            }
+        }
         itemList = new List<WeaponCompositionItem>();
         for (int i = 0; i < datas.Count; i++ )
         {
@@ -57,8 +64,7 @@ public class WeaponCompositionBoard : MonoBehaviour
     }
 
 	/// <summary>
-	/// Items are created on every enable but never removed on disable, so reopening the board adds
-	/// another full set of rows.
+	/// Items are created on every enable; rows left from a previous enable are destroyed first.
 	/// </summary>
 	void OnEnable(){
 		AddData ();
