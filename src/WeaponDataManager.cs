@@ -166,8 +166,8 @@ public class WeaponDataManager
             // Slot comes from the hundreds digit, e.g. id 1203 gives 12 - 11 = 1; the equip ID is
             // id * 1000 + 1, so 1203 becomes 1203001.
             int n = (id / 100) - 11;
-            // The star passed is the UI's current gun, not necessarily the gun with this id.
-            PlayerDataManager.GetInstance().ChangeWeaponInPackage(n, id * 1000 + 1, (int)m_curUiWeapon.m_star);
+            // The star passed is that of the owned gun with this id.
+            PlayerDataManager.GetInstance().ChangeWeaponInPackage(n, id * 1000 + 1, (int)GunDataManager.Instance.GetGunDataByWeaponID(id).WeaponStar);
             vp_GlobalEvent.Send(EventName.WEAPONUIREFRESH);
             vp_GlobalEvent.Send(EventName.WEAPONEQUIPCHANGE);
             vp_GlobalEvent.Send(EventName.FIGHTNUMCHANGE);
@@ -201,11 +201,12 @@ public class WeaponDataManager
             temp = WEAPONNUM - 1;
             if (m_showAllWeapon == true)
             {
-                // In show-all mode a step past the end moves from type 0 to 1 only, and a step
-                // before the start moves back only down to 0.
-                if (m_currentWeaponType < 1)
+                // In show-all mode a step past the end moves to the next type's first gun, up to
+                // type 2, and a step before the start moves back only down to 0.
+                if (m_currentWeaponType < 2)
                 {
                     m_currentWeaponType++;
+                    temp = 0;
                 }
                 else
                 {
@@ -686,7 +687,8 @@ public class WeaponDataManager
             // e.g. "1101_0".
             if (id <= 9999)
             {
-                string wpnID = id + "_" + GetWeaponStar(id);
+                GunData owned = GunDataManager.Instance.GetGunDataByWeaponID(id);
+                string wpnID = id + "_" + (owned != null ? (int)owned.WeaponStar : 0);
                 upCount += GunLevelManager.Instance.GetWeaponCanUpCountByWeapon(wpnID);
             }
         }
