@@ -592,6 +592,10 @@ public class WeaponProperties : MonoBehaviour
             }
             else
             {
+                for (int i = 0; i < m_materItems.Count; i++)
+                {
+                    m_materItems[i].gameObject.SetActive(true);
+                }
                 for (int i = m_materItems.Count - 1; i < data.RequsetCount - 1; i++)
                 {
                     GameObject temp = Instantiate(m_materItemPrefab);
