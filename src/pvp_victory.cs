@@ -108,7 +108,7 @@ public class pvp_victory : MonoBehaviour
 
     void OnEnable()
     {
-        if (Application.platform == RuntimePlatform.WindowsEditor)
+        if (Application.platform == RuntimePlatform.WindowsEditor && m_test != null)
         {
             ShowTestData();
         }
