@@ -24,6 +24,8 @@ public class LevelEndTests
         Run("click " + Result + "resultSucessImage/next");
         Assert.Equal("Easy 1-3", GameObject.Find(Result + "nextLevelBoard/Title/info_text").GetComponent<UnityEngine.UI.Text>().text);
         Run("click " + Result + "nextLevelBoard/battleStart");
+        // Level 3 is not finished yet, unlike the level just won.
+        Assert.False(GlobalLevelData.Instance.m_isfinishLevel);
         Assert.Equal(0, GameStatistics.GetKillEnemyCount());
         RunUntil(() => SceneManager.GetActiveScene().name == "loading", 300);
         RunUntil(() => SceneManager.GetActiveScene().name.StartsWith("mini_") && EnemyBornManager.Instance != null
