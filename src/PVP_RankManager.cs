@@ -39,6 +39,7 @@ public class PVP_RankManager{
 
     Encryption encry = new Encryption();
     STR_LastRequest m_lastRequest = new STR_LastRequest();
+    private HashSet<HTTPRequest> m_loadingRequests = new HashSet<HTTPRequest>();
     /// <summary>
     /// Not read in this class.
     /// </summary>
@@ -215,7 +216,7 @@ public class PVP_RankManager{
         int i = 0;
         foreach (KeyValuePair<string, object> parameter in listParameters)
         {
-            string value = parameter.Value.ToString();
+            string value = parameter.Value == null ? null : parameter.Value.ToString();
             if (value != null)
             {
                 strUrlStr += string.Format("{0}={1}", parameter.Key.ToString(), value);
@@ -238,6 +239,10 @@ public class PVP_RankManager{
             ShowLoading();
         }
         HTTPRequest request = new HTTPRequest(GetFullUrl(ServerAdress.EndlessMarchAddress, methorUrl));
+        if (isNeedLoad)
+        {
+            m_loadingRequests.Add(request);
+        }
         request.MethodType = HTTPMethods.Post;
         request.Callback = HttpResponse;
         request.Action = action;
@@ -263,6 +268,10 @@ public class PVP_RankManager{
             ShowLoading();
         }
         HTTPRequest request = new HTTPRequest(GetFullUrl(ServerAdress.EndlessMarchAddress, m_lastRequest.LastURL));
+        if (m_lastRequest.IsNeedLoad)
+        {
+            m_loadingRequests.Add(request);
+        }
         request.MethodType = HTTPMethods.Post;
         request.Callback = HttpResponse;
         request.Action = m_lastRequest.LastAction;
@@ -274,8 +283,7 @@ public class PVP_RankManager{
     }
 
     /// <summary>
-    /// RemoveLoading runs for every reply, so the count drops even for requests sent without a
-    /// loading board.
+    /// RemoveLoading runs only for the replies of requests that showed the loading board.
     /// </summary>
     private void HttpResponse(HTTPRequest originalRequest, HTTPResponse response)
     {
@@ -316,7 +324,10 @@ public class PVP_RankManager{
             node = null;
             originalRequest.Action(node);
         }
-        RemoveLoading();
+        if (m_loadingRequests.Remove(originalRequest))
+        {
+            RemoveLoading();
+        }
     }
 
     private Uri GetFullUrl(string sever, string urlKey)
