@@ -24,9 +24,11 @@ public class ActionTipsGuide : ActionBase
         GameObject screenClick = targetBoardString.Find("screenClick").gameObject;
         Transform hand = m_guideSystemChild.Find("hand");
         hand.gameObject.SetActive(true);
-        // Needs a highlighted button; a step with BtnName "-1" throws here.
-        hand.localPosition = new Vector3(m_Highlightbutton.localPosition.x + finger_X, m_Highlightbutton.localPosition.y + finger_Y, m_Highlightbutton.localPosition.z);
-        hand.SetSiblingIndex(m_Highlightbutton.GetSiblingIndex() + 1);
+        if (m_Highlightbutton)
+        {
+            hand.localPosition = new Vector3(m_Highlightbutton.localPosition.x + finger_X, m_Highlightbutton.localPosition.y + finger_Y, m_Highlightbutton.localPosition.z);
+            hand.SetSiblingIndex(m_Highlightbutton.GetSiblingIndex() + 1);
+        }
         if (m_tipsType == 1)
         {
             hand.Find("handImage").gameObject.SetActive(false);
