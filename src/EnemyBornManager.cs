@@ -1023,7 +1023,7 @@ public class EnemyBornManager : MonoBehaviour
         if (enemyModel.Borndelay.Length > 0)
         {
             float delay_CanShoot = 0;
-            float.TryParse(enemyModel.Borndelay[1], out delay_CanShoot);
+            float.TryParse(enemyModel.Borndelay[1], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out delay_CanShoot);
             TimerUtil.In(delay_CanShoot, SendGuid, enemyModel.Borndelay[0]);
         }
 
