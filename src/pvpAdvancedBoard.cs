@@ -19,6 +19,7 @@ public class pvpAdvancedBoard : MonoBehaviour
         m_divisionText = transform.Find("DivisionText").GetComponent<Text>();
         m_scoreText = transform.Find("ScoreText").GetComponent<Text>();
         m_closeButton = transform.Find("CloseButton").GetComponent<Button>();
+        m_closeButton.onClick.RemoveListener(Close);
         m_closeButton.onClick.AddListener(Close);
     }
 
