@@ -138,6 +138,25 @@ public class DailyTests : IClassFixture<GameServerFixture>
     }
 
     [Fact]
+    public void ValentineClaimPressedTwiceBeforeTheServerTimeGrantsOnce()
+    {
+        FreshGame.Start();
+        FreshGame.OpenMenu();
+        UnityEngine.Main.Execute("click MainCanvas/MainMenu/ValentineButton");
+        FreshGame.RunFramesUntil(() => UnityEngine.Object.FindObjectOfType<UIValentine>() != null);
+
+        // The second press comes while the first press's server time request is still out.
+        UnityEngine.Main.Execute("click valentine_ui(Clone)/Board/btnGetAwardYellow");
+        UnityEngine.Main.Execute("click valentine_ui(Clone)/Board/btnGetAwardYellow");
+        FreshGame.RunFramesUntil(() => PlayerPrefs.GetInt("Valentine_Get_Count", 0) >= 1 && !FreshGame.Exists("LoadingBoard(Clone)"));
+        UnityEngine.Main.Execute("wait 1");
+
+        Assert.Equal(1, PlayerPrefs.GetInt("Valentine_Get_Count", 0));
+        Assert.Equal(500, PlayerDataManager.GetInstance().GoldMoney);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
     public void SpringSignInOpensFromTheGiftBarWhenTheServerRunsItAndPaysOnceADay()
     {
         GlobalData.m_springActIsOpen = false;

@@ -66,6 +66,29 @@ public class RewardTests
     }
 
     [Fact]
+    public void BackpackTabPlacesEachItemAndEachEmptyCellInItsOwnSlot()
+    {
+        FreshGame.Start();
+        FreshGame.Give(GameDefine.EN_ObjectType.ObjectItem, 401, 3);
+        FreshGame.Give(GameDefine.EN_ObjectType.ObjectItem, 403, 1);
+        FreshGame.OpenMenu();
+
+        UnityEngine.Main.Execute("click MainCanvas/MainMenu/PanelBtm/Imagefuc3");
+        UnityEngine.Main.Execute("click MainCanvas/ItemCanvas(Clone)/Panel/PanelItemBtm/itemBtn2");
+
+        // The tactic tab: the grenades and the med kits, then 34 empty cells, 36 slots in all.
+        Transform grid = GameObject.Find("MainCanvas/ItemCanvas(Clone)/Panel/Panel/ScrollItems/PanelEmpty").transform;
+        var slots = new System.Collections.Generic.HashSet<Vector3>();
+        foreach (Transform cell in grid)
+        {
+            slots.Add(cell.localPosition);
+        }
+        Assert.Equal(36, grid.childCount);
+        Assert.Equal(36, slots.Count);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
     public void LevelStartedFromTheMapPassesTheItemShopAndTheBoughtGrenadeIsInTheBattle()
     {
         const string Board = "MainCanvas/AdventureMenu/background/LevelInfoBoard/";

@@ -85,6 +85,22 @@ public class ShopTests
     }
 
     [Fact]
+    public void SixthTabShowsItsGoodsAndHidesThePreviousTab()
+    {
+        FreshGame.Start();
+        FreshGame.OpenMenu();
+        OpenShopTab(3);
+        Transform scolls = GameObject.Find(Shop + "allScoll").transform;
+        Assert.True(scolls.Find("scoll3").gameObject.activeSelf);
+
+        UnityEngine.Main.Execute("click " + Shop + "bottmBg/Icon6");
+
+        Assert.True(scolls.Find("scoll6").gameObject.activeSelf);
+        Assert.False(scolls.Find("scoll3").gameObject.activeSelf);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
     public void FreshPlayerShortOfGoldGetsTheGoldOffer()
     {
         FreshGame.Start();
