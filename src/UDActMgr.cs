@@ -186,8 +186,8 @@ public class UDActMgr
                     int taskstate = DefaultSave.Inst.AppendKey(act.m_id).AppendKey("taskStates").AppendKey(j).GetInt(0);
                     act.m_mission.m_tasksStates[j] = taskstate;
                     // Condition types 17 to 20 are weekly tasks. A task that is not open (state
-                    // other than 1) reopens in two cases: today is its weekday and it is not in
-                    // state 3, or 7 or more days have passed since its saved finish time.
+                    // other than 1) reopens in two cases: today is not its weekday and it is not
+                    // in state 3, or 7 or more days have passed since its saved finish time.
                     if (act.m_mission.m_tasks[j].m_cdtType == 17 || act.m_mission.m_tasks[j].m_cdtType == 18 || act.m_mission.m_tasks[j].m_cdtType == 19 || act.m_mission.m_tasks[j].m_cdtType == 20)
                     {
                         if (act.m_mission.m_tasksStates[j] != 1)
