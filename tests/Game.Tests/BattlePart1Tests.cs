@@ -92,6 +92,21 @@ public partial class BattleTests
     }
 
     [Fact]
+    public void ADamageNumberReusedForALaterHitIsShownAgain()
+    {
+        // Each hit floats its damage over the enemy for 1 s, fading in and out; a hit 2 s later
+        // takes the same pooled number, which fades in again.
+        StartLevel1();
+        Run("click " + Joy + "/fireButton", "frames 5");
+        UnityEngine.UI.Text number = GameObject.Find("EnemyBlood(Clone)/Blood").GetComponent<UnityEngine.UI.Text>();
+        Assert.Equal(1f, number.color.a, 2);
+        Run("wait 2", "click " + Joy + "/fireButton", "frames 5");
+        Assert.Same(number, GameObject.Find("EnemyBlood(Clone)/Blood").GetComponent<UnityEngine.UI.Text>());
+        Assert.Equal(1f, number.color.a, 2);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
     public void Job9_CrouchingBehindTheCoverTakesFarLessDamageThanStanding()
     {
         // Standing behind the middle cover (barrier_2) for 15 s, then crouched behind it for 15 s:

@@ -126,6 +126,22 @@ public class LevelEndTests
     }
 
     [Fact]
+    public void BossHoldsItsFireUntilItsEntranceShotEnds()
+    {
+        // While the entrance shot of level 2's boss runs, the boss holds its fire: its aiming laser,
+        // which comes on as its fire begins, stays off until the shot ends.
+        StartLevel(2);
+        EnemyModel boss = Enemy("enemy1");
+        GameObject laser = boss.GetComponentInChildren<LaserOwer>(true).gameObject;
+        Camera shot = GameObject.Find("ConfigCamera(Clone)/Camera").GetComponent<Camera>();
+        RunUntil(() => !shot.enabled || laser.activeSelf, 120);
+        Assert.False(shot.enabled);
+        Run("frames 2");
+        Assert.True(laser.activeSelf);
+        Assert.Equal(0, UnityEngine.Main.ExceptionCount);
+    }
+
+    [Fact]
     public void Job11_VehicleEnemiesFightAndTheLevelPlaysToItsEnd()
     {
         // Level 11: a tank and a helicopter, then a fort, a UAV and a fortress (AI/enemy_<type>).
