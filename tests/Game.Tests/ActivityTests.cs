@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 24-27: the lottery's draw board, server-configured events (UDActMgr from the act data),
+// The lottery's draw board, server-configured events (UDActMgr from the act data),
 // chapter star chests, rank power-stage rewards, gift offers.
 public class ActivityTests
 {

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using Xunit;
 
-// Job 32: analytics calls reach the DataEye stand-in, crash reporting the Bugly stand-in.
+// Analytics calls reach the DataEye stand-in, crash reporting the Bugly stand-in.
 public class AnalyticsTests
 {
     [Fact]

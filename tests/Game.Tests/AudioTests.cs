@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 30: audio — effects by id from allAudio on the AudioMgr, and the effects switch kept across a restart.
+// Audio — effects by id from allAudio on the AudioMgr, and the effects switch kept across a restart.
 public class AudioTests
 {
     [Fact]

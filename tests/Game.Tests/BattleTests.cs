@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 8-14: the first adventure level played from its start on the stand-in, through the game's
+// The first adventure level played from its start on the stand-in, through the game's
 // own code: the menu's adventure map starts level 1, `loading` loads its scene, then the player
 // aims (drag) and fires (the fire button) with typed commands.
 public partial class BattleTests
@@ -95,7 +95,7 @@ public partial class BattleTests
     }
 
     [Fact]
-    public void Job8_FireButtonShootsUnderTheCrosshairAndDragAims()
+    public void FireButtonShootsUnderTheCrosshairAndDragAims()
     {
         StartLevel1();
         Fire(1);
@@ -122,7 +122,7 @@ public partial class BattleTests
     }
 
     [Fact]
-    public void Job9_CrouchButtonTakesCoverAndGrenadeBlastsTheGroup()
+    public void CrouchButtonTakesCoverAndGrenadeBlastsTheGroup()
     {
         StartLevel1();
         Run("click " + Joy + "/crouchButton", "frames 20");
@@ -153,7 +153,7 @@ public partial class BattleTests
     }
 
     [Fact]
-    public void Job9_DirectionButtonsMoveThePlayerBetweenCovers()
+    public void DirectionButtonsMoveThePlayerBetweenCovers()
     {
         StartLevel1();
         Transform role = GameObject.Find("Player/Police").transform;
@@ -169,7 +169,7 @@ public partial class BattleTests
     }
 
     [Fact]
-    public void Job9_MedKitHealsAndTheHealOutlastsTheNextHits()
+    public void MedKitHealsAndTheHealOutlastsTheNextHits()
     {
         StartLevel1();
         FreshGame.Give(GameDefine.EN_ObjectType.ObjectItem, 403, 2);
@@ -188,7 +188,7 @@ public partial class BattleTests
     }
 
     [Fact]
-    public void Job10_EnemyFireKillsThePlayerThenReviveOfferThenFailBoard()
+    public void EnemyFireKillsThePlayerThenReviveOfferThenFailBoard()
     {
         StartLevel1();
         Run("wait 10");
@@ -218,7 +218,7 @@ public partial class BattleTests
     }
 
     [Fact]
-    public void Job11_WavesSpawnFromTheLevelTableAndEnemiesShoot()
+    public void WavesSpawnFromTheLevelTableAndEnemiesShoot()
     {
         StartLevel1();
         Assert.Equal(new Vector3(0, 0, 20), Enemy("enemy1").transform.position);
@@ -239,7 +239,7 @@ public partial class BattleTests
     }
 
     [Fact]
-    public void Job12_HeadShotHitsHarderThanBodyShot()
+    public void HeadShotHitsHarderThanBodyShot()
     {
         StartLevel1();
         Run("drag " + Joy + " 0 " + DragToHead);
@@ -255,7 +255,7 @@ public partial class BattleTests
     }
 
     [Fact]
-    public void Job13_HeadshotKillCountsAsHeadshotComboAndDrops()
+    public void HeadshotKillCountsAsHeadshotComboAndDrops()
     {
         StartLevel1();
         Run("drag " + Joy + " 0 " + DragToHead);
@@ -275,7 +275,7 @@ public partial class BattleTests
     }
 
     [Fact]
-    public void Job14_ClearingTheLevelShowsTheSuccessBoardAndSavesStarsRewardsAndUnlock()
+    public void ClearingTheLevelShowsTheSuccessBoardAndSavesStarsRewardsAndUnlock()
     {
         StartLevel1();
         int gold = PlayerDataManager.GetInstance().GoldMoney;
@@ -317,7 +317,7 @@ public partial class BattleTests
     }
 
     [Fact]
-    public void Job9_WeaponButtonSwitchesAmongTheThreeBoughtWeapons()
+    public void WeaponButtonSwitchesAmongTheThreeBoughtWeapons()
     {
         // Bought weapons go to the empty slot of their type (WeaponDataManager.weaponUnLock).
         StartLevel1(() =>
@@ -352,7 +352,7 @@ public partial class BattleTests
     }
 
     [Fact]
-    public void Job14_RpgBlastKillsTheBossAndTheBossLevelEndsAtOnce()
+    public void RpgBlastKillsTheBossAndTheBossLevelEndsAtOnce()
     {
         // Level 2 (level 1 passed) is a boss level (level_mode 6): the boss shooter (enemy 10003,
         // 1000 HP, model 3, tree AI/enemy_15) in the middle beside a grenadier, a soldier in wave 2.
@@ -374,7 +374,7 @@ public partial class BattleTests
     }
 
     [Fact]
-    public void Job12_ShotsOnTheEnemyCoverCritSometimesAndBreakIt()
+    public void ShotsOnTheEnemyCoverCritSometimesAndBreakIt()
     {
         StartLevel1();
         // The middle enemy's cover (blindage_1, 2 in front of it, 1 high) has the level's
@@ -409,7 +409,7 @@ public partial class BattleTests
     }
 
     [Fact]
-    public void Job12_BossDefenceIsLowestAtItsHead()
+    public void BossDefenceIsLowestAtItsHead()
     {
         StartLevel(2);
         EnemyModel boss = Enemy("enemy1");
@@ -429,7 +429,7 @@ public partial class BattleTests
     }
 
     [Fact]
-    public void Job9_BigSkillDropsBombsOnTheNearEnemy()
+    public void BigSkillDropsBombsOnTheNearEnemy()
     {
         // Level 3 (levels before it passed) shows the big-skill button (level_lock); its first
         // enemy stands 10 ahead of the player (spawnPoint_4), the grenadier 20 ahead.
@@ -446,7 +446,7 @@ public partial class BattleTests
     }
 
     [Fact]
-    public void Job11_RpgTrooperFiresARocketThatBlastsThePlayer()
+    public void RpgTrooperFiresARocketThatBlastsThePlayer()
     {
         // Level 4 (levels before it passed): wave 1 is the RPG trooper (enemy 10004, type 6, tree
         // AI/enemy_6) alone; its rocket (range 6, the row's item_attack 50) goes for the player's
@@ -461,7 +461,7 @@ public partial class BattleTests
     }
 
     [Fact]
-    public void Job11_HostageBeforeTheEnemyTakesTheShotsAndCostsTheHostageMission()
+    public void HostageBeforeTheEnemyTakesTheShotsAndCostsTheHostageMission()
     {
         // Level 5 (levels before it passed) is a hostage level (level_mode 3): with its first enemy the
         // hostage (30001, type 8, tree AI/enemy_8) comes, 10 ahead in the line of fire.
@@ -484,7 +484,7 @@ public partial class BattleTests
     }
 
     [Fact]
-    public void Job12_ShotOilBarrelPaysGoldAndItsBlastKillsTheEnemies()
+    public void ShotOilBarrelPaysGoldAndItsBlastKillsTheEnemies()
     {
         StartLevel1();
         int gold = PlayerDataManager.GetInstance().GoldMoney;
@@ -503,7 +503,7 @@ public partial class BattleTests
     }
 
     [Fact]
-    public void Job11_NinjaWarpsFromItsSpawnPointAndShoots()
+    public void NinjaWarpsFromItsSpawnPointAndShoots()
     {
         // Level 6: its first enemy is the ninja (enemy 10005, type 29, tree AI/enemy_29), which
         // warps from spawnPoint_1 to its next point through two warp gates.
@@ -518,7 +518,7 @@ public partial class BattleTests
     }
 
     [Fact]
-    public void Job11_SceneCannonShootsTheNearEnemyInItsSectorOnly()
+    public void SceneCannonShootsTheNearEnemyInItsSectorOnly()
     {
         // Level 7 plays in mini_2, whose cannon (3.4 right, 12.3 ahead; item 801: 60-degree sector,
         // range 10; weapon 2002) runs its own tree (AI/cannon) from the layout. The player does
@@ -540,7 +540,7 @@ public partial class BattleTests
     }
 
     [Fact]
-    public void Job14_VehicleLevelIsWonByClearingItFromTheVehicle()
+    public void VehicleLevelIsWonByClearingItFromTheVehicle()
     {
         // Level 8 is a vehicle level (level_mode 10): the player mans the vehicle (Hammer, HP =
         // hero HP + 2000) instead of the soldier, and its gun fires with no magazine.

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 25: the collection activity, configured by the server: the stand-in runs collection
+// The collection activity, configured by the server: the stand-in runs collection
 // activity 1 (stubs/GameServer/activities.txt).
 public class CollectionTests : IClassFixture<GameServerFixture>
 {

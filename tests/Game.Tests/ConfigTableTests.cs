@@ -1,7 +1,7 @@
 using System.Globalization;
 using Xunit;
 
-// Job 29: config tables are read from Resources/ through the game's own ConfigManager and CSVReader.
+// Config tables are read from Resources/ through the game's own ConfigManager and CSVReader.
 public class ConfigTableTests
 {
     [Fact]

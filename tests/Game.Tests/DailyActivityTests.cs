@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 22, 24, 25, 27 as the menu joins them: online-time rewards, the turntable, the activity
-// centre, notices and the gift offers.
+// Online-time rewards, the turntable, the activity centre, notices and the gift offers, as the
+// menu joins them.
 public class DailyActivityTests : IClassFixture<GameServerFixture>
 {
     private const string Menu = "MainCanvas/MainMenu/";

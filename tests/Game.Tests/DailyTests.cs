@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 22-23 (and the VIP bonus of 27): sign-ins against server time (seven-day, Valentine,
-// Spring), missions and daily tasks, the VIP daily bonus.
+// Sign-ins against server time (seven-day, Valentine, Spring), missions and daily tasks, the VIP
+// daily bonus.
 public class DailyTests : IClassFixture<GameServerFixture>
 {
     // The main menu's task button opens the mission screen beside the menus (MainSceneControl).

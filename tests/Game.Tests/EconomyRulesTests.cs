@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 16, 17, 21: caps of the economy the other tests do not reach: the caps on granted diamonds
+// Caps of the economy the other tests do not reach: the caps on granted diamonds
 // and fragments.
 public class EconomyRulesTests
 {

@@ -7,8 +7,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 15: the tutorial (GuideSystem over guide_manager, the old overlay GuideManager over `guide`,
-// button unlocks over level_lock, the close-up) and job 33: the debug-build tools, off in a release
+// The tutorial (GuideSystem over guide_manager, the old overlay GuideManager over `guide`,
+// button unlocks over level_lock, the close-up) and the debug-build tools, off in a release
 // build. Driven through the game's own code from the title, with typed commands.
 public class GuideTests
 {
@@ -101,7 +101,7 @@ public class GuideTests
     }
 
     [Fact]
-    public void Job15_Level1TutorialPromptsThenClosesUpAndUnlocksTheGrenade()
+    public void Level1TutorialPromptsThenClosesUpAndUnlocksTheGrenade()
     {
         NewRun(true);
         StartLevel1();
@@ -204,7 +204,7 @@ public class GuideTests
     }
 
     [Fact]
-    public void Job33_DebugToolsStayOffAndCheatKeysDoNothingInARelease()
+    public void DebugToolsStayOffAndCheatKeysDoNothingInARelease()
     {
         NewRun(true);
         Assert.False(Debug.isDebugBuild);
@@ -233,7 +233,7 @@ public class GuideTests
     }
 
     [Fact]
-    public void Job33_ADevelopmentBuildsHelpWipesTheSaveAndItsSliderSetsTheDebugValue()
+    public void ADevelopmentBuildsHelpWipesTheSaveAndItsSliderSetsTheDebugValue()
     {
         // A copy of the device setting that says development build.
         string device = System.IO.Path.Combine(TestPaths.NewSaveFolder(), "device.txt");

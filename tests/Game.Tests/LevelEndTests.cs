@@ -4,13 +4,13 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static BattleTests;
 
-// Jobs 5, 6, 11, 14: enemies and the level end, played from the start through the game's own code.
+// Enemies and the level end, played from the start through the game's own code.
 public class LevelEndTests
 {
     private const string Result = "sceneUI/Canvas/resultSucess/";
 
     [Fact]
-    public void Job14_NextPlaysTheNextLevelCleanWithFreshCounts()
+    public void NextPlaysTheNextLevelCleanWithFreshCounts()
     {
         // Level 2 won by the rocket on the boss: its grenadier (2_1_enemy2) is left alive.
         StartLevel(2, () => FreshGame.Give(GameDefine.EN_ObjectType.ObjectItem, 402, 1));
@@ -38,7 +38,7 @@ public class LevelEndTests
     }
 
     [Fact]
-    public void Job14_LevelsOneToElevenAreWonOneAfterAnotherInOneRun()
+    public void LevelsOneToElevenAreWonOneAfterAnotherInOneRun()
     {
         // Each success board's next button and the next level's battle button start the next level
         // in the same run: the enemies of a battle wait in the model cache, switched off, and come
@@ -62,7 +62,7 @@ public class LevelEndTests
     }
 
     [Fact]
-    public void Job10_LeavingALostBattleStopsItsEnemies()
+    public void LeavingALostBattleStopsItsEnemies()
     {
         StartLevel1();
         RunUntil(() => Object.FindObjectOfType<ReBornManager>() != null, 9000);
@@ -75,7 +75,7 @@ public class LevelEndTests
     }
 
     [Fact]
-    public void Job14_TheLevelTimeRunsOutIntoTheFailBoardOrTheSurviveWin()
+    public void TheLevelTimeRunsOutIntoTheFailBoardOrTheSurviveWin()
     {
         // Level 10 gives the player 60 s (level column time): the enemies still stand at 0:00.
         StartLevel(10);
@@ -95,7 +95,7 @@ public class LevelEndTests
     }
 
     [Fact]
-    public void Job11_BossShootsThenUsesItsSkills()
+    public void BossShootsThenUsesItsSkills()
     {
         // The boss of level 2 (type 15, AI/enemy_15): its entrance, then 3 s of fire and a skill of
         // boss_skill in turn.
@@ -142,7 +142,7 @@ public class LevelEndTests
     }
 
     [Fact]
-    public void Job11_VehicleEnemiesFightAndTheLevelPlaysToItsEnd()
+    public void VehicleEnemiesFightAndTheLevelPlaysToItsEnd()
     {
         // Level 11: a tank and a helicopter, then a fort, a UAV and a fortress (AI/enemy_<type>).
         StartLevel(11);

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using static BattleTests;
 
-// Jobs 4 and 14: the level modes of levels 12-16 (level.txt level_mode), each played from the start
+// The level modes of levels 12-16 (level.txt level_mode), each played from the start
 // through the level as the program loads it: the bust level's bomb (its animation events), the
 // dark-kill level's escaping target (its tree and animation event), the sniper level's weapon; the
 // map's mode icons.
@@ -18,7 +18,7 @@ public class LevelModeTests
     }
 
     [Fact]
-    public void Job14_BustLevelsBombLeftAloneFailsTheLevelAndShotInTimeDoesNot()
+    public void BustLevelsBombLeftAloneFailsTheLevelAndShotInTimeDoesNot()
     {
         // Level 12 (bust): the bomb (enemy 10011) stands 3 to the left; placed, it flashes at 5 s
         // and blows up at 8 s (BombModel.OpenFlash, OpenExplode): the level ends on the fail board.
@@ -42,7 +42,7 @@ public class LevelModeTests
     }
 
     [Fact]
-    public void Job14_DarkKillTargetKilledWinsAndLeftAloneEscapesToTheTipsAndTheFailBoard()
+    public void DarkKillTargetKilledWinsAndLeftAloneEscapesToTheTipsAndTheFailBoard()
     {
         // Level 13 (dark kill): the target (enemy 10012, type 9) walks away from the middle; its
         // death wins the level though the grenadier stands.
@@ -67,7 +67,7 @@ public class LevelModeTests
     }
 
     [Fact]
-    public void Job14_SniperLevelTakesTheSniperAlone()
+    public void SniperLevelTakesTheSniperAlone()
     {
         // Level 16 (sniper): no sniper owned, so the role takes the default sniper (1201 at level 1,
         // RoleController's sniper rule) as its only weapon: the weapon button is gone.
@@ -91,7 +91,7 @@ public class LevelModeTests
     }
 
     [Fact]
-    public void Job4_MapShowsTheModeIconsAndTheInfoBoardTheModesDescription()
+    public void MapShowsTheModeIconsAndTheInfoBoardTheModesDescription()
     {
         // Levels 1-15 passed: the map opens on the page of level 16 (the sniper level).
         const string map = "MainCanvas/AdventureMenu/background/";

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 2-7: the main menu and the screens a user meets from it (settings, adventure map, endless,
+// The main menu and the screens a user meets from it (settings, adventure map, endless,
 // golden and PVP screens), reached from the title as the program does and driven by typed commands.
 public class MenuTests
 {

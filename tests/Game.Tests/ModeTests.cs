@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 5-7 and their end rules (14): the endless, golden (bounty) and PVP battles played from the
+// The endless, golden (bounty) and PVP battles and their end rules, played from the
 // program's start on the stand-in. Each mode is started as its menu screen does (RankCanvas,
 // GoldenCanvas, PVP_UI), `loading` or `loading_PVP` loads its scene (Resources/layout/modes.txt),
 // and the player fires with the fire button; results are read from the boards and the save.
@@ -117,7 +117,7 @@ public class ModeTests
         get { return PlayerDataManager.GetInstance().GoldMoney; }
     }
 
-    // ---- endless (job 5) ----
+    // ---- endless ----
 
     // The endless score of the kills' points, with the VIP score bonus (GetEndLessScore).
     private static int Score(int points)
@@ -133,7 +133,7 @@ public class ModeTests
     }
 
     [Fact]
-    public void Job5_EndlessWavesRollOnToTheStageBoardWithRewardsThenTheNextStage()
+    public void EndlessWavesRollOnToTheStageBoardWithRewardsThenTheNextStage()
     {
         ToMenu();
         int gold = Gold;
@@ -167,7 +167,7 @@ public class ModeTests
     }
 
     [Fact]
-    public void Job5_EndlessDeathAfterDeclinedReviveShowsTheEndBoardAndSavesWaveScoreAndCoins()
+    public void EndlessDeathAfterDeclinedReviveShowsTheEndBoardAndSavesWaveScoreAndCoins()
     {
         ToMenu();
         int gold = Gold;
@@ -202,7 +202,7 @@ public class ModeTests
         Assert.Equal(gold + 150, Gold);
     }
 
-    // ---- golden / bounty (job 6) ----
+    // ---- golden / bounty ----
 
     private static void StartGolden(string board, string difficulty)
     {
@@ -216,7 +216,7 @@ public class ModeTests
     }
 
     [Fact]
-    public void Job6_BalloonRoundPaysTheGoldShotDownWhenTheTimeRunsOut()
+    public void BalloonRoundPaysTheGoldShotDownWhenTheTimeRunsOut()
     {
         ToMenu();
         int gold = Gold;
@@ -247,7 +247,7 @@ public class ModeTests
     }
 
     [Fact]
-    public void Job6_ParachutesFallThroughTheLineOfFireAndPayGold()
+    public void ParachutesFallThroughTheLineOfFireAndPayGold()
     {
         ToMenu();
         // The parachute mode opens with level 6 passed, its second difficulty at player level 5.
@@ -267,7 +267,7 @@ public class ModeTests
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 
-    // ---- PVP (job 7) ----
+    // ---- PVP ----
 
     private static void StartRobotBattle()
     {
@@ -283,7 +283,7 @@ public class ModeTests
     }
 
     [Fact]
-    public void Job7_RobotBattleToTenKillsShowsTheVictoryBoardAndMarksTheFirstRobotWin()
+    public void RobotBattleToTenKillsShowsTheVictoryBoardAndMarksTheFirstRobotWin()
     {
         ToMenu();
         StartRobotBattle();
@@ -320,7 +320,7 @@ public class ModeTests
     }
 
     [Fact]
-    public void Job7_AfterTheFirstRobotWinRobotsMatchThePlayerAndAFallenPlayerComesBack()
+    public void AfterTheFirstRobotWinRobotsMatchThePlayerAndAFallenPlayerComesBack()
     {
         ToMenu();
         // A player who has won a robot battle before.
@@ -348,7 +348,7 @@ public class ModeTests
     }
 
     [Fact]
-    public void Job7_AgainOnTheBoardStartsAFreshRobotBattle()
+    public void AgainOnTheBoardStartsAFreshRobotBattle()
     {
         ToMenu();
         StartRobotBattle();

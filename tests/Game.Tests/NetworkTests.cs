@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 31 error paths: the game server down (not started: its port from Resources/server.txt
+// The network's error paths: the game server down (not started: its port from Resources/server.txt
 // answers nothing), the failure callbacks, the resend and the boards the player sees. The class
 // has no server fixture; a test starts the server itself where it needs it.
 public class NetworkTests

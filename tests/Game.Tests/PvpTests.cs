@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 7 and 26 against the game server stand-in: naming and registration on the PVP screen, the
+// PVP against the game server stand-in: naming and registration on the PVP screen, the
 // matched 3v3 with its rewards and score, the division and rank after it.
 public class PvpTests : IClassFixture<GameServerFixture>
 {
@@ -198,7 +198,7 @@ public class PvpTests : IClassFixture<GameServerFixture>
     }
 }
 
-// Job 31 for the rank commit: the game server stand-in down at the end of an endless run, then up.
+// The rank commit: the game server stand-in down at the end of an endless run, then up.
 public class RankResendTests
 {
     [Fact]

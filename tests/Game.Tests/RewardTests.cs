@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 20, 21: backpack and pre-battle item shop, granting rewards with caps and the reward board
+// Backpack and pre-battle item shop, granting rewards with caps and the reward board
 // (the turntable's luck boxes: DailyActivityTests).
 public class RewardTests
 {

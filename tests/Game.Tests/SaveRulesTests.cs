@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Job 28: the daily reset across the turn of the year and the daily energy windows.
+// The daily reset across the turn of the year and the daily energy windows.
 public class SaveRulesTests
 {
     // A new run of the program starts with EnergyMgr unmade (FreshGame.Restart keeps it).

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Job 28: save and load across restarts (money, levels, stars, guns, items, flags) and the daily reset.
+// Save and load across restarts (money, levels, stars, guns, items, flags) and the daily reset.
 public class SaveTests
 {
     [Fact]

@@ -4,7 +4,7 @@ using Network;
 using UnityEngine;
 using Xunit;
 
-// Job 31: the game's own HttpUtility reaches the game server stand-in for the time and a protobuf command.
+// The game's own HttpUtility reaches the game server stand-in for the time and a protobuf command.
 public class ServerTests : IClassFixture<GameServerFixture>
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 16: the shop — buy with gold or diamonds, real-money goods through the payment SDK (answers
+// The shop — buy with gold or diamonds, real-money goods through the payment SDK (answers
 // unpaid), a shortfall offers a gift, diamonds to gold exchange.
 public class ShopTests
 {

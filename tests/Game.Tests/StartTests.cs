@@ -4,7 +4,7 @@ using System.IO;
 using System.Threading.Tasks;
 using Xunit;
 
-// Job 1: the start as a user meets it. The built program (Game.dll beside the tests) is run twice
+// The start as a user meets it. The built program (Game.dll beside the tests) is run twice
 // on one save folder with the README's typed commands: title (warning screen, agreement prompt,
 // accept, tap) -> `loading` -> main menu. The first run creates the new player's save, the second
 // run loads it.

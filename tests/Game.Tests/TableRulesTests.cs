@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Job 29 rules the game relies on: a table it cannot find answers "-1" to every lookup,
+// Table rules the game relies on: a table it cannot find answers "-1" to every lookup,
 // short rows answer "-1" for the missing cells,
 // a repeated id is logged and the first row kept, text ids are looked up in MultiLanguage.
 public class TableRulesTests

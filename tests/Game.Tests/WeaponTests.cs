@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 17-19 through their screens: the weapon screen (browse, upgrade, craft, equip, star
-// advance, honor shop), the gear screen and the hero HP, the drone screen.
+// The weapon screen (browse, upgrade, craft, equip, star advance, honor shop), the gear screen and
+// the hero HP, the drone screen, each through its screen.
 public class WeaponTests
 {
     private const string Weapon = "MainCanvas/WeaponCanvas(Clone)/weaponInfoPanel/";

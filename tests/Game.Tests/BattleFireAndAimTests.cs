@@ -1,12 +1,12 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 8-9, battle part 1: the held fire button, throwables, aim assist, crosshair feedback, enemy
+// The held fire button, throwables, aim assist, crosshair feedback, enemy
 // plates and cover, through level 1 (or a later level) as BattleTests starts it.
 public partial class BattleTests
 {
     [Fact]
-    public void Job8_HeldFireButtonRepeatsAtTheGunsRate()
+    public void HeldFireButtonRepeatsAtTheGunsRate()
     {
         // The rifle (wpn_star 1101: 8 shots a second): a shot at the press, then one every 1/8 s
         // from 0.1 s on while the button is held.
@@ -20,7 +20,7 @@ public partial class BattleTests
     }
 
     [Fact]
-    public void Job9_TwoGrenadesAndAnRpgAreThrownInOneBattle()
+    public void TwoGrenadesAndAnRpgAreThrownInOneBattle()
     {
         // Level 3 (the RPG button opens once level 2 is reached); the throws go high over the
         // enemies. Each throw ends crouching, with the upper body free for the next one.
@@ -42,7 +42,7 @@ public partial class BattleTests
     }
 
     [Fact]
-    public void Job8_AimAssistTurnsTheViewOntoTheHeadNearTheCrosshair()
+    public void AimAssistTurnsTheViewOntoTheHeadNearTheCrosshair()
     {
         // The settings' assist switch is turned on in the menu before the level starts.
         StartLevel1(null, () => Run("click TopCanvas/PanelTop/BackBtnImage", "click SettingPanelBoard(Clone)/bg/aimSwitch",
@@ -65,7 +65,7 @@ public partial class BattleTests
     }
 
     [Fact]
-    public void Job8_CrosshairOnAnEnemyShowsItsPlateAndHitsShowTheHitMarker()
+    public void CrosshairOnAnEnemyShowsItsPlateAndHitsShowTheHitMarker()
     {
         StartLevel1();
         string cross = Joy + "/Crosshair/FireCrosshair/";
@@ -107,7 +107,7 @@ public partial class BattleTests
     }
 
     [Fact]
-    public void Job9_CrouchingBehindTheCoverTakesFarLessDamageThanStanding()
+    public void CrouchingBehindTheCoverTakesFarLessDamageThanStanding()
     {
         // Standing behind the middle cover (barrier_2) for 15 s, then crouched behind it for 15 s:
         // the cover (the level's player_blindageHP 500) stops the shots at the crouching player.

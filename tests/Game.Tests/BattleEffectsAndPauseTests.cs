@@ -4,9 +4,9 @@ using UnityEngine.UI;
 using Xunit;
 using static BattleTests;
 
-// Jobs 9-13, the second part of the battle: hit effects, the last-bullet kill-cam and the pause
-// panel, played from the adventure map as in BattleTests.
-public class Battle2Tests
+// Hit effects, the last-bullet kill-cam and the pause panel, played from the adventure map as in
+// BattleTests.
+public class BattleEffectsAndPauseTests
 {
     private static float Alpha(string path)
     {
@@ -14,7 +14,7 @@ public class Battle2Tests
     }
 
     [Fact]
-    public void Job10_BeingHitShowsTheSideMarkerAndLowHpPulsesTheScreenEdge()
+    public void BeingHitShowsTheSideMarkerAndLowHpPulsesTheScreenEdge()
     {
         StartLevel1();
         RunUntil(() => Hp() < 1000, 300);
@@ -31,7 +31,7 @@ public class Battle2Tests
     }
 
     [Fact]
-    public void Job13_LastKillFromAfarRidesTheCameraBehindTheBullet()
+    public void LastKillFromAfarRidesTheCameraBehindTheBullet()
     {
         StartLevel1();
         Fire(4);
@@ -57,7 +57,7 @@ public class Battle2Tests
     }
 
     [Fact]
-    public void Job3And30_PausePanelStopsPlayAndSoundAndSetsTheSavedTouchSensitivity()
+    public void PausePanelStopsPlayAndSoundAndSetsTheSavedTouchSensitivity()
     {
         StartLevel1();
         string panel = "sceneUI/Canvas/pausePanel";
