@@ -139,7 +139,7 @@ public class DamageHandler : MonoBehaviour
                 m_CurrentHealth = m_enemyModel.Enemy_CurrentHp;
                 if (m_CurrentHealth <= 0f)
                 {
-                    if ((m_enemyModel.Shooter && m_enemyModel.Shooter ? true : m_enemyModel.Shooter))
+                    if (m_enemyModel.Shooter)
                     {
                         m_enemyModel.Shooter.ShowEffect(-1);
                     }
@@ -149,7 +149,7 @@ public class DamageHandler : MonoBehaviour
         }
         else if (layer == Layers.Enemy)
         {
-            Vector3 vector31 = damage.Hit.hit.transform.position;
+            Vector3 hitPos = damage.Hit.hit.transform.position;
             m_enemyModel.Enemy_CurrentHp = Mathf.Max(m_enemyModel.Enemy_CurrentHp - damage.DamageF, 0f);
             m_enemyModel.Enemy_CurrentHp = m_enemyModel.Enemy_CurrentHp;
             m_CurrentHealth = m_enemyModel.Enemy_CurrentHp;
@@ -157,11 +157,11 @@ public class DamageHandler : MonoBehaviour
             {
                 beAttacked = m_enemyModel.gameObject,
                 iscrit = attackStu.Iscrit,
-                hitPos = vector31,
+                hitPos = hitPos,
                 damage = damage
             };
             DamageHandler.MessageStu messageStu1 = messageStu;
-            if (m_CurrentHealth <= 0f && (m_enemyModel.Shooter && m_enemyModel.Shooter && m_enemyModel.Shooter))
+            if (m_CurrentHealth <= 0f && m_enemyModel.Shooter)
             {
                 m_enemyModel.Shooter.ShowEffect(-1);
             }
@@ -220,8 +220,7 @@ public class DamageHandler : MonoBehaviour
         }
         int iscrit = messageStu.iscrit;
         float damageF = messageStu.damage.DamageF;
-        Vector3 vector3 = messageStu.hitPos;
-        vp_TargetEvent<int, float, Vector3>.Send(m_enemyModel.gameObject, EventName.PLAYERHITENEMY, iscrit, damageF, vector3, vp_TargetEventOptions.DontRequireReceiver);
+        vp_TargetEvent<int, float, Vector3>.Send(m_enemyModel.gameObject, EventName.PLAYERHITENEMY, iscrit, damageF, messageStu.hitPos, vp_TargetEventOptions.DontRequireReceiver);
         if (m_CurrentHealth <= 0f)
         {
             Die(iscrit, damage);

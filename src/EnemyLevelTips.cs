@@ -99,11 +99,11 @@ public class EnemyLevelTips : MonoBehaviour
         for (int i = 0; i < enemys.Count; i++)
         {
             var trans = enemys[i];
-            int num2 = trans.GetComponent<EnemyModel>().enemy_type;
+            int enemyType = trans.GetComponent<EnemyModel>().enemy_type;
             if (IsLeft(trans))
             {
                 num[0]++;
-                if (num2 == (int)EnemyModel.E_ENEMY_TYPE.PEOPLE)
+                if (enemyType == (int)EnemyModel.E_ENEMY_TYPE.PEOPLE)
                 {
                     num[2]++;
                 }
@@ -111,7 +111,7 @@ public class EnemyLevelTips : MonoBehaviour
             if (IsRight(trans))
             {
                 num[1]++;
-                if (num2 == (int)EnemyModel.E_ENEMY_TYPE.PEOPLE)
+                if (enemyType == (int)EnemyModel.E_ENEMY_TYPE.PEOPLE)
                 {
                     num[3]++;
                 }

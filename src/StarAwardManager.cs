@@ -88,20 +88,20 @@ public class StarAwardManager : MonoBehaviour
         // 0 ~1~  2
         if (flag == 0)
         {
-            int flag2;      // 领取完后修改保存的状态数值
+            int newFlag;      // 领取完后修改保存的状态数值
             // Only a full 15 stars turns flag 0 into 1; the new flag is saved at once, so flag 0
             // is set only here.
             if (StarCount == 15)
             {
                 m_awardImg.sprite = m_sprites[0];
-                flag2 = 1;
+                newFlag = 1;
                 ShowShine();
             }
             else
             {
                 // Below 15 stars the reward icon is hidden and the flag stays 0.
                 m_awardImg.gameObject.SetActive(false);
-                flag2 = 0;
+                newFlag = 0;
                 HideShine();
             }
             if (!m_boxStar.gameObject.activeSelf)
@@ -109,7 +109,7 @@ public class StarAwardManager : MonoBehaviour
 
             m_boxImg.sprite = m_BoxSprites[0];
             m_boxImg.SetNativeSize();
-            SaveManager.Instance.SetChapterDimandFlag(ChaPter, flag2);
+            SaveManager.Instance.SetChapterDimandFlag(ChaPter, newFlag);
         }
         else if (flag == 1)
         {

@@ -190,9 +190,9 @@ public class TitleMain : MonoBehaviour
 		m_gameVersion = gameObject.transform.Find ("TitleCanvas/MainPanel/versionsText").GetComponent<Text>();
 		MiguAgree=gameObject.transform.Find ("UserInstructions").gameObject;
 		MiguAgreetoggle=gameObject.transform.Find ("TitleCanvas/MainPanel/Toggle").GetComponent<Toggle>();
-		GameObject obj2 = (GameObject)Instantiate(Resources.Load("actor/common/AudioMgr"));
-        obj2.name = FunctionSwitch.AUDIOMGR;
-        DontDestroyOnLoad(obj2);
+		GameObject audioMgr = (GameObject)Instantiate(Resources.Load("actor/common/AudioMgr"));
+        audioMgr.name = FunctionSwitch.AUDIOMGR;
+        DontDestroyOnLoad(audioMgr);
 
 		SdkManager.GetInstance ().sdkLoading ();
 

@@ -39,8 +39,8 @@ public class ValentineMgr : SingletonCS<ValentineMgr>
         {
             InitConfigData();
             this.prefabPath = "PreLoadUI/valentine_ui";
-            GameObject obj1 = Object.Instantiate(Resources.Load(this.prefabPath)) as GameObject;                                          
-            this.valentine = obj1.GetComponent<UIValentine>();                           
+            GameObject ui = Object.Instantiate(Resources.Load(this.prefabPath)) as GameObject;                                          
+            this.valentine = ui.GetComponent<UIValentine>();                           
             valentine.btnGetAwardYellow.onClick.AddListener(this.GetAward);
             valentine.OnUIDestroy += CloseUI;
         }
