@@ -7,8 +7,9 @@ using Xunit;
 // The endless, golden (bounty) and PVP battles and their end rules, played from the
 // program's start on the stand-in. Each mode is started as its menu screen does (RankCanvas,
 // GoldenCanvas, PVP_UI), `loading` or `loading_PVP` loads its scene (Resources/layout/modes.txt),
-// and the player fires with the fire button; results are read from the boards and the save.
-public class ModeTests
+// and the player fires with the fire button; results are read from the boards and the save. The
+// game server stand-in runs: the PVP screen pings it, and a failed ping's popup would pause a battle.
+public class ModeTests : IClassFixture<GameServerFixture>
 {
     private const string Joy = "sceneUI/Canvas/joyStickControl";
 
