@@ -167,7 +167,7 @@ public class WeaponDataManager
             // id * 1000 + 1, so 1203 becomes 1203001.
             int n = (id / 100) - 11;
             // The star passed is that of the owned gun with this id.
-            PlayerDataManager.GetInstance().ChangeWeaponInPackage(n, id * 1000 + 1, (int)GunDataManager.Instance.GetGunDataByWeaponID(id).WeaponStar);
+            PlayerDataManager.GetInstance().ChangeWeaponInPackage(n, id * 1000 + 1, GetWeaponStar(id));
             vp_GlobalEvent.Send(EventName.WEAPONUIREFRESH);
             vp_GlobalEvent.Send(EventName.WEAPONEQUIPCHANGE);
             vp_GlobalEvent.Send(EventName.FIGHTNUMCHANGE);
@@ -659,11 +659,11 @@ public class WeaponDataManager
     }
 
     /// <summary>
-    /// id is passed to QueryGun; returns 0 when no gun is found.
+    /// id is a weapon id (e.g. 1101); returns 0 when no such gun is owned.
     /// </summary>
     public int GetWeaponStar(int id)
     {
-        GunData gunData = GunDataManager.Instance.QueryGun(id);
+        GunData gunData = GunDataManager.Instance.GetGunDataByWeaponID(id);
         if (gunData != null)
         {
             return (int)gunData.WeaponStar;
@@ -687,8 +687,7 @@ public class WeaponDataManager
             // e.g. "1101_0".
             if (id <= 9999)
             {
-                GunData owned = GunDataManager.Instance.GetGunDataByWeaponID(id);
-                string wpnID = id + "_" + (owned != null ? (int)owned.WeaponStar : 0);
+                string wpnID = id + "_" + GetWeaponStar(id);
                 upCount += GunLevelManager.Instance.GetWeaponCanUpCountByWeapon(wpnID);
             }
         }
