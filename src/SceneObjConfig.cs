@@ -57,8 +57,8 @@ public class SceneObjConfig : MonoBehaviour
     #region init
     bool Init()
     {
-        m_MaxHP = scene_item.Instance().getFloatById(SceneObjID.ToString(), "effect");
-        // Health scales with level: effect 5, level 3 and coefficient 2 give 5 * 3 * 2 = 30. The
+        m_MaxHP = scene_item.Instance().getFloatById(SceneObjID.ToString(), "HP");
+        // Health scales with level: HP 5, level 3 and coefficient 2 give 5 * 3 * 2 = 30. The
         // level is truncated to int before multiplying.
         m_MaxHP = m_MaxHP * (int)GlobalLevelData.Instance.levelNum * scene_item.Instance().getFloatById(SceneObjID.ToString(), "coefficient");
 
