@@ -339,9 +339,6 @@ public class ActionManager : MonoBehaviour
 
         for (int i = 0; i < m_ActionList.Count; i++)
         {
-            // Each action is updated twice per frame, so Time.deltaTime countdowns inside actions
-            // run about twice as fast. For example, a 2 s skill timer ends after about 1 s.
-            m_ActionList[i].Update();
             m_ActionList[i].Update();
 
             if (m_ActionList[i].m_Act)

@@ -56,8 +56,7 @@ public class ActionReload : BaseAction
         {
             ChangeStateRecover("UpState", GameDefine.RoleActionType.E_ReloadLeft, true, m_RecoverTime);
         }
-        // Timeout restarts on each reload. Because Update is called twice per frame, it passes in
-        // about 2.5 s.
+        // Timeout restarts on each reload.
         m_timeCount = 5f;
         if (m_IsActUI)
         {

@@ -53,8 +53,7 @@ public class ActionSkill : BaseAction
         if(m_IsCount)
         {
             m_counttime -= Time.deltaTime;
-            // ForceCrouch is sent once and then the counter stops. With the doubled Update, a
-            // duration of 4 s ends after about 2 s.
+            // ForceCrouch is sent once and then the counter stops.
             if(m_counttime<= 0)
             {
                 m_IsCount = false;
