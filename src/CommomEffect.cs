@@ -94,7 +94,7 @@ public class EffectInfo
         LoadEffectByID(_ID);
     }
     /// <summary>
-    /// The "relyon" column sets m_IsLoop and the "loop" column sets m_IsRelyOn. Only the value 1
+    /// The "relyon" column sets m_IsRelyOn and the "loop" column sets m_IsLoop. Only the value 1
     /// counts as true. The delay and time columns are read as ints, so fractional seconds are lost.
     /// </summary>
     public bool LoadEffectByID(int _ID)
@@ -107,11 +107,11 @@ public class EffectInfo
         int rely = effectConfig.Instance().getIntById(m_ID.ToString(), "relyon");
         if (rely == 1)
         {
-            m_IsLoop = true;
+            m_IsRelyOn = true;
         }
         else
         {
-            m_IsLoop = false;
+            m_IsRelyOn = false;
         }
         m_PosType = effectConfig.Instance().getIntById(m_ID.ToString(), "positionType");
         m_position = effectConfig.Instance().GetVect3ById(m_ID.ToString(), "position");
@@ -121,11 +121,11 @@ public class EffectInfo
         int loop = effectConfig.Instance().getIntById(m_ID.ToString(), "loop");
         if (loop == 1)
         {
-            m_IsRelyOn = true;
+            m_IsLoop = true;
         }
         else
         {
-            m_IsRelyOn = false;
+            m_IsLoop = false;
         }
         m_effectVoice = effectConfig.Instance().getById(m_ID.ToString(), "effectVoice");
         return true;

@@ -132,6 +132,8 @@ public class LevelEndTests
         // which comes on as its fire begins, stays off until the shot ends.
         StartLevel(2);
         EnemyModel boss = Enemy("enemy1");
+        // Its entrance effect (effectConfig 1, relyon 1) hangs under the boss.
+        Assert.Same(boss.transform, Object.FindObjectsOfType<Transform>().First(t => t.name == "hit(Clone)").parent);
         GameObject laser = boss.GetComponentInChildren<LaserOwer>(true).gameObject;
         Camera shot = GameObject.Find("ConfigCamera(Clone)/Camera").GetComponent<Camera>();
         RunUntil(() => !shot.enabled || laser.activeSelf, 120);
