@@ -156,9 +156,7 @@ public class Cannon : MonoBehaviour {
 				case GameDefine.CannonState.S_UnLock:
 					break;
 				case GameDefine.CannonState.S_Scan:
-					m_IsScanTurret=false;
-					// Scanning sets m_IsScanTurret to false before UpdateTurret runs, so this path
-					// never sweeps; only SetIsScan re-enables the sweep.
+					m_IsScanTurret=true;
 					m_scanTarget=UpdateTurret();
 					break;
 				case GameDefine.CannonState.S_Idle:

@@ -536,6 +536,12 @@ public partial class BattleTests
         Vector3 down = turret.rotation * Vector3.down;
         Assert.True(Vector3.Dot(new Vector3(down.x, 0, down.z).normalized, Vector3.forward) > 0.99f, "aim " + down);
         Assert.Equal(120f, Enemy("enemy2").Enemy_CurrentHp);
+        // With no enemy in its sector, it sweeps between its yaw limits (300 and 350).
+        Run("frames 10");
+        float yaw = turret.localEulerAngles.y;
+        Run("frames 10");
+        Assert.InRange(turret.localEulerAngles.y, 300f, 350f);
+        Assert.NotEqual(yaw, turret.localEulerAngles.y);
         Assert.Equal(0, UnityEngine.Main.ExceptionCount);
     }
 
